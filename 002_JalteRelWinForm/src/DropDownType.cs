@@ -1,0 +1,27 @@
+using System;
+
+namespace JalteRel.WinForm
+{
+	/// <summary>
+	/// How text in a drop-down is treated: free text or numeric.
+	/// </summary>
+	public enum TextType
+	{
+		String,
+		Number
+	}
+
+	public enum ShowTextType
+	{
+		All,
+		Code,
+		Name
+	}
+
+	public enum DropDownType
+	{
+		DropText,
+		DropDown,
+		DropDownList
+	}
+}

@@ -1,0 +1,112 @@
+using System;
+
+namespace JalteRel.Excel2003.ExcelOperation
+{
+	/// <summary>
+	/// StyleCollection 的摘要说明。
+	/// </summary>
+	public class StyleCollection:IDisposable
+	{
+		/// <summary>
+		/// 样式集合对象属性
+		/// </summary>
+		private Microsoft.Office.Interop.Excel.Workbook _ParentCollection;
+		/// <summary>
+		/// 构造函数
+		/// </summary>
+		public StyleCollection(Microsoft.Office.Interop.Excel.Workbook ExcelObj)
+		{
+			// Despite its name, _ParentCollection holds the workbook. Every access goes through
+			// its Styles collection.
+			Init(ExcelObj);
+		}
+		
+		private void Init(Microsoft.Office.Interop.Excel.Workbook ExcelObj)
+		{
+			this._ParentCollection=ExcelObj;
+		}
+
+		/// <summary>
+		/// 取得某个指定的样式的属性
+		/// </summary>
+		public Style this [int index]   
+		{   
+			get   
+			{   
+				// The index goes straight to COM without adjustment. The returned Style has no
+				// parent set.
+				return new Style(this._ParentCollection.Styles[index]as  Microsoft.Office.Interop.Excel.Style);
+			}   
+		}   
+
+		public Style this [string name]   
+		{   
+			get   
+			{
+				return new Style(this._ParentCollection.Styles[name] as Microsoft.Office.Interop.Excel.Style);
+			}   
+		}   
+
+		/// <summary>
+		/// 创建新样式  
+		/// </summary> 
+		public Style  Add(string Name)
+		{
+
+			// Adding a name that already exists fails in COM.
+			return new Style(this._ParentCollection.Styles.Add(Name,System.Type.Missing));
+
+		}
+
+		/// <summary>
+		/// 删除当前样式
+		/// </summary>
+		public void Delete(string Name)
+		{
+			// Looking up a missing name throws in COM before the null check is reached.
+			Microsoft.Office.Interop.Excel.Style TempStyle=(this._ParentCollection.Styles[Name] as Microsoft.Office.Interop.Excel.Style);
+			if(TempStyle!=null)
+				TempStyle.Delete();
+		}
+
+		/// <summary>
+		/// 删除当前样式
+		/// </summary>
+		public void Delete(int Index)
+		{
+			(this._ParentCollection.Styles[Index] as Microsoft.Office.Interop.Excel.Style).Delete();
+		}
+
+		/// <summary>
+		/// 样式集合中的样式个数
+		/// </summary>
+		public int Count
+		{
+			get
+			{
+				return _ParentCollection.Styles.Count;
+			}
+		}
+
+		/// <summary>
+		/// 该对象的COM对象
+		/// </summary>
+		public Microsoft.Office.Interop.Excel.Workbook ComObject
+		{
+			get
+			{
+				return _ParentCollection;
+			}
+			set
+			{
+				Init(value);
+			}
+		}
+		public void Dispose()
+		{
+			// The workbook is not released here, because Workbook owns it.
+			this._ParentCollection=null;
+			GC.Collect();
+		}
+	}
+}

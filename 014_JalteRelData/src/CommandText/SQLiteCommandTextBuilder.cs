@@ -1,0 +1,74 @@
+using System;
+
+namespace JalteRel.Data.CommandText
+{
+    /// <summary>
+    /// SQLite 資料庫的 SQL 查詢敘述產生器。
+    /// </summary>
+    public class SQLiteCommandTextBuilder : CommandTextBuilder
+    {
+        /// <summary>
+        /// 指令分割字串。
+        /// </summary>
+        public override string SplitString
+        {
+            get
+            {
+                return Environment.NewLine;
+            }
+        }
+        /// <summary>
+        /// 取得字串值。
+        /// </summary>
+        /// <param name="value">值。</param>
+        /// <returns></returns>
+        private string GetStringValue(string value)
+        {
+            return value.Replace("'", "''");
+        }
+        /// <summary>
+        /// 取得欄位名稱。
+        /// </summary>
+        /// <param name="fieldName">欄位名稱。</param>
+        /// <returns></returns>
+        public override string FieldNameExpression(string fieldName)
+        {
+            return "[" + fieldName.Replace("]", "]]") + "]";
+        }
+        /// <summary>
+        /// 取得欄位值。
+        /// </summary>
+        /// <param name="value">欄位值。</param>
+        /// <returns></returns>
+        public override string FieldValueExpression(object value)
+        {
+            if (value == DBNull.Value)
+            {
+                return "NULL";
+            }
+            else if (value.GetType() == typeof(DateTime))
+            {
+                if (((DateTime)value).Hour == 0 && ((DateTime)value).Minute == 0 && ((DateTime)value).Second == 0)
+                {
+                    return "'" + ((DateTime)value).ToString("yyyy-MM-dd") + "'";
+                }
+                else
+                {
+                    return "'" + ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss") + "'";
+                }
+            }
+            else if (value.GetType() == typeof(string) || value.GetType() == typeof(char))
+            {
+                return "'" + GetStringValue(Convert.ToString(value)) + "'";
+            }
+            else if (value.GetType() == typeof(bool))
+            {
+                return (bool)value ? "1" : "0";
+            }
+            else
+            {
+                return GetStringValue(Convert.ToString(value));
+            }
+        }
+    }
+}

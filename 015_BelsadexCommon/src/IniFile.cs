@@ -1,0 +1,71 @@
+namespace Belsadex.Common
+{
+    using System;
+    using System.Runtime.InteropServices;
+    using System.Text;
+
+    public class IniFile
+    {
+        [DllImport("kernel32.dll", CharSet = CharSet.Auto)]
+        private static extern uint GetPrivateProfileSection(string string_0, IntPtr intptr_0, uint uint_0, string string_1);
+
+        [DllImport("kernel32", EntryPoint = "GetPrivateProfileString")]
+        private static extern int GetPrivateProfileString(string string_0, string string_1, string string_2, StringBuilder stringBuilder_0, int int_0, string string_3);
+
+        [DllImport("kernel32.dll", CharSet = CharSet.Auto)]
+        private static extern bool WritePrivateProfileSection(string string_0, string string_1, string string_2);
+
+        [DllImport("kernel32", EntryPoint = "WritePrivateProfileString")]
+        private static extern long WritePrivateProfileString(string string_0, string string_1, string string_2, string string_3);
+
+
+        public string[] IniGetAllItems(string iniFile, string section)
+        {
+            string[] strArray = new string[0];
+            // Allocates 0xfffe bytes, which is 0x7fff UTF-16 chars. That matches the char count
+            // passed to the API.
+            IntPtr pToBeFreed = Marshal.AllocCoTaskMem(0xfffe);
+            uint num = GetPrivateProfileSection(section, pToBeFreed, 0x7fff, iniFile);
+            // Parses only when something was read and the result was not truncated. A return of
+            // buffer size minus 2 signals truncation, and then an empty array is returned.
+            if (((num != 0x7ffd) || (num == 0)) && ((num != 0) == true))
+            {
+                // A single '\0' separator. Entries come back "key=value" and are each
+                // null-terminated.
+                char[] separator = new char[1];
+                strArray = Marshal.PtrToStringAuto(pToBeFreed, (int) num).Split(separator, StringSplitOptions.RemoveEmptyEntries);
+            }
+            Marshal.FreeCoTaskMem(pToBeFreed);
+            return strArray;
+        }
+
+        public string IniReadValue(string section, string key, string path)
+        {
+            // Values longer than 1023 chars are truncated. A missing key gives "".
+            StringBuilder builder = new StringBuilder(0x400);
+            GetPrivateProfileString(section, key, "", builder, 0x400, path);
+            return builder.ToString();
+        }
+
+        /// <summary>
+        /// Replaces the whole section. Items must be "key=value" pairs separated by '\0'.
+        /// </summary>
+        public bool IniWriteItems(string iniFile, string section, string items)
+        {
+            if (string.IsNullOrEmpty(section))
+            {
+                throw new ArgumentException("指定的节点名称", "section");
+            }
+            if (string.IsNullOrEmpty(items))
+            {
+                throw new ArgumentException("指定的键值对", "items");
+            }
+            return WritePrivateProfileSection(section, items, iniFile);
+        }
+
+        public void IniWriteValue(string section, string key, string iValue, string path)
+        {
+            WritePrivateProfileString(section, key, iValue, path);
+        }
+    }
+}
