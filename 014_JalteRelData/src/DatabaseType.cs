@@ -6,6 +6,10 @@ namespace JalteRel.Data
     public enum DatabaseType
     {
         /// <summary>
+        /// 未指定数据库类型。
+        /// </summary>
+        None = 0,
+        /// <summary>
         /// Microsoft SQL Server 2000 数据库。
         /// </summary>
         SQLServer2000 = 1,
