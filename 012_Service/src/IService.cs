@@ -1,3 +1,7 @@
+namespace Belsadex.Service;
+
+// Operations whose messages carry a Stream body or headers use DataContractFormat: Mono's
+// XmlSerializer formatter neither writes a Stream body nor reads message headers.
 [System.ServiceModel.ServiceContractAttribute(ConfigurationName="IService")]
 [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "3.0.0.0")]
 public interface IService {
@@ -283,11 +287,11 @@ public interface IService {
     GetTssb_sc_cdResponse GetTssb_sc_cd(GetTssb_sc_cdRequest request);
     
     [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/DownloadYdFile", ReplyAction="http://tempuri.org/IService/DownloadYdFileResponse")]
-    [System.ServiceModel.XmlSerializerFormatAttribute()]
+    [System.ServiceModel.DataContractFormatAttribute()]
     DownloadYdFileResponse DownloadYdFile(DownloadYdFileRequest request);
     
     [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/DownloadFkxxFile", ReplyAction="http://tempuri.org/IService/DownloadFkxxFileResponse")]
-    [System.ServiceModel.XmlSerializerFormatAttribute()]
+    [System.ServiceModel.DataContractFormatAttribute()]
     DownloadFkxxFileResponse DownloadFkxxFile(DownloadFkxxFileRequest request);
     
     [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/DelFkxxFile", ReplyAction="http://tempuri.org/IService/DelFkxxFileResponse")]
@@ -295,11 +299,11 @@ public interface IService {
     DelFkxxFileResponse DelFkxxFile(DelFkxxFileRequest request);
     
     [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/UploadDocumentFile", ReplyAction="http://tempuri.org/IService/UploadDocumentFileResponse")]
-    [System.ServiceModel.XmlSerializerFormatAttribute()]
+    [System.ServiceModel.DataContractFormatAttribute()]
     UploadDocumentFileResponse UploadDocumentFile(FileUploadMessage request);
     
     [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/DownloadDocumentFile", ReplyAction="http://tempuri.org/IService/DownloadDocumentFileResponse")]
-    [System.ServiceModel.XmlSerializerFormatAttribute()]
+    [System.ServiceModel.DataContractFormatAttribute()]
     DownloadDocumentFileResponse DownloadDocumentFile(DownloadDocumentFileRequest request);
     
     [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/ExecuteCommand", ReplyAction="http://tempuri.org/IService/ExecuteCommandResponse")]
@@ -519,15 +523,15 @@ public interface IService {
     GetAllCloudDocumentResponse GetAllCloudDocument(GetAllCloudDocumentRequest request);
     
     [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/UploadCloudDocument", ReplyAction="http://tempuri.org/IService/UploadCloudDocumentResponse")]
-    [System.ServiceModel.XmlSerializerFormatAttribute()]
+    [System.ServiceModel.DataContractFormatAttribute()]
     UploadCloudDocumentResponse UploadCloudDocument(CloudDocumentMessage request);
     
     [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/DelCloudDocument", ReplyAction="http://tempuri.org/IService/DelCloudDocumentResponse")]
-    [System.ServiceModel.XmlSerializerFormatAttribute()]
+    [System.ServiceModel.DataContractFormatAttribute()]
     DelCloudDocumentResponse DelCloudDocument(CloudDocumentMessage request);
     
     [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/DownloadCloudDocument", ReplyAction="http://tempuri.org/IService/DownloadCloudDocumentResponse")]
-    [System.ServiceModel.XmlSerializerFormatAttribute()]
+    [System.ServiceModel.DataContractFormatAttribute()]
     CloudDocumentMessage DownloadCloudDocument(CloudDocumentMessage request);
     
     [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/SaveAisinoAccessToken", ReplyAction="http://tempuri.org/IService/SaveAisinoAccessTokenResponse")]
@@ -543,31 +547,31 @@ public interface IService {
     GetWebTssbAssemblyVersionResponse GetWebTssbAssemblyVersion(GetWebTssbAssemblyVersionRequest request);
     
     [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/UploadFile", ReplyAction="http://tempuri.org/IService/UploadFileResponse")]
-    [System.ServiceModel.XmlSerializerFormatAttribute()]
+    [System.ServiceModel.DataContractFormatAttribute()]
     UploadFileResponse UploadFile(FileUploadMessage request);
     
     [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/DownloadFile", ReplyAction="http://tempuri.org/IService/DownloadFileResponse")]
-    [System.ServiceModel.XmlSerializerFormatAttribute()]
+    [System.ServiceModel.DataContractFormatAttribute()]
     DownloadFileResponse DownloadFile(DownloadFileRequest request);
     
     [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/UploadCAFile", ReplyAction="http://tempuri.org/IService/UploadCAFileResponse")]
-    [System.ServiceModel.XmlSerializerFormatAttribute()]
+    [System.ServiceModel.DataContractFormatAttribute()]
     UploadCAFileResponse UploadCAFile(FileUploadMessage request);
     
     [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/DownloadCAFile", ReplyAction="http://tempuri.org/IService/DownloadCAFileResponse")]
-    [System.ServiceModel.XmlSerializerFormatAttribute()]
+    [System.ServiceModel.DataContractFormatAttribute()]
     DownloadCAFileResponse DownloadCAFile(DownloadCAFileRequest request);
     
     [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/UploadYsbFile", ReplyAction="http://tempuri.org/IService/UploadYsbFileResponse")]
-    [System.ServiceModel.XmlSerializerFormatAttribute()]
+    [System.ServiceModel.DataContractFormatAttribute()]
     UploadYsbFileResponse UploadYsbFile(FileUploadMessage request);
     
     [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/UploadYdFile", ReplyAction="http://tempuri.org/IService/UploadYdFileResponse")]
-    [System.ServiceModel.XmlSerializerFormatAttribute()]
+    [System.ServiceModel.DataContractFormatAttribute()]
     UploadYdFileResponse UploadYdFile(FileUploadMessage request);
     
     [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/DownloadYsbFile", ReplyAction="http://tempuri.org/IService/DownloadYsbFileResponse")]
-    [System.ServiceModel.XmlSerializerFormatAttribute()]
+    [System.ServiceModel.DataContractFormatAttribute()]
     DownloadYsbFileResponse DownloadYsbFile(DownloadYsbFileRequest request);
     
     [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/GetAllBgdTz", ReplyAction="http://tempuri.org/IService/GetAllBgdTzResponse")]
@@ -751,7 +755,7 @@ public interface IService {
     DelDzbaFlagResponse DelDzbaFlag(DelDzbaFlagRequest request);
     
     [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/MakeReport", ReplyAction="http://tempuri.org/IService/MakeReportResponse")]
-    [System.ServiceModel.XmlSerializerFormatAttribute()]
+    [System.ServiceModel.DataContractFormatAttribute()]
     MakeReportResponse MakeReport(MakeReportRequest request);
     
     [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/GetAllCustomReport", ReplyAction="http://tempuri.org/IService/GetAllCustomReportResponse")]
@@ -1001,4 +1005,36 @@ public interface IService {
     [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/GetAllSwjg", ReplyAction="http://tempuri.org/IService/GetAllSwjgResponse")]
     [System.ServiceModel.XmlSerializerFormatAttribute()]
     GetAllSwjgResponse GetAllSwjg(GetAllSwjgRequest request);
+    
+    [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/GetTssbCookieHeader", ReplyAction="http://tempuri.org/IService/GetTssbCookieHeaderResponse")]
+    [System.ServiceModel.XmlSerializerFormatAttribute()]
+    GetTssbCookieHeaderResponse GetTssbCookieHeader(GetTssbCookieHeaderRequest request);
+    
+    [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/SaveTssbCookieHeader", ReplyAction="http://tempuri.org/IService/SaveTssbCookieHeaderResponse")]
+    [System.ServiceModel.XmlSerializerFormatAttribute()]
+    SaveTssbCookieHeaderResponse SaveTssbCookieHeader(SaveTssbCookieHeaderRequest request);
+    
+    [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/DelCksh", ReplyAction="http://tempuri.org/IService/DelCkshResponse")]
+    [System.ServiceModel.XmlSerializerFormatAttribute()]
+    DelCkshResponse DelCksh(DelCkshRequest request);
+    
+    [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/GetAllCksh", ReplyAction="http://tempuri.org/IService/GetAllCkshResponse")]
+    [System.ServiceModel.XmlSerializerFormatAttribute()]
+    GetAllCkshResponse GetAllCksh(GetAllCkshRequest request);
+    
+    [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/SaveCksh", ReplyAction="http://tempuri.org/IService/SaveCkshResponse")]
+    [System.ServiceModel.XmlSerializerFormatAttribute()]
+    SaveCkshResponse SaveCksh(SaveCkshRequest request);
+    
+    [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/GetCkfp_Cksh_sc_cd", ReplyAction="http://tempuri.org/IService/GetCkfp_Cksh_sc_cdResponse")]
+    [System.ServiceModel.XmlSerializerFormatAttribute()]
+    GetCkfp_Cksh_sc_cdResponse GetCkfp_Cksh_sc_cd(GetCkfp_Cksh_sc_cdRequest request);
+    
+    [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/GetAllSwCmcode", ReplyAction="http://tempuri.org/IService/GetAllSwCmcodeResponse")]
+    [System.ServiceModel.XmlSerializerFormatAttribute()]
+    GetAllSwCmcodeResponse GetAllSwCmcode(GetAllSwCmcodeRequest request);
+    
+    [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/GetServerDateTime", ReplyAction="http://tempuri.org/IService/GetServerDateTimeResponse")]
+    [System.ServiceModel.XmlSerializerFormatAttribute()]
+    System.DateTime GetServerDateTime();
 }

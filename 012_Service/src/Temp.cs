@@ -1,3 +1,5 @@
+namespace Belsadex.Service;
+
 [System.CodeDom.Compiler.GeneratedCode("System.ServiceModel", "3.0.0.0")]
 [System.ServiceModel.MessageContract(WrapperName = "GetZyfpDataResponse", WrapperNamespace = "http://tempuri.org/", IsWrapped = true)]
 [System.Diagnostics.DebuggerStepThrough]

@@ -3137,6 +3137,99 @@ namespace Belsadex.Service {
             Belsadex.Service.GetAllSwjgResponse retVal = ((Belsadex.Service.IService)(this)).GetAllSwjg(inValue);
             return retVal.GetAllSwjgResult;
         }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        Belsadex.Service.GetTssbCookieHeaderResponse Belsadex.Service.IService.GetTssbCookieHeader(Belsadex.Service.GetTssbCookieHeaderRequest request) {
+            return base.Channel.GetTssbCookieHeader(request);
+        }
+        
+        public string GetTssbCookieHeader(string cpcode, Belsadex.Tssb.TssbCookieType tssbCookieType) {
+            Belsadex.Service.GetTssbCookieHeaderRequest inValue = new Belsadex.Service.GetTssbCookieHeaderRequest();
+            inValue.cpcode = cpcode;
+            inValue.tssbCookieType = tssbCookieType;
+            Belsadex.Service.GetTssbCookieHeaderResponse retVal = ((Belsadex.Service.IService)(this)).GetTssbCookieHeader(inValue);
+            return retVal.GetTssbCookieHeaderResult;
+        }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        Belsadex.Service.SaveTssbCookieHeaderResponse Belsadex.Service.IService.SaveTssbCookieHeader(Belsadex.Service.SaveTssbCookieHeaderRequest request) {
+            return base.Channel.SaveTssbCookieHeader(request);
+        }
+        
+        public void SaveTssbCookieHeader(string cpcode, string cookieHeader, Belsadex.Tssb.TssbCookieType tssbCookieType) {
+            Belsadex.Service.SaveTssbCookieHeaderRequest inValue = new Belsadex.Service.SaveTssbCookieHeaderRequest();
+            inValue.cpcode = cpcode;
+            inValue.cookieHeader = cookieHeader;
+            inValue.tssbCookieType = tssbCookieType;
+            Belsadex.Service.SaveTssbCookieHeaderResponse retVal = ((Belsadex.Service.IService)(this)).SaveTssbCookieHeader(inValue);
+        }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        Belsadex.Service.DelCkshResponse Belsadex.Service.IService.DelCksh(Belsadex.Service.DelCkshRequest request) {
+            return base.Channel.DelCksh(request);
+        }
+        
+        public void DelCksh(string cpcode, string sb_no, string busicode) {
+            Belsadex.Service.DelCkshRequest inValue = new Belsadex.Service.DelCkshRequest();
+            inValue.cpcode = cpcode;
+            inValue.sb_no = sb_no;
+            inValue.busicode = busicode;
+            Belsadex.Service.DelCkshResponse retVal = ((Belsadex.Service.IService)(this)).DelCksh(inValue);
+        }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        Belsadex.Service.GetAllCkshResponse Belsadex.Service.IService.GetAllCksh(Belsadex.Service.GetAllCkshRequest request) {
+            return base.Channel.GetAllCksh(request);
+        }
+        
+        public System.Data.DataTable GetAllCksh(string nsrsbh, string FilterSql) {
+            Belsadex.Service.GetAllCkshRequest inValue = new Belsadex.Service.GetAllCkshRequest();
+            inValue.nsrsbh = nsrsbh;
+            inValue.FilterSql = FilterSql;
+            Belsadex.Service.GetAllCkshResponse retVal = ((Belsadex.Service.IService)(this)).GetAllCksh(inValue);
+            return retVal.GetAllCkshResult;
+        }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        Belsadex.Service.SaveCkshResponse Belsadex.Service.IService.SaveCksh(Belsadex.Service.SaveCkshRequest request) {
+            return base.Channel.SaveCksh(request);
+        }
+        
+        public void SaveCksh(System.Data.DataTable table) {
+            Belsadex.Service.SaveCkshRequest inValue = new Belsadex.Service.SaveCkshRequest();
+            inValue.table = table;
+            Belsadex.Service.SaveCkshResponse retVal = ((Belsadex.Service.IService)(this)).SaveCksh(inValue);
+        }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        Belsadex.Service.GetCkfp_Cksh_sc_cdResponse Belsadex.Service.IService.GetCkfp_Cksh_sc_cd(Belsadex.Service.GetCkfp_Cksh_sc_cdRequest request) {
+            return base.Channel.GetCkfp_Cksh_sc_cd(request);
+        }
+        
+        public System.Data.DataTable GetCkfp_Cksh_sc_cd(string cpcode, string ckfp_ID) {
+            Belsadex.Service.GetCkfp_Cksh_sc_cdRequest inValue = new Belsadex.Service.GetCkfp_Cksh_sc_cdRequest();
+            inValue.cpcode = cpcode;
+            inValue.ckfp_ID = ckfp_ID;
+            Belsadex.Service.GetCkfp_Cksh_sc_cdResponse retVal = ((Belsadex.Service.IService)(this)).GetCkfp_Cksh_sc_cd(inValue);
+            return retVal.GetCkfp_Cksh_sc_cdResult;
+        }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        Belsadex.Service.GetAllSwCmcodeResponse Belsadex.Service.IService.GetAllSwCmcode(Belsadex.Service.GetAllSwCmcodeRequest request) {
+            return base.Channel.GetAllSwCmcode(request);
+        }
+        
+        public System.Data.DataTable GetAllSwCmcode(string cpcode, string filterSql) {
+            Belsadex.Service.GetAllSwCmcodeRequest inValue = new Belsadex.Service.GetAllSwCmcodeRequest();
+            inValue.cpcode = cpcode;
+            inValue.filterSql = filterSql;
+            Belsadex.Service.GetAllSwCmcodeResponse retVal = ((Belsadex.Service.IService)(this)).GetAllSwCmcode(inValue);
+            return retVal.GetAllSwCmcodeResult;
+        }
+        
+        public System.DateTime GetServerDateTime() {
+            return base.Channel.GetServerDateTime();
+        }
     }
 }
 #pragma warning restore 1591

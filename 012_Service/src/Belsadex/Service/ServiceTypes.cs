@@ -1,0 +1,60 @@
+// Data types and enums of the service that no file defines; written from their callers in every part
+// (members are the names those callers use), in the form of BelsadexService.cs.
+namespace Belsadex.Service {
+    using System.Xml.Serialization;
+    
+    [System.SerializableAttribute()]
+    [XmlType(Namespace="http://schemas.datacontract.org/2004/07/BELSADEXService")]
+    public class LoginResult {
+        [XmlElement(Order=0)]
+        public System.DateTime EndDate { get; set; }
+        [XmlElement(IsNullable=true, Order=1)]
+        public string ErrorMessage { get; set; }
+        [XmlElement(IsNullable=true, Order=2)]
+        public string RegCode { get; set; }
+        [XmlElement(IsNullable=true, Order=3)]
+        public string RegName { get; set; }
+        [XmlElement(Order=4)]
+        public System.DateTime ServerDate { get; set; }
+        [XmlElement(Order=5)]
+        public int UserID { get; set; }
+        [XmlElement(IsNullable=true, Order=6)]
+        public string Version { get; set; }
+        [XmlElement(Order=7)]
+        public VersionType VersionType { get; set; }
+    }
+    
+    [System.SerializableAttribute()]
+    [XmlType(Namespace="http://schemas.datacontract.org/2004/07/BELSADEXService")]
+    public class RegisterUser {
+    }
+    
+    [System.SerializableAttribute()]
+    [XmlType(Namespace="http://schemas.datacontract.org/2004/07/BELSADEXService")]
+    public enum VersionType {
+        Standard, Professional, Agent, AgentCloud, End, Department, ErpFinance, Provincial, JsStandard, Qualanor,
+        Lite, LiteEngineering, Engineering, World, Ym, CENTER, CENTER_3d, BASE_VERSION, HB_VERSION, YDF_VERSION,
+        FP, WX, FZ, Free, Automatic, Intelligent, GSI, TSSB_CY, Cfg, Wm, QTQY, ETQY, RNY_BG, RNY_ALL,
+        Normal, Premium, Norvitec, Warmhouse, TaxFree, OverseaDeclaration, BlzznwVersion, DeclarationTaxVersion, InvoiceVersion,
+        专业版, 专用版, 企业版, 集团版, 服务版, 私有云, 加密狗版, 加贸手册, 备案_单分仓, 报关企业, 报关公司, 货代,
+        版2, 版3, 版6, 地税, 金三, 重卡电子发票_lite, 重卡电子发票_zukeyun, 跨境电子发票_lite, 跨境电子发票_zukeyun,
+    }
+    
+    [System.SerializableAttribute()]
+    [XmlType(Namespace="http://schemas.datacontract.org/2004/07/BELSADEXService")]
+    public enum QylxEnum {
+        None, SCQY, WMQY, XGMQY, NONE, none, UNDEFINED, Unknow, unknown, AGENT, BGQT, JISUDS, JMQY, QYJPB, YBNSR,
+        Cfwmcd, Local, Tssb, MasterCop, TradeCop, Mzmt, Sqkj, Wmqy, production, trade, sc,
+        未知, 基础版, 生产企业, 外贸企业, 小规模企业, 二代, 网贸, 一般, 小型, 一般企业, 一般增值税企业, 代理记账企业,
+        企业, 企业所得税, 出口企业, 申报企业, 生产请退税, 综合市场商户, 自理出口,
+    }
+    
+    [System.SerializableAttribute()]
+    [XmlType(Namespace="http://schemas.datacontract.org/2004/07/BELSADEXService")]
+    public enum CloudDocumentType {
+        Bgd, BgdPdf, BgdData, BgdHwsbPdf, HwsbBgd, HwsbBgdData, HwdzBgdTxt, HorizontalVisionBgdPdf, BgConsignContract,
+        OnlineConsignContractPdf, Notice, NoticeBgd, NoticePdf, PDF, TXT, WinXml,
+        报关单, 报关横版, 放行通知单, 委托报关协议, 装卸确认, 报关单申报XML, 报关单申报PDF, 报关单申报横版XML, 报关单申报横版PDF,
+        放行通知单申请, 电子发票,
+    }
+}
