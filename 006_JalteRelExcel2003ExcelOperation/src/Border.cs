@@ -151,7 +151,7 @@ namespace JalteRel.Excel2003.ExcelOperation
 		{
 			//此处只能释放_BorderCOM，如果释放了_BordersCOM和它也将释放的，
 			//因此再次释放就发生错误。
-			if(_BorderCOM!=null) System.Runtime.InteropServices.Marshal.ReleaseComObject(_BorderCOM);
+			if(_BorderCOM!=null && System.Runtime.InteropServices.Marshal.IsComObject(_BorderCOM)) System.Runtime.InteropServices.Marshal.ReleaseComObject(_BorderCOM);
 			GC.Collect();
 		}
 

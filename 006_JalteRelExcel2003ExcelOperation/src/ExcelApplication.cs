@@ -101,10 +101,10 @@ namespace JalteRel.Excel2003.ExcelOperation
             set { Init(value); }
         }
 
-        public Excel.XlWindowState WindowState
+        public XlWindowState WindowState
         {
-            get { return _ApplicationCOM.WindowState; }
-            set { _ApplicationCOM.WindowState = value; }
+            get { return (XlWindowState)_ApplicationCOM.WindowState; }
+            set { _ApplicationCOM.WindowState = (Excel.XlWindowState)value; }
         }
 
         public void SetFocus()
@@ -115,7 +115,7 @@ namespace JalteRel.Excel2003.ExcelOperation
 
         public void Dispose()
         {
-            if (_ApplicationCOM != null)
+            if (_ApplicationCOM != null && Marshal.IsComObject(_ApplicationCOM))
             {
                 Marshal.ReleaseComObject(_ApplicationCOM);
             }

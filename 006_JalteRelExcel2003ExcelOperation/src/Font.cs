@@ -134,7 +134,7 @@ namespace JalteRel.Excel2003.ExcelOperation
 
         public void Dispose()
         {
-            if (_FontCOM != null)
+            if (_FontCOM != null && Marshal.IsComObject(_FontCOM))
             {
                 Marshal.ReleaseComObject(_FontCOM);
             }

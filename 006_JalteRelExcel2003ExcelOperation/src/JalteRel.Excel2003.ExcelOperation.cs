@@ -49,6 +49,32 @@ namespace JalteRel.Excel2003.ExcelOperation
 			}
 		}
 
+		/// <summary>
+		/// 返回集合里指定的框线（左、右、上、下边框）对象。
+		/// </summary>
+		public Border this[XlBordersIndex Index]
+		{
+			get
+			{
+				return this[(int)Index];
+			}
+		}
+
+		/// <summary>
+		/// 复制另一边框集合的左、上、下、右边框的粗细、颜色和线型。
+		/// </summary>
+		/// <param name="Borders">样式来源的边框集合。</param>
+		public void ParseStyle(BorderCollection Borders)
+		{
+			// The line style goes last, so an edge without a line in Borders ends without one here.
+			foreach(XlBordersIndex Index in new XlBordersIndex[]{XlBordersIndex.xlEdgeLeft,XlBordersIndex.xlEdgeTop,XlBordersIndex.xlEdgeBottom,XlBordersIndex.xlEdgeRight})
+			{
+				this[Index].Weight=Borders[Index].Weight;
+				this[Index].Color=Borders[Index].Color;
+				this[Index].LineStyle=Borders[Index].LineStyle;
+			}
+		}
+
 
 		/// <summary>
 		/// 应用程序的父对象
@@ -114,7 +140,7 @@ namespace JalteRel.Excel2003.ExcelOperation
 		{
 			// The release happens even if Border wrappers taken from this collection are still in
 			// use.
-			if(this._BordersCOM!=null) System.Runtime.InteropServices.Marshal.ReleaseComObject(this._BordersCOM);
+			if(this._BordersCOM!=null && System.Runtime.InteropServices.Marshal.IsComObject(this._BordersCOM)) System.Runtime.InteropServices.Marshal.ReleaseComObject(this._BordersCOM);
 			GC.Collect();
 		}
 	}

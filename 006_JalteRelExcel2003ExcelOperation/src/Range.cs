@@ -157,9 +157,10 @@ namespace JalteRel.Excel2003.ExcelOperation
             get { return (Excel.XlOrientation)_RangeCOM.Orientation; }
         }
 
-        public Excel.XlHAlign HorizontalAlignment
+        public XlHAlign HorizontalAlignment
         {
-            get { return (Excel.XlHAlign)_RangeCOM.HorizontalAlignment; }
+            get { return (XlHAlign)_RangeCOM.HorizontalAlignment; }
+            set { _RangeCOM.HorizontalAlignment = value; }
         }
 
 
@@ -436,6 +437,15 @@ namespace JalteRel.Excel2003.ExcelOperation
         }
 
         /// <summary>
+        /// 插入与范围同样大小的单元格
+        /// </summary>
+        /// <param name="Shift">原有单元格的移动方向</param>
+        public void Insert(XlInsertShiftDirection Shift)
+        {
+            _RangeCOM.Insert(Shift, Type.Missing);
+        }
+
+        /// <summary>
         /// 释放对象的占有的资源
         /// </summary>
         public void Dispose()
@@ -444,7 +454,7 @@ namespace JalteRel.Excel2003.ExcelOperation
             _Columns = null;
             _Cells = null;
             _Borders = null;
-            if (_RangeCOM != null)
+            if (_RangeCOM != null && Marshal.IsComObject(_RangeCOM))
             {
                 Marshal.ReleaseComObject(_RangeCOM);
             }

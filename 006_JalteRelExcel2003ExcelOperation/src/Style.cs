@@ -162,7 +162,7 @@ namespace JalteRel.Excel2003.ExcelOperation
             _ParentCollection = null;
             _Font = null;
             _Borders = null;
-            if (_StyleCOM != null)
+            if (_StyleCOM != null && Marshal.IsComObject(_StyleCOM))
             {
                 Marshal.ReleaseComObject(_StyleCOM);
             }

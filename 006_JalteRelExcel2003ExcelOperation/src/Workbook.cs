@@ -73,11 +73,11 @@ namespace JalteRel.Excel2003.ExcelOperation
             get { return _Worksheets; }
         }
 
-        public void SaveAs(string FileName, Excel.XlSaveAsAccessMode AccessMode)
+        public void SaveAs(string FileName, XlSaveAsAccessMode AccessMode)
         {
             // Passes xlLocalSessionChanges, so on a save conflict the changes from this session
             // win.
-            _WorkbookCOM.SaveAs(FileName, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, AccessMode, Excel.XlSaveConflictResolution.xlLocalSessionChanges, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
+            _WorkbookCOM.SaveAs(FileName, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, (Excel.XlSaveAsAccessMode)AccessMode, Excel.XlSaveConflictResolution.xlLocalSessionChanges, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
         }
 
         public void Close()
@@ -102,7 +102,7 @@ namespace JalteRel.Excel2003.ExcelOperation
             _ParentCollection = null;
             _Worksheets = null;
             _Styles = null;
-            if (_WorkbookCOM != null)
+            if (_WorkbookCOM != null && Marshal.IsComObject(_WorkbookCOM))
             {
                 // Only this wrapper's reference is released; the worksheet and style wrappers hold
                 // their own.

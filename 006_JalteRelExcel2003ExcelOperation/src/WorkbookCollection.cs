@@ -126,7 +126,7 @@ namespace JalteRel.Excel2003.ExcelOperation
         public void Dispose()
         {
             _ArrayList = null;
-            if (_WorkbooksCOM != null)
+            if (_WorkbooksCOM != null && Marshal.IsComObject(_WorkbooksCOM))
             {
                 Marshal.ReleaseComObject(_WorkbooksCOM);
             }

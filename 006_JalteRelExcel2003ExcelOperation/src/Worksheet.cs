@@ -132,7 +132,7 @@ namespace JalteRel.Excel2003.ExcelOperation
             _Columns = null;
             _Cells = null;
             _ParentCollection = null;
-            if (_WorksheetCOM != null)
+            if (_WorksheetCOM != null && Marshal.IsComObject(_WorksheetCOM))
             {
                 // Releasing this reference leaves the cached Range wrappers holding their own
                 // references to the same sheet's objects.

@@ -172,7 +172,7 @@ namespace JalteRel.Excel2003.ExcelOperation
         public void Dispose()
         {
             _ArrayList = null;
-            if (_WorksheetsCOM != null)
+            if (_WorksheetsCOM != null && Marshal.IsComObject(_WorksheetsCOM))
             {
                 Marshal.ReleaseComObject(_WorksheetsCOM);
             }

@@ -178,6 +178,30 @@ namespace JalteRel.Excel2003.ExcelExport
 
         private void WriteData(DataTable dt)
         {
+            DetailStyle = HeaderStyle;
+            ExcelObj.DisplayAlerts = true;
+            book.Worksheets.DeleteAll();
+            sheet = book.Worksheets[0];
+            if (dt.TableName != "") sheet.Name = dt.TableName;
+            sheet.Cells[0, 0, 0, dt.Columns.Count - 1].Style = HeaderStyle;
+            sheet.Cells[1, 0, dt.Rows.Count, dt.Columns.Count - 1].Style = DetailStyle;
+
+            string[,] HeaderText = new string[1, dt.Columns.Count];
+            for (int ColumnIndex = 0; ColumnIndex < dt.Columns.Count; ColumnIndex++)
+            {
+                HeaderText[0, ColumnIndex] = dt.Columns[ColumnIndex].Caption;
+            }
+            sheet.Cells[0, 0, 0, dt.Columns.Count - 1].Value = HeaderText;
+
+            string[,] DetailText = new string[dt.Rows.Count, dt.Columns.Count];
+            for (int RowIndex = 0; RowIndex < dt.Rows.Count; RowIndex++)
+            {
+                for (int ColumnIndex = 0; ColumnIndex < dt.Columns.Count; ColumnIndex++)
+                {
+                    DetailText[RowIndex, ColumnIndex] = Convert.ToString(dt.Rows[RowIndex][ColumnIndex]);
+                }
+            }
+            sheet.Cells[1, 0, dt.Rows.Count, dt.Columns.Count - 1].Value = DetailText;
         }
 
         private void WriteData(DataSet ds)
@@ -198,6 +222,8 @@ namespace JalteRel.Excel2003.ExcelExport
 
         public void ExportFile(DataTable dt, string FileName)
         {
+            WriteData(dt);
+            SaveFile(FileName);
         }
 
         public void ExportFile(DataSet ds, string FileName)

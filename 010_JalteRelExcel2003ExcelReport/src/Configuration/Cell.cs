@@ -107,6 +107,19 @@ namespace JalteRel.Excel2003.ExcelReport.Configuration
             }
         }
 
+        private DataType dataType = DataType.String;
+        public DataType DataType
+        {
+            get
+            {
+                return dataType;
+            }
+            set
+            {
+                dataType = value;
+            }
+        }
+
         private string dataField;
         /// <summary>
         /// 数据字段来源

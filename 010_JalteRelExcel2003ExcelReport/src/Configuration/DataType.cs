@@ -13,6 +13,7 @@ namespace JalteRel.Excel2003.ExcelReport.Configuration
 		String,//字符型
 		Number,//数值型
 		Date,//日期型
-		DateTime//日期时间型
+		DateTime,//日期时间型
+		Text = String//文本型，即字符型
 	}
 }
