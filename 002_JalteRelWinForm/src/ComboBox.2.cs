@@ -587,8 +587,8 @@ namespace JalteRel.WinForm
         #region 绑定ItemsCollection相关函数：
         /// <summary>
         /// An index of -1 means the whole collection was cleared. Removing the selected item also
-        /// resets both indexes. The popup list line is removed only in that case, or cleared
-        /// entirely when the index is -1.
+        /// resets both indexes. The popup list is cleared entirely when the index is -1; otherwise
+        /// its line at that index is removed, so it stays in step with the collection.
         /// </summary>
         private void Items_RemoveItem(int RemoveIndex)
         {
@@ -602,10 +602,10 @@ namespace JalteRel.WinForm
                     ListForm.listBox1.Items.Clear();
                     Select(Text.Length, 0);
                 }
-                else
-                {
-                    ListForm.listBox1.Items.RemoveAt(RemoveIndex);
-                }
+            }
+            if (RemoveIndex != -1)
+            {
+                ListForm.listBox1.Items.RemoveAt(RemoveIndex);
             }
             if (ShowValue == true)
             {
@@ -739,14 +739,14 @@ namespace JalteRel.WinForm
         }
         /// <summary>
         /// Maps one character to an upper-case initial letter. Characters that encode to a single
-        /// byte in the system default code page are upper-cased and returned as they are. Two-byte
+        /// byte in GB2312 (code page 936) are upper-cased and returned as they are. Two-byte
         /// characters are looked up by the ranges below, and anything outside those ranges gives
         /// "?".
         /// </summary>
         private string GetCharSpellCode(string CnChar)
         {
             long iCnChar;
-            byte[] ZW = System.Text.Encoding.Default.GetBytes(CnChar);
+            byte[] ZW = System.Text.Encoding.GetEncoding(936).GetBytes(CnChar);
             //单子节，直接返回。 
             if (ZW.Length == 1)
             {

@@ -1461,14 +1461,15 @@ namespace JalteRel.WinForm
                                     break;
                                 case SearchStyle.DropDownList:
                                     items[4]=this.ComboBoxValue.Text;
+                                    string listValue=Convert.ToString(field.Values[this.ComboBoxValue.SelectedIndex].Value).Replace("'","''");
                                     if (this.ComboBox3.Text=="包含" || this.ComboBox3.Text=="不包含")
-                                        strSql=field.FieldName+items[3]+"'%"+field.Values[this.ComboBoxValue.SelectedIndex].Value+"%'";
+                                        strSql=field.FieldName+items[3]+"'%"+listValue+"%'";
                                     else if (this.ComboBox3.Text=="始于")
-                                        strSql=field.FieldName+items[3]+"'"+field.Values[this.ComboBoxValue.SelectedIndex].Value+"%'";
+                                        strSql=field.FieldName+items[3]+"'"+listValue+"%'";
                                     else if (this.ComboBox3.Text=="止于")
-                                        strSql=field.FieldName+items[3]+"'%"+field.Values[this.ComboBoxValue.SelectedIndex].Value+"'";
+                                        strSql=field.FieldName+items[3]+"'%"+listValue+"'";
                                     else
-                                        strSql=field.FieldName+items[3]+"'"+field.Values[this.ComboBoxValue.SelectedIndex].Value+"'";
+                                        strSql=field.FieldName+items[3]+"'"+listValue+"'";
                                     break;
                                 default:
                                     items[4]=this.ComboBoxValue.Text;
