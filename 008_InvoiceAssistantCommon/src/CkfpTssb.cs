@@ -20,8 +20,6 @@ namespace InvoiceAssistant.Common
         private string _inv_no = "";
         private string _dzbq_flag = "";
         private string _note = "";
-        private string _fpnote = "";
-        private string _salesMan = "";
         private string _gfnsrmc = "";
         private string _gfnsrsbh = "";
         private string _gfdzdh = "";
@@ -30,11 +28,8 @@ namespace InvoiceAssistant.Common
         private DateTime _lj_date = DateTime.Now.Date;
         private double _yb_hl = 0;
         private double _usd_hl = 0;
-        private double _jhfpl = 0;
-        private double _gngjmsycljg = 0;
         private TssbDataCollection _ZyfpList = new TssbDataCollection();
         private TssbDataCollection _CjList = new TssbDataCollection();
-        private TssbDataCollection _ckshList = new TssbDataCollection();
 
         public string ckfp_ID
         {
@@ -96,18 +91,6 @@ namespace InvoiceAssistant.Common
             get { return _dzbq_flag; }
         }
 
-        public double jhfpl
-        {
-            set { _jhfpl = value; }
-            get { return _jhfpl; }
-        }
-
-        public double gngjmsycljg
-        {
-            set { _gngjmsycljg = value; }
-            get { return _gngjmsycljg; }
-        }
-
         public double yb_hl
         {
             set { _yb_hl = value; }
@@ -124,18 +107,6 @@ namespace InvoiceAssistant.Common
         {
             set { _note = value; }
             get { return _note; }
-        }
-
-        public string fpnote
-        {
-            set { _fpnote = value; }
-            get { return _fpnote; }
-        }
-
-        public string salesMan
-        {
-            set { _salesMan = value; }
-            get { return _salesMan; }
         }
 
         public string gfnsrmc
@@ -166,10 +137,6 @@ namespace InvoiceAssistant.Common
         public TssbDataCollection TssbList
         {
             get { return _ZyfpList; }
-        }
-        public TssbDataCollection CkshList
-        {
-            get { return _ckshList; }
         }
         /// <summary>
         /// Throws on the first rule broken, with its message; stops at that point, so later faults

@@ -682,21 +682,6 @@ namespace InvoiceAssistant.Common {
 			}
 			return number.Substring(0, 18);
 		}
-		private JalteRel.Data.Database CreateDatabase() {
-			DataRow dr = Server.GetConfiguration();
-			// Only the default file name is made absolute under the startup folder. Any other
-			// value is passed to the factory unchanged.
-			if (Convert.ToString(dr["Database"]).ToLower() == "data.mdb") {
-				string strPath = "";
-				strPath = Application.StartupPath;
-				if (!strPath.EndsWith("\\")) strPath += "\\";
-				dr["Database"] = strPath + (string)dr["Database"];
-			}
-			return DatabaseFactory.CreateDatabase((string)dr["DatabaseProviderName"], (string)dr["Server"], (string)dr["Database"], (string)dr["UserID"], (string)dr["Password"], JalteRel.Data.DatabaseType.OleDb);
-		}
-		private JalteRel.Data.CommandText.CommandTextBuilder CreateCommandText() {
-			return new JalteRel.Data.CommandText.AccessCommandTextBuilder();
-		}
 		public bool CheckTssbVersion(string path) {
 			return true;
 		}

@@ -17,8 +17,6 @@ namespace InvoiceAssistant.Common
     public partial class Server
     {
         public static string AccessToken = "";
-        public static System.Data.DataRow CloudConfiguration = null;
-        public static object WebBrowser = null;
         public static Belsadex.Tssb.ChinaPortService ChinaPortService = null;
         public static bool ChinaPortIsNewVersion = false; 
 
@@ -395,16 +393,6 @@ namespace InvoiceAssistant.Common
             return client.GetAllDocumentMatch(Cpcode, filterSql);
         }
 
-        public string GetTssbCookieHeader(TssbCookieType tssbCookieType)
-        {
-            return client.GetTssbCookieHeader(Cpcode, tssbCookieType);
-        }
-
-        public void SaveTssbCookieHeader(string cookieHeader, TssbCookieType tssbCookieType)
-        {
-            client.SaveTssbCookieHeader(Cpcode, cookieHeader, tssbCookieType);
-        }
-
         public DataTable GetAllSalesMan(string cpcode, string filterSql)
         {
             return gsServer.GetAllSalesMan(cpcode, filterSql);
@@ -418,11 +406,6 @@ namespace InvoiceAssistant.Common
         public void DelSalesMan(string uuid)
         {
             gsServer.DelSalesMan(uuid);
-        }
-
-        public string GetAisinoAccessToken(string nsrsbh)
-        {
-            return client.GetAisinoAccessToken(nsrsbh);
         }
 
         public void UploadCloudDocument(CloudDocumentMessage document)

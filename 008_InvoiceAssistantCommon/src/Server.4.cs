@@ -18,23 +18,6 @@ namespace InvoiceAssistant.Common
     public partial class Server
     {
         #region Base64编解码
-        /// <summary>
-        /// base64编码
-        /// </summary>
-        public static string EncodeBase64(Encoding encoding, string str)
-        {
-            byte[] bt = encoding.GetBytes(str);
-            string outStr = "";
-            try
-            {
-                outStr = Convert.ToBase64String(bt);
-            }
-            catch
-            {
-                outStr = str;
-            }
-            return outStr;
-        }
 
         /// <summary>
         /// base64解码
@@ -56,172 +39,6 @@ namespace InvoiceAssistant.Common
         #endregion
 
         #region 申报系统API 签名、验签
-
-        /// <summary>
-        /// 获取文件MD5值
-        /// </summary>
-        private static string ReadMD5Data(byte[] fs)
-        {
-            try
-            {
-                //计算文件的MD5值
-                MD5 md5 = new MD5CryptoServiceProvider();
-                byte[] retVal = md5.ComputeHash(fs);
-
-                //转换成十六进制字符串
-                StringBuilder pwd = new StringBuilder();
-                foreach (byte byVal in retVal)
-                {
-                    int iVal = Convert.ToInt32(byVal);
-                    //取前四位
-                    int iValTmp1 = iVal >> 4;
-                    pwd.Append(Convert.ToString(iValTmp1, 16));
-
-                    //取后四位
-                    int iValTmp2 = ((iVal << 4) & 255) >> 4;
-                    pwd.Append(Convert.ToString(iValTmp2, 16));
-
-                }
-                return pwd.ToString();
-            }
-            catch
-            {
-                throw new Exception("获取文件MD5值失败！");
-            }
-        }
-
-        public static void EncryptSignedData(string fileName)
-        {
-            if (!File.Exists(fileName))
-                throw new Exception("指定需要签名的文件不存在！");
-            CryptCtl m_ctl = null;
-            int errCode = 0;
-            FileStream fs = null;
-            string errMsg = string.Empty;
-            string strResult = string.Empty;
-            string signData = string.Empty;
-
-            try
-            {
-                //初始化签名控件
-                m_ctl = new CryptCtl();
-
-                //连接USBKey
-                m_ctl.OpenDevice("", "", 1, (string)GetConfiguration()["CAPassword"]);
-
-                fs = new FileStream(fileName, FileMode.Open, FileAccess.ReadWrite);
-                byte[] ContentSign1 = new byte[fs.Length];
-                fs.Read(ContentSign1, 0, (int)fs.Length);
-
-                //生成MD5摘要的申报文件内容
-                signData = ReadMD5Data(ContentSign1);
-
-                //申报文件签名
-                m_ctl.SignData(signData, signData.Length, "SHA1withRSA", "", 4194307);
-                strResult = m_ctl.strResult;
-                errCode = m_ctl.ErrCode;
-                errMsg = m_ctl.ErrMsg;
-                if (errCode == 0)
-                {
-                    //申报文件签名成功后验证签名
-                    errCode = VerificationSignedData(strResult, signData, out errMsg);
-                }
-                if (errCode == 0)
-                {
-                    //签名成功
-                    strResult = strResult + strResult.Length.ToString().PadLeft(6, '0');
-                    byte[] signDataByte = Encoding.Default.GetBytes(strResult);
-                    fs.Write(signDataByte, 0, signDataByte.Length);
-                    fs.Close();
-                    fs = null;
-                }
-                else
-                {
-                    if (string.IsNullOrEmpty(errMsg))
-                        errMsg = string.Format("签名设备未知错误！\n\r错误号：{0}", errCode);
-                    else if (errCode >= 0x381063C1 && errCode <= 0x381063CF)
-                        errMsg = string.Format("{0}，请设置正确的签名设备密码！\n\r错误号：{1}", errMsg, errCode);
-                    else
-                        errMsg = string.Format("{0}\n\r错误号：{1}", errMsg, errCode);
-                    throw new Exception(errMsg);
-                }
-
-            }
-            catch (System.Runtime.InteropServices.COMException ex)
-            {
-                if (fs != null) fs.Close();
-                throw new Exception("签名异常，请确认驱动程序是否正确安装【" + ex.Message + "】");
-            }
-            catch (IOException ex)
-            {
-                if (fs != null) fs.Close();
-                throw new Exception("签名时文件损坏或占用，签名失败【" + ex.Message + "】");
-            }
-            catch (Exception ex)
-            {
-                if (fs != null) fs.Close();
-                throw new Exception("申报文件签名失败，签名设备异常【" + ex.Message + "】");
-            }
-            finally
-            {
-                try { m_ctl.CloseDevice(); }
-                catch { }
-            }
-
-        }
-
-        public static void DecryptSignedData(string fileName)
-        {
-            int length = 0;
-            string signData = string.Empty;
-            FileStream reader = null;
-            FileStream w = null;
-            byte[] content = null;
-            byte[] nowContent = null;
-            byte[] signContent = null;
-            byte[] signLength = new byte[6];    
-            try
-            {
-                if (File.Exists(fileName))
-                {
-                    reader = new FileStream(fileName, FileMode.Open, FileAccess.ReadWrite);
-                    content = new byte[reader.Length];
-                    reader.Read(content, 0, (int)reader.Length);
-                    System.Buffer.BlockCopy(content, (int)(reader.Length - 6), signLength, 0, 6);
-                    length = int.Parse(Encoding.Default.GetString(signLength));
-                    nowContent = new byte[reader.Length - length - 6];
-                    signContent = new byte[length];
-                    System.Buffer.BlockCopy(content, 0, nowContent, 0, (int)(reader.Length - length - 6));
-                    System.Buffer.BlockCopy(content, (int)(reader.Length - length - 6), signContent, 0, length);
-                    reader.Close();
-                    reader = null;
-
-                    w = new FileStream(fileName, FileMode.Create, FileAccess.Write);
-                    w.Write(nowContent, 0, nowContent.Length);
-                    w.Close();
-                    w = null;
-                }
-                else
-                    throw new Exception("文件不存在！");
-            }
-            catch (Exception ex)
-            {
-                throw ex;
-            }
-            finally
-            {
-                if (reader != null)
-                {
-                    reader.Close();
-                    reader = null;
-                }
-                if (w != null)
-                {
-                    w.Close();
-                    w = null;
-                }
-            }
-        }
 
         #endregion
 
@@ -312,147 +129,10 @@ namespace InvoiceAssistant.Common
             return flag;
         }
 
-        /// <summary>
-        /// cbc加密字符串
-        /// </summary>
-        public static string EncodeCBCstr(string str, string skey)
-        {
-            try
-            {
-                Encoding encoding = Encoding.UTF8;
-                byte[] key = Convert.FromBase64String(skey);
-
-                byte[] iv = new byte[] { 0X01, 0X02, 0X03, 0X04, 0X05, 0X06, 0X07, 0X08 };
-                byte[] data = encoding.GetBytes(str);
-
-                return Convert.ToBase64String(Des3EncodeCBC(key, iv, data));
-            }
-            catch (Exception)
-            {
-                return str;
-            }
-        }
-
-        /// <summary>
-        ///  cbc加密文件
-        /// </summary>
-        public static bool EncodeCBCFile(string filepath, string skey)
-        {
-            bool flag;
-            try
-            {
-                FileStream fs = new FileStream(filepath, FileMode.Open, FileAccess.Read);
-
-                byte[] key = Convert.FromBase64String(skey);
-                byte[] iv = new byte[] { 0X01, 0X02, 0X03, 0X04, 0X05, 0X06, 0X07, 0X08 };
-
-                byte[] readBytes = new byte[fs.Length];
-                fs.Read(readBytes, 0, readBytes.Length);
-                fs.Close();
-
-                FileStream fw = new FileStream(filepath, FileMode.Create, FileAccess.Write);
-                byte[] dtemp = Des3EncodeCBC(key, iv, readBytes);
-                fw.Write(dtemp, 0, dtemp.Length);
-                fw.Close();
-
-                flag = true;
-            }
-            catch (Exception)
-            {
-                flag = false;
-            }
-            return flag;
-        }
-
-        /// <summary>
-        /// cbc加密
-        /// </summary>
-        public static byte[] Des3EncodeCBC(byte[] key, byte[] iv, byte[] data)
-        {
-            try
-            {
-                MemoryStream mStream = new MemoryStream();
-
-                TripleDES des3;
-
-                CryptoStream cStream;
-
-                des3 = new TripleDESCryptoServiceProvider();
-                des3.Mode = System.Security.Cryptography.CipherMode.CBC;
-                des3.Padding = PaddingMode.PKCS7;
-                cStream = new CryptoStream(mStream, des3.CreateEncryptor(key, iv), CryptoStreamMode.Write);
-
-                cStream.Write(data, 0, data.Length);
-
-                cStream.FlushFinalBlock();
-
-                byte[] tmp = mStream.ToArray();
-
-                cStream.Close();
-                mStream.Close();
-
-                return tmp;
-            }
-            catch (Exception)
-            {
-                return null;
-            }
-        }
         #endregion
 
         #region 申报系统数据交互处理
 
-        public static void SendTssbPlugin(string path)
-        {
-            if (!path.EndsWith(@"\")) path = path + @"\";
-            //申报系统数据库文件不存在
-            if (!File.Exists(path + "JSdotnet.db"))
-                throw new Exception("申报系统数据库文件不存在！");
-
-            if (!Directory.Exists(path + "Plugins"))
-                Directory.CreateDirectory(path + "Plugins");
-            if (File.Exists(path + @"plugins\TSSB.BELSADEX.dll"))
-            {
-                FileVersionInfo fvi = FileVersionInfo.GetVersionInfo(path + @"plugins\TSSB.BELSADEX.dll");
-                if (fvi.FileVersion == PluginVersion)
-                    return;
-            }
-            string filepath = Application.StartupPath;
-            if (!filepath.EndsWith(@"\")) filepath = filepath + @"\";
-            if (!File.Exists(filepath + @"Plugins\Plugins.XML") || !File.Exists(filepath + @"Plugins\TSSB.BELSADEX.dll"))
-                throw new Exception("系统组件文件不存在！");
-            try
-            {
-                File.Copy(filepath + "JalteRel.Data.dll", path + "JalteRel.Data.dll", true);
-                File.Copy(filepath + @"Plugins\Plugins.XML", path + @"Plugins.XML", true);
-                File.Copy(filepath + @"Plugins\TSSB.BELSADEX.dll", path + @"Plugins\TSSB.BELSADEX.dll", true);
-            }
-            catch
-            {
-                throw new Exception("系统组件启动失败，请确认“出口退税申报系统”是否处于关闭状态！");
-            }
-        }
-
-        /// <summary>
-        /// 序列化DataTable
-        /// </summary>
-        /// <param name="data">序列化数据表</param>
-        /// <param name="xmlFileName">XML数据文件路径</param>
-        public static void SerializeDataTable(DataTable data, string xmlFileName)
-        {
-            XmlWriter writer = null;
-            try
-            {
-                writer = XmlWriter.Create(xmlFileName);
-                System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(DataTable));
-                serializer.Serialize(writer, data);
-            }
-            finally
-            {
-                if (writer != null)
-                    writer.Close();
-            }
-        }
         /// <summary>
         /// 反序列化DataTable
         /// </summary>
@@ -475,72 +155,6 @@ namespace InvoiceAssistant.Common
             }
         }
 
-        /// <summary>
-        /// 导出xml文件，提交给申报系统
-        /// </summary>
-        public static void WriteTssbDataXML(string path, string tableName, DataTable data)
-        {
-            SendTssbPlugin(path);
-
-            if (!path.EndsWith(@"\")) path = path + @"\";
-            //申报系统数据库文件不存在
-            if (!File.Exists(path + "JSdotnet.db"))
-                throw new Exception("申报系统数据库文件不存在！");
-
-            string newfilename = tableName + "$" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".XML";
-            string filepath = Application.StartupPath;
-            if (!filepath.EndsWith(@"\")) filepath = filepath + @"\";
-            filepath = filepath + @"temp\";
-            if (Directory.Exists(filepath))
-                Directory.Delete(filepath, true);
-            if (!Directory.Exists(filepath))
-                Directory.CreateDirectory(filepath);
-
-            if (data != null)
-            {
-                //生成xml数据文件
-                if (data.TableName == "") data.TableName = tableName;
-                SerializeDataTable(data, filepath + newfilename);
-                EncodeCBCFile(filepath + newfilename, SqlKey);
-
-                if (!Directory.Exists(path + "BELSADEX")) Directory.CreateDirectory(path + "BELSADEX");
-                File.Copy(filepath + newfilename, path + "BELSADEX\\" + newfilename);
-            }
-        }
-        /// <summary>
-        /// 导出xml文件，提交给申报系统,数据库查询Sql
-        /// </summary>
-        public static void WriteTssbSqlXML(string path, string sql)
-        {
-            SendTssbPlugin(path);
-
-            if (!path.EndsWith(@"\")) path = path + @"\";
-            //申报系统数据库文件不存在
-            if (!File.Exists(path + "JSdotnet.db"))
-                throw new Exception("申报系统数据库文件不存在！");
-
-            string newfilename = "db$" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".XML";
-            string filepath = Application.StartupPath;
-            if (!filepath.EndsWith(@"\")) filepath = filepath + @"\";
-            filepath = filepath + @"temp\";
-            if (Directory.Exists(filepath))
-                Directory.Delete(filepath, true);
-            if (!Directory.Exists(filepath))
-                Directory.CreateDirectory(filepath);
-
-            if (sql != "")
-            {
-                //生成xml数据文件
-                StreamWriter sw = File.CreateText(filepath + newfilename);
-                sw.Write(sql);
-                sw.Close();
-
-                EncodeCBCFile(filepath + newfilename, SqlKey);
-
-                if (!Directory.Exists(path + "BELSADEX")) Directory.CreateDirectory(path + "BELSADEX");
-                File.Copy(filepath + newfilename, path + "BELSADEX\\" + newfilename);
-            }
-        }
 
         /// <summary>
         /// 导出xml文件，提交给申报系统,数据库查询Sql
@@ -598,52 +212,6 @@ namespace InvoiceAssistant.Common
 
         //云配置
         #region 云配置
-
-        public static DataRow ConvertCloudConfiguration(DataRow cloudConfig)
-        {
-            DataRow row = GetConfiguration();
-
-            row["DataMode"] = cloudConfig["DataMode"];
-            row["ConfigMode"] = cloudConfig["ConfigMode"];
-            row["ChinaPortWebPage"] = cloudConfig["ChinaPortWebPage"];
-            row["ChinaPortCAPassword"] = cloudConfig["ChinaPortCAPassword"];
-            row["ChinaPortUserName"] = cloudConfig["ChinaPortUserName"];
-            row["ChinaPortPassword"] = cloudConfig["ChinaPortPassword"];
-            row["DpptWebPage"] = cloudConfig["DpptWebPage"];
-
-            row["YSWebPage"] = cloudConfig["YSWebPage"];
-            row["YSUserName"] = cloudConfig["YSUserName"];
-            row["YSPassword"] = cloudConfig["YSPassword"];
-            row["BsyUserName"] = cloudConfig["BsyUserName"];
-            row["BsyPassword"] = cloudConfig["BsyPassword"];
-
-            row["FobJsMode"] = cloudConfig["FobJsMode"];
-            row["LdlpMode"] = cloudConfig["LdlpMode"];
-            row["HlMode"] = cloudConfig["HlMode"];
-            row["BiMode"] = cloudConfig["BiMode"];
-            row["CkfpType"] = cloudConfig["CkfpType"];
-            row["CkfpSpbmbbh"] = cloudConfig["CkfpSpbmbbh"];
-            row["CAPassword"] = cloudConfig["CAPassword"];
-            row["CkfpUpperLimit"] = cloudConfig["CkfpUpperLimit"];
-            row["CkfpTaxRate"] = cloudConfig["CkfpTaxRate"];
-            row["CkfpListFlag"] = cloudConfig["CkfpListFlag"];
-            row["CkfpAllTaxRateFlag"] = cloudConfig["CkfpAllTaxRateFlag"];
-            row["CkfpUnitMode"] = cloudConfig["CkfpUnitMode"];
-            row["CkfpNote"] = cloudConfig["CkfpNote"];
-            row["CkfpOutputPath"] = cloudConfig["CkfpOutputPath"];
-
-            row["QyxxNsrmc"] = cloudConfig["FpNsrmc"];
-            row["QyxxNsrsbh"] = cloudConfig["FpNsrsbh"];
-            row["QyxxAddress"] = cloudConfig["FpAddress"];
-            row["QyxxTel"] = cloudConfig["FpTel"];
-            row["QyxxBankName"] = cloudConfig["FpBankName"];
-            row["QyxxAccount"] = cloudConfig["FpAccount"];
-            row["QyxxKpr"] = cloudConfig["FpKpr"];
-            row["QyxxSkr"] = cloudConfig["FpSkr"];
-            row["QyxxFhr"] = cloudConfig["FpFhr"];
-
-            return row;
-        }
 
         #region 企业配置操作
 
@@ -724,13 +292,6 @@ namespace InvoiceAssistant.Common
 
         #region 云端退运原因数据操作
 
-        public DataTable GetAllStshyy(string FilterSql)
-        {
-            DataTable dt = db.ExecuteDataTable(CommandType.Text,
-                "select stsh_yy.* from stsh_yy " + (FilterSql.Length > 0 ? " where " + FilterSql : ""), "stsh_yy");
-            return dt;
-        }
-
         public string GetStshyyName(string code)
         {
             DataTable dt = GetAllStshyy("stsh_yy.code='" + EscapeSqlText(code.ToUpper()) + "'");
@@ -742,13 +303,6 @@ namespace InvoiceAssistant.Common
         #endregion
 
         #region 云端退运经转处理方式数据操作
-
-        public DataTable GetAllStshjzcl(string FilterSql)
-        {
-            DataTable dt = db.ExecuteDataTable(CommandType.Text,
-                "select stsh_jzcl.* from stsh_jzcl " + (FilterSql.Length > 0 ? " where " + FilterSql : ""), "stsh_jzcl");
-            return dt;
-        }
 
         public string GetStshjzclName(string code)
         {

@@ -188,33 +188,6 @@ namespace InvoiceAssistant.Common
             }
         }
 
-        public double GetCmzsl(string cmcode, DateTime lj_date)
-        {
-            DateTime originalDate = lj_date;
-            if (lj_date.CompareTo(new DateTime(2018, 5, 1)) >= 0 && lj_date.CompareTo(new DateTime(2018, 7, 31)) <= 0)
-                lj_date = new DateTime(2018, 4, 30);
-            if (lj_date.CompareTo(new DateTime(2019, 4, 1)) >= 0 && lj_date.CompareTo(new DateTime(2019, 6, 30)) <= 0)
-                lj_date = new DateTime(2019, 3, 31);
-
-            DataTable table = db.ExecuteDataTable(CommandType.Text,
-                "select zssl_set from cmcode where code like '" + EscapeSqlText(cmcode) + "%' and st_date<=#" + lj_date.ToString("yyyy-MM-dd")
-                + "# and end_date>=#" + lj_date.ToString("yyyy-MM-dd") + "# order by cmcode.code", "cmcode");
-            if (table.Rows.Count == 0)
-            {
-                table = db.ExecuteDataTable(CommandType.Text,
-                    "select zssl_set from cmcode where code like '" + EscapeSqlText(cmcode) + "%' and st_date<=#" + originalDate.ToString("yyyy-MM-dd")
-                    + "# and end_date>=#" + originalDate.ToString("yyyy-MM-dd") + "# order by cmcode.code", "cmcode");
-            }
-            if (table.Rows.Count > 0)
-            {
-                return Round(Convert.ToDouble(table.Rows[0]["zssl_set"]) / 100d, 2);
-            }
-            else
-            {
-                return 0.13;
-            }
-        }
-
         public string GetCmYwlxcode(string cmcode)
         {
             DataTable table = db.ExecuteDataTable(CommandType.Text,
@@ -367,16 +340,6 @@ namespace InvoiceAssistant.Common
                 db.RollbackTransaction();
                 throw ex;
             }
-        }
-
-        public bool CheckSwCmcode(string swcmcode)
-        {
-            DataTable table = db.ExecuteDataTable(CommandType.Text,
-                "select top 1 SwCmcode.* from SwCmcode where code like '" + EscapeSqlText(swcmcode) + "__'", "swcmcode");
-            if (table.Rows.Count > 0)
-                return false;
-            else
-                return true;
         }
 
         public string GetSwCmname(string swcmcode)
@@ -640,31 +603,6 @@ namespace InvoiceAssistant.Common
             }
             else
                 return 0d;
-        }
-
-        public string GetBgdCmunit(string bsm, string bgd_no, int index)
-        {
-            DataTable table = GetBgdMX(bsm);
-            if (bgd_no.Length > 12)
-                bgd_no = bgd_no.Substring(9, 12);
-            DataRow[] rows = table.Select("bsm='" + EscapeSqlText(bsm) + "' and bgd_no='" + EscapeSqlText(bgd_no) + "'");
-            if (rows.Length > 0)
-            {
-                switch (index)
-                {
-                    case 0:
-                        return GetCmunit((string)rows[0]["cmcode"], Convert.ToDateTime(rows[0]["lj_date"]));
-                    case 1:
-                        return (string)rows[0]["dwname"];
-                    case 2:
-                        return (string)rows[0]["dwname2"];
-                    case 3:
-                        return (string)rows[0]["dwname3"];
-                    default:
-                        return "";
-                }
-            }
-            return "";
         }
 
         private static string EscapeSqlText(string value)

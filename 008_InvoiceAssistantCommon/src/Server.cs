@@ -15,55 +15,6 @@ namespace InvoiceAssistant.Common
     /// </summary>
     public partial class Server
     {
-        /// <summary>
-        /// 获取金三数据目录
-        /// </summary>
-        /// <param name="qylx">企业类型</param>
-        /// <returns>金三数据目录</returns>
-        public string GetTssbPath(QylxEnum qylx)
-        {
-            DataRow drv = GetConfiguration();
-            string s = "";
-            switch (qylx)
-            {
-                case QylxEnum.基础版:
-                    s = (string)drv["tssbPath"];
-                    string stmpdir="";
-                    string curentDir = "";
-                    // Root of the drive the program starts from, e.g. "C:\" for a start path of
-                    // "C:\App". The trailing backslash is ensured below so tokens can be followed
-                    // directly by a folder name.
-                    stmpdir = System.IO.Directory.GetDirectoryRoot(Application.StartupPath);
-                    curentDir = Application.StartupPath;
-                    if (!stmpdir.EndsWith("\\")) stmpdir += "\\";
-                    if (!curentDir.EndsWith("\\")) curentDir += "\\";
-                    // Each Replace runs on an uppercased string, so the whole configured path
-                    // comes back uppercase. The token match is case-insensitive only in that
-                    // sense.
-                    s = s.ToUpper().Replace("%STARTDRIVER%", stmpdir);
-                    // Order matters: "%STARTDRIVER%" is replaced before "%STARTDRIVE%" because the
-                    // shorter token is a prefix of the longer one. Swapped, "%STARTDRIVE%" would
-                    // match inside "%STARTDRIVER%" and leave a stray "R%".
-                    s = s.ToUpper().Replace("%STARTDRIVE%", stmpdir);
-                    s = s.ToUpper().Replace("%STARTPATH%", curentDir);
-                    break;
-                // Other enterprise types use their configured path as stored, with no token
-                // expansion and no case change.
-                case QylxEnum.生产企业:
-                    s = (string)drv["SCtssbPath"];
-                    break;
-                case QylxEnum.外贸企业:
-                    s = (string)drv["WMtssbPath"];
-                    break;
-                case QylxEnum.小规模企业:
-                    s = (string)drv["XGMtssbPath"];
-                    break;
-            }
-            // Every result ends in a backslash. A type not listed in the switch leaves s empty and
-            // returns just "\".
-            if (!s.EndsWith("\\")) s += "\\";
-            return s;
-        }
 
         /// <summary>
         /// 获取金三企业信息
@@ -223,31 +174,6 @@ namespace InvoiceAssistant.Common
             if (webPage.Trim() == "")
                 webPage = "";
            
-            return webPage;
-        }
-
-        /// <summary>
-        /// 获取认证网址用户名
-        /// </summary>
-        /// <returns>认证网址用户名</returns>
-        public string GetBsyUserName()
-        {
-            string webPage = "";
-            webPage = (string)GetConfiguration()["BsyUserName"];
-            return webPage;
-        }
-
-        /// <summary>
-        /// 获取认证网址口令
-        /// </summary>
-        /// <returns>认证网址口令</returns>
-        public string GetBsyPassword()
-        {
-            string webPage = "";
-            webPage = (string)GetConfiguration()["BsyPassword"];
-            if (webPage.Trim() == "")
-                webPage = "";
-
             return webPage;
         }
 

@@ -121,15 +121,6 @@ namespace InvoiceAssistant.Common
             set { _hgcmname = value; }
         }
 
-        private string _ggxh = "";
-        /// <summary>
-        /// 规格型号
-        /// </summary>
-        public string ggxh
-        {
-            get { return _ggxh; }
-            set { _ggxh = value; }
-        }
 
         private string _inv_no = "";
         /// <summary>
@@ -264,15 +255,6 @@ namespace InvoiceAssistant.Common
             set { _bicode = value; }
         }
 
-        private string _biname = "";
-        /// <summary>
-        /// 币种名称
-        /// </summary>
-        public string biname
-        {
-            get { return _biname; }
-            set { _biname = value; }
-        }
 
         private string _fh_user = "";
         /// <summary>
@@ -294,108 +276,15 @@ namespace InvoiceAssistant.Common
             set { _fh_addr = value; }
         }
 
-        private string _fjksfh_yy = "";
-        /// <summary>
-        /// 非金库付汇原因
-        /// </summary>
-        public string fjksfh_yy
-        {
-            get { return _fjksfh_yy; }
-            set { _fjksfh_yy = value; }
-        }
 
-        private string _stsh_yycd = "";
-        /// <summary>
-        /// 收汇原因产地
-        /// </summary>
-        public string stsh_yycd
-        {
-            get { return _stsh_yycd; }
-            set { _stsh_yycd = value; }
-        }
 
-        private string _stsh_yysm = "";
-        /// <summary>
-        /// 收汇原因说明
-        /// </summary>
-        public string stsh_yysm
-        {
-            get { return _stsh_yysm; }
-            set { _stsh_yysm = value; }
-        }
 
-        private string _stsh_jzclzl = "";
-        /// <summary>
-        /// 进账材料种类
-        /// </summary>
-        public string stsh_jzclzl
-        {
-            get { return _stsh_jzclzl; }
-            set { _stsh_jzclzl = value; }
-        }
 
-        private string _stsh_jzclmc = "";
-        /// <summary>
-        /// 进账材料名称
-        /// </summary>
-        public string stsh_jzclmc
-        {
-            get { return _stsh_jzclmc; }
-            set { _stsh_jzclmc = value; }
-        }
 
-        private string _ht_no = "";
-        /// <summary>
-        /// 合同编号
-        /// </summary>
-        public string ht_no
-        {
-            get { return _ht_no; }
-            set { _ht_no = value; }
-        }
 
-        private double _stsh_rmb_amt = 0;
-        /// <summary>
-        /// 实退收汇人民币金额
-        /// </summary>
-        public double stsh_rmb_amt
-        {
-            get { return _stsh_rmb_amt; }
-            set { _stsh_rmb_amt = value; }
-        }
 
-        /// <summary>
-        /// Unlike the other dates, this one defaults to 1 Jan 1900 rather than today.
-        /// </summary>
-        private DateTime _htsh_date = new DateTime(1900, 1, 1);
-        /// <summary>
-        /// 合同审核日期
-        /// </summary>
-        public DateTime htsh_date
-        {
-            get { return _htsh_date; }
-            set { _htsh_date = value; }
-        }
 
-        private DateTime _sh_date = DateTime.Now.Date;
-        /// <summary>
-        /// 业务审核日期
-        /// </summary>
-        public DateTime sh_date
-        {
-            get { return _sh_date; }
-            set { _sh_date = value; }
-        }
 
-        private double _sh_yb_amt = 0;
-        /// <summary>
-        /// 审核原币金额
-        /// </summary>
-        public double sh_yb_amt
-        {
-            get { return _sh_yb_amt; }
-            set { _sh_yb_amt = value; }
-        }
 
         private double _amt = 0;
         /// <summary>
@@ -407,15 +296,6 @@ namespace InvoiceAssistant.Common
             set { _amt = value; }
         }
 
-        private double _yb_amt = 0;
-        /// <summary>
-        /// 原币金额
-        /// </summary>
-        public double yb_amt
-        {
-            get { return _yb_amt; }
-            set { _yb_amt = value; }
-        }
 
         private double _yb_hl = 0;
         /// <summary>

@@ -4,7 +4,7 @@ using System.Data.Common;
 using System.IO;
 using System.Text.RegularExpressions;
 using System.Security;
-using Belsadex.Common.ServiceReference;
+using Belsadex.Service;
 using JalteRel.Security;
 using JalteRel.Data;
 using JalteRel.Excel2003.ExcelReport;

@@ -359,8 +359,8 @@ namespace Belsadex.Common
             DataTable hwckTable = null;
 
             CommandTextBuilder builder = new VisualFoxProCommandTextBuilder();
-            oldDatabase = new OleDbDatabase(new OleDbConnectionStringBuilder("", tssbPath, "", "", DatabaseType.VisualFoxPro).CreateConnectionString());
-            newDatabase = new OleDbDatabase(new OleDbConnectionStringBuilder("", qylxPath, "", "", DatabaseType.VisualFoxPro).CreateConnectionString());
+            oldDatabase = new OleDbDatabase(new OleDbConnectionStringBuilder("", tssbPath, "", "", DatabaseType.VisualFoxPro_DBF).CreateConnectionString());
+            newDatabase = new OleDbDatabase(new OleDbConnectionStringBuilder("", qylxPath, "", "", DatabaseType.VisualFoxPro_DBF).CreateConnectionString());
             // The result of CheckTssbVersion is assigned but not read again in this method.
             isNewDataBase = this.CheckTssbVersion(qylxPath);
             oldSysinfTable = oldDatabase.ExecuteDataTable(CommandType.Text, "select * from [SYSINF.DBF]", "sysinf");
@@ -385,8 +385,8 @@ namespace Belsadex.Common
                     oldPrtcfgRow, new string[1] { "mean" }, new string[2] { "fld_format", "prt_format" }, true));
 
             //数据
-            oldDatabase = new OleDbDatabase(new OleDbConnectionStringBuilder("", tssbPath + "\\in_port", "", "", DatabaseType.VisualFoxPro).CreateConnectionString());
-            newDatabase = new OleDbDatabase(new OleDbConnectionStringBuilder("", qylxPath + "\\in_port", "", "", DatabaseType.VisualFoxPro).CreateConnectionString());
+            oldDatabase = new OleDbDatabase(new OleDbConnectionStringBuilder("", tssbPath + "\\in_port", "", "", DatabaseType.VisualFoxPro_DBF).CreateConnectionString());
+            newDatabase = new OleDbDatabase(new OleDbConnectionStringBuilder("", qylxPath + "\\in_port", "", "", DatabaseType.VisualFoxPro_DBF).CreateConnectionString());
             // Every .dbf file in the old in_port folder is migrated; a file with no counterpart in
             // the new in_port is skipped.
             string[] files = Directory.GetFiles(tssbPath + "\\in_port", "*.dbf");
@@ -511,7 +511,7 @@ namespace Belsadex.Common
                 tssbPath += @"\";
             tssbPath += cpcode + @"\in_port";
 
-            Database database = new OleDbDatabase(new OleDbConnectionStringBuilder("", tssbPath, "", "", DatabaseType.VisualFoxPro).CreateConnectionString());
+            Database database = new OleDbDatabase(new OleDbConnectionStringBuilder("", tssbPath, "", "", DatabaseType.VisualFoxPro_DBF).CreateConnectionString());
             string[] files = Directory.GetFiles(tssbPath, "*.dbf");
             foreach (string file in files)
             {
@@ -894,6 +894,16 @@ namespace Belsadex.Common
         public DataTable WxApp_GetDocumentMatch(string cpcode, string bgd_no)
         {
             return client.WxApp_GetDocumentMatch(cpcode, bgd_no);
+        }
+
+        /// <summary>
+        /// 检查申报系统路径是否已配置且存在
+        /// </summary>
+        public bool CheckTssbPath()
+        {
+            if (((string)GetConfiguration()["tssbPath"]).Trim() == "")
+                return false;
+            return Directory.Exists(GetTssbPath(QylxEnum.基础版));
         }
     }
 }

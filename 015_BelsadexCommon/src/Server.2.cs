@@ -4,6 +4,8 @@ using System.Data;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.IO.Compression;
+using System.Security.Cryptography;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Web;
@@ -543,6 +545,92 @@ namespace Belsadex.Common
                 return dt;
             }
             return null;
+        }
+
+        /// <summary>
+        /// 压缩并加密申报业务数据：GZip压缩后按公钥分段RSA加密，再转为Base64串；公钥为空时只压缩
+        /// </summary>
+        /// <param name="data">业务数据</param>
+        /// <param name="publicKey">Base64的公钥(SubjectPublicKeyInfo)</param>
+        public static string EncryptGZIPData(string data, string publicKey)
+        {
+            MemoryStream ms = new MemoryStream();
+            using (GZipStream gz = new GZipStream(ms, CompressionMode.Compress))
+            {
+                byte[] bytes = System.Text.Encoding.UTF8.GetBytes(data);
+                gz.Write(bytes, 0, bytes.Length);
+            }
+            byte[] result = ms.ToArray();
+            if (publicKey != "")
+            {
+                //公钥：SEQUENCE{算法标识, BIT STRING{SEQUENCE{模数, 指数}}}
+                byte[] der = Convert.FromBase64String(publicKey);
+                int pos = 0;
+                Func<int> len = delegate
+                {
+                    int l = der[pos++];
+                    if (l > 0x80) { int n = l & 0x7f; l = 0; while (n-- > 0) l = l * 256 + der[pos++]; }
+                    return l;
+                };
+                pos++; len(); pos++; pos += len(); pos++; len(); pos++; pos++; len();
+                RSAParameters p = new RSAParameters();
+                pos++; int ml = len(); while (der[pos] == 0) { pos++; ml--; }
+                p.Modulus = new byte[ml]; Array.Copy(der, pos, p.Modulus, 0, ml); pos += ml;
+                pos++; int el = len();
+                p.Exponent = new byte[el]; Array.Copy(der, pos, p.Exponent, 0, el);
+                RSACryptoServiceProvider rsa = new RSACryptoServiceProvider();
+                rsa.ImportParameters(p);
+                result = RsaBlocks(result, rsa.KeySize / 8 - 11, delegate (byte[] b) { return rsa.Encrypt(b, false); });
+            }
+            return Convert.ToBase64String(result);
+        }
+
+        /// <summary>
+        /// 解密并解压申报业务数据，EncryptGZIPData的逆过程；私钥(XML格式)为空时只解压
+        /// </summary>
+        public static string DecryptGZIPData(string data, string privateKey)
+        {
+            byte[] bytes = RsaDecrypt(Convert.FromBase64String(data), privateKey);
+            using (GZipStream gz = new GZipStream(new MemoryStream(bytes), CompressionMode.Decompress))
+            using (StreamReader reader = new StreamReader(gz, System.Text.Encoding.UTF8))
+                return reader.ReadToEnd();
+        }
+
+        private static byte[] RsaDecrypt(byte[] data, string privateKey)
+        {
+            if (privateKey == "")
+                return data;
+            RSACryptoServiceProvider rsa = new RSACryptoServiceProvider();
+            rsa.FromXmlString(privateKey);
+            return RsaBlocks(data, rsa.KeySize / 8, delegate (byte[] b) { return rsa.Decrypt(b, false); });
+        }
+
+        private static byte[] RsaBlocks(byte[] data, int size, Func<byte[], byte[]> crypt)
+        {
+            MemoryStream ms = new MemoryStream();
+            for (int i = 0; i < data.Length; i += size)
+            {
+                byte[] block = new byte[Math.Min(size, data.Length - i)];
+                Array.Copy(data, i, block, 0, block.Length);
+                byte[] done = crypt(block);
+                ms.Write(done, 0, done.Length);
+            }
+            return ms.ToArray();
+        }
+
+        /// <summary>
+        /// 解密申报系统反馈文件：ywxx节点为反馈数据Zip包(Base64，有私钥时为分段RSA加密)，解压到指定目录(含fkxx目录)
+        /// </summary>
+        public static void DecryptTssbFkXMLFile(string fileName, string privateKey, string path)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.XmlResolver = null;
+            doc.Load(fileName);
+            byte[] bytes = RsaDecrypt(Convert.FromBase64String(doc.SelectSingleNode("//*[local-name()='ywxx']").InnerText), privateKey);
+            if (!path.EndsWith("\\")) path += "\\";
+            File.WriteAllBytes(path + "fkxx.zip", bytes);
+            new Zip().UnZipFile(path + "fkxx.zip", path);
+            File.Delete(path + "fkxx.zip");
         }
 
         /// <summary>

@@ -6,10 +6,7 @@ using JalteRel.Data;
 using ICSharpCode.SharpZipLib.Zip;
 
 using System.ServiceModel;
-using JalteRel.Security.KeyMgr;
-using ICSharpCode.SharpZipLib.Checksums;
 using Belsadex.Common;
-using JalteRel.Security.Digital;
 using JalteRel.Security;
 using System.Management;
 using System.Xml;
@@ -18,8 +15,6 @@ using System.Web;
 using ThoughtWorks.QRCode.Codec;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
-using ThoughtWorks.QRCode.Codec.Data;
-using ThoughtWorks.QRCode.Codec.Util;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Security.Cryptography;
@@ -438,7 +433,7 @@ namespace Belsadex.Common
             node = xmlDoc.SelectSingleNode("taxML");
             XmlNode head;
             head = xmlDoc.CreateElement("commonslxx");
-            XmlNode headsub;
+            XmlElement headsub;
             headsub = xmlDoc.CreateElement("head");
 
             AppendXmlNode(xmlDoc, headsub, "cpcode", (string)sysinfo["cpcode"]);

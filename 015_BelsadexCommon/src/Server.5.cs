@@ -3,11 +3,7 @@ using System.Data;
 using JalteRel.Data;
 using JalteRel.Data.CommandText;
 using JalteRel.Security;
-using JalteRel.Data.ExcelEngine;
-using JalteRel.Data.Pager;
 using System.Windows.Forms;
-using JalteRel.Data.TableExchange;
-using Belsadex.Common.XlsDataMapping;
 using ICSharpCode.SharpZipLib.GZip;
 using System.Security.Cryptography;
 

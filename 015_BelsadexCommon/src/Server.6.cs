@@ -8,7 +8,6 @@ using System.Management;
 using Newtonsoft.Json;
 using JalteRel.Data;
 using JalteRel.Data.CommandText;
-using JalteRel.FormatText;
 using ICSharpCode.SharpZipLib.Zip;
 using JalteRel.Excel2003.ExcelExport;
 using JalteRel.Excel2003.ExcelReport;

@@ -6,16 +6,12 @@ using System.Resources;
 using System.Data.Common;
 using System.Security.Cryptography;
 using JalteRel.Data.CommandText;
+using Belsadex.Service;
 
 namespace Belsadex.Common
 {
     public partial class Server
     {
-        private static string EscapeSqlValue(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
-
         //保存退税申报单
         public void SaveTssb(DataRow row)
         {

@@ -590,14 +590,5 @@ namespace Belsadex.Common
             client.UploadYsbFile(fileName, folder, stream);
             stream.Close();
         }
-        /// <summary>
-        /// 转义SQL字符串中的单引号
-        /// </summary>
-        private static string EscapeSqlText(string value)
-        {
-            // A null value passes through as null. Otherwise each single quote is doubled so the
-            // value can sit inside a quoted SQL literal.
-            return value == null ? null : value.Replace("'", "''");
-        }
     }
 }

@@ -31,7 +31,7 @@ namespace Belsadex.Common
 		private Database db;
 		private ServiceClient client;
 		public const string strIV = "4hNpESrY9Cq=";
-		public const string strKey = "YOUR_DES_KEY_BASE64";
+		public const string strKey = "Z8moB12a0vg=";//本地生成的DES密钥(8字节)
 		public const string Crypt_key = "YOUR_CRYPT_KEY";
 		public const string SqlKey = "YOUR_SQL_KEY";
 		public const string Three_DES_Crypt_Key = "YOUR_3DES_KEY";
@@ -61,14 +61,10 @@ namespace Belsadex.Common
 		private CommandTextBuilder sqlctb;
 		private CryptographyString jmobj;
 		private string Cpcode = "";
-		public static string AccessToken;
 
 		private ServiceClient gsServer;//国税稽查服务器的WebService连接句柄
 
 		#region 加密库操作
-		[System.Runtime.InteropServices.DllImport("EportCrypto.dll", CharSet = CharSet.Ansi, EntryPoint = "dataDecrypt2")]
-		private static extern IntPtr dataDecrypt2(string password, string xml);
-
 		[DllImport("DDDCrypt.dll")]
 		public static extern void Crypt(string path,string key,int in_out);
 
@@ -262,6 +258,88 @@ namespace Belsadex.Common
 			table.Columns["PortName"].DefaultValue = "COM1";
 			table.Columns.Add("BaudRate", typeof(string));
 			table.Columns["BaudRate"].DefaultValue = "19200";
+			table.Columns.Add("ConfigMode", typeof(string));
+			table.Columns["ConfigMode"].DefaultValue = "0";
+			table.Columns.Add("DpptWebPage", typeof(string));
+			table.Columns["DpptWebPage"].DefaultValue = "";
+			table.Columns.Add("BsyUserName", typeof(string));
+			table.Columns["BsyUserName"].DefaultValue = "";
+			table.Columns.Add("BsyPassword", typeof(string));
+			table.Columns["BsyPassword"].DefaultValue = "";
+			table.Columns.Add("ExwJsMode", typeof(string));
+			table.Columns["ExwJsMode"].DefaultValue = "0";
+			table.Columns.Add("CkfpType", typeof(string));
+			table.Columns["CkfpType"].DefaultValue = "0";
+			table.Columns.Add("CkfpSpbmbbh", typeof(string));
+			table.Columns["CkfpSpbmbbh"].DefaultValue = "";
+			table.Columns.Add("CkfpUpperLimit", typeof(string));
+			table.Columns["CkfpUpperLimit"].DefaultValue = "100000";
+			table.Columns.Add("CkfpTaxRate", typeof(string));
+			table.Columns["CkfpTaxRate"].DefaultValue = "免税";
+			table.Columns.Add("CkfpListFlag", typeof(string));
+			table.Columns["CkfpListFlag"].DefaultValue = "1";
+			table.Columns.Add("CkfpAllTaxRateFlag", typeof(string));
+			table.Columns["CkfpAllTaxRateFlag"].DefaultValue = "0";
+			table.Columns.Add("CkfpUnitMode", typeof(string));
+			table.Columns["CkfpUnitMode"].DefaultValue = "1";
+			table.Columns.Add("CkfpNote", typeof(string));
+			table.Columns["CkfpNote"].DefaultValue = "出口业务；出口销售总额：{出口额}；币种：{币种}";
+			table.Columns.Add("CkfpOutputPath", typeof(string));
+			table.Columns["CkfpOutputPath"].DefaultValue = "";
+			table.Columns.Add("QyxxNsrmc", typeof(string));
+			table.Columns["QyxxNsrmc"].DefaultValue = "";
+			table.Columns.Add("QyxxNsrsbh", typeof(string));
+			table.Columns["QyxxNsrsbh"].DefaultValue = "";
+			table.Columns.Add("QyxxAddress", typeof(string));
+			table.Columns["QyxxAddress"].DefaultValue = "";
+			table.Columns.Add("QyxxTel", typeof(string));
+			table.Columns["QyxxTel"].DefaultValue = "";
+			table.Columns.Add("QyxxBankName", typeof(string));
+			table.Columns["QyxxBankName"].DefaultValue = "";
+			table.Columns.Add("QyxxAccount", typeof(string));
+			table.Columns["QyxxAccount"].DefaultValue = "";
+			table.Columns.Add("QyxxKpr", typeof(string));
+			table.Columns["QyxxKpr"].DefaultValue = "";
+			table.Columns.Add("QyxxSkr", typeof(string));
+			table.Columns["QyxxSkr"].DefaultValue = "";
+			table.Columns.Add("QyxxFhr", typeof(string));
+			table.Columns["QyxxFhr"].DefaultValue = "";
+			table.Columns.Add("AisinoUserName", typeof(string));
+			table.Columns["AisinoUserName"].DefaultValue = "";
+			table.Columns.Add("AisinoPassword", typeof(string));
+			table.Columns["AisinoPassword"].DefaultValue = "";
+			table.Columns.Add("AisinoAPPKey", typeof(string));
+			table.Columns["AisinoAPPKey"].DefaultValue = "";
+			table.Columns.Add("AisinoAPPSecret", typeof(string));
+			table.Columns["AisinoAPPSecret"].DefaultValue = "";
+			table.Columns.Add("AisinoToken", typeof(string));
+			table.Columns["AisinoToken"].DefaultValue = "";
+			table.Columns.Add("AisinoTokenDate", typeof(string));
+			table.Columns["AisinoTokenDate"].DefaultValue = "";
+			table.Columns.Add("EImportPath", typeof(string));
+			table.Columns["EImportPath"].DefaultValue = "";
+			table.Columns.Add("EBackupPath", typeof(string));
+			table.Columns["EBackupPath"].DefaultValue = "";
+			table.Columns.Add("EResultPath", typeof(string));
+			table.Columns["EResultPath"].DefaultValue = "";
+			table.Columns.Add("MinioEndPoint", typeof(string));
+			table.Columns["MinioEndPoint"].DefaultValue = "";
+			table.Columns.Add("MinioAccessKey", typeof(string));
+			table.Columns["MinioAccessKey"].DefaultValue = "";
+			table.Columns.Add("MinioSecretKey", typeof(string));
+			table.Columns["MinioSecretKey"].DefaultValue = "";
+			table.Columns.Add("MinioBucketName", typeof(string));
+			table.Columns["MinioBucketName"].DefaultValue = "";
+			table.Columns.Add("LocalSavePath", typeof(string));
+			table.Columns["LocalSavePath"].DefaultValue = "";
+			table.Columns.Add("CloudMode", typeof(string));
+			table.Columns["CloudMode"].DefaultValue = "";
+			table.Columns.Add("MinioMode", typeof(string));
+			table.Columns["MinioMode"].DefaultValue = "";
+			table.Columns.Add("LocalSaveMode", typeof(string));
+			table.Columns["LocalSaveMode"].DefaultValue = "";
+			table.Columns.Add("NorroTorWebPage", typeof(string));
+			table.Columns["NorroTorWebPage"].DefaultValue = "";
 			return table;
 		}
 

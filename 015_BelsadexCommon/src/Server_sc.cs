@@ -11,7 +11,7 @@ namespace Belsadex.Common
     {
         public void SaveTssb_sc(HwckTssb value)
         {
-            if (this.IsCloudDataMode())
+            if (IsCloudDataMode())
             {
                 string sql = "";
                 sql += sqlctb.CreateDeleteCommandText("hwck", new string[] { "cpcode", "hwck_ID" }, new object[] { Cpcode, value.hwck_ID }) + "\n";
@@ -82,7 +82,7 @@ namespace Belsadex.Common
             try
             {
                 row["cpcode"] = Cpcode;
-                if (this.IsCloudDataMode())
+                if (IsCloudDataMode())
                 {
                     this.client.ExecuteCommand(EncodeCBCstr(sqlctb.CreateUpdateCommandText("hwck", row, new string[] { "cpcode", "hwck_ID" },
                                             new string[] { "sb_ym", "jxs_date", "ss_year", "jhfpl","inv_no", "yb_hl", "usd_hl", "note" }, true), Three_DES_Crypt_Key));
@@ -102,7 +102,7 @@ namespace Belsadex.Common
         public void DelTssb_sc(string hwck_ID)
         {
 
-            if (this.IsCloudDataMode())
+            if (IsCloudDataMode())
             {
                 this.client.DelTssb_sc(Cpcode, hwck_ID);
             }
@@ -130,7 +130,7 @@ namespace Belsadex.Common
 
         public void DelTssb_sc(string[] hwck_ID)
         {
-            if (this.IsCloudDataMode())
+            if (IsCloudDataMode())
             {
                 for (int i = 0; i < hwck_ID.Length; i++)
                 {
@@ -165,7 +165,7 @@ namespace Belsadex.Common
 
         public void SaveTssbFlag_sc(DataTable table)
         {
-            if (this.IsCloudDataMode() == true)
+            if (IsCloudDataMode() == true)
             {
                 this.client.SaveTssbFlag_sc(table);
             }
@@ -191,7 +191,7 @@ namespace Belsadex.Common
 
         public void DelTssbFlag_sc(DataTable table)
         {
-            if (this.IsCloudDataMode() == true)
+            if (IsCloudDataMode() == true)
             {
                 this.client.DelTssbFlag_sc(table);
             }

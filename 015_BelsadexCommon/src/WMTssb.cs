@@ -911,6 +911,11 @@ namespace Belsadex.Common
 		private double _usd_hl=0;
 		private TssbDataCollection _ZyfpList=new TssbDataCollection();
 		private TssbDataCollection _CjList=new TssbDataCollection();
+        private string _fpnote = "";
+        private string _salesMan = "";
+        private double _jhfpl = 0;
+        private double _gngjmsycljg = 0;
+        private TssbDataCollection _ckshList = new TssbDataCollection();
 
 		public string ckfp_ID{
 			get{
@@ -1048,6 +1053,30 @@ namespace Belsadex.Common
 				this._gfyhzh=value;
 			}
 		}
+        public double jhfpl
+        {
+            set { _jhfpl = value; }
+            get { return _jhfpl; }
+        }
+        public double gngjmsycljg
+        {
+            set { _gngjmsycljg = value; }
+            get { return _gngjmsycljg; }
+        }
+        public string fpnote
+        {
+            set { _fpnote = value; }
+            get { return _fpnote; }
+        }
+        public string salesMan
+        {
+            set { _salesMan = value; }
+            get { return _salesMan; }
+        }
+        public TssbDataCollection CkshList
+        {
+            get { return _ckshList; }
+        }
 		public TssbDataCollection TssbList{
 			get{
 				return this._ZyfpList;

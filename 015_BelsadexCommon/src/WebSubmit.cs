@@ -26,6 +26,8 @@ namespace Belsadex.Common
         private WebHeaderCollection requestHeader;
         private HttpWebRequest request;
         private WebHeaderCollection responseHeader;
+        private X509CertificateCollection certificates = new X509CertificateCollection();
+        private Uri responseUri;
 
         public WebSubmit()
         {
@@ -68,6 +70,22 @@ namespace Belsadex.Common
             return this.responseHeader;
         }
 
+        /// <summary>
+        /// 最后一次Submit的响应地址(自动跳转后的地址)
+        /// </summary>
+        public Uri GetResponseUri()
+        {
+            return this.responseUri;
+        }
+
+        /// <summary>
+        /// Submit时附带的客户端证书
+        /// </summary>
+        public X509CertificateCollection Certificates
+        {
+            get { return this.certificates; }
+        }
+
         public string Submit()
         {
             string str2;
@@ -108,6 +126,7 @@ namespace Belsadex.Common
             // Set after the custom headers, so this value always wins over any User-Agent supplied
             // there.
             this.request.UserAgent = "Mozilla/5.0 (Windows NT 10.0; WOW64; Trident/7.0; rv:11.0) like Gecko";
+            this.request.ClientCertificates = this.certificates;
             if (this.Method.ToUpper() == "POST")
             {
                 // Any file parameter switches the body to multipart. ContentType then returns the
@@ -129,6 +148,7 @@ namespace Belsadex.Common
                 str2 = reader.ReadToEnd();
                 // Response headers are saved only after the body has been read in full.
                 this.responseHeader = response.Headers;
+                this.responseUri = response.ResponseUri;
                 response.Close();
             }
             return str2;

@@ -1,5 +1,5 @@
 // Data types and enums of the service that no file defines; written from their callers in every part
-// (members are the names those callers use), in the form of BelsadexService.cs.
+// (members are the names those callers use; a Chinese name that means a code name has its value), in the form of BelsadexService.cs.
 namespace Belsadex.Service {
     using System.Xml.Serialization;
     
@@ -45,7 +45,7 @@ namespace Belsadex.Service {
     public enum QylxEnum {
         None, SCQY, WMQY, XGMQY, NONE, none, UNDEFINED, Unknow, unknown, AGENT, BGQT, JISUDS, JMQY, QYJPB, YBNSR,
         Cfwmcd, Local, Tssb, MasterCop, TradeCop, Mzmt, Sqkj, Wmqy, production, trade, sc,
-        未知, 基础版, 生产企业, 外贸企业, 小规模企业, 二代, 网贸, 一般, 小型, 一般企业, 一般增值税企业, 代理记账企业,
+        未知, 基础版 = None, 生产企业 = SCQY, 外贸企业 = WMQY, 小规模企业 = XGMQY, 二代 = 未知 + 1, 网贸, 一般, 小型, 一般企业, 一般增值税企业, 代理记账企业,
         企业, 企业所得税, 出口企业, 申报企业, 生产请退税, 综合市场商户, 自理出口,
     }
     

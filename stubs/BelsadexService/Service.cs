@@ -1,0 +1,439 @@
+// Part of the stand-in for the vendor's web service: what each operation does. The handshake is checked
+// against the keys the clients hold; Login and the edition's quota check are the licence check and always
+// refuse. The data operations share one path over the SQLite store: GetAll/Get read the table the name
+// gives (filtered by the arguments that are its columns and by the client's filter), Save/Upload/Add replace
+// rows by key, Update/Change merge, Del deletes, *Flag sets sb_flag. Files and cloud documents are kept as blobs.
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.ServiceModel;
+using System.Text;
+using System.Text.RegularExpressions;
+using Belsadex.Service;
+using Newtonsoft.Json.Linq;
+using NPOI.HSSF.UserModel;
+using NPOI.SS.UserModel;
+
+namespace BelsadexServiceStandIn
+{
+    public static class Service
+    {
+        public const string Refused = "许可被拒绝：本服务是开发用的替身，不授予任何许可。";
+
+        public static Store Db;
+        private static readonly object Gate = new object();
+
+        /// <summary>
+        /// AccessKey → SecretKey, and the 3DES keys, as the clients hold them: 015 Belsadex.Common.Server and
+        /// 008 InvoiceAssistant.Common.Server; the .config may give others.
+        /// </summary>
+        public static Dictionary<string, string> Secrets = (ConfigurationManager.AppSettings["AccessKeys"] ?? "YOUR_ACCESS_KEY:YOUR_SECRET_KEY|<ACCESS_KEY>:<SECRET_KEY>").Split('|').Where(p => p.Contains(':'))
+            .ToDictionary(p => p.Substring(0, p.IndexOf(':')), p => p.Substring(p.IndexOf(':') + 1));
+        public static string[] DesKeys = (ConfigurationManager.AppSettings["ThreeDesKeys"] ?? "YOUR_3DES_KEY|<THREE_DES_CRYPT_KEY>").Split('|');
+
+        private static readonly List<string> Randoms = new List<string>();
+        private static readonly Queue<string> Verified = new Queue<string>();
+        private static readonly Dictionary<string, Tuple<string, DateTime>> Tokens = new Dictionary<string, Tuple<string, DateTime>>();
+
+        /// <summary>
+        /// Where an operation's data lives when it is not the table its name gives: tables, or a query on @arguments.
+        /// </summary>
+        private static readonly Dictionary<string, string> Spec = new Dictionary<string, string>
+        {
+            { "GetAllBgdList", "bgd" }, { "GetBgdMX", "bgd" }, { "GetBgdCmcodeList", "bgd" }, { "GetAllBgd_csxt", "bgd" }, { "GetAllBgd_shxt", "bgd" },
+            { "GetHxd_no", "select hxd_no from bgd where cpcode=@cpcode and bsm=@bsm" },
+            { "GetHt_no", "select ht_no from bgd where cpcode=@cpcode and bsm=@bsm" },
+            { "GetBgdCmcode", "select cmcode from bgd where cpcode=@cpcode and bsm=@bsm and bgd_no=@bgd_no" },
+            { "GetBgdHgdjc_no", "select hgdjc_no from bgd where cpcode=@cpcode and bsm=@bsm and bgd_no=@bgd_no" },
+            { "GetAllDzxxList", "dzxx" }, { "BdDzxx", "select count(*) from dzxx where cpcode=@cpcode and dzxx_type=@dzxx_type and dzxx_no=@dzxx_no" },
+            { "GetTssb", "tssb,tssb_jh,tssb_ck,tssb_sh" }, { "DelTssb", "tssb,tssb_jh,tssb_ck,tssb_sh" }, { "GetTssb_cd", "tssb_ck" }, { "GetTsjhb_cd", "tssb_jh" }, { "GetTsjhb_cd_TSCD", "tssb_jh" },
+            { "GetAllTssb_sc", "hwck" }, { "SaveTssbFlag_sc", "hwck" }, { "DelTssbFlag_sc", "hwck" },
+            { "GetTssb_sc", "hwck,hwck_sub,hwck_cj" }, { "GetTssb_sc_cd", "hwck,hwck_sub,hwck_cj" }, { "DelTssb_sc", "hwck,hwck_sub,hwck_cj" },
+            { "GetAllCkfpClient", "ckfp" }, { "GetCkfpData", "ckfp_sub" }, { "GetCkfp_sc_cd", "ckfp_sub" }, { "GetCkfp_Cksh_sc_cd", "ckfp_sub" }, { "DelCkfp", "ckfp,ckfp_sub" },
+            { "GetAllZyfp_dzdz", "zyfp" }, { "GetAllZyfp_fwsk", "zyfp" }, { "GetAllZyfp_shxt", "zyfp" }, { "GetZyfpData", "zyfp,zyfp_sub" }, { "SaveZyfpData", "zyfp,zyfp_sub" },
+            { "GetAllBi", "bicode_sub" }, { "SaveBi", "bicode_sub" }, { "Gethl", "select hl from bicode_sub where cpcode=@cpcode and code=@bicode and sb_ym=@sb_ym" },
+            { "GetCmYwlxcode", "select ywlxcode from cmcode_kz where cpcode=@cpcode and code=@cmcode" },
+            { "MatchSwCmcode", "select swcmcode from cmcodematch where hgcmname=@hgcmname" },
+            { "GetYsbShyd", "ysb" }, { "ResetYsb", "ysb" }, { "GetZssbShyd", "zssb" }, { "GetHxdState", "hxd" },
+            { "GetAccountYSHZ", "accountfee" }, { "GetAccountYSMX", "accountfee" },
+            { "GetAccountFeeYe", "select sum(amt) from accountfee where regCode=@regCode and cpcode=@cpcode" },
+            { "GetFeeFormula", "select formula from fee where ID=(select FeeID from dlcpcode where regCode=@regCode and cpcode=@cpcode)" },
+            { "GetCustomReportConfiguration", "select configuration from customreport where ID=@customReportID" },
+            { "ChangeDlUserPassword", "dluser" }, { "ChangePassword", "user" }, { "SaveDocumentMatchStatus", "documentmatch" }, { "SaveZyfpCAStatus", "zyfpca" },
+        };
+
+        /// <summary>
+        /// Key columns, by operation or table, where the Del/Get operation of the same name does not give them.
+        /// </summary>
+        private static readonly Dictionary<string, string> Keys = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "bgd", "cpcode,bsm,bgd_no" }, { "bgdtz", "cpcode,bsm,bgd_no" }, { "bicode_sub", "cpcode,sb_ym,code" }, { "cmcode_kz", "cpcode,code" },
+            { "dzxx", "cpcode,dzxx_type,dzxx_no" }, { "dluser", "userID" }, { "user", "regCode" }, { "fshyd", "cpcode,sb_ym,sb_pc" }, { "fkxx", "cpcode,type" },
+            { "SaveDocumentMatchStatus", "cpcode,bsm" }, { "UploadDBData", "cpcode" },
+        };
+
+        public static object Dispatch(string op, object[] args)
+        {
+            MethodInfo m = typeof(IService).GetMethod(op);
+            ParameterInfo[] ps = m.GetParameters();
+            Dictionary<string, object> a = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+            if (ps.Length == 1 && IsMessage(ps[0].ParameterType))
+                foreach (FieldInfo f in ps[0].ParameterType.GetFields()) a[f.Name] = f.GetValue(args[0]);
+            else
+                for (int i = 0; i < ps.Length; i++) a[ps[i].Name] = args[i];
+            bool wrapped = IsMessage(m.ReturnType);
+            FieldInfo single = wrapped ? m.ReturnType.GetField(op + "Result") : null;
+            object result;
+            try
+            {
+                lock (Gate) result = Handle(op, a, single != null ? single.FieldType : wrapped || m.ReturnType == typeof(void) ? null : m.ReturnType);
+            }
+            catch (FaultException) { throw; }
+            catch (Exception ex) { throw new FaultException(ex.Message); }
+            if (!wrapped) return result;
+            object reply = Activator.CreateInstance(m.ReturnType);
+            if (single != null) single.SetValue(reply, result);
+            else if (result is IDictionary<string, object> fields)
+                foreach (FieldInfo f in m.ReturnType.GetFields())
+                    if (fields.TryGetValue(f.Name, out object v)) f.SetValue(reply, v);
+            return reply;
+        }
+
+        private static bool IsMessage(Type type)
+        {
+            return type.IsDefined(typeof(MessageContractAttribute), false);
+        }
+
+        private static string S(Dictionary<string, object> a, string name)
+        {
+            return a.TryGetValue(name, out object v) && v != null ? Convert.ToString(v) : "";
+        }
+
+        private static object Handle(string op, Dictionary<string, object> a, Type type)
+        {
+            switch (op)
+            {
+                case "GetServerRandom":
+                    string random = Guid.NewGuid().ToString("N");
+                    Randoms.Add(random);
+                    if (Randoms.Count > 1000) Randoms.RemoveAt(0);
+                    return random;
+                case "VerifySignature":
+                    // sign = MD5(random + AccessKey + SecretKey), of a random this service gave out and has not yet seen used.
+                    string accessKey = S(a, "accessKey");
+                    if (!Secrets.TryGetValue(accessKey, out string secret)) return false;
+                    string used = Randoms.FirstOrDefault(r => string.Equals(Md5(r + accessKey + secret), S(a, "sign"), StringComparison.OrdinalIgnoreCase));
+                    if (used == null) return false;
+                    Randoms.Remove(used);
+                    Verified.Enqueue(accessKey);
+                    return true;
+                case "GetAccessToken":
+                    if (Verified.Count == 0) throw new FaultException("身份验证失败：未通过签名验证。");
+                    string token = Guid.NewGuid().ToString("N").ToUpperInvariant();
+                    Tokens[token] = Tuple.Create(Verified.Dequeue(), DateTime.Now.AddHours(12));
+                    return token;
+                case "VerifyAccessToken":
+                    return Tokens.TryGetValue(S(a, "accessToken"), out Tuple<string, DateTime> issued) && issued.Item1 == S(a, "accessKey") && issued.Item2 > DateTime.Now;
+                case "Login":
+                    return new LoginResult { RegCode = S(a, "regCode"), ErrorMessage = Refused, ServerDate = DateTime.Now };
+                case "VerifyDataTraffic":
+                    return false; // the edition's quota: this stand-in grants none
+                case "GetServerDateTime":
+                    return DateTime.Now;
+                case "ExecuteCommand":
+                    Db.Script(Decrypt(S(a, "commandText")));
+                    return null;
+                case "GetCustomReportData":
+                    return CustomReportData(a);
+                case "MakeReport":
+                    return Report((DataSet)a["dataSource"]);
+                case "AddFphd":
+                    Write("Save", "Fphd", "AddFphd", new[] { "fphd" }, new Dictionary<string, object>(), new[] { (DataTable)a["data"] });
+                    return new WssbResult { IsError = false, IsErrorSpecified = true, Message = ((DataTable)a["data"]).Rows.Count + "" };
+                case "UpdateAllCpcodeBi":
+                    foreach (DataRow row in ((DataTable)a["qyxx"]).Rows)
+                        Handle("SaveBi", new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase) { { "cpcode", row["cpcode"] }, { "table", a["table"] }, { "sb_ym", a["sb_ym"] } }, null);
+                    return null;
+                case "UploadCloudDocument":
+                    if (S(a, "DocumentID") == "") a["DocumentID"] = Guid.NewGuid().ToString("N");
+                    Db.Delete("CloudDocument", new Dictionary<string, object> { { "DocumentID", a["DocumentID"] } });
+                    Dictionary<string, object> document = a.Where(p => !(p.Value is Stream) && p.Key != "DocumentType").ToDictionary(p => p.Key, p => p.Value);
+                    document["type"] = (int)(CloudDocumentType)a["DocumentType"];
+                    document["FileData"] = Bytes((Stream)a["FileData"]);
+                    document["FileSize"] = (long)((byte[])document["FileData"]).Length;
+                    document["op_date"] = DateTime.Now;
+                    Db.Ensure("CloudDocument", document.Select(p => new KeyValuePair<string, Type>(p.Key, p.Value == null ? typeof(string) : p.Value.GetType())));
+                    Db.Insert("CloudDocument", document);
+                    return null;
+                case "GetAllCloudDocument":
+                    return Db.Select("CloudDocument", new Dictionary<string, object> { { "Cpcode", a["cpcode"] } }, S(a, "filterSql"), "Bsm, ContractNo, Cpcode, DocumentDate, DocumentID, DocumentName, type, FileName, FileSize, Nsrsbh, op_date");
+                case "DownloadCloudDocument":
+                    DataTable found = Db.Select("CloudDocument", new Dictionary<string, object> { { "DocumentID", a["DocumentID"] } }, null, null);
+                    if (found.Rows.Count == 0) throw new FaultException("云单证不存在：" + S(a, "DocumentID"));
+                    Dictionary<string, object> reply = found.Columns.Cast<DataColumn>().ToDictionary(c => c.ColumnName, c => found.Rows[0][c] is DBNull ? null : found.Rows[0][c], StringComparer.OrdinalIgnoreCase);
+                    reply["DocumentType"] = (CloudDocumentType)Convert.ToInt32(reply["type"]);
+                    reply["FileData"] = new MemoryStream((byte[])reply["FileData"] ?? new byte[0]);
+                    return reply;
+                case "DelCloudDocument":
+                    Db.Delete("CloudDocument", new Dictionary<string, object> { { "DocumentID", a["DocumentID"] }, { "Cpcode", a["Cpcode"] } });
+                    return null;
+                case "SaveFkxx":
+                    // The feedback rows are kept, and served as fkxx\<cpcode>FK.XML, the file DownloadFile gives the clients.
+                    Write("Save", "Fkxx", op, new[] { "fkxx" }, new Dictionary<string, object> { { "cpcode", a["cpcode"] }, { "type", a["type"] } }, new[] { (DataTable)a["table"] });
+                    StringWriter xml = new StringWriter();
+                    Db.Select("fkxx", new Dictionary<string, object> { { "cpcode", a["cpcode"] } }, null, null).WriteXml(xml, XmlWriteMode.WriteSchema);
+                    SaveFile(@"fkxx\" + S(a, "cpcode") + "FK.XML", Encoding.UTF8.GetBytes(xml.ToString()));
+                    return null;
+                case "DelFkxxFile":
+                    Db.Delete("files", new Dictionary<string, object> { { "path", FilePath(@"fkxx\" + S(a, "cpcode") + "FK.XML") } });
+                    return null;
+            }
+            if (a.TryGetValue("FileData", out object data) && data is Stream)
+            {
+                SaveFile(S(a, "SavePath").TrimEnd('\\', '/') + @"\" + S(a, "FileName"), Bytes((Stream)data));
+                return null;
+            }
+            if (op.StartsWith("Download") && a.ContainsKey("fileName"))
+            {
+                DataTable file = Db.Select("files", new Dictionary<string, object> { { "path", FilePath(S(a, "fileName")) } }, null, null);
+                if (file.Rows.Count == 0) throw new FaultException("文件不存在：" + S(a, "fileName"));
+                return new MemoryStream((byte[])file.Rows[0]["data"]);
+            }
+
+            Match name = Regex.Match(op, "^(?:WxApp_)?(GetAll|Get|Download|Save|Update|Upload|Add|Change|Reset|Del)?(.*)$");
+            string verb = name.Groups[1].Value, kind = Regex.Replace(name.Groups[2].Value, "(Flag|Status)(?=$|_)", "");
+            Spec.TryGetValue(op, out string spec);
+            string[] tables = (a.ContainsKey("tableName") ? S(a, "tableName") : spec ?? kind.ToLowerInvariant()).Split(',');
+            Dictionary<string, object> scalars = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+            foreach (KeyValuePair<string, object> p in a.Where(p => p.Value != null && !Regex.IsMatch(p.Key, "^(filterSql|fields|tableName)$", RegexOptions.IgnoreCase)))
+            {
+                if (IsScalar(p.Value)) scalars[p.Key] = p.Value;
+                else if (!(p.Value is DataTable || p.Value is DataSet))
+                    foreach (PropertyInfo property in p.Value.GetType().GetProperties().Where(x => !x.Name.EndsWith("Specified")))
+                        scalars[property.Name] = property.GetValue(p.Value);
+            }
+            DataTable[] rows = a.Values.OfType<DataTable>().Concat(a.Values.OfType<DataSet>().SelectMany(d => d.Tables.Cast<DataTable>())).ToArray();
+
+            if (verb == "Get" || verb == "GetAll" || verb == "Download")
+            {
+                if (spec != null && spec.StartsWith("select"))
+                {
+                    DataTable result = Db.Query(spec, scalars);
+                    return As(result.Rows.Count == 0 ? null : result.Rows[0][0], type);
+                }
+                if (type == typeof(DataSet))
+                {
+                    DataSet set = new DataSet();
+                    for (int i = 0; i < tables.Length; i++) set.Tables.Add(Db.Select(tables[i], scalars, i == 0 ? S(a, "filterSql") : null, null));
+                    return set;
+                }
+                DataTable table = Db.Select(tables[0], scalars, S(a, "filterSql"), S(a, "fields"));
+                if (type == typeof(DataTable)) return table;
+                DataColumn column = table.Columns.Cast<DataColumn>().FirstOrDefault(c => !a.ContainsKey(c.ColumnName));
+                return As(table.Rows.Count == 0 || column == null ? null : table.Rows[0][column], type);
+            }
+            if (verb == "Del" && !op.EndsWith("Flag") && !op.EndsWith("Flag_sc"))
+            {
+                foreach (string table in tables)
+                {
+                    if (rows.Length == 0) Db.Delete(table, scalars);
+                    else foreach (DataRow row in rows.SelectMany(t => t.Rows.Cast<DataRow>())) Db.Delete(table, KeyOf(op, table, kind, Values(row, null)));
+                }
+                return null;
+            }
+            Write(verb, kind, op, tables, scalars, rows);
+            return null;
+        }
+
+        /// <summary>
+        /// Stores rows: each DataTable given (the i-th into the i-th table named, else its own name), the scalar
+        /// arguments added to each row; with no DataTable one row of the scalar arguments. Save/Upload/Add
+        /// replace the rows of the same key, Update/Change/Reset/*Status merge into them, *Flag sets sb_flag.
+        /// </summary>
+        private static void Write(string verb, string kind, string op, string[] tables, Dictionary<string, object> scalars, DataTable[] data)
+        {
+            bool flag = Regex.IsMatch(op, "Flag(_sc)?$"), merge = flag || op.EndsWith("Status") || verb == "Update" || verb == "Change" || verb == "Reset";
+            if (data.Length == 0) data = new[] { new DataTable() };
+            for (int i = 0; i < data.Length; i++)
+            {
+                string table = i < tables.Length ? tables[i] : data[i].TableName;
+                List<Dictionary<string, object>> rows = data[i].Columns.Count == 0 ? new List<Dictionary<string, object>> { new Dictionary<string, object>(scalars, StringComparer.OrdinalIgnoreCase) }
+                    : data[i].Rows.Cast<DataRow>().Where(r => r.RowState != DataRowState.Deleted).Select(r => Values(r, scalars)).ToList();
+                if (flag) rows = rows.Select(r => { Dictionary<string, object> f = KeyOf(op, table, kind, r); f["sb_flag"] = verb == "Save" ? 1 : 0; return f; }).ToList();
+                if (verb == "Reset") rows.ForEach(r => r["type"] = 0);
+                if (rows.Count == 0) continue;
+                Db.Ensure(table, data[i].Columns.Cast<DataColumn>().Select(c => new KeyValuePair<string, Type>(c.ColumnName, c.DataType))
+                    .Concat(rows.SelectMany(r => r).Select(p => new KeyValuePair<string, Type>(p.Key, p.Value == null || p.Value is DBNull ? typeof(string) : p.Value is Enum ? typeof(int) : p.Value.GetType()))));
+                NewIds(table, kind, rows);
+                if (merge)
+                {
+                    foreach (Dictionary<string, object> row in rows)
+                    {
+                        Dictionary<string, object> key = KeyOf(op, table, kind, row);
+                        if (key.Count == 0 || Db.Update(table, row.Where(p => !key.ContainsKey(p.Key)).ToDictionary(p => p.Key, p => p.Value), key) == 0) Db.Insert(table, row);
+                    }
+                    continue;
+                }
+                foreach (Dictionary<string, object> key in rows.Select(r => KeyOf(op, table, kind, r)).Where(k => k.Count > 0))
+                    Db.Delete(table, key);
+                foreach (Dictionary<string, object> row in rows) Db.Insert(table, row);
+            }
+        }
+
+        /// <summary>
+        /// The key columns of a row: by operation or table in Keys, else the scalar arguments of Del&lt;kind&gt;, else of Get&lt;kind&gt;.
+        /// </summary>
+        private static Dictionary<string, object> KeyOf(string op, string table, string kind, Dictionary<string, object> row)
+        {
+            string[] names = KeyNames(op, table, kind);
+            return names.Where(row.ContainsKey).ToDictionary(n => n, n => row[n], StringComparer.OrdinalIgnoreCase);
+        }
+
+        private static string[] KeyNames(string op, string table, string kind)
+        {
+            if (Keys.TryGetValue(op, out string keys) || Keys.TryGetValue(table, out keys)) return keys.Split(',');
+            foreach (string verb in new[] { "Del", "Get" })
+            {
+                MethodInfo m = typeof(IService).GetMethod(verb + kind);
+                if (m == null) continue;
+                ParameterInfo[] ps = m.GetParameters();
+                IEnumerable<Type> types = ps.Length == 1 && IsMessage(ps[0].ParameterType) ? ps[0].ParameterType.GetFields().Select(f => f.FieldType) : ps.Select(p => p.ParameterType);
+                IEnumerable<string> names = ps.Length == 1 && IsMessage(ps[0].ParameterType) ? ps[0].ParameterType.GetFields().Select(f => f.Name) : ps.Select(p => p.Name);
+                if (types.Any() && types.All(t => t == typeof(string) || t == typeof(int))) return names.Where(n => !Regex.IsMatch(n, "^(filterSql|fields)$", RegexOptions.IgnoreCase)).ToArray();
+            }
+            return new string[0];
+        }
+
+        /// <summary>
+        /// A key column named …ID that a new row leaves empty is given the next number (or a new GUID for text).
+        /// </summary>
+        private static void NewIds(string table, string kind, List<Dictionary<string, object>> rows)
+        {
+            foreach (string id in KeyNames("", table, kind).Where(n => n.EndsWith("id", StringComparison.OrdinalIgnoreCase)))
+            {
+                int next = 0;
+                foreach (Dictionary<string, object> row in rows.Where(r => !r.ContainsKey(id) || r[id] == null || r[id] is DBNull || Convert.ToString(r[id]) == "" || Convert.ToString(r[id]) == "0"))
+                {
+                    if (id.StartsWith("uu", StringComparison.OrdinalIgnoreCase)) { row[id] = Guid.NewGuid().ToString(); continue; }
+                    Db.Ensure(table, new[] { new KeyValuePair<string, Type>(id, typeof(int)) });
+                    if (next == 0) next = Convert.ToInt32(Db.ExecuteScalar(CommandType.Text, "select ifnull(max(" + Store.Name(id) + "), 0) + 1 from " + Store.Name(table)));
+                    row[id] = next++;
+                }
+            }
+        }
+
+        private static Dictionary<string, object> Values(DataRow row, Dictionary<string, object> extra)
+        {
+            Dictionary<string, object> values = row.Table.Columns.Cast<DataColumn>().ToDictionary(c => c.ColumnName, c => row[c], StringComparer.OrdinalIgnoreCase);
+            if (extra != null) foreach (KeyValuePair<string, object> p in extra) if (!values.ContainsKey(p.Key)) values[p.Key] = p.Value;
+            return values;
+        }
+
+        private static bool IsScalar(object value)
+        {
+            return value is string || value is DateTime || value is Enum || value is bool || value.GetType().IsPrimitive || value is decimal;
+        }
+
+        private static object As(object value, Type type)
+        {
+            if (type == typeof(string)) return value == null || value is DBNull ? "" : Convert.ToString(value);
+            if (value == null || value is DBNull) return type.IsValueType ? Activator.CreateInstance(type) : null;
+            return Convert.ChangeType(value, type);
+        }
+
+        private static byte[] Bytes(Stream stream)
+        {
+            MemoryStream memory = new MemoryStream();
+            if (stream != null) stream.CopyTo(memory);
+            return memory.ToArray();
+        }
+
+        private static string FilePath(string path)
+        {
+            return path.Replace('/', '\\').TrimStart('\\').ToLowerInvariant();
+        }
+
+        private static void SaveFile(string path, byte[] data)
+        {
+            Dictionary<string, object> file = new Dictionary<string, object> { { "path", FilePath(path) }, { "data", data }, { "op_date", DateTime.Now } };
+            Db.Ensure("files", file.Select(p => new KeyValuePair<string, Type>(p.Key, p.Value.GetType())));
+            Db.Delete("files", new Dictionary<string, object> { { "path", file["path"] } });
+            Db.Insert("files", file);
+        }
+
+        private static string Md5(string text)
+        {
+            return string.Concat(MD5.Create().ComputeHash(Encoding.ASCII.GetBytes(text)).Select(b => b.ToString("x2")));
+        }
+
+        /// <summary>
+        /// The clients' EncodeCBCstr undone: 3DES-CBC, IV 1..8, under one of their keys. As there, text that
+        /// does not decrypt (the client sends it plain when its key is no base64) stays as it is.
+        /// </summary>
+        public static string Decrypt(string text)
+        {
+            foreach (string key in DesKeys)
+            {
+                try
+                {
+                    using (TripleDESCryptoServiceProvider des = new TripleDESCryptoServiceProvider { Mode = CipherMode.CBC, Padding = PaddingMode.PKCS7 })
+                    {
+                        byte[] data = Convert.FromBase64String(text);
+                        return Encoding.UTF8.GetString(des.CreateDecryptor(Convert.FromBase64String(key), new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 }).TransformFinalBlock(data, 0, data.Length));
+                    }
+                }
+                catch (Exception) { }
+            }
+            return text;
+        }
+
+        /// <summary>
+        /// A custom report's data source: its 3DES-encrypted StartCode, DataCode and EndCode SQL run in turn,
+        /// DataCode's rows returned, with Params given as @Name.
+        /// </summary>
+        private static DataTable CustomReportData(Dictionary<string, object> a)
+        {
+            JObject source = JObject.Parse(S(a, "dataSource"));
+            string start = Decrypt((string)source["StartCode"] ?? ""), query = Decrypt((string)source["DataCode"] ?? ""), end = Decrypt((string)source["EndCode"] ?? "");
+            if (start.Trim() != "") Db.Script(start);
+            List<System.Data.Common.DbParameter> parameters = new List<System.Data.Common.DbParameter> { Db.CreateParameter("@cpcode", S(a, "cpcode")) };
+            foreach (JToken p in (JArray)source["Params"] ?? new JArray()) parameters.Add(Db.CreateParameter("@" + (string)p["Name"], (string)p["Value"]));
+            DataTable table = Db.ExecuteDataTable(Db.CreateCommand(CommandType.Text, query, parameters.ToArray()), (string)source["Name"] ?? "Table");
+            if (end.Trim() != "") Db.Script(end);
+            return table;
+        }
+
+        /// <summary>
+        /// The report workbook: one sheet per table of the data, a header row of column names, then the rows.
+        /// </summary>
+        private static Stream Report(DataSet data)
+        {
+            HSSFWorkbook book = new HSSFWorkbook();
+            foreach (DataTable table in data.Tables)
+            {
+                ISheet sheet = book.CreateSheet(table.TableName);
+                IRow header = sheet.CreateRow(0);
+                for (int c = 0; c < table.Columns.Count; c++) header.CreateCell(c).SetCellValue(table.Columns[c].ColumnName);
+                for (int r = 0; r < table.Rows.Count; r++)
+                {
+                    IRow row = sheet.CreateRow(r + 1);
+                    for (int c = 0; c < table.Columns.Count; c++)
+                    {
+                        object value = table.Rows[r][c];
+                        if (value is DBNull) continue;
+                        if (value is string || value is DateTime || value is bool) row.CreateCell(c).SetCellValue(value is DateTime d ? d.ToString("yyyy-MM-dd HH:mm:ss") : Convert.ToString(value));
+                        else row.CreateCell(c).SetCellValue(Convert.ToDouble(value));
+                    }
+                }
+            }
+            MemoryStream stream = new MemoryStream();
+            book.Write(stream);
+            return new MemoryStream(stream.ToArray());
+        }
+    }
+}
