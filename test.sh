@@ -7,11 +7,14 @@ if [ -z "${DISPLAY:-}" ]; then exec xvfb-run -a -s "-screen 0 1280x1024x24" bash
 export MONO_IOMAP=all
 dotnet build ExportTaxRefund.sln -nologo -v q -clp:ErrorsOnly || { echo "0 passed, 1 failed"; exit 1; }
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
-runner="$packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
+runner="$packages/xunit.runner.console/2.9.3/tools/net472"
 passed=0; failed=0
 for dll in tests/*/bin/Debug/*.Tests.dll; do
   log=$(mktemp)
-  (cd "$(dirname "$dll")" && timeout 900 mono "$runner" "$(basename "$dll")" -parallel none -noshadow) 2>&1 | tee "$log"
+  # The runner is copied beside each test assembly: Application.StartupPath, where the programs
+  # keep Configuration.XML and their data, is then the test's own folder.
+  cp "$runner"/xunit.console.exe* "$runner"/*.dll "$(dirname "$dll")/"
+  (cd "$(dirname "$dll")" && timeout 900 mono xunit.console.exe "$(basename "$dll")" -parallel none -noshadow) 2>&1 | tee "$log"
   line=$(grep -E "Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+, Skipped: [0-9]+" "$log" | tail -1)
   if [ -z "$line" ]; then failed=$((failed + 1)); echo "!! $dll did not finish"; continue; fi
   read -r total errors fails skipped <<<"$(echo "$line" | sed -E 's/.*Total: ([0-9]+), Errors: ([0-9]+), Failed: ([0-9]+), Skipped: ([0-9]+).*/\1 \2 \3 \4/')"

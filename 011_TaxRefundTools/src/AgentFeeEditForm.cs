@@ -8,6 +8,7 @@ namespace TaxRefundTools
     using System.Windows.Forms;
     using JalteRel.Data;
     using JalteRel.Data.CommandText;
+    using Belsadex.Service;
 
     public class AgentFeeEditForm : Form
     {
@@ -542,7 +543,7 @@ namespace TaxRefundTools
             this.cpcodeControl.MaxLength = 10;
             this.cpcodeControl.MinMatchLength = 0;
             this.cpcodeControl.Name = "cpcodeControl";
-            this.cpcodeControl.ShowTextStyle = JalteRel.WinForm.ShowTextType.CodeName;
+            this.cpcodeControl.ShowTextStyle = JalteRel.WinForm.ShowTextType.All;
             this.cpcodeControl.Size = new System.Drawing.Size(144, 20);
             this.cpcodeControl.SpaceLength = 5;
             this.cpcodeControl.TabIndex = 1;
@@ -680,7 +681,7 @@ namespace TaxRefundTools
             this.amt.Size = new System.Drawing.Size(144, 21);
             this.amt.TabIndex = 9;
             this.amt.Text = "0";
-            this.amt.TextType = JalteRel.WinForm.TextType.Money;
+            this.amt.TextType = JalteRel.WinForm.TextType.Number;
             this.amt.KeyDown += new System.Windows.Forms.KeyEventHandler(this.amt_KeyDown);
             // 
             // label14
@@ -701,7 +702,7 @@ namespace TaxRefundTools
             this.je.Size = new System.Drawing.Size(144, 21);
             this.je.TabIndex = 11;
             this.je.Text = "0";
-            this.je.TextType = JalteRel.WinForm.TextType.Money;
+            this.je.TextType = JalteRel.WinForm.TextType.Number;
             this.je.KeyDown += new System.Windows.Forms.KeyEventHandler(this.ControlKeyDown);
             // 
             // label6

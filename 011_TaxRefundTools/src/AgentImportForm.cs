@@ -9,6 +9,7 @@ using System.IO;
 using JalteRel.Data;
 using JalteRel.WinForm;
 using Belsadex.Common;
+using Belsadex.Service;
 
 namespace TaxRefundTools
 {
@@ -171,7 +172,7 @@ namespace TaxRefundTools
             this.cpcodeControl.MaxLength = 10;
             this.cpcodeControl.MinMatchLength = 0;
             this.cpcodeControl.Name = "cpcodeControl";
-            this.cpcodeControl.ShowTextStyle = JalteRel.WinForm.ShowTextType.Text;
+            this.cpcodeControl.ShowTextStyle = JalteRel.WinForm.ShowTextType.Name;
             this.cpcodeControl.Size = new System.Drawing.Size(144, 20);
             this.cpcodeControl.SpaceLength = 5;
             this.cpcodeControl.TabIndex = 1;
@@ -425,7 +426,7 @@ namespace TaxRefundTools
             this.userID.MaxLength = 10;
             this.userID.MinMatchLength = 0;
             this.userID.Name = "userID";
-            this.userID.ShowTextStyle = JalteRel.WinForm.ShowTextType.Text;
+            this.userID.ShowTextStyle = JalteRel.WinForm.ShowTextType.Name;
             this.userID.Size = new System.Drawing.Size(88, 20);
             this.userID.SpaceLength = 5;
             this.userID.TabIndex = 25;

@@ -753,7 +753,7 @@ namespace TaxRefundTools
             this.cmcode.Location = new Point(200, 88);
             this.cmcode.MinMatchLength = 0;
             this.cmcode.Name = "cmcode";
-            this.cmcode.ShowTextStyle = JalteRel.WinForm.ShowTextType.OnlyName;
+            this.cmcode.ShowTextStyle = JalteRel.WinForm.ShowTextType.Name;
             this.cmcode.Size = new Size(96, 20);
             this.cmcode.SpaceLength = 5;
             this.cmcode.TabIndex = 5;
@@ -771,7 +771,7 @@ namespace TaxRefundTools
             this.cmunit.Location = new Point(352, 104);
             this.cmunit.MinMatchLength = 0;
             this.cmunit.Name = "cmunit";
-            this.cmunit.ShowTextStyle = JalteRel.WinForm.ShowTextType.OnlyCode;
+            this.cmunit.ShowTextStyle = JalteRel.WinForm.ShowTextType.Code;
             this.cmunit.Size = new Size(80, 20);
             this.cmunit.SpaceLength = 5;
             this.cmunit.TabIndex = 8;
@@ -790,7 +790,7 @@ namespace TaxRefundTools
             this.yb_amt.Size = new Size(88, 14);
             this.yb_amt.TabIndex = 30;
             this.yb_amt.Text = "0";
-            this.yb_amt.TextType = JalteRel.WinForm.TextType.DecimalNumber;
+            this.yb_amt.TextType = JalteRel.WinForm.TextType.Number;
             this.yb_amt.Visible = false;
             this.yb_amt.TextChanged += new EventHandler(this.yb_amt_TextChanged);
             this.yb_amt.KeyDown += new KeyEventHandler(this.BgdTableControl_KeyDown);
@@ -805,7 +805,7 @@ namespace TaxRefundTools
             this.usd_amt.Size = new Size(88, 14);
             this.usd_amt.TabIndex = 31;
             this.usd_amt.Text = "0";
-            this.usd_amt.TextType = JalteRel.WinForm.TextType.DecimalNumber;
+            this.usd_amt.TextType = JalteRel.WinForm.TextType.Number;
             this.usd_amt.Visible = false;
             this.usd_amt.TextChanged += new EventHandler(this.usd_amt_TextChanged);
             this.usd_amt.KeyDown += new KeyEventHandler(this.BgdTableControl_KeyDown);

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using Belsadex.Common;
+using Belsadex.Service;
 using TaxRefundTools;
 
 namespace TaxRefundTools {

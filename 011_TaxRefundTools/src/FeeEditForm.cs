@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using JalteRel.WinForm;
-using JalteRel.ETenData;
+using Belsadex.Service;
 using System.Data;
 
 namespace TaxRefundTools
@@ -637,7 +637,7 @@ namespace TaxRefundTools
 			this.amt.Size = new System.Drawing.Size(88, 14);
 			this.amt.TabIndex = 5;
 			this.amt.Text = "0.00";
-			this.amt.TextType = JalteRel.WinForm.TextType.Numeric;
+			this.amt.TextType = JalteRel.WinForm.TextType.Number;
 			this.amt.Visible = false;
 			this.amt.TextChanged += new System.EventHandler(this.amt_TextChanged);
 			this.amt.KeyDown += new System.Windows.Forms.KeyEventHandler(this.FeeTableControl_KeyDown);

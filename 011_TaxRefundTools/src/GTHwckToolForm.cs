@@ -167,7 +167,7 @@ namespace TaxRefundTools
             this.yb_hl.Size = new System.Drawing.Size(88, 21);
             this.yb_hl.TabIndex = 12;
             this.yb_hl.Text = "0";
-            this.yb_hl.TextType = JalteRel.WinForm.TextType.Decimal;
+            this.yb_hl.TextType = JalteRel.WinForm.TextType.Number;
             // 
             // usd_hl
             // 
@@ -180,7 +180,7 @@ namespace TaxRefundTools
             this.usd_hl.Size = new System.Drawing.Size(88, 21);
             this.usd_hl.TabIndex = 14;
             this.usd_hl.Text = "0";
-            this.usd_hl.TextType = JalteRel.WinForm.TextType.Decimal;
+            this.usd_hl.TextType = JalteRel.WinForm.TextType.Number;
             // 
             // yb_hlCheckBox
             // 
@@ -268,7 +268,7 @@ namespace TaxRefundTools
             this.jhfpl.Size = new System.Drawing.Size(88, 21);
             this.jhfpl.TabIndex = 7;
             this.jhfpl.Text = "0";
-            this.jhfpl.TextType = JalteRel.WinForm.TextType.Decimal;
+            this.jhfpl.TextType = JalteRel.WinForm.TextType.Number;
             this.jhfpl.Visible = false;
             // 
             // GTHwckToolForm

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using JalteRel.WinForm;
 using Belsadex.Common;
+using Belsadex.Service;
 
 namespace TaxRefundTools
 {
@@ -349,7 +350,7 @@ namespace TaxRefundTools
             this.usd_hl.Size = new System.Drawing.Size(160, 21);
             this.usd_hl.TabIndex = 10;
             this.usd_hl.Text = "0";
-            this.usd_hl.TextType = JalteRel.WinForm.TextType.Money;
+            this.usd_hl.TextType = JalteRel.WinForm.TextType.Number;
             // 
             // yb_hl
             // 
@@ -361,7 +362,7 @@ namespace TaxRefundTools
             this.yb_hl.Size = new System.Drawing.Size(160, 21);
             this.yb_hl.TabIndex = 8;
             this.yb_hl.Text = "0";
-            this.yb_hl.TextType = JalteRel.WinForm.TextType.Money;
+            this.yb_hl.TextType = JalteRel.WinForm.TextType.Number;
             // 
             // usd_hlCheckBox
             // 
@@ -399,14 +400,14 @@ namespace TaxRefundTools
             // note
             // 
             this.note.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-            this.note.DropDownStyle = JalteRel.WinForm.DropDownType.Append;
+            this.note.DropDownStyle = JalteRel.WinForm.DropDownType.DropText;
             this.note.DropDownWidth = 250;
             this.note.Enabled = false;
             this.note.FormattingEnabled = true;
             this.note.Location = new System.Drawing.Point(80, 168);
             this.note.MinMatchLength = 0;
             this.note.Name = "note";
-            this.note.ShowTextStyle = JalteRel.WinForm.ShowTextType.NameAndValue;
+            this.note.ShowTextStyle = JalteRel.WinForm.ShowTextType.All;
             this.note.Size = new System.Drawing.Size(160, 20);
             this.note.SpaceLength = 5;
             this.note.TabIndex = 12;

@@ -1,6 +1,7 @@
 namespace TaxRefundTools
 {
     using Belsadex.Common;
+    using Belsadex.Service;
     using System;
     using System.ComponentModel;
     using System.Data;

@@ -7,14 +7,11 @@ using JalteRel.WinForm;
 using Microsoft.Win32;
 using Belsadex.Service;
 using Belsadex.Common;
-using Belsadex.Business;
 using JalteRel.Data;
 using System.IO;
 using JalteRel.Excel2003.ExcelExport;
 using JalteRel.Excel2003.ExcelReport;
-using JalteRel.Excel2003.ExcelImport;
 using System.Threading;
-using Belsadex.Components.Forms;
 using JalteRel.Data.CommandText;
 using JalteRel.Excel2003.ExcelOperation;
 
@@ -367,7 +364,7 @@ namespace TaxRefundTools
                 if (!syspath.EndsWith("\\")) syspath = syspath + "\\";
                 // In CENTER editions each company has its own subfolder under the system path,
                 // named by cpcode.
-                if (this.VersionType == TaxRefundTools.VersionType.CENTER || this.VersionType == TaxRefundTools.VersionType.CENTER_3d)
+                if (this.VersionType == VersionType.CENTER || this.VersionType == VersionType.CENTER_3d)
                     syspath=syspath+cpcode+"\\";
                 db = serverobj.GetTssbDatabase(syspath);
 
@@ -618,7 +615,7 @@ namespace TaxRefundTools
                     syspath = serverobj.GetTssbPath(QylxEnum.sc);
                     if (syspath == "") throw new Exception("未配置申报系统路径！");
                     if (!syspath.EndsWith("\\")) syspath = syspath + "\\";
-                    if (this.VersionType == TaxRefundTools.VersionType.CENTER || this.VersionType == TaxRefundTools.VersionType.CENTER_3d)
+                    if (this.VersionType == VersionType.CENTER || this.VersionType == VersionType.CENTER_3d)
                         syspath=syspath+cpcode+"\\";
 
                     if (serverobj.GetTssbCpcode(syspath) != cpcode)
@@ -653,7 +650,7 @@ namespace TaxRefundTools
                     if (!Directory.Exists(tempdirpath))
                         Directory.CreateDirectory(tempdirpath);
 
-                    db = new JalteRel.Data.OleDb.OleDbDatabase(new JalteRel.Data.OleDb.OleDbConnectionStringBuilder("", tempdirpath, "", "", DatabaseType.Microsoft_Visual_FoxPro_Database).CreateConnectionString());
+                    db = new JalteRel.Data.OleDb.OleDbDatabase(new JalteRel.Data.OleDb.OleDbConnectionStringBuilder("", tempdirpath, "", "", DatabaseType.VisualFoxPro_DBF).CreateConnectionString());
 
                     DataTable LshwckData = serverobj.GetAllTssb_sc("hwck.sb_ym='" + n_sb_ym + "'");
                     this.sb_no = 1;
@@ -732,7 +729,7 @@ namespace TaxRefundTools
                     syspath = serverobj.GetTssbPath(QylxEnum.sc);
                     if (syspath == "") throw new Exception("未配置申报系统路径！");
                     if (!syspath.EndsWith("\\")) syspath = syspath + "\\";
-                    if (this.VersionType == TaxRefundTools.VersionType.CENTER || this.VersionType == TaxRefundTools.VersionType.CENTER_3d)
+                    if (this.VersionType == VersionType.CENTER || this.VersionType == VersionType.CENTER_3d)
                         syspath=syspath+cpcode+"\\";
 
                     // If the system's customs code does not match the logged-in one, the user is

@@ -140,7 +140,7 @@ namespace BelsadexServiceStandIn
                 case "VerifyAccessToken":
                     return Tokens.TryGetValue(S(a, "accessToken"), out Tuple<string, DateTime> issued) && issued.Item1 == S(a, "accessKey") && issued.Item2 > DateTime.Now;
                 case "Login":
-                    return new LoginResult { RegCode = S(a, "regCode"), ErrorMessage = Refused, ServerDate = DateTime.Now };
+                    return new LoginResult { RegCode = S(a, "regCode"), Version = "", ErrorMessage = Refused, ServerDate = DateTime.Now };
                 case "VerifyDataTraffic":
                     return false; // the edition's quota: this stand-in grants none
                 case "GetServerDateTime":
