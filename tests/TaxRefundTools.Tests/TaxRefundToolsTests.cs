@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Diagnostics;
 using System.IO;
-using System.Net.Sockets;
 using System.Reflection;
+using System.ServiceModel;
 using System.Windows.Forms;
 using Belsadex.Service;
 using JalteRel.Data.AccessStandIn;
@@ -14,30 +13,23 @@ using Xunit;
 namespace TaxRefundTools.Tests
 {
     /// <summary>
-    /// The vendor service stand-in, started once for all tests (Server's access token lives as long
+    /// The vendor service stand-in, hosted once for all tests (Server's access token lives as long
     /// as the process), on port 8668, which Server.GetWebPage keeps, so a service on 8558 does not
     /// disturb the tests.
     /// </summary>
     public class ServiceFixture : IDisposable
     {
-        private readonly Process service;
         private readonly string db = Path.GetTempFileName();
+        private readonly ServiceHost host;
 
         public ServiceFixture()
         {
-            string standIn = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/BelsadexService/bin/Debug/BelsadexServiceStandIn.exe"));
-            service = Process.Start(new ProcessStartInfo("mono", "\"" + standIn + "\" http://127.0.0.1:8668/belsadexservice/Service.svc \"" + db + "\"") { UseShellExecute = false });
-            for (int i = 0; i < 100; i++)
-            {
-                try { new TcpClient("127.0.0.1", 8668).Close(); break; }
-                catch (SocketException) { System.Threading.Thread.Sleep(200); }
-            }
+            host = BelsadexServiceStandIn.Program.Start("http://127.0.0.1:8668/belsadexservice/Service.svc", db);
         }
 
         public void Dispose()
         {
-            service.Kill();
-            service.WaitForExit();
+            host.Close();
             File.Delete(db);
         }
     }
@@ -54,6 +46,10 @@ namespace TaxRefundTools.Tests
 
         public TaxRefundToolsTests()
         {
+            // Mono's WCF client may post the completion of a call to the thread's WinForms context
+            // while that thread waits for the call, which stalls it until the timeout: a plain context
+            // keeps the tests' service calls off the waiting thread.
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Threading.SynchronizationContext());
             made.Add(dir + "data.mdb");
             made.Add(dir + "data_new.mdb");
             Dispose();
