@@ -46,9 +46,8 @@ namespace TaxRefundTools.Tests
 
         public TaxRefundToolsTests()
         {
-            // Mono's WCF client may post the completion of a call to the thread's WinForms context
-            // while that thread waits for the call, which stalls it until the timeout: a plain context
-            // keeps the tests' service calls off the waiting thread.
+            // Under Mono a service call made on a thread with WinForms' synchronization context now and
+            // then stalls until its timeout (see README); a plain context makes that rarer.
             System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Threading.SynchronizationContext());
             made.Add(dir + "data.mdb");
             made.Add(dir + "data_new.mdb");
