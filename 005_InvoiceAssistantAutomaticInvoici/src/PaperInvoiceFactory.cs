@@ -245,12 +245,13 @@ namespace InvoiceAssistant.AutomaticInvoicing
                         while (currentTaxMoney > 0)
                         {
                             // Without item-list support, an invoice may hold at most maxRow rows.
-                            // The ninth row starts a new invoice.
+                            // The ninth row starts a new invoice, whose amount starts from zero.
                             if (!IsSupportList)
                             {
                                 if (j > maxRow)
                                 {
                                     Reset = true;
+                                    currentSumMoney = 0;
                                 }
                             }
                             // This is true only on the first row of a pass, so every rate pass
@@ -266,11 +267,11 @@ namespace InvoiceAssistant.AutomaticInvoicing
                             // that row.
                             if (currentSumMoney + currentTaxMoney >= AmountUpperLimit)
                             {
-                                // The invoice already holds exactly the most it may hold. The row
+                                // The invoice already holds the most it may hold. The row
                                 // goes whole onto a new invoice unless it alone reaches the limit,
                                 // in which case the new invoice gets a slice of AmountUpperLimit -
                                 // 1.
-                                if (currentSumMoney == AmountUpperLimit - 1)
+                                if (currentSumMoney >= AmountUpperLimit - 1)
                                 {
                                     if (currentTaxMoney >= AmountUpperLimit)
                                         currentTaxMoney2 = AmountUpperLimit - 1;
@@ -544,6 +545,7 @@ namespace InvoiceAssistant.AutomaticInvoicing
                                 if (j > maxRow)
                                 {
                                     Reset = true;
+                                    currentSumMoney = 0;
                                 }
                             }
                             // Each rate pass begins a new Fpsj invoice in the shared document.
@@ -555,7 +557,7 @@ namespace InvoiceAssistant.AutomaticInvoicing
                             // at AmountUpperLimit - 1 at most.
                             if (currentSumMoney + currentTaxMoney >= AmountUpperLimit)
                             {
-                                if (currentSumMoney == AmountUpperLimit - 1)
+                                if (currentSumMoney >= AmountUpperLimit - 1)
                                 {
                                     if (currentTaxMoney >= AmountUpperLimit)
                                         currentTaxMoney2 = AmountUpperLimit - 1;
