@@ -1,4 +1,5 @@
 using System;
+using Belsadex.Service;
 using System.Web;
 using System.Text;
 using Belsadex.Common;

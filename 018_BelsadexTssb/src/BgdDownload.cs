@@ -5,7 +5,6 @@ using System.IO;
 using System.Net;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Belsadex.Common.ChinaPort;
 using Belsadex.Common;
 
 
@@ -14,12 +13,12 @@ namespace Belsadex.Tssb
     /// <summary>
     /// 报关单实时下载
     /// </summary>
-    public class BgdDownload : Belsadex.Common.ChinaPort.IBgdDownload
+    public class BgdDownload : IBgdDownload
     {
         #region 变量
         private string cpcode = "";
         private string oldcpcode = "";
-        private Belsadex.Common.ChinaPort.ChinaPortService chinaPortService = null;
+        private ChinaPortService chinaPortService = null;
         #endregion
 
         #region 构造

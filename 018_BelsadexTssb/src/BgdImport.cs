@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.OleDb;
 using System.IO;
 using Belsadex.Common;
-using JalteRel.Lib;
 using System.Xml;
 
 namespace Belsadex.Tssb

@@ -1,4 +1,5 @@
 using System;
+using Belsadex.Service;
 using System.Net;
 using System.Threading;
 using System.Data;

@@ -1,4 +1,5 @@
 using System;
+using Belsadex.Service;
 using System.Windows.Forms;
 using System.Data;
 using System.Collections.Generic;
@@ -9,8 +10,6 @@ using Belsadex.Common;
 using JalteRel.WinForm;
 using JalteRel.Excel2003;
 using JalteRel.Excel2003.ExcelReport;
-using JalteRel.Pdf;
-using Spire.Pdf;
 using Newtonsoft.Json.Linq;
 
 namespace Belsadex.Tssb

@@ -4,13 +4,10 @@ using System.Text;
 using Newtonsoft.Json;
 using System.Data;
 using System.Windows.Forms;
-using JalteRel.WinForm.ExcelReport;
 using Belsadex.Common;
 using Newtonsoft.Json.Linq;
 using ICSharpCode.SharpZipLib.Zip;
-using Spire.Pdf;
 using JalteRel.WinForm;
-using Spire.Pdf.Security;
 using System.Runtime.InteropServices;
 using JalteRel;
 

@@ -10,8 +10,6 @@ using Newtonsoft.Json.Linq;
 using ICSharpCode.SharpZipLib.Zip;
 using Belsadex.Common;
 using Belsadex.Service;
-using Belsadex.Service.Entity;
-using Spire.Pdf;
 using System.Drawing.Imaging;
 
 namespace Belsadex.Tssb

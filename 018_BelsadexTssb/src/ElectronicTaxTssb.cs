@@ -1,4 +1,5 @@
 using System;
+using Belsadex.Service;
 using System.Text;
 using Belsadex.Common;
 
@@ -10,7 +11,6 @@ using System.Web;
 using JalteRel;
 using System.Windows.Forms;
 using System.Data;
-using JalteRel.IOManager;
 using System.Threading;
 
 namespace Belsadex.Tssb

@@ -1,4 +1,5 @@
 using System;
+using Belsadex.Service;
 using Newtonsoft.Json.Linq;
 
 namespace Belsadex.Tssb

@@ -1,4 +1,5 @@
 using System;
+using Belsadex.Service;
 using System.ComponentModel;
 using System.Data;
 using System.IO;

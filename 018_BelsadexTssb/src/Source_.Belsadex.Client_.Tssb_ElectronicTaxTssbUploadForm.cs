@@ -5,7 +5,6 @@ using System.Threading;
 using System.Data;
 using System.IO;
 using System.Web;
-using Spire.Pdf;
 
 using Belsadex.Service;
 using Belsadex.Common; 

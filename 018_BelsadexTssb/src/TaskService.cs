@@ -1,14 +1,12 @@
 using System;
 using System.Text;
 using JalteRel;
-using JalteRel.Web;
 using System.Windows.Forms;
 using Belsadex.Common;
 using Newtonsoft.Json.Linq;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
-using Belsadex.Tssb.Int;
 using System.Xml;
 
 namespace Belsadex.Tssb

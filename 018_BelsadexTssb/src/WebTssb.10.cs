@@ -1,4 +1,5 @@
 using System;
+using Belsadex.Service;
 using System.Text;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -8,8 +8,6 @@ using Belsadex.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Belsadex.Service;
-using Belsadex.Service.Crypto;
-using Belsadex.Service.DataCompress;
 
 namespace Belsadex.Tssb
 {

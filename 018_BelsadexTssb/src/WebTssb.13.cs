@@ -1,4 +1,5 @@
 using System;
+using Belsadex.Service;
 using System.Data;
 using System.Text;
 using JalteRel.API;

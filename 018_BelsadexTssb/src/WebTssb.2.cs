@@ -1,5 +1,6 @@
 using Newtonsoft.Json.Linq;
 using System;
+using Belsadex.Service;
 using System.Data;
 using System.Net;
 using System.Text;

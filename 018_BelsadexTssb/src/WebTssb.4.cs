@@ -1,4 +1,5 @@
 using System;
+using Belsadex.Service;
 using System.Web;
 using Belsadex.Common;
 using Newtonsoft.Json.Linq;

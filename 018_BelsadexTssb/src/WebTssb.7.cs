@@ -1,5 +1,6 @@
 using Newtonsoft.Json.Linq;
 using System;
+using Belsadex.Service;
 using System.Linq;
 using System.Data;
 using System.Text;

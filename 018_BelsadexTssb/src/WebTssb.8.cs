@@ -7,11 +7,8 @@ using System.Security.Cryptography;
 using System.Web;
 
 using Belsadex.Common;
-using Belsadex.Output;
-using Belsadex.View;
 using Belsadex.Service;
 using Newtonsoft.Json.Linq;
-using Belsadex.AccessLayer;
 using JalteRel.API;
 
 namespace Belsadex.Tssb

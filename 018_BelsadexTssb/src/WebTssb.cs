@@ -1,4 +1,5 @@
 using System;
+using Belsadex.Service;
 using System.Collections.Generic;
 using System.Net;
 using System.Text;
