@@ -8,7 +8,11 @@ namespace JalteRel.WinForm
 	public enum TextType
 	{
 		String,
-		Number
+		Number,
+		None = String,
+		General = String,
+		Normal = String,
+		金额 = Number,
 	}
 
 	public enum ShowTextType

@@ -13,7 +13,11 @@ namespace JalteRel.WinForm
 	{
 		String,
 		Number,
-		DateTime
+		DateTime,
+		Text = String,
+		Double = Number,
+		SDouble = Number,
+		Price = Number,
 	}
 	/// <summary>
 	/// Sorts ListView rows by the text of one column, read as text, number or date.

@@ -313,5 +313,16 @@ namespace JalteRel.API
             return true;
         }
         #endregion
+        /// <summary>
+        /// Window message numbers the callers send (Belsadex.Tssb).
+        /// </summary>
+        public const int WM_CLOSE = 0x0010;
+        public static class Msg
+        {
+            public const int WM_SETTEXT = 0x000C;
+            public const int WM_CLOSE = 0x0010;
+            public const int WM_LBUTTONDOWN = 0x0201;
+            public const int WM_LBUTTONUP = 0x0202;
+        }
     }
 }

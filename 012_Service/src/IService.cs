@@ -1037,4 +1037,8 @@ public interface IService {
     [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/GetServerDateTime", ReplyAction="http://tempuri.org/IService/GetServerDateTimeResponse")]
     [System.ServiceModel.XmlSerializerFormatAttribute()]
     System.DateTime GetServerDateTime();
+    
+    [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/SaveCasb", ReplyAction="http://tempuri.org/IService/SaveCasbResponse")]
+    [System.ServiceModel.XmlSerializerFormatAttribute()]
+    SaveCasbResponse SaveCasb(SaveCasbRequest request);
 }

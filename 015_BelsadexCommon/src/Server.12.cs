@@ -1249,5 +1249,13 @@ namespace Belsadex.Common
         {
             return client.GetAisinoAccessToken(nsrsbh);
         }
+
+        /// <summary>
+        /// 预约正式申报(证书申报)
+        /// </summary>
+        public void SaveCasb(string sb_ym, string sb_pc, int sb_flag, DateTime sb_date)
+        {
+            client.SaveCasb(Cpcode, sb_ym, sb_pc, sb_flag, sb_date);
+        }
     }
 }

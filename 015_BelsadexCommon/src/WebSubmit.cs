@@ -453,6 +453,21 @@ namespace Belsadex.Common
         }
 
         #endregion
+
+        /// <summary>
+        /// Reads the whole response body into memory (an empty body gives an empty stream at
+        /// position 0) and closes the response.
+        /// </summary>
+        public MemoryStream ReadMemoryStreamSubmit()
+        {
+            MemoryStream memoryStream = new MemoryStream();
+            using (Stream stream = this.ReadStreamSubmit())
+            {
+                stream.CopyTo(memoryStream);
+            }
+            memoryStream.Position = 0;
+            return memoryStream;
+        }
     }
     /// <summary>
     /// A name/value pair. For file parameters, Value holds the local file path.

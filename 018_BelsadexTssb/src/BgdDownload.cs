@@ -73,7 +73,7 @@ namespace Belsadex.Tssb
             // The sign is an MD5 of a fixed prefix plus the documentID, so it must always be built
             // from the same string as documentID. The prefixes "bgddata", "bgdhwsbdata" and
             // "bgdpdf" select what the service returns.
-            cloudSubmit.Parameters.Add(new Parameter("sign", Server.StringToMD5Hash("SIGN_KEY_PLACEHOLDERbgddata" + bgd_no)));
+            cloudSubmit.Parameters.Add(new Parameter("sign", Server.StringToMD5Hash("SIGN_KEY_PLACEHOLDERbgddata" + bgd_no, 0)));
             cloudSubmit.Method = "POST";
             // Redirects are not followed, so the reply from download.aspx itself is what gets
             // returned.
@@ -96,7 +96,7 @@ namespace Belsadex.Tssb
             cloudSubmit.Parameters.Clear();
             cloudSubmit.Parameters.Add(new Parameter("cpcode", this.cpcode));
             cloudSubmit.Parameters.Add(new Parameter("documentID", "bgdhwsbdata" + bsm));
-            cloudSubmit.Parameters.Add(new Parameter("sign", Server.StringToMD5Hash("SIGN_KEY_PLACEHOLDERbgdhwsbdata" + bsm)));
+            cloudSubmit.Parameters.Add(new Parameter("sign", Server.StringToMD5Hash("SIGN_KEY_PLACEHOLDERbgdhwsbdata" + bsm, 0)));
             cloudSubmit.Method = "POST";
             cloudSubmit.AllowAutoRedirect = false;
             cloudSubmit.CookieContainer = cloudCookieContainer;
@@ -117,7 +117,7 @@ namespace Belsadex.Tssb
             cloudSubmit.Parameters.Clear();
             cloudSubmit.Parameters.Add(new Parameter("cpcode", this.cpcode));
             cloudSubmit.Parameters.Add(new Parameter("documentID", "bgdpdf" + bgd_no));
-            cloudSubmit.Parameters.Add(new Parameter("sign", Server.StringToMD5Hash("SIGN_KEY_PLACEHOLDERbgdpdf" + bgd_no)));
+            cloudSubmit.Parameters.Add(new Parameter("sign", Server.StringToMD5Hash("SIGN_KEY_PLACEHOLDERbgdpdf" + bgd_no, 0)));
             cloudSubmit.Method = "POST";
             cloudSubmit.AllowAutoRedirect = false;
             cloudSubmit.CookieContainer = cloudCookieContainer;

@@ -6,6 +6,7 @@ using Microsoft.JScript;
 using Newtonsoft.Json.Linq;
 using Belsadex.Common;
 using JalteRel;
+using JalteRel.Web;
 using ExcelReport = JalteRel.Excel2003.ExcelReport;
 using Belsadex.Service;
 

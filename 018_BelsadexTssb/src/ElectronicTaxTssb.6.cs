@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Belsadex.Common;
 using Newtonsoft.Json.Linq;
 using ICSharpCode.SharpZipLib.Zip;
-using JalteRel.WinForm;
 using System.Runtime.InteropServices;
 using JalteRel;
 

@@ -401,7 +401,7 @@ namespace Belsadex.Tssb
                                 // Both rates are looked up per row by the commodity code and the
                                 // ckrq1 date. "V" is passed unchanged to GetCmtsl.
                                 dr["tsl"] = serverobj.GetCmtsl((string)dr["ckspDm"], "V", Convert.ToDateTime(dr["ckrq1"])).ToString();
-                                dr["zssl"] = serverobj.GetCmzssl((string)dr["ckspDm"], Convert.ToDateTime(dr["ckrq1"])).ToString();
+                                dr["zssl"] = serverobj.GetCmzsl((string)dr["ckspDm"], Convert.ToDateTime(dr["ckrq1"])).ToString();
 
                                 //回读备注
                                 try

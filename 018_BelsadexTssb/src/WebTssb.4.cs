@@ -6,7 +6,6 @@ using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using System.Windows.Forms;
 using System.Diagnostics;
-using System.Xml;
 using System.Data;
 using System.Text;
 using System.Threading;

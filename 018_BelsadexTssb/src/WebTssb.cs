@@ -320,6 +320,19 @@ namespace Belsadex.Tssb
             this.userName = userName;
 
         }
+        //证书登录的构造方法
+        public WebTssb(String address, String caPassword) : this()
+        {
+            if (address != "")
+            {
+                this.address = address;
+                if (!this.address.EndsWith("/")) this.address += "/";
+            }
+            else {
+                this.address = DefaultUrl;
+            }
+            this.caPassword = caPassword;
+        }
         /// <summary>
         /// 获取或设置申报服务主机地址
         /// </summary>

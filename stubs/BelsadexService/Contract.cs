@@ -40,7 +40,8 @@ namespace BelsadexServiceStandIn
             "SaveTssbFlag SaveTssbFlag_sc SaveYsb SaveZssb SaveZssbCA SaveZyfp SaveZyfpCAStatus SaveZyfpData " +
             "UpdateAllCpcodeBi UpdateBgd UpdateDlCpcode UpdateDlUser UpdateDzfpLog UploadBgdTz UploadCAFile " +
             "UploadCloudDocument UploadDBData UploadDocumentFile UploadYsbFile VerifyAccessToken VerifyDataTraffic " +
-            "VerifySignature WxApp_GetDocumentMatch WxApp_GetScanCode").Split(' ');
+            "VerifySignature WxApp_GetDocumentMatch WxApp_GetScanCode " +
+            "SaveCasb").Split(' ');
 
         /// <summary>
         /// The contract interface (named IService, as 012's) and the service class that implements it.

@@ -75,6 +75,7 @@ namespace BelsadexServiceStandIn
             { "bgd", "cpcode,bsm,bgd_no" }, { "bgdtz", "cpcode,bsm,bgd_no" }, { "bicode_sub", "cpcode,sb_ym,code" }, { "cmcode_kz", "cpcode,code" },
             { "dzxx", "cpcode,dzxx_type,dzxx_no" }, { "dluser", "userID" }, { "user", "regCode" }, { "fshyd", "cpcode,sb_ym,sb_pc" }, { "fkxx", "cpcode,type" },
             { "SaveDocumentMatchStatus", "cpcode,bsm" }, { "UploadDBData", "cpcode" },
+            { "casb", "cpcode,sb_ym,sb_pc" },
         };
 
         public static object Dispatch(string op, object[] args)

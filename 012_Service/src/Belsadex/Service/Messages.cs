@@ -2322,4 +2322,21 @@ namespace Belsadex.Service {
         [MessageBodyMember(Namespace="http://tempuri.org/", Order=0)]
         public Stream FileData;
     }
+
+    [MessageContract(WrapperName="SaveCasb", WrapperNamespace="http://tempuri.org/", IsWrapped=true)]
+    public class SaveCasbRequest {
+        [XmlElement(IsNullable=true), MessageBodyMember(Namespace="http://tempuri.org/", Order=0)]
+        public string cpcode;
+        [XmlElement(IsNullable=true), MessageBodyMember(Namespace="http://tempuri.org/", Order=1)]
+        public string sb_ym;
+        [XmlElement(IsNullable=true), MessageBodyMember(Namespace="http://tempuri.org/", Order=2)]
+        public string sb_pc;
+        [MessageBodyMember(Namespace="http://tempuri.org/", Order=3)]
+        public int sb_flag;
+        [MessageBodyMember(Namespace="http://tempuri.org/", Order=4)]
+        public System.DateTime sb_date;
+    }
+
+    [MessageContract(WrapperName="SaveCasbResponse", WrapperNamespace="http://tempuri.org/", IsWrapped=true)]
+    public class SaveCasbResponse { }
 }

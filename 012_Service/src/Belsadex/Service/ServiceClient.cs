@@ -3230,6 +3230,21 @@ namespace Belsadex.Service {
         public System.DateTime GetServerDateTime() {
             return base.Channel.GetServerDateTime();
         }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        Belsadex.Service.SaveCasbResponse Belsadex.Service.IService.SaveCasb(Belsadex.Service.SaveCasbRequest request) {
+            return base.Channel.SaveCasb(request);
+        }
+        
+        public void SaveCasb(string cpcode, string sb_ym, string sb_pc, int sb_flag, System.DateTime sb_date) {
+            Belsadex.Service.SaveCasbRequest inValue = new Belsadex.Service.SaveCasbRequest();
+            inValue.cpcode = cpcode;
+            inValue.sb_ym = sb_ym;
+            inValue.sb_pc = sb_pc;
+            inValue.sb_flag = sb_flag;
+            inValue.sb_date = sb_date;
+            Belsadex.Service.SaveCasbResponse retVal = ((Belsadex.Service.IService)(this)).SaveCasb(inValue);
+        }
     }
 }
 #pragma warning restore 1591

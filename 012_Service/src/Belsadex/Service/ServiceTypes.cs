@@ -47,6 +47,11 @@ namespace Belsadex.Service {
         Cfwmcd, Local, Tssb, MasterCop, TradeCop, Mzmt, Sqkj, Wmqy, production, trade, sc,
         未知, 基础版 = None, 生产企业 = SCQY, 外贸企业 = WMQY, 小规模企业 = XGMQY, 二代 = 未知 + 1, 网贸, 一般, 小型, 一般企业, 一般增值税企业, 代理记账企业,
         企业, 企业所得税, 出口企业, 申报企业, 生产请退税, 综合市场商户, 自理出口,
+        外贸 = WMQY,
+        生产 = SCQY,
+        WM = WMQY,
+        SC = SCQY,
+        Wm = WMQY,
     }
     
     [System.SerializableAttribute()]
