@@ -8,6 +8,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.IO;
+using Newtonsoft.Json;
 using System.Runtime.InteropServices;
 
 using Belsadex.Common;
@@ -37,7 +38,15 @@ namespace Belsadex.Tssb
             /// <summary>
             /// 出境货物通关信息表
             /// </summary>
-            Acd
+            Acd,
+            // Names the callers open; the lower-case name is sent as menu_id.
+            Bgd,
+            Hwsb,
+            bgd = Bgd,
+            hwsb = Hwsb,
+            HgywyjyList,
+            报关单发送接收管理1_0,
+            报关单发送接收管理2_0,
         }
 
         /// <summary>
@@ -879,6 +888,23 @@ namespace Belsadex.Tssb
 
             //登录第四步
             result = LoginChinaPortIndexPage(menuItem);
+        }
+
+        /// <summary>
+        /// 打开电子口岸进出口报关单页面
+        /// </summary>
+        public void OpenChinaPort()
+        {
+            OpenChinaPort(MenuItem.Rtx);
+        }
+
+        /// <summary>
+        /// 下载出口报关单PDF文件
+        /// </summary>
+        /// <param name="bsm">报关单号</param>
+        public Stream GetBgdPdfData(string bsm)
+        {
+            return DownloadBgdPDF(bsm, 1);
         }
 
         /// <summary>
@@ -1840,5 +1866,441 @@ namespace Belsadex.Tssb
         }
         #endregion 国际贸易货物备案清单查询
         #endregion 方法
+
+        /// <summary>
+        /// 获取报关单列表
+        /// </summary>
+        /// <param name="start_lj_date"></param>
+        /// <param name="end_lj_date"></param>
+        /// <param name="rate"></param>
+        /// <returns></returns>
+        public DataTable GetBgdList(System.DateTime start_lj_date, System.DateTime end_lj_date, int rate)
+        {
+            string requestString = "";
+            try
+            {
+                DataTable dt = new DataTable();
+                dt.Columns.Add("entryId", typeof(string));
+                dt.Columns.Add("iEDate", typeof(DateTime));
+                dt.Columns.Add("iEPort", typeof(string));
+                dt.Columns.Add("flagDec", typeof(string));
+                dt.Columns.Add("usdPrices", typeof(decimal));
+                dt.Columns.Add("encryptStr", typeof(string));
+                dt.TableName = "data";
+                dt.AcceptChanges();
+
+                JObject json, json2;
+                DateTime start_lj_dateLS = start_lj_date;
+                // The decoding script is fetched once per instance and cached in CrypScript. It is
+                // needed before any response from the rtxwebserver endpoints can be read.
+                if (CrypScript == "")GetCrypScript();
+                do
+                {
+                    DateTime end_lj_dateLS;
+                    // Each window covers rate days but never goes past end_lj_date. For example,
+                    // with rate 7 a window runs from day 0 to day 7, and the next window starts at
+                    // day 8 (line 856 adds rate + 1), so no day is queried twice.
+                    if (start_lj_dateLS.AddDays(rate).CompareTo(end_lj_date) > 0)
+                        end_lj_dateLS = end_lj_date;
+                    else
+                        end_lj_dateLS = start_lj_dateLS.AddDays(rate);
+                    int currentPage = 1;
+                    int numberPage = 1;
+                    int pageSize = 30;
+                    int total = 0;
+                    int num = 0;
+                    do
+                    {
+                        json = new JObject();
+                        json["entryId"] = "";
+                        json["startDate"] = start_lj_dateLS.ToString("yyyyMMdd");
+                        json["endDate"] = end_lj_dateLS.ToString("yyyyMMdd");
+                        json["decType"] = "1";
+                        json["curPage"] = currentPage;
+                        json["pageSize"] = pageSize.ToString();
+
+                        submit.ActionPageString = "https://i.chinaport.gov.cn/rtxwebserver/sw/rtx/billDownload/queryEntryIdBill";
+                        submit.Parameters.Clear();
+                        submit.Parameters.Add(new Parameter("", json.ToString(Formatting.None)));
+                        submit.CookieContainer = cookieContainer;
+                        submit.ContentType = "application/json";
+                        submit.Encoding = Encoding.UTF8;
+                        submit.Method = "POST";
+                        requestString = submit.Submit();
+                        // The list response is run through loadMenuTypeStr from the fetched script
+                        // before it can be parsed as JSON. JsonConvert.ToString with a single
+                        // quote wraps the raw text as a JScript string literal, so quotes and line
+                        // breaks in the body cannot break the call expression.
+                        requestString = RunJavaScript.JavaScriptEval(CrypScript, "loadMenuTypeStr(" + JsonConvert.ToString(requestString, '\'') + ")");
+                        json2 = JObject.Parse(requestString);
+                        //二次提交（验证IC卡）
+                        if (json2["responseCode"].Value<string>() == "30001")
+                        {
+                            string needRawData = IcCard + "||" + start_lj_dateLS.ToString("yyyyMMdd") + end_lj_dateLS.ToString("yyyyMMdd");
+                            TaskService task = new TaskService();
+                            task.ChinaPortCAPassword = this.Password;
+                            string signedData = task.ChinaPortSignData(needRawData);
+                            if (signedData != "")
+                            {
+                                submit.Parameters.Clear();
+                                submit.Parameters.Add(new Parameter("", json.ToString(Formatting.None)));
+                                submit.Method = "POST";
+                                submit.ContentType = "application/json";
+                                submit.Encoding = Encoding.UTF8;
+                                submit.ActionPageString = "https://i.chinaport.gov.cn/rtxwebserver/sw/rtx/billDownload/queryEntryIdBill";
+                                // The signing headers are added to the shared submit object and
+                                // removed right after the call. If they stay, every later request
+                                // would carry them.
+                                submit.RequestHeader.Add("isVerify", "1");
+                                submit.RequestHeader.Add("sign", signedData);
+                                requestString = submit.Submit();
+                                submit.RequestHeader.Remove("isVerify");
+                                submit.RequestHeader.Remove("sign");
+
+                                requestString = RunJavaScript.JavaScriptEval(CrypScript, "loadMenuTypeStr(" + JsonConvert.ToString(requestString, '\'') + ")");
+                                json2 = JObject.Parse(requestString);
+                            }
+                            else
+                            {
+                                throw new Exception("签名值生成失败！");
+                            }
+                        }
+                        if (json2["responseData"] != null)
+                        {
+                            total = int.Parse(json2["responseData"]["total"].Value<string>());
+                            // This rounds the page count up. For example, total 61 with pageSize
+                            // 30 gives 2 full pages plus 1, so 3 pages. When responseData is
+                            // missing, numberPage keeps its previous value.
+                            if (total % pageSize == 0)
+                                numberPage = total / pageSize;
+                            else
+                                numberPage = total / pageSize + 1;
+                            // A window with no declarations leaves the page loop at once and goes
+                            // on to the next date window.
+                            if (total == 0)
+                            {
+                                break;
+                            }
+                            JArray json3 = (JArray)json2["responseData"]["rows"];
+                            for (int j = 0; j < json3.Count; j++)
+                            {
+                                DataRow dr = dt.NewRow();
+                                dr["entryId"] = json3[j]["entryId"].Value<string>();
+                                dr["iEDate"] = DateTime.ParseExact(json3[j]["iEDate"].Value<string>().Substring(0, 8), "yyyyMMdd", null);
+                                dr["iEPort"] = "";
+                                dr["flagDec"] = json3[j]["flagDec"].Value<string>();
+                                dr["usdPrices"] = Convert.ToDecimal(json3[j]["usdPrices"].Value<string>());
+                                dr["encryptStr"] = json3[j]["encryptStr"].Value<string>();
+                                dt.Rows.Add(dr);
+                                num++;
+                            }
+                        }
+                        currentPage++;
+                        // Every page request, including the last, is followed by an 8 second
+                        // pause. A long date range therefore takes at least 8 seconds per page per
+                        // window.
+                        System.Threading.Thread.Sleep(8000);
+                    } while (currentPage <= numberPage);
+                    start_lj_dateLS = start_lj_dateLS.AddDays(rate + 1);
+                } while (start_lj_dateLS.CompareTo(end_lj_date) <= 0);
+                BgdList = dt;
+                return dt;
+            }
+            catch (Exception ex)
+            {
+                // The raw response text, when there is one, is kept as the inner exception so that
+                // a parse failure can still be diagnosed.
+                if(requestString!="")
+                    throw new Exception(ex.Message, new Exception(requestString));
+                else
+                    throw ex;
+            }
+        }
+
+        /// <summary>
+        /// 获取报关单列表
+        /// </summary>
+        /// <returns></returns>
+        public DataTable GetBgdList(string bsm)
+        {
+            DataTable dt = new DataTable();
+            dt.Columns.Add("entryId", typeof(string));
+            dt.Columns.Add("iEDate", typeof(DateTime));
+            dt.Columns.Add("iEPort", typeof(string));
+            dt.Columns.Add("flagDec", typeof(string));
+            dt.Columns.Add("usdPrices", typeof(decimal));
+            dt.Columns.Add("encryptStr", typeof(string));
+            dt.TableName = "data";
+            dt.AcceptChanges();
+
+            JObject json, json2;
+            string requestString = "";
+            if (CrypScript == "") GetCrypScript();
+            int currentPage = 1;
+            int pageSize = 10;//每页条数
+            int total = 0;
+            int records = 0;
+            do
+            {
+                json2 = new JObject();
+                json2["entryId"] = bsm;
+                json2["startDate"] = "";
+                json2["endDate"] = "";
+                json2["decType"] = "1";
+                json2["curPage"] = currentPage;
+                json2["pageSize"] = pageSize.ToString();
+
+                submit.ActionPageString = "https://i.chinaport.gov.cn/rtxwebserver/sw/rtx/billDownload/queryEntryIdBill";
+                submit.Parameters.Clear();
+                submit.Parameters.Add(new Parameter("", json2.ToString(Formatting.None)));
+                submit.CookieContainer = cookieContainer;
+                submit.ContentType = "application/json";
+                submit.Encoding = Encoding.UTF8;
+                submit.Method = "POST";
+                requestString = submit.Submit();
+                requestString = RunJavaScript.JavaScriptEval(CrypScript, "loadMenuTypeStr(" + JsonConvert.ToString(requestString, '\'') + ")");
+                json = JObject.Parse(requestString);
+                //二次提交（验证IC卡）
+                if (json["responseCode"].Value<string>() == "30001")
+                {
+                    // For a lookup by number, the signed text is the card number, "||", then the
+                    // declaration number. It must match entryId in the body.
+                    string needRawData = IcCard + "||" + bsm;
+                    TaskService task = new TaskService();
+                    task.ChinaPortCAPassword = this.Password;
+                    string signedData = task.ChinaPortSignData(needRawData);
+                    if (signedData != "")
+                    {
+                        submit.Parameters.Clear();
+                        submit.Parameters.Add(new Parameter("", json2.ToString(Formatting.None)));
+                        submit.Method = "POST";
+                        submit.ContentType = "application/json";
+                        submit.Encoding = Encoding.UTF8;
+                        submit.ActionPageString = "https://i.chinaport.gov.cn/rtxwebserver/sw/rtx/billDownload/queryEntryIdBill";
+                        submit.RequestHeader.Add("isVerify", "1");
+                        submit.RequestHeader.Add("sign", signedData);
+                        requestString = submit.Submit();
+                        submit.RequestHeader.Remove("isVerify");
+                        submit.RequestHeader.Remove("sign");
+
+                        requestString = RunJavaScript.JavaScriptEval(CrypScript, "loadMenuTypeStr(" + JsonConvert.ToString(requestString, '\'') + ")");
+                        json = JObject.Parse(requestString);
+                    }
+                    else
+                    {
+                        throw new Exception("签名值生成失败！");
+                    }
+                }
+                total = int.Parse(json["responseData"]["total"].Value<string>());
+                if (total == 0)
+                {
+                    break;
+                }
+                JArray json3 = (JArray)json["responseData"]["rows"];
+                for (int j = 0; j < json3.Count; j++)
+                {
+                    DataRow dr = dt.NewRow();
+                    dr["entryId"] = json3[j]["entryId"].Value<string>();
+                    dr["iEDate"] = DateTime.ParseExact(json3[j]["iEDate"].Value<string>().Substring(0, 8), "yyyyMMdd", null);
+                    dr["iEPort"] = "";
+                    dr["flagDec"] = json3[j]["flagDec"].Value<string>();
+                    dr["usdPrices"] = Convert.ToDecimal(json3[j]["usdPrices"].Value<string>());
+                    dr["encryptStr"] = json3[j]["encryptStr"].Value<string>();
+                    dt.Rows.Add(dr);
+                    records++;
+                }
+                currentPage++;
+            } while (records < total);
+            return dt;
+        }
+
+        /// <summary>
+        /// 获取报关单指纹数据
+        /// </summary>
+        /// <param name="bsm"></param>
+        /// <returns></returns>
+        string GetBgdEncryptStr(string bsm)
+        {
+            DataRow[] dr;
+            string filterValue = ("" + bsm).Replace("'", "''");
+            // The cached list from the last date-range query is checked first. Only on a miss is
+            // the portal queried again by number.
+            if (BgdList != null)
+            {
+                dr = BgdList.Select("entryId='" + filterValue + "'");
+                if (dr.Length > 0)
+                    return (string)dr[0]["encryptStr"];
+            }
+            DataTable dt = GetBgdList(bsm);
+            dr = dt.Select("entryId='" + filterValue + "'");
+            if (dr.Length > 0)
+                return (string)dr[0]["encryptStr"];
+            else
+                return "";
+        }
+
+        /// <summary>
+        /// 获取报关单详细数据
+        /// </summary>
+        /// <param name="bsm"></param>
+        /// <returns></returns>
+        public string GetBgdData(string bsm)
+        {
+            // This fixed 8 second pause runs before every detail request. It spaces out successive
+            // calls to the portal.
+            System.Threading.Thread.Sleep(8000);
+            JObject json;
+            string requestString = "";
+            string encryptStr = GetBgdEncryptStr(bsm);
+            if (CrypScript == "") GetCrypScript();
+            submit.Parameters.Clear();
+            submit.Parameters.Add(new Parameter("", 
+                "{\"entryId\":\"" + bsm + "\",\"encryptStr\":\"" + encryptStr + "\",\"decType\":\"1\"}"));
+            submit.Method = "POST";
+            submit.ContentType = "application/json";
+            submit.Encoding = Encoding.UTF8;
+            submit.ActionPageString = "https://i.chinaport.gov.cn/rtxwebserver/sw/rtx/decDetail/viewDetail";
+            requestString = submit.Submit();
+            requestString = RunJavaScript.JavaScriptEval(CrypScript, "loadMenuTypeStr(" + JsonConvert.ToString(requestString, '\'') + ")");
+            json = JObject.Parse(requestString);
+
+            //二次提交（验证IC卡）
+            if (json["responseCode"].Value<string>() == "30001")
+            {
+                string needRawData = IcCard + "||" + bsm;
+
+                TaskService task = new TaskService();
+                task.ChinaPortCAPassword = this.Password;
+                string signedData = task.ChinaPortSignData(needRawData);
+                if (signedData != "")
+                {
+                    submit.Parameters.Clear();
+                    submit.Parameters.Add(new Parameter("", "{\"entryId\":\"" + bsm + "\",\"encryptStr\":\"" + encryptStr + "\",\"decType\":\"1\"}"));
+                    submit.Method = "POST";
+                    submit.ContentType = "application/json";
+                    submit.Encoding = Encoding.UTF8;
+                    submit.ActionPageString = "https://i.chinaport.gov.cn/rtxwebserver/sw/rtx/decDetail/viewDetail";
+                    submit.RequestHeader.Add("isVerify", "1");
+                    submit.RequestHeader.Add("sign", signedData);
+                    requestString = submit.Submit();
+                    submit.RequestHeader.Remove("isVerify");
+                    submit.RequestHeader.Remove("sign");
+
+                    requestString = RunJavaScript.JavaScriptEval(CrypScript, "loadMenuTypeStr(" + JsonConvert.ToString(requestString, '\'') + ")");
+                    json = JObject.Parse(requestString);
+                }
+                else
+                {
+                    throw new Exception("签名值生成失败！");
+                }
+            }
+            // Here success is responseCode 100, and the error text comes from responseMessage. The
+            // consignment query uses 0 instead.
+            if (json["responseCode"].Value<string>() != "100")
+                throw new Exception(json["responseMessage"].Value<string>());
+            return json["responseData"].ToString(Formatting.None);
+        }
+
+        /// <summary>
+        /// 下载报关单数据
+        /// </summary>
+        /// <param name="bsm"></param>
+        /// <returns></returns>
+        public Stream DownloadBgdPDF(string bsm)
+        {
+            submit.Parameters.Clear();
+            submit.Method = "GET";
+            submit.ContentType = "text/html";
+            submit.Encoding = Encoding.UTF8;
+            // The preview path is the declaration number followed by ",1".
+            submit.ActionPageString = "https://i.chinaport.gov.cn/rtxwebserver/sw/rtx/decDetail/preview/" + bsm + ",1";
+            return submit.ReadStreamSubmit();
+        }
+
+        /// <summary>
+        /// 批量导出报关单数据
+        /// </summary>
+        /// <param name="start_lj_date"></param>
+        /// <param name="end_lj_date"></param>
+        /// <returns></returns>
+        public string[] GetBgdXmlData(System.DateTime start_lj_date, System.DateTime end_lj_date)
+        {
+            List<string> strList = new List<string>();
+            JObject json, json2;
+            string requestString = "";
+            DateTime start_lj_dateLS = start_lj_date;
+            if (CrypScript == "") GetCrypScript();
+            do
+            {
+                DateTime end_lj_dateLS;
+                // Batch export works in windows of 30 days. The next window starts at day 31 (line
+                // 1219), so the windows do not overlap.
+                if (start_lj_dateLS.AddDays(30).CompareTo(end_lj_date) > 0)
+                    end_lj_dateLS = end_lj_date;
+                else
+                    end_lj_dateLS = start_lj_dateLS.AddDays(30);
+                json2 = new JObject();
+                json2["certno"] = CertNo;
+                json2["entryId"] = "";
+                json2["startDate"] = start_lj_dateLS.ToString("yyyyMMdd");
+                json2["endDate"] = end_lj_dateLS.ToString("yyyyMMdd");
+                json2["decType"] = "1";
+                json2["path"] = null;
+                submit.ActionPageString = "https://i.chinaport.gov.cn/rtxwebserver/sw/rtx/billDownload/billQueryDownload";
+                submit.Parameters.Clear();
+                submit.Parameters.Add(new Parameter("", json2.ToString(Formatting.None)));
+                submit.CookieContainer = cookieContainer;
+                submit.ContentType = "application/json";
+                submit.Encoding = Encoding.UTF8;
+                submit.Method = "POST";
+                requestString = submit.Submit();
+                // This endpoint's response is parsed directly, without the decoding script.
+                json = JObject.Parse(requestString);
+                //二次提交（验证IC卡）
+                if (json["responseCode"].Value<string>() == "30001")
+                {
+                    string needRawData = IcCard + "||" + start_lj_dateLS.ToString("yyyyMMdd") + end_lj_dateLS.ToString("yyyyMMdd");
+                    TaskService task = new TaskService();
+                    task.ChinaPortCAPassword = this.Password;
+                    string signedData = task.ChinaPortSignData(needRawData);
+                    if (signedData != "")
+                    {
+                        submit.Parameters.Clear();
+                        submit.Parameters.Add(new Parameter("", json2.ToString(Formatting.None)));
+                        submit.Method = "POST";
+                        submit.ContentType = "application/json";
+                        submit.Encoding = Encoding.UTF8;
+                        submit.ActionPageString = "https://i.chinaport.gov.cn/rtxwebserver/sw/rtx/billDownload/billQueryDownload";
+                        submit.RequestHeader.Add("isVerify", "1");
+                        submit.RequestHeader.Add("sign", signedData);
+                        requestString = submit.Submit();
+                        submit.RequestHeader.Remove("isVerify");
+                        submit.RequestHeader.Remove("sign");
+
+                        json = JObject.Parse(requestString);
+                    }
+                    else
+                    {
+                        throw new Exception("签名值生成失败！");
+                    }
+                }
+                if (json["responseCode"].Value<string>() == "100")
+                {
+                    JObject result = (JObject)json["responseData"];
+                    // Windows with no declarations add nothing, so the returned array can be
+                    // shorter than the number of windows and can be empty.
+                    if ((result["entryIdList"] as JArray).Count > 0)
+                    {
+                        requestString = result["returnxml"].Value<string>();
+                        // The returned XML is encrypted and is decrypted with the card password
+                        // through the native library.
+                        requestString = XMLDecrypt(Password, requestString);
+                        strList.Add(requestString);
+                    }
+                }
+                start_lj_dateLS = start_lj_dateLS.AddDays(31);
+            } while (start_lj_dateLS.CompareTo(end_lj_date) <= 0);
+            return strList.ToArray();
+        }
     }
 }

@@ -14,13 +14,6 @@ namespace Belsadex.Tssb
     /// </summary>
     public interface IBgdDownload
     {
-        /// <summary>
-        /// bgd_no identifies the declaration form for each of these downloads.
-        /// </summary>
-        DataSet PrintDownload(string bgd_no);
 
-        Stream DownloadPDF(string bgd_no);
-
-        DataTable Download(string bgd_no,string fobJsMode);
     }
 }

@@ -38,5 +38,14 @@ namespace Belsadex.Tssb
             get;
             set;
         }
+
+        /// <summary>
+        /// bgd_no identifies the declaration form for each of these downloads.
+        /// </summary>
+        DataSet PrintDownload(string bgd_no);
+
+        Stream DownloadPDF(string bgd_no);
+
+        DataTable Download(string bgd_no,string fobJsMode);
     }
 }

@@ -625,107 +625,6 @@ namespace Belsadex.Tssb
         }
 
         /// <summary>
-        /// 获取互联网+申报报关单列表
-        /// </summary>
-        public DataTable GetHwsbBgdList(DateTime start_lj_date, DateTime end_lj_date)
-        {
-            DataTable dt = new DataTable();
-            dt.Columns.Add("entryId", typeof(string));
-            dt.Columns.Add("cusCiqNo", typeof(string));
-            dt.Columns.Add("dDate", typeof(DateTime));
-            dt.Columns.Add("iEDate", typeof(DateTime));
-            dt.Columns.Add("billNo", typeof(string));
-            dt.TableName = "data";
-            dt.AcceptChanges();
-
-            DateTime tpi_datetime;
-            JObject querydata, responseData;
-            string result = "";
-
-            string unencryptString_query = "";
-
-            DateTime week_start_datetime = start_lj_date;
-            do
-            {
-                // The window is inclusive on both ends: a start of the 1st covers the 1st to the
-                // 7th, then the outer loop moves on to the 8th. A final window shorter than seven
-                // days is clipped to end_lj_date, so no day past the end is queried.
-                if (week_start_datetime.AddDays(6).CompareTo(end_lj_date) > 0) tpi_datetime = end_lj_date; else tpi_datetime = week_start_datetime.AddDays(6);
-                int tpi_rows = 50;
-                int tpi_rows_off = 0;
-                int tpi_rows_total = 0;
-                int rows_num = 0;
-
-                querydata = new JObject();
-                querydata.Add("cusCiqNoHidden", "");
-                querydata.Add("dclTrnRelFlagHidden", "");
-                querydata.Add("transPreNoHidden", "");
-                querydata.Add("cusOrgCode", "");
-                querydata.Add("dclTrnRelFlag", "0");
-                querydata.Add("cusDecStatus", "");
-                querydata.Add("etpsCategory", "C");
-                querydata.Add("cusIEFlag", "E");
-                querydata.Add("entryId", "");
-                querydata.Add("cusCiqNo", "");
-                querydata.Add("cnsnTradeCode", "");
-                querydata.Add("billNo", "");
-                querydata.Add("isBillNoExactQuery", "0");
-                querydata.Add("customMaster", "");
-                querydata.Add("tableFlag", "1");
-                querydata.Add("updateTime", week_start_datetime.ToString("yyyy-MM-dd"));
-                querydata.Add("updateTimeEnd", tpi_datetime.ToString("yyyy-MM-dd"));
-                querydata.Add("queryPage", "cusBasicQuery");
-                querydata.Add("operType", "0");
-
-                unencryptString_query = HttpUtility.UrlEncode(HttpUtility.UrlEncode(HttpUtility.UrlEncode((querydata).ToString(Formatting.None))));
-
-                do
-                {
-                    submit.Parameters.Clear();
-                    submit.Method = "GET";
-                    submit.ContentType = "application/json";
-                    submit.Encoding = Encoding.UTF8;
-                    submit.ActionPageString = "http://sw.zjport.gov.cn/cgd/swProxy/decserver/sw/dec/merge/cusQuery?limit=" + tpi_rows + "&offset=" + tpi_rows_off + "&stName=updateTime&stOrder=desc&decStatusInfo=" + unencryptString_query + "&_=" + GetCallBackCode();
-                    result = submit.Submit();
-                    responseData = JObject.Parse(result);
-                    tpi_rows_total = int.Parse((responseData["total"]).Value<string>());
-                    JArray resDataQuyList = (JArray)responseData["rows"];
-
-                    for (int iI = 0; iI < resDataQuyList.Count; iI++)
-                    {
-                        DataRow tpi_datarow = dt.NewRow();
-                        tpi_datarow["entryId"] = resDataQuyList[iI]["entryId"].Value<string>();
-                        tpi_datarow["cusCiqNo"] = resDataQuyList[iI]["cusCiqNo"].Value<string>();
-                        tpi_datarow["dDate"] = Convert.ToDateTime(resDataQuyList[iI]["dDate"].Value<string>());
-                        try
-                        {
-                            tpi_datarow["iEDate"] = Convert.ToDateTime(resDataQuyList[iI]["iEDate"].Value<string>());
-                        }
-                        catch
-                        {
-                            // Rows with a missing or unparsable iEDate take dDate, so the column
-                            // is never left empty. A missing or bad dDate is not caught and throws
-                            // out of the whole listing.
-                            tpi_datarow["iEDate"] = tpi_datarow["dDate"];
-                        }
-                        tpi_datarow["billNo"] = resDataQuyList[iI]["billNo"].Value<string>();
-                        dt.Rows.Add(tpi_datarow);
-                        rows_num++;
-                    }
-                    // The next page starts after every row read so far for this window. Paging
-                    // stops once that count reaches the reported total. If the server returns
-                    // fewer rows than its total with an empty page, the count never grows and this
-                    // loop repeats without end.
-                    tpi_rows_off = rows_num;
-                } while (rows_num < tpi_rows_total);
-
-                week_start_datetime = week_start_datetime.AddDays(7);
-            } while (week_start_datetime.CompareTo(end_lj_date) <= 0);
-
-            return dt;
-        }
-
-        /// <summary>
         /// 获取互联网报关单JSON
         /// </summary>
         public string GetHwsbBgdData(string bsm)
@@ -878,28 +777,6 @@ namespace Belsadex.Tssb
                 }
             }
             return "";
-        }
-
-        /// <summary>
-        /// 下载报关单PDF文件
-        /// </summary>
-        /// <param name="bsm">编制码</param>
-        public Stream DownloadDeclarationPdf(string bsm)
-        {
-            string result = "";
-            result = GetHwsbDecSeqNo(bsm);
-            if (result == "") throw new Exception("获取报关单PDF文件失败！");
-
-            // Redirects are turned off, so a redirect reply is returned as the stream instead of
-            // being followed. The caller owns the returned stream.
-            submit.ActionPageString = "http://sw.zjport.gov.cn/cgd/swProxy/decserver/sw/dec/printCluster/entries/ftl/1/0/0/" + result + ".pdf";
-            submit.Parameters.Clear();
-            submit.Method = "GET";
-            submit.AllowAutoRedirect = false;
-            submit.CookieContainer = cookieContainer;
-            submit.ContentType = "application/x-www-form-urlencoded";
-            submit.Encoding = Encoding.UTF8;
-            return submit.ReadStreamSubmit();
         }
 
         /// <summary>
