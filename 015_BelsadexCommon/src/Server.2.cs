@@ -572,7 +572,7 @@ namespace Belsadex.Common
                     if (l > 0x80) { int n = l & 0x7f; l = 0; while (n-- > 0) l = l * 256 + der[pos++]; }
                     return l;
                 };
-                pos++; len(); pos++; pos += len(); pos++; len(); pos++; pos++; len();
+                pos++; len(); pos++; int algorithmLength = len(); pos += algorithmLength; pos++; len(); pos++; pos++; len();
                 RSAParameters p = new RSAParameters();
                 pos++; int ml = len(); while (der[pos] == 0) { pos++; ml--; }
                 p.Modulus = new byte[ml]; Array.Copy(der, pos, p.Modulus, 0, ml); pos += ml;

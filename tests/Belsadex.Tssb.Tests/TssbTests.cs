@@ -1,0 +1,192 @@
+// Tests of Belsadex.Tssb (018) on the Access stand-in (stubs/AccessDatabase), the vendor-service stand-in
+// (stubs/BelsadexService, hosted here) and the Microsoft.JScript stand-in. Configuration.XML sits in
+// Application.StartupPath (the runner's folder); it is restored after.
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using System.Xml;
+using Belsadex.Common;
+using Belsadex.Tssb;
+using JalteRel.Data;
+using Xunit;
+
+public class LocalServer : IDisposable
+{
+    public const string Cpcode = "3301960001";
+    public readonly Server Server;
+    public readonly Database Db;
+    private readonly string configFile = Path.Combine(Application.StartupPath, "Configuration.XML");
+    private readonly string savedConfig;
+    private readonly System.ServiceModel.ServiceHost host;
+
+    public LocalServer()
+    {
+        savedConfig = File.Exists(configFile) ? File.ReadAllText(configFile) : null;
+        string dbFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tssb.db");
+        File.Delete(dbFile);
+        DataRow row = Server.CreateConfigurationTable().NewRow();
+        row["DatabaseProviderName"] = "JalteRel.Data.AccessStandIn.AccessDatabase, JalteRel.Data.AccessStandIn";
+        row["Database"] = dbFile;
+        row["WebPage"] = "127.0.0.1:8558/belsadexservice";
+        Server.SaveConfiguration(row);
+
+        host = BelsadexServiceStandIn.Program.Start("http://127.0.0.1:8558/belsadexservice/Service.svc", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tssb-service.db"));
+        Server = new Server(Cpcode);
+        Db = (Database)typeof(Server).GetField("db", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Server);
+
+        Exec("insert into bicode(code, name, shortname) values(@p0, @p1, @p2)", "502", "美元", "USD");
+        Exec("insert into bicode(code, name, shortname) values(@p0, @p1, @p2)", "300", "欧元", "EUR");
+        Exec("insert into bicode_sub(cpcode, sb_ym, code, hl) values(@p0, @p1, @p2, @p3)", Cpcode, "202403", "502", 710.5);
+        Exec("insert into bicode_sub(cpcode, sb_ym, code, hl) values(@p0, @p1, @p2, @p3)", Cpcode, "202403", "300", 775.0);
+    }
+
+    public void Exec(string sql, params object[] values)
+    {
+        var ps = new System.Data.Common.DbParameter[values.Length];
+        for (int i = 0; i < values.Length; i++) ps[i] = Db.CreateParameter("@p" + i, values[i]);
+        Db.ExecuteCommand(Db.CreateCommand(CommandType.Text, sql, ps));
+    }
+
+    public void Dispose()
+    {
+        host.Close();
+        if (savedConfig != null) File.WriteAllText(configFile, savedConfig);
+        else File.Delete(configFile);
+    }
+}
+
+public class TssbTests : IClassFixture<LocalServer>
+{
+    private readonly LocalServer local;
+
+    public TssbTests(LocalServer local)
+    {
+        this.local = local;
+    }
+
+    /// <summary>
+    /// An E-port declaration (decrypted XML) as 011's BgdBrowseForm imports it: BgdImport.ImportXML, then
+    /// Server.SaveBgd into the local database. CIF: insurance by rate and freight in another currency come
+    /// off the total, the lines share the rest, the USD amounts use the month's rates.
+    /// </summary>
+    [Fact]
+    public void ImportXmlSavesTheDeclarationIntoTheLocalDatabase()
+    {
+        string xml = "<RtxMessage><Dec><DecHead><bgd_no>330120240000123456</bgd_no><hgdjc_no></hgdjc_no><lj_date>20240315</lj_date>" +
+            "<ht_no>HT-01</ht_no><my_type>0110</my_type><cj_type>CIF</cj_type><bf>3000</bf><Bf_type>1</Bf_type><Bf_bz></Bf_bz>" +
+            "<yf>200</yf><yf_type>3</yf_type><Yf_bz>USD</Yf_bz></DecHead><DecLists>" +
+            Item("8517120010", "手机", 1000) + Item("8471300000", "电脑", 3000) + "</DecLists></Dec></RtxMessage>";
+        string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "bgd.xml");
+        File.WriteAllText(file, xml);
+
+        DataTable imported = new BgdImport(LocalServer.Cpcode).ImportXML(file, "1");
+        local.Server.SaveBgd(imported);
+
+        DataRow[] lines = local.Server.GetBgdMX("330120240000123456").Select("", "bgd_no");
+        Assert.Equal(2, lines.Length);
+        Assert.Equal("000123456001", (string)lines[0]["bgd_no"]);
+        Assert.Equal("300", (string)lines[0]["bicode"]);
+        Assert.Equal(new DateTime(2024, 3, 15), Convert.ToDateTime(lines[0]["lj_date"]));
+        // insurance 4000 * 3000 / 1e6 = 12; freight 200 USD = 200 * 710.5 / 775 = 183.35 EUR; FOB 3804.65
+        Assert.Equal(12d, Convert.ToDouble(lines[0]["bf_amt"]), 2);
+        Assert.Equal(183.35, Convert.ToDouble(lines[0]["yf_amt"]), 2);
+        Assert.Equal(951.16, Convert.ToDouble(lines[0]["yb_amt"]), 2);
+        Assert.Equal(3804.65, lines.Sum(r => Convert.ToDouble(r["yb_amt"])), 2);
+        Assert.Equal(Math.Round(951.16 * 775 / 710.5, 2), Convert.ToDouble(lines[0]["usd_amt"]), 2);
+    }
+
+    private static string Item(string cmcode, string name, double amount)
+    {
+        return "<Item><cmcode>" + cmcode + "</cmcode><cm_name>" + name + "</cm_name><Cj_unit>001</Cj_unit><Cj_qnt>10</Cj_qnt>" +
+            "<Fd_unit>001</Fd_unit><Fd_qnt>10</Fd_qnt><No2_Fd_unit></No2_Fd_unit><No2_Fd_qnt></No2_Fd_qnt><Yb_bz>EUR</Yb_bz><yb_amt>" + amount + "</yb_amt></Item>";
+    }
+
+    /// <summary>
+    /// The production company's declaration file as 011's GTMakeYsDataForm writes it: company row, detail rows,
+    /// the business XML gzipped and RSA-encrypted with the bureau's public key.
+    /// </summary>
+    [Fact]
+    public void OfflineTssbWritesTheEncryptedMdtDeclarationFile()
+    {
+        DataSet data = new DataSet();
+        DataTable cpinfo = data.Tables.Add("cpinfo");
+        foreach (string c in "cpcode cpname shxy_no sb_version sh_version cm_version sb_ym sb_pc".Split(' ')) cpinfo.Columns.Add(c);
+        cpinfo.Rows.Add(LocalServer.Cpcode, "测试企业", "91330100000000000X", "1.0", "1.0", "2024A", "202403", "");
+        DataTable tssb = data.Tables.Add("tssb");
+        string[] columns = ("sb_no inv_no dlzm_no bgd_no lj_date cmcode cmunit qnt usd_amt rmb_amt zssl tsl tzhjhfpl jljgbsjkljzcjsjg gngjmsycljg " +
+            "mdtsbdmzhdkse mdtse hgdjc_no ckhth note bicode yb_amt yb_hl usd_hl ywlxcode ywlx cmname sb_ym sbcmcode sbcmname").Split(' ');
+        foreach (string c in columns) tssb.Columns.Add(c);
+        tssb.Rows.Add(Row(columns, "sb_no=1", "inv_no=00012345", "dlzm_no=", "bgd_no=330120240000123456001", "lj_date=2024-03-15"));
+        tssb.Rows.Add(Row(columns, "sb_no=2", "inv_no=00012346", "dlzm_no=DL2024001", "bgd_no=330120240000123457001", "lj_date=2024-03-16"));
+        data.Tables.Add("cksh");
+
+        RSACryptoServiceProvider rsa = new RSACryptoServiceProvider(1024);
+        string publicKey = Convert.ToBase64String(SubjectPublicKeyInfo(rsa.ExportParameters(false)));
+        string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "mdt");
+        Directory.CreateDirectory(dir);
+
+        string file = OfflineTssb.CreateMdtTssbXML(dir, data, publicKey);
+
+        Assert.EndsWith(LocalServer.Cpcode + "_202403_scsb.xml", file);
+        XmlDocument doc = new XmlDocument();
+        doc.Load(file);
+        XmlNamespaceManager ns = new XmlNamespaceManager(doc.NameTable);
+        ns.AddNamespace("t", "http://www.chinatax.gov.cn/dataspec/");
+        Assert.Equal("测试企业", doc.SelectSingleNode("/t:taxML/t:cpinfo/t:nsrmc", ns).InnerText);
+        Assert.Equal("202403", doc.SelectSingleNode("/t:taxML/t:cpinfo/t:ssq", ns).InnerText);
+        string ywxx = Server.DecryptGZIPData(doc.SelectSingleNode("/t:taxML/t:ywxx", ns).InnerText, rsa.ToXmlString(true));
+        XmlDocument business = new XmlDocument();
+        business.LoadXml(ywxx);
+        XmlNodeList rows = business.GetElementsByTagName("cktsSbMdtTssbGridlb");
+        Assert.Equal(2, rows.Count);
+        Assert.Equal("00000001", rows[0]["sbxh"].InnerText);
+        Assert.Equal("330120240000123456001", rows[0]["ckbgdh"].InnerText);
+        Assert.Equal("2024-03-15", rows[0]["ckrq1"].InnerText);
+        // A row with an agency-export certificate names the certificate, not the declaration.
+        Assert.Equal("", rows[1]["ckbgdh"].InnerText);
+        Assert.Equal("DL2024001", rows[1]["dlckhwzmhm"].InnerText);
+    }
+
+    private static object[] Row(string[] columns, params string[] values)
+    {
+        object[] row = columns.Select(c => (object)(c.EndsWith("amt") || c.EndsWith("hl") || c == "qnt" || c.EndsWith("sl") || c.StartsWith("mdt") ? "0" : "x")).ToArray();
+        foreach (string v in values) row[Array.IndexOf(columns, v.Substring(0, v.IndexOf('=')))] = v.Substring(v.IndexOf('=') + 1);
+        return row;
+    }
+
+    // DER SubjectPublicKeyInfo of an RSA key, the form the bureau's public key is given in.
+    private static byte[] SubjectPublicKeyInfo(RSAParameters p)
+    {
+        Func<byte, byte[], byte[]> der = (tag, body) =>
+        {
+            byte[] length = body.Length < 0x80 ? new[] { (byte)body.Length } : body.Length < 0x100 ? new byte[] { 0x81, (byte)body.Length } : new byte[] { 0x82, (byte)(body.Length >> 8), (byte)body.Length };
+            return new[] { tag }.Concat(length).Concat(body).ToArray();
+        };
+        byte[] modulus = der(0x02, new byte[] { 0 }.Concat(p.Modulus).ToArray()), exponent = der(0x02, p.Exponent);
+        byte[] algorithm = der(0x30, new byte[] { 0x06, 0x09, 0x2a, 0x86, 0x48, 0x86, 0xf7, 0x0d, 0x01, 0x01, 0x01, 0x05, 0x00 });
+        return der(0x30, algorithm.Concat(der(0x03, new byte[] { 0 }.Concat(der(0x30, modulus.Concat(exponent).ToArray())).ToArray())).ToArray());
+    }
+
+    /// <summary>
+    /// The code's own JScript expressions, evaluated by the Microsoft.JScript stand-in: the millisecond
+    /// timestamp of WebTssb's unique codes, and SingleWindowTssb's uuid function through RunJavaScript.
+    /// </summary>
+    [Fact]
+    public void JScriptEvaluatesTheCodesTimestampAndUuidScripts()
+    {
+        long before = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+        string code = (string)typeof(WebTssb).GetMethod("GetUniqueCode", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new WebTssb(), new object[] { -7 });
+        long after = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+        Match match = Regex.Match(code, @"^(\d{13})\.7$");
+        Assert.True(match.Success, code);
+        Assert.InRange(long.Parse(match.Groups[1].Value), before, after);
+
+        string uuid = (string)typeof(SingleWindowTssb).GetMethod("GetUuid", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new SingleWindowTssb(), null);
+        Assert.Matches("^[0-9a-f]{12}4[0-9a-f]{3}[89ab][0-9a-f]{15}$", uuid);
+    }
+}
