@@ -19,7 +19,8 @@ namespace JalteRel.WinForm
 	{
 		All,
 		Code,
-		Name
+		Name,
+		Both = All,
 	}
 
 	public enum DropDownType

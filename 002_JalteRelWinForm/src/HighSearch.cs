@@ -37,7 +37,8 @@ namespace JalteRel.WinForm
 			SQLServer,
 			Oracle,
 			Access,
-			VisualFoxPro
+			VisualFoxPro,
+			SQLSERVER = SQLServer,
 		}
 		#endregion
         #region Controls

@@ -18,6 +18,8 @@ namespace JalteRel.WinForm
 		Double = Number,
 		SDouble = Number,
 		Price = Number,
+		DOUBLE = Number,
+		STRING = String,
 	}
 	/// <summary>
 	/// Sorts ListView rows by the text of one column, read as text, number or date.

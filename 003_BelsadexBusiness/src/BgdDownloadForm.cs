@@ -11,6 +11,7 @@ using Belsadex.Common;
 using Belsadex.Service;
 using Newtonsoft.Json.Linq;
 using System.Security.Cryptography;
+using Belsadex.Tssb;
 
 
 namespace Belsadex.Business

@@ -10,6 +10,7 @@ using JalteRel.WinForm;
 
 using Belsadex.Common;
 using Belsadex.Tssb;
+using Belsadex.Service;
 
 namespace Belsadex.Business
 {
@@ -245,7 +246,7 @@ namespace Belsadex.Business
 								msg.DocumentID = System.Guid.NewGuid().ToString("N");
 								msg.DocumentName = (string)bgdRow["entryId"];
 								msg.DocumentDate = Convert.ToDateTime(bgdRow["iEDate"]);
-								msg.DocumentType = CloudDocumentType.Bgd;
+								msg.DocumentType = CloudDocumentType.BgdPdf;
 								msg.FileName = (string)bgdRow["entryId"] + ".pdf";
 								msg.FileData = chinaPortService.DownloadBgdPDF((string)bgdRow["entryId"], 1);
 								serverobj.UploadCloudDocument(msg);

@@ -9,6 +9,7 @@ using JalteRel.Excel2003.ExcelOperation;
 using JalteRel.WinForm;
 using Belsadex.Tssb;
 using Microsoft.Office.Interop.Excel;
+using Belsadex.Service;
 using System.IO;
 using System.Net;
 using Spire.Pdf;

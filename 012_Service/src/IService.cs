@@ -1041,4 +1041,8 @@ public interface IService {
     [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/SaveCasb", ReplyAction="http://tempuri.org/IService/SaveCasbResponse")]
     [System.ServiceModel.XmlSerializerFormatAttribute()]
     SaveCasbResponse SaveCasb(SaveCasbRequest request);
+    
+    [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService/GetAllBgdCloudDocument", ReplyAction="http://tempuri.org/IService/GetAllBgdCloudDocumentResponse")]
+    [System.ServiceModel.XmlSerializerFormatAttribute()]
+    GetAllBgdCloudDocumentResponse GetAllBgdCloudDocument(GetAllBgdCloudDocumentRequest request);
 }

@@ -1257,5 +1257,18 @@ namespace Belsadex.Common
         {
             client.SaveCasb(Cpcode, sb_ym, sb_pc, sb_flag, sb_date);
         }
+
+        /// <summary>
+        /// 已下载的报关单云单证：每份报关单一行，标明各类单证是否已上传
+        /// </summary>
+        public DataTable GetAllBgdCloudDocument(string filterSql)
+        {
+            return client.GetAllBgdCloudDocument(Cpcode, filterSql);
+        }
+
+        public DataSet GetAllBgdTz(string cpcode, string FilterSql)
+        {
+            return client.GetAllBgdTz(cpcode, FilterSql);
+        }
     }
 }

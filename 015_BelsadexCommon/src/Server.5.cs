@@ -605,6 +605,9 @@ namespace Belsadex.Common
             tb.Columns.Add("usd_amt", typeof(double));
             tb.Columns.Add("tradeCode", typeof(string));
             tb.Columns.Add("ownerCode", typeof(string));
+            tb.Columns.Add("dlzm_no", typeof(string));
+            tb.Columns.Add("sb_ym_no", typeof(string));
+            tb.Columns.Add("sb_flag", typeof(int));
             tb.AcceptChanges();
             ds.Tables.Add(tb);
             return tb;

@@ -41,7 +41,8 @@ namespace BelsadexServiceStandIn
             "UpdateAllCpcodeBi UpdateBgd UpdateDlCpcode UpdateDlUser UpdateDzfpLog UploadBgdTz UploadCAFile " +
             "UploadCloudDocument UploadDBData UploadDocumentFile UploadYsbFile VerifyAccessToken VerifyDataTraffic " +
             "VerifySignature WxApp_GetDocumentMatch WxApp_GetScanCode " +
-            "SaveCasb").Split(' ');
+            "SaveCasb " +
+            "GetAllBgdCloudDocument").Split(' ');
 
         /// <summary>
         /// The contract interface (named IService, as 012's) and the service class that implements it.

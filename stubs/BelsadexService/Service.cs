@@ -183,6 +183,10 @@ namespace BelsadexServiceStandIn
                 case "DelCloudDocument":
                     Db.Delete("CloudDocument", new Dictionary<string, object> { { "DocumentID", a["DocumentID"] }, { "Cpcode", a["Cpcode"] } });
                     return null;
+                case "GetAllBgdCloudDocument":
+                    return BgdCloudDocuments(S(a, "cpcode"), S(a, "FilterSql"));
+                case "GetAllBgdTz":
+                    return BgdTz(S(a, "cpcode"), S(a, "filterSql"));
                 case "SaveFkxx":
                     // The feedback rows are kept, and served as fkxx\<cpcode>FK.XML, the file DownloadFile gives the clients.
                     Write("Save", "Fkxx", op, new[] { "fkxx" }, new Dictionary<string, object> { { "cpcode", a["cpcode"] }, { "type", a["type"] } }, new[] { (DataTable)a["table"] });
@@ -435,6 +439,52 @@ namespace BelsadexServiceStandIn
             MemoryStream stream = new MemoryStream();
             book.Write(stream);
             return new MemoryStream(stream.ToArray());
+        }
+
+        /// <summary>
+        /// The declarations among the company's cloud documents that the filter picks (on CloudDocument), one row
+        /// each: its contract number and, as 1 or 0, whether each kind of its documents has been uploaded.
+        /// </summary>
+        private static DataTable BgdCloudDocuments(string cpcode, string filter)
+        {
+            Dictionary<string, CloudDocumentType> kinds = new Dictionary<string, CloudDocumentType>
+            {
+                { "bgddata", CloudDocumentType.Bgd }, { "bgdhwsbdata", CloudDocumentType.HwdzBgdTxt }, { "bgd", CloudDocumentType.BgdPdf },
+                { "ConsignContract", CloudDocumentType.BgConsignContract }, { "Notice", CloudDocumentType.Notice }, { "bgdhwsb", CloudDocumentType.BgdHwsbPdf },
+            };
+            DataTable result = new DataTable("CloudDocument");
+            result.Columns.Add("bsm", typeof(string));
+            result.Columns.Add("ContractNo", typeof(string));
+            foreach (string kind in kinds.Keys) result.Columns.Add(kind, typeof(int));
+            DataTable documents = Db.Select("CloudDocument", new Dictionary<string, object> { { "Cpcode", cpcode } }, filter, "Bsm, ContractNo, type");
+            foreach (IGrouping<string, DataRow> bgd in documents.Rows.Cast<DataRow>().Where(r => kinds.ContainsValue((CloudDocumentType)Convert.ToInt32(r["type"])))
+                .GroupBy(r => Convert.ToString(r["Bsm"])).OrderBy(g => g.Key))
+            {
+                DataRow row = result.NewRow();
+                row["bsm"] = bgd.Key;
+                row["ContractNo"] = bgd.Select(r => Convert.ToString(r["ContractNo"])).FirstOrDefault(c => c != "") ?? "";
+                foreach (KeyValuePair<string, CloudDocumentType> kind in kinds)
+                    row[kind.Key] = bgd.Any(r => Convert.ToInt32(r["type"]) == (int)kind.Value) ? 1 : 0;
+                result.Rows.Add(row);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// The declaration ledger the filter picks (written on jk_bgd, the ledger's header: what SaveBgdProperty
+        /// keeps), then the lines of those declarations (what UploadBgdTz keeps).
+        /// </summary>
+        private static DataSet BgdTz(string cpcode, string filter)
+        {
+            string picked = "from bgdproperty jk_bgd where jk_bgd.cpcode=@cpcode" + (filter.Trim() == "" ? "" : " and (" + filter + ")");
+            Dictionary<string, object> parameters = new Dictionary<string, object> { { "cpcode", cpcode } };
+            DataTable header = Db.Query("select jk_bgd.* " + picked, parameters), lines = Db.Query("select * from bgdtz where cpcode=@cpcode and bsm in (select jk_bgd.bsm " + picked + ") order by bgd_no", parameters);
+            header.TableName = "jk_bgd";
+            lines.TableName = "bgdtz";
+            DataSet ledger = new DataSet();
+            ledger.Tables.Add(header);
+            ledger.Tables.Add(lines);
+            return ledger;
         }
     }
 }

@@ -50,7 +50,7 @@ namespace Belsadex.Service.Tests
         public CloudDocumentMessage DownloadCloudDocument(CloudDocumentMessage request)
         {
             Got = request;
-            return new CloudDocumentMessage { Bsm = request.Bsm, FileName = request.Bsm + ".pdf", FileSize = 3, DocumentType = CloudDocumentType.放行通知单, DocumentDate = new DateTime(2024, 5, 6), FileData = new MemoryStream(new byte[] { 37, 80, 68 }) };
+            return new CloudDocumentMessage { Bsm = request.Bsm, FileName = request.Bsm + ".pdf", FileSize = 3, DocumentType = CloudDocumentType.报关横版, DocumentDate = new DateTime(2024, 5, 6), FileData = new MemoryStream(new byte[] { 37, 80, 68 }) };
         }
 
         public UploadFileResponse UploadFile(FileUploadMessage request)
@@ -120,7 +120,7 @@ namespace Belsadex.Service.Tests
             client.DownloadCloudDocument(ref bsm, ref contract, ref cpcode, ref date, ref id, ref name, ref type, ref file, ref size, ref nsrsbh, ref data);
             CloudDocumentMessage got = (CloudDocumentMessage)ServerSide.Got;
             Assert.Equal(new object[] { "530120240000001", "3302960123", "d1", CloudDocumentType.Notice, new DateTime(2024, 1, 2) }, new object[] { got.Bsm, got.Cpcode, got.DocumentID, got.DocumentType, got.DocumentDate });
-            Assert.Equal(new object[] { "530120240000001.pdf", 3L, CloudDocumentType.放行通知单, new DateTime(2024, 5, 6), null }, new object[] { file, size, type, date, cpcode });
+            Assert.Equal(new object[] { "530120240000001.pdf", 3L, CloudDocumentType.报关横版, new DateTime(2024, 5, 6), null }, new object[] { file, size, type, date, cpcode });
             Assert.Equal("%PD", new StreamReader(data).ReadToEnd());
         }
 

@@ -3245,6 +3245,19 @@ namespace Belsadex.Service {
             inValue.sb_date = sb_date;
             Belsadex.Service.SaveCasbResponse retVal = ((Belsadex.Service.IService)(this)).SaveCasb(inValue);
         }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        Belsadex.Service.GetAllBgdCloudDocumentResponse Belsadex.Service.IService.GetAllBgdCloudDocument(Belsadex.Service.GetAllBgdCloudDocumentRequest request) {
+            return base.Channel.GetAllBgdCloudDocument(request);
+        }
+        
+        public System.Data.DataTable GetAllBgdCloudDocument(string cpcode, string FilterSql) {
+            Belsadex.Service.GetAllBgdCloudDocumentRequest inValue = new Belsadex.Service.GetAllBgdCloudDocumentRequest();
+            inValue.cpcode = cpcode;
+            inValue.FilterSql = FilterSql;
+            Belsadex.Service.GetAllBgdCloudDocumentResponse retVal = ((Belsadex.Service.IService)(this)).GetAllBgdCloudDocument(inValue);
+            return retVal.GetAllBgdCloudDocumentResult;
+        }
     }
 }
 #pragma warning restore 1591

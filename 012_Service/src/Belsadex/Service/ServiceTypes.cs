@@ -57,9 +57,29 @@ namespace Belsadex.Service {
     [System.SerializableAttribute()]
     [XmlType(Namespace="http://schemas.datacontract.org/2004/07/BELSADEXService")]
     public enum CloudDocumentType {
-        Bgd, BgdPdf, BgdData, BgdHwsbPdf, HwsbBgd, HwsbBgdData, HwdzBgdTxt, HorizontalVisionBgdPdf, BgConsignContract,
-        OnlineConsignContractPdf, Notice, NoticeBgd, NoticePdf, PDF, TXT, WinXml,
-        报关单, 报关横版, 放行通知单, 委托报关协议, 装卸确认, 报关单申报XML, 报关单申报PDF, 报关单申报横版XML, 报关单申报横版PDF,
-        放行通知单申请, 电子发票,
+        Bgd, BgdPdf, BgdHwsbPdf, HwdzBgdTxt, BgConsignContract,
+        Notice,
+        装卸确认,
+        电子发票,
+        BgdData = Bgd,
+        TXT = Bgd,
+        报关单申报XML = Bgd,
+        PDF = BgdPdf,
+        报关单 = BgdPdf,
+        报关单申报PDF = BgdPdf,
+        HwsbBgd = BgdHwsbPdf,
+        HorizontalVisionBgdPdf = BgdHwsbPdf,
+        报关横版 = BgdHwsbPdf,
+        报关单申报横版PDF = BgdHwsbPdf,
+        HwsbBgdData = HwdzBgdTxt,
+        WinXml = HwdzBgdTxt,
+        BgdHwsb = HwdzBgdTxt,
+        报关单申报横版XML = HwdzBgdTxt,
+        OnlineConsignContractPdf = BgConsignContract,
+        委托报关协议 = BgConsignContract,
+        NoticeBgd = Notice,
+        NoticePdf = Notice,
+        放行通知单 = Notice,
+        放行通知单申请 = Notice,
     }
 }

@@ -6,5 +6,6 @@ namespace Belsadex.Tssb {
     public enum TssbCookieType {
         WebTssb, TssbAgent, SingleWindow, DZKP, DZKY, WLSB, Electronic_Export, OFFLINE_TSSB, MDT_TSSB_COOKIE_HEADER,
         wmbw, InvoiceServer, Zzsfpcy3_0, 电子税务局,
+        Single = SingleWindow,
     }
 }
