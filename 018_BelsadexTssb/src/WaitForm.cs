@@ -37,6 +37,14 @@ namespace Belsadex.Tssb
 
         protected override void Dispose(bool disposing)
         {
+            // The callers end the wait with Dispose while ShowDialog is still running. Under Mono a modal
+            // form disposed there leaves its modal loop waiting once a message box follows, so it is
+            // closed instead, which ends ShowDialog; it is disposed with a later Dispose or by the GC.
+            if (disposing && this.Modal && this.Visible)
+            {
+                this.Close();
+                return;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();

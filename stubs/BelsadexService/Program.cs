@@ -3,6 +3,7 @@
 //   mono BelsadexServiceStandIn.exe [address] [database file]
 // Defaults come from BelsadexServiceStandIn.exe.config: http://127.0.0.1:8558/belsadexservice/Service.svc
 // and BelsadexService.db beside the program. It runs until it is killed.
+// It also serves the vendor's cloud download page (CloudPage.cs) at CloudAddress, http://*:8559/.
 using System;
 using System.Configuration;
 using System.IO;
@@ -20,6 +21,8 @@ namespace BelsadexServiceStandIn
             string database = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, args.Length > 1 ? args[1] : ConfigurationManager.AppSettings["Database"]);
             ServiceHost host = Start(address, database);
             Console.WriteLine("Belsadex service stand-in: " + address + " (data in " + database + ")");
+            CloudPage.Start(ConfigurationManager.AppSettings["CloudAddress"]);
+            Console.WriteLine("Cloud download page: " + ConfigurationManager.AppSettings["CloudAddress"] + " (as the clients' HTTP proxy)");
             Thread.Sleep(Timeout.Infinite);
             host.Close();
             return 0;

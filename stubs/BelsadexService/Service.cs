@@ -26,7 +26,7 @@ namespace BelsadexServiceStandIn
         public const string Refused = "许可被拒绝：本服务是开发用的替身，不授予任何许可。";
 
         public static Store Db;
-        private static readonly object Gate = new object();
+        internal static readonly object Gate = new object();
 
         /// <summary>
         /// AccessKey → SecretKey, and the 3DES keys, as the clients hold them: 015 Belsadex.Common.Server and

@@ -1,6 +1,7 @@
 // Stand-in for Excel's COM interop assembly (Microsoft.Office.Interop.Excel), which cannot be had here.
 // It holds only the types and members that the suite calls. Workbooks are NPOI HSSF workbooks, so they
-// are really created, filled, opened, read and saved as .xls files; showing, printing and the window
+// are really created, filled, opened, read and saved as .xls files; printing goes where the settings say
+// (Worksheet.PrintOut); showing and the window
 // state do nothing. Numbers of the Xl enumerations are Excel's own.
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,6 @@
 // Stand-in for Excel's COM interop assembly: workbooks, worksheets and named styles, kept in NPOI's
-// HSSF model (see Application.cs). Printing and pictures pasted from the clipboard do nothing.
+// HSSF model (see Application.cs). Printing goes to a folder when the settings name one (PrintOut); pictures
+// pasted from the clipboard do nothing.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -178,8 +179,19 @@ namespace Microsoft.Office.Interop.Excel
         {
         }
 
+        /// <summary>
+        /// The printer: with the program's appSetting ExcelPrintFolder (a print-to-file port) each printout is
+        /// written there as an .xls of its workbook, &lt;workbook&gt;-&lt;n&gt;.xls; without it nothing is printed.
+        /// </summary>
         public void PrintOut(params object[] Options)
         {
+            string folder = System.Configuration.ConfigurationManager.AppSettings["ExcelPrintFolder"];
+            if (string.IsNullOrEmpty(folder)) return;
+            Directory.CreateDirectory(folder);
+            string name = Path.GetFileNameWithoutExtension(Book.Name);
+            int n = 1;
+            while (File.Exists(Path.Combine(folder, name + "-" + n + ".xls"))) n++;
+            using (FileStream fs = new FileStream(Path.Combine(folder, name + "-" + n + ".xls"), FileMode.CreateNew)) Book.Book.Write(fs);
         }
     }
 
