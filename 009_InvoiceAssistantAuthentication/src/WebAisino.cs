@@ -10,8 +10,6 @@ using System.Text.RegularExpressions;
 using Newtonsoft.Json;
 using System.Web;
 using System.Data;
-using InvoiceAssistant.Common;
-using Belsadex.Util;
 
 namespace InvoiceAssistant.Authentication
 {

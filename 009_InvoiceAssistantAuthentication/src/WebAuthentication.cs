@@ -7,7 +7,7 @@ using System.Net;
 using System.Data;
 using System.Security.Cryptography.X509Certificates;
 using Belsadex.Tssb;
-using InvoiceAssistant.Common;
+using Belsadex.Common;
 using System.Web;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
