@@ -52,9 +52,9 @@ create table hwck(ID integer primary key, hwck_ID text, cpcode text, bsm text, s
     jxs_date datetime, ss_year text, hgdjc_no text, inv_no text, dzbq_flag text, jhfpl double, bicode text,
     yb_hl double, usd_hl double, note text, sb_flag int default 0, bgdxx_flag int, bd_date datetime,
     op_date datetime default (datetime('now', 'localtime')));
-create table hwck_sub(ID integer primary key, cpcode text, hwck_ID text, bgd_no text, hxd_no text, dlzm_no text,
+create table hwck_sub(ID integer primary key, hwck_ID text, bgd_no text, hxd_no text, dlzm_no text,
     cmcode text, qnt double, yb_amt double, sb_flag int, ywlxcode text, ywlx text);
-create table hwck_cj(ID integer primary key, cpcode text, hwck_ID text, ysb_ym text, ysb_no text);
+create table hwck_cj(ID integer primary key, hwck_ID text, ysb_ym text, ysb_no text);
 create table ckfp(ID integer primary key, ckfp_ID text, cpcode text, bsm text, sb_ym text, lj_date datetime,
     jxs_date datetime, ss_year text, hgdjc_no text, inv_no text, dzbq_flag text, jhfpl double, bicode text,
     yb_hl double, usd_hl double, note text, gfnsrmc text, gfnsrsbh text, gfdzdh text, gfyhzh text,

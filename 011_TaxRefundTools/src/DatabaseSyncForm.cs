@@ -529,14 +529,14 @@ namespace TaxRefundTools
 			this.panel1.Enabled=true;
 
 			// Controls are restored in both cases so the user can retry after an error. Only
-			// success closes the form by disposing it.
+			// success closes the form.
 			if(e.Error==null)
 			{
 				MessageBox.Show(this,"系统数据同步成功！","提示",MessageBoxButtons.OK,MessageBoxIcon.Information);
 				
 				System.GC.Collect();
 	
-				this.Dispose();
+				this.Close();
 			}
 			else
 			{

@@ -62,7 +62,8 @@ namespace BelsadexServiceStandIn
             { "GetYsbShyd", "ysb" }, { "ResetYsb", "ysb" }, { "GetZssbShyd", "zssb" }, { "GetHxdState", "hxd" },
             { "GetAccountYSHZ", "accountfee" }, { "GetAccountYSMX", "accountfee" },
             { "GetAccountFeeYe", "select sum(amt) from accountfee where regCode=@regCode and cpcode=@cpcode" },
-            { "GetFeeFormula", "select formula from fee where ID=(select FeeID from dlcpcode where regCode=@regCode and cpcode=@cpcode)" },
+            { "GetFeeFormula", "select formula from fee_sub where FeeID=(select feeid from regdlinfo where regcode=@regCode and cpcode=@cpcode) and amt>=@amt order by amt limit 1" },
+            { "AddDlCpcode", "regdlinfo" }, { "UpdateDlCpcode", "regdlinfo" }, { "DelDlCpcode", "regdlinfo" },
             { "GetCustomReportConfiguration", "select configuration from customreport where ID=@customReportID" },
             { "ChangeDlUserPassword", "dluser" }, { "ChangePassword", "user" }, { "SaveDocumentMatchStatus", "documentmatch" }, { "SaveZyfpCAStatus", "zyfpca" },
         };
@@ -75,6 +76,35 @@ namespace BelsadexServiceStandIn
             { "bgd", "cpcode,bsm,bgd_no" }, { "bgdtz", "cpcode,bsm,bgd_no" }, { "bicode_sub", "cpcode,sb_ym,code" }, { "cmcode_kz", "cpcode,code" },
             { "dzxx", "cpcode,dzxx_type,dzxx_no" }, { "dluser", "userID" }, { "user", "regCode" }, { "fshyd", "cpcode,sb_ym,sb_pc" }, { "fkxx", "cpcode,type" },
             { "SaveDocumentMatchStatus", "cpcode,bsm" }, { "UploadDBData", "cpcode" },
+        };
+
+        /// <summary>
+        /// Columns named otherwise than the data contract properties that fill them (RegisterAgentEnterprise into regdlinfo).
+        /// </summary>
+        private static readonly Dictionary<string, string> Renamed = new Dictionary<string, string>
+        {
+            { "JfMode", "jf_mode" }, { "BsyTel", "bsy_tel" }, { "BsyMobile", "bsy_mobile" }, { "FrMobile", "fr_mobile" },
+        };
+
+        /// <summary>
+        /// The tables GetAllDlCpcode joins, with the columns its callers' column lists and filters name (":int" an integer,
+        /// ":date" a date): the agent's companies (regdlinfo, from AddDlCpcode), their companies (cpcode, keyed by code),
+        /// fee schedules (fee, from SaveFee) and the agent's users (RegDlUser). Those nothing has filled yet are made empty.
+        /// </summary>
+        private static readonly Dictionary<string, string> DlCpcodeTables = new Dictionary<string, string>
+        {
+            { "regdlinfo", "regcode cpcode qylx:int jf_mode:int feeid:int userid:int ysusername yspassword bsy bsy_tel bsy_mobile fr fr_mobile memo op_date:date "
+                + "capassword portnumber chinaportusername chinaportpassword chinaportcapassword gllb lb zs_user js_user" },
+            { "cpcode", "code name nsrdj_no shxy_no tel address" }, { "fee", "ID:int name" }, { "RegDlUser", "ID:int FullName" },
+        };
+
+        /// <summary>
+        /// DownloadDBData's date filter is on the declaration: the rows of these tables, which lack that date, go by the
+        /// parent rows they were uploaded with (parent table and the column that joins them).
+        /// </summary>
+        private static readonly Dictionary<string, string> Parents = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "hwck_sub", "hwck hwck_ID" }, { "hwck_cj", "hwck hwck_ID" }, { "tssb", "bgd bsm" }, { "tssb_jh", "bgd bsm" }, { "tssb_ck", "bgd bsm" },
         };
 
         public static object Dispatch(string op, object[] args)
@@ -189,6 +219,41 @@ namespace BelsadexServiceStandIn
                     Db.Select("fkxx", new Dictionary<string, object> { { "cpcode", a["cpcode"] } }, null, null).WriteXml(xml, XmlWriteMode.WriteSchema);
                     SaveFile(@"fkxx\" + S(a, "cpcode") + "FK.XML", Encoding.UTF8.GetBytes(xml.ToString()));
                     return null;
+                case "SaveFee":
+                    // A fee schedule comes as the form keeps it: the schedule (fee) and its steps (fee_sub), each step's FeeID
+                    // the schedule's ID. A new schedule (ID 0) is given the next ID; saving replaces its steps.
+                    DataSet schedule = (DataSet)a["ds"];
+                    foreach (DataRow head in schedule.Tables[0].Rows)
+                    {
+                        if (Convert.ToInt32(head["ID"]) == 0)
+                        {
+                            Db.Ensure("fee", new[] { new KeyValuePair<string, Type>("ID", typeof(int)) });
+                            head["ID"] = Convert.ToInt32(Db.ExecuteScalar(CommandType.Text, "select ifnull(max(ID), 0) + 1 from fee"));
+                        }
+                        Db.Delete("fee_sub", new Dictionary<string, object> { { "FeeID", head["ID"] } });
+                        foreach (DataRow step in schedule.Tables[1].Rows) step["FeeID"] = head["ID"];
+                    }
+                    Write("Save", "Fee", op, new[] { "fee", "fee_sub" }, new Dictionary<string, object>(), new[] { schedule.Tables[0], schedule.Tables[1] });
+                    return null;
+                case "GetFee":
+                    DataSet fee = new DataSet();
+                    fee.Tables.Add(Db.Select("fee", new Dictionary<string, object> { { "ID", a["ID"] } }, null, null));
+                    fee.Tables.Add(Db.Select("fee_sub", new Dictionary<string, object> { { "FeeID", a["ID"] } }, null, null));
+                    return fee;
+                case "GetAllDlCpcode":
+                    foreach (KeyValuePair<string, string> t in DlCpcodeTables)
+                        Db.Ensure(t.Key, t.Value.Split(' ').Select(c => new KeyValuePair<string, Type>(c.Split(':')[0], c.EndsWith(":int") ? typeof(int) : c.EndsWith(":date") ? typeof(DateTime) : typeof(string))));
+                    return Db.Query("select " + S(a, "fields") + " from regdlinfo left join cpcode on cpcode.code=regdlinfo.cpcode left join fee on fee.ID=regdlinfo.feeid"
+                        + " left join RegDlUser on RegDlUser.ID=regdlinfo.userid where regdlinfo.regcode=@regCode" + (S(a, "filterSql").Trim() == "" ? "" : " and (" + S(a, "filterSql") + ")"),
+                        new Dictionary<string, object> { { "regCode", a["regCode"] } });
+                case "DownloadDBData":
+                    string table = S(a, "tableName");
+                    if (Parents.TryGetValue(table, out string parent) && S(a, "filterSql").Trim() != "")
+                    {
+                        string[] p = parent.Split(' ');
+                        a["filterSql"] = Store.Name(table) + "." + p[1] + " in (select " + p[1] + " from " + p[0] + " where " + p[0] + ".cpcode=" + Store.Name(table) + ".cpcode and (" + a["filterSql"] + "))";
+                    }
+                    break;
                 case "DelFkxxFile":
                     Db.Delete("files", new Dictionary<string, object> { { "path", FilePath(@"fkxx\" + S(a, "cpcode") + "FK.XML") } });
                     return null;
@@ -215,7 +280,7 @@ namespace BelsadexServiceStandIn
                 if (IsScalar(p.Value)) scalars[p.Key] = p.Value;
                 else if (!(p.Value is DataTable || p.Value is DataSet))
                     foreach (PropertyInfo property in p.Value.GetType().GetProperties().Where(x => !x.Name.EndsWith("Specified")))
-                        scalars[property.Name] = property.GetValue(p.Value);
+                        scalars[Renamed.TryGetValue(property.Name, out string column) ? column : property.Name] = property.GetValue(p.Value);
             }
             DataTable[] rows = a.Values.OfType<DataTable>().Concat(a.Values.OfType<DataSet>().SelectMany(d => d.Tables.Cast<DataTable>())).ToArray();
 

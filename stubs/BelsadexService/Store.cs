@@ -128,19 +128,11 @@ namespace BelsadexServiceStandIn
             if (Columns(table).Count == 0) return new DataTable(table);
             List<DbParameter> parameters = new List<DbParameter>();
             string sql = "select " + (string.IsNullOrWhiteSpace(fields) ? "*" : fields) + " from " + Name(table) + Where(table, where, filter, parameters);
-            try
-            {
-                return ExecuteDataTable(CreateCommand(CommandType.Text, sql, parameters.ToArray()), table);
-            }
-            catch (SQLiteException ex) when (ex.Message.Contains("no such"))
-            {
-                // A filter on a column that no saved row has ever carried matches nothing.
-                return new DataTable(table);
-            }
+            return ExecuteDataTable(CreateCommand(CommandType.Text, sql, parameters.ToArray()), table);
         }
 
         /// <summary>
-        /// A query with @name parameters; a table or column that nothing has yet been saved into gives no rows.
+        /// A query with @name parameters; a table that nothing has yet been saved into gives no rows.
         /// </summary>
         public DataTable Query(string sql, IDictionary<string, object> parameters)
         {
@@ -148,7 +140,7 @@ namespace BelsadexServiceStandIn
             {
                 return ExecuteDataTable(CreateCommand(CommandType.Text, sql, parameters.Select(p => (DbParameter)CreateParameter("@" + p.Key, Value(p.Value))).ToArray()), "Table");
             }
-            catch (SQLiteException ex) when (ex.Message.Contains("no such"))
+            catch (SQLiteException ex) when (ex.Message.Contains("no such table"))
             {
                 return new DataTable();
             }

@@ -136,6 +136,14 @@ public class StandInTests : IClassFixture<StandIn>
     }
 
     [Fact]
+    public void CompanyListQueryThatFailsReachesTheClientAsAFault()
+    {
+        Assert.Empty(standIn.Server.GetAllSelectQyxx("").Rows);
+        FaultException fault = Assert.ThrowsAny<FaultException>(() => standIn.Server.GetAllSelectQyxx("RegDlInfo.no_such_column=1"));
+        Assert.Contains("no such column", fault.Message);
+    }
+
+    [Fact]
     public void EncryptedSqlServerCommandsRunOnTheStore()
     {
         string key = Convert.ToBase64String(new byte[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 17, 18, 19, 20, 21, 22, 23, 24 });

@@ -79,16 +79,39 @@ namespace TaxRefundTools.Tests
         /// </summary>
         private static List<string> Closing(Form keep, Action action)
         {
+            return Closing(keep, action, null);
+        }
+
+        /// <summary>
+        /// As Closing, but a window that drive takes (returns true for) is worked by it and left open
+        /// until a window it opened has come and gone; its title is recorded too.
+        /// </summary>
+        private static List<string> Closing(Form keep, Action action, Func<Form, bool> drive)
+        {
             List<string> titles = new List<string>();
+            List<Form> driven = new List<Form>();
             Form seen = null;
             Timer timer = new Timer { Interval = 500 };
             timer.Tick += delegate
             {
+                // a driven dialog disposed while still shown modally is ended, so the test goes on
+                foreach (Form form in driven.ToArray())
+                    if (form.IsDisposed && form.Modal) form.DialogResult = DialogResult.Abort;
                 for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
                 {
                     Form form = Application.OpenForms[i];
                     if (form == keep || !form.Visible) continue;
-                    if (form == seen) form.Close();
+                    if (driven.Contains(form))
+                    {
+                        if (seen != null) form.Close();
+                        break;
+                    }
+                    if (drive != null && drive(form))
+                    {
+                        driven.Add(form);
+                        titles.Add(form.Text);
+                    }
+                    else if (form == seen) form.Close();
                     else titles.Add(Describe(seen = form));
                     break;
                 }
@@ -111,6 +134,32 @@ namespace TaxRefundTools.Tests
         private static object Call(object target, string method, params object[] args)
         {
             return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
+        }
+
+        private static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+        }
+
+        private static LoginResult Login(string regCode)
+        {
+            return new LoginResult { RegCode = regCode, RegName = "测试企业", VersionType = VersionType.Agent, Version = "", ErrorMessage = "", ServerDate = DateTime.Today, EndDate = DateTime.Today.AddYears(1) };
+        }
+
+        /// <summary>
+        /// A company row as 003's QyxxEditForm hands it to Server.AddQyxx: a production company on fee schedule feeID.
+        /// </summary>
+        private static DataRow Company(string cpcode, int feeID)
+        {
+            DataTable table = new DataTable();
+            foreach (string column in new[] { "cpcode", "ysusername", "yspassword", "bsy", "bsy_tel", "bsy_mobile", "fr", "fr_mobile", "memo", "capassword", "portnumber", "chinaportusername", "chinaportpassword", "chinaportcapassword" })
+                table.Columns.Add(column, typeof(string)).DefaultValue = "";
+            foreach (string column in new[] { "qylx", "jf_mode", "feeid", "userid" }) table.Columns.Add(column, typeof(int)).DefaultValue = 0;
+            DataRow row = table.NewRow();
+            row["cpcode"] = cpcode;
+            row["qylx"] = (int)QylxEnum.SCQY;
+            row["feeid"] = feeID;
+            return row;
         }
 
         private static DataTable Query(string file, string sql)
@@ -214,6 +263,134 @@ namespace TaxRefundTools.Tests
             // the folder has no tssb.exe: starting the updated filing system fails with its message
             Assert.Equal("错误: 出口退税申报系统文件未找到！", titles[titles.Count - 1]);
             form.Dispose();
+        }
+
+        [Fact]
+        public void FeeEditForm_SavedScheduleReopensWithItsStepsAndGivesItsFormula()
+        {
+            LoginResult login = Login("3301960011");
+            FeeEditForm form = new FeeEditForm(login);
+            form.Show();
+            Field<System.Windows.Forms.TextBox>(form, "feeName").Text = "验证收费标准A";
+            ListView list = Field<ListView>(form, "FeeTable");
+            string[][] steps = { new[] { "100000", "金额*0.01" }, new[] { "99999999", "金额*0.005+500" } };
+            for (int i = 0; i < steps.Length; i++)
+            {
+                // as a user does: the amount cell, then the formula cell of the row
+                form.GetType().GetField("ColIndex", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, 0);
+                list.Items[i].Selected = true;
+                Call(form, "ShowControl");
+                Field<Control>(form, "amt").Text = steps[i][0];
+                form.GetType().GetField("ColIndex", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, 1);
+                Call(form, "ShowControl");
+                Field<Control>(form, "formula").Text = steps[i][1];
+            }
+            Assert.Equal(new[] { "提示: 收费标准保存成功！" }, Closing(form, delegate { Call(form, "button1_Click", null, EventArgs.Empty); }).ToArray());
+            form.Dispose();
+
+            Belsadex.Common.Server server = new Belsadex.Common.Server(login.RegCode);
+            int id = (int)((DataRow)Assert.Single(server.GetAllFee("name='验证收费标准A'").Rows))["ID"];
+            FeeEditForm reopened = new FeeEditForm(login, server.GetFee(id));
+            List<string> shown = new List<string>();
+            foreach (ListViewItem item in Field<ListView>(reopened, "FeeTable").Items) shown.Add(item.SubItems[0].Text + " | " + item.SubItems[1].Text);
+            Assert.Equal(new[] { "100000.00 | 金额*0.01", "99999999.00 | 金额*0.005+500", " | " }, shown.ToArray());
+            reopened.Dispose();
+
+            server.AddQyxx(Company("3301961011", id));
+            Assert.Equal("金额*0.01", server.GetFeeFormula("3301961011", 100000));
+            Assert.Equal("金额*0.005+500", server.GetFeeFormula("3301961011", 250000));
+        }
+
+        [Fact]
+        public void AgentFeeEditForm_ListsTheAgentsCompanyAndSavesItsFee()
+        {
+            LoginResult login = Login("3301960012");
+            Belsadex.Common.Server server = new Belsadex.Common.Server(login.RegCode);
+            DataSet schedule = new DataSet();
+            schedule.Tables.Add("fee").Columns.Add("ID", typeof(int));
+            schedule.Tables[0].Columns.Add("regcode");
+            schedule.Tables[0].Columns.Add("name");
+            schedule.Tables[0].Columns.Add("memo");
+            schedule.Tables[0].Rows.Add(0, login.RegCode, "代理费一律百分之一", "");
+            schedule.Tables.Add("steps").Columns.Add("ID", typeof(int));
+            schedule.Tables[1].Columns.Add("FeeID", typeof(int));
+            schedule.Tables[1].Columns.Add("amt", typeof(double));
+            schedule.Tables[1].Columns.Add("formula");
+            schedule.Tables[1].Rows.Add(null, 0, 99999999.0, "金额*0.01");
+            server.SaveFee(schedule);
+            server.AddQyxx(Company("3301961012", (int)server.GetAllFee("name='代理费一律百分之一'").Rows[0]["ID"]));
+
+            AgentFeeEditForm form = new AgentFeeEditForm(login);
+            form.Show();
+            JalteRel.WinForm.ComboBox companies = Field<JalteRel.WinForm.ComboBox>(form, "cpcodeControl");
+            Assert.Equal(1, companies.Items.Count);
+            Assert.Equal("3301961012", companies.Items[0].code);
+            companies.SelectedIndex = 0;
+            Field<Control>(form, "sb_ym").Text = "202403";
+            Field<Control>(form, "sb_pc").Text = "001";
+            Field<Control>(form, "amt").Text = "12345.60";
+            Call(form, "CountMoney");
+            Assert.Equal("123.46", Field<Control>(form, "je").Text);
+            Assert.Equal(new[] { "提示: 代理费记录保存成功！" }, Closing(form, delegate { Call(form, "button1_Click", null, EventArgs.Empty); }).ToArray());
+            form.Dispose();
+
+            DataRow saved = (DataRow)Assert.Single(server.GetAllAgentFee("cpcode='3301961012'").Rows);
+            Assert.Equal(new object[] { "202403", "001", 12345.6, 123.46, "金额*0.01" }, new object[] { saved["sb_ym"], saved["sb_pc"], saved["amt"], saved["je"], saved["formula"] });
+        }
+
+        [Fact]
+        public void DatabaseSyncForm_SendsAMonthUpAndBringsItBackAndLeavesTheMainWindowUsable()
+        {
+            Execute(dir + "data.mdb",
+                "insert into bicode_sub(cpcode, sb_ym, code, hl) values('3301960013', '202403', '502', 710.5)",
+                "insert into bgd(cpcode, bsm, bgd_no, hxd_no, lj_date) values('3301960013', 'B1', '530120240000001', 'H1', #2024-03-05#)",
+                "insert into zyfp(cpcode, zyfp_no, kprq, je, se) values('3301960013', 'F1', #2024-03-06#, 1000, 130)",
+                "insert into hwck(hwck_ID, cpcode, bsm, sb_ym, lj_date) values('W1', '3301960013', 'B1', '202403', #2024-03-05#)",
+                "insert into hwck(hwck_ID, cpcode, bsm, sb_ym, lj_date) values('W2', '3301960013', 'B2', '202403', #2024-03-08#)",
+                "insert into hwck_sub(hwck_ID, bgd_no, qnt, yb_amt) values('W1', '530120240000001', 10, 1000)",
+                "insert into hwck_sub(hwck_ID, bgd_no, qnt, yb_amt) values('W2', '530120240000002', 5, 500)",
+                "insert into hwck_cj(hwck_ID, ysb_ym, ysb_no) values('W2', '202401', '0001')",
+                "insert into tssb(cpcode, bsm, sb_ym, sb_pc) values('3301960013', 'B1', '202403', '001')",
+                "insert into tssb_jh(cpcode, bsm, bgd_no, zyfp_no, amt) values('3301960013', 'B1', '530120240000001', 'F1', 1000)",
+                "insert into tssb_ck(cpcode, bsm, bgd_no, qnt) values('3301960013', 'B1', '530120240000001', 10)");
+            string[] tables = { "bicode_sub", "bgd", "zyfp", "hwck", "hwck_sub", "hwck_cj", "tssb", "tssb_jh", "tssb_ck" };
+            Func<string> rows = delegate
+            {
+                List<string> all = new List<string>();
+                foreach (string table in tables)
+                    foreach (DataRow row in Query(dir + "data.mdb", "select * from " + table).Rows)
+                    {
+                        List<string> values = new List<string>();
+                        foreach (DataColumn column in row.Table.Columns) if (column.ColumnName != "ID") values.Add(Convert.ToString(row[column]));
+                        all.Add(table + ": " + string.Join(", ", values.ToArray()));
+                    }
+                all.Sort();
+                return string.Join("\n", all.ToArray());
+            };
+            string month = rows();
+            Assert.Equal(11, month.Split('\n').Length);
+
+            MainForm main = new MainForm(Login("3301960013"));
+            main.Show();
+            ToolStripItem item = ((ToolStripMenuItem)main.MainMenuStrip.Items[0]).DropDownItems[1];
+            Assert.Equal("系统数据同步", item.Text);
+            foreach (bool upload in new[] { true, false })
+            {
+                List<string> titles = Closing(main, item.PerformClick, delegate (Form form)
+                {
+                    if (!(form is DatabaseSyncForm)) return false;
+                    Field<DateTimePicker>(form, "StartDate").Value = new DateTime(2024, 3, 1);
+                    Field<DateTimePicker>(form, "EndDate").Value = new DateTime(2024, 3, 31);
+                    Field<RadioButton>(form, upload ? "DataMode0" : "DataMode1").Checked = true;
+                    Call(form, "button3_Click", null, EventArgs.Empty);
+                    return true;
+                });
+                Assert.Equal(new[] { "系统数据同步", "提示: 系统数据同步成功！" }, titles.ToArray());
+                Assert.True(main.Enabled);
+                if (upload) foreach (string table in tables) Execute(dir + "data.mdb", "delete from " + table);
+            }
+            Assert.Equal(month, rows());
+            main.Close();
         }
     }
 }
