@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.ServiceModel;
 using System.Windows.Forms;
@@ -391,6 +392,51 @@ namespace TaxRefundTools.Tests
             }
             Assert.Equal(month, rows());
             main.Close();
+        }
+
+        [Fact]
+        public void MakeYsDataForm_BuildsTheMonthAndLooksForOffsetsInTheProductionCompanysDeclarationSystem()
+        {
+            const string cpcode = "3301960014";
+            Execute(dir + "data.mdb",
+                "insert into bicode(code, name, shortname) values('502', '美元', 'USD')",
+                "insert into cmcode(code, st_date, end_date, name, unit, zssl_set, tsl) values('8517120010', #2000-01-01#, #2099-12-31#, '手机', '台', '13', 13)",
+                "insert into bgd(cpcode, bsm, bgd_no, lj_date, hgcmname) values('" + cpcode + "', 'B1', '240000000001', #2024-03-05#, '手机')",
+                "insert into hwck(hwck_ID, cpcode, bsm, sb_ym, lj_date, jxs_date, ss_year, hgdjc_no, inv_no, dzbq_flag, jhfpl, bicode, yb_hl, usd_hl, note) "
+                    + "values('W1', '" + cpcode + "', 'B1', '202403', #2024-03-05#, #2024-03-10#, '2024', '', 'INV1', '', 0, '502', 710, 710, '')",
+                "insert into hwck_sub(hwck_ID, bgd_no, hxd_no, dlzm_no, cmcode, qnt, yb_amt, sb_flag, ywlxcode, ywlx) values('W1', '530120240240000000001', '', '', '8517120010', 10, 1000, 1, '', '')");
+            DataRow config = Belsadex.Common.Server.GetConfiguration();
+            config["SCtssbPath"] = dir + "sctssb";
+            Belsadex.Common.Server.SaveConfiguration(config);
+            DataTable cpinfo = new DataTable("cpinfo");
+            foreach (string column in new[] { "cpcode", "cpname", "nsrdj_no", "shxy_no", "sb_ym", "cm_version", "sb_version", "sh_version", "sb_captcha", "wzhqy" }) cpinfo.Columns.Add(column);
+            cpinfo.Rows.Add(cpcode, "测试生产企业", "913301000000000001", "913301000000000001", "", "", "", "", "", "");
+            new Belsadex.Common.Server(cpcode).SaveTssbCpinfo(cpinfo);
+            Directory.CreateDirectory(dir + "ys");
+            made.Add(dir + "ys");
+            made.Add(dir + "temp");
+            Func<List<string>> make = delegate
+            {
+                MakeYsDataForm form = new MakeYsDataForm(cpcode, VersionType.Professional);
+                form.Show();
+                Field<DateTimePicker>(form, "sb_ym_sc").Value = new DateTime(2024, 3, 1);
+                Field<Control>(form, "ysPath_sc").Text = dir + "ys";
+                List<string> titles = Closing(form, delegate { Call(form, "button8_Click", null, EventArgs.Empty); });
+                form.Dispose();
+                return titles;
+            };
+
+            Assert.Equal(new[] { "提示: 预申报文件生成成功！" }, make().ToArray());
+            new Belsadex.Common.Zip().UnZipFile(Assert.Single(Directory.GetFiles(dir + "ys", cpcode + "*YS.zip")), dir + "ys/unzipped");
+            System.Xml.XmlDocument hwck = new System.Xml.XmlDocument();
+            hwck.Load(dir + "ys/unzipped/CKTS_0305001010_0001.xml");
+            System.Xml.XmlNode line = Assert.Single(hwck.GetElementsByTagName("cktsmdtslhwckxxGridlb").Cast<System.Xml.XmlNode>());
+            Assert.Equal("0001 530120240240000000001 1000 7100", line["sbNo"].InnerText + " " + line["bgdNo"].InnerText + " " + line["ybAmt"].InnerText + " " + line["rmbAmt"].InnerText);
+
+            // an offset of a line filed before is read from the production company's declaration
+            // system, which the settings place in a folder that is not there
+            Execute(dir + "data.mdb", "insert into hwck_cj(hwck_ID, ysb_ym, ysb_no) values('W1', '202401', '0003')");
+            Assert.Equal(new[] { "错误: 申报系统路径不存在，请重新配置申报系统路径！" }, make().ToArray());
         }
     }
 }

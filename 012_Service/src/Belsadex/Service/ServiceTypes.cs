@@ -43,10 +43,15 @@ namespace Belsadex.Service {
     [System.SerializableAttribute()]
     [XmlType(Namespace="http://schemas.datacontract.org/2004/07/BELSADEXService")]
     public enum QylxEnum {
-        None, SCQY, WMQY, XGMQY, NONE, none, UNDEFINED, Unknow, unknown, AGENT, BGQT, JISUDS, JMQY, QYJPB, YBNSR,
-        Cfwmcd, Local, Tssb, MasterCop, TradeCop, Mzmt, Sqkj, Wmqy, production, trade, sc,
-        未知, 基础版 = None, 生产企业 = SCQY, 外贸企业 = WMQY, 小规模企业 = XGMQY, 二代 = 未知 + 1, 网贸, 一般, 小型, 一般企业, 一般增值税企业, 代理记账企业,
+        None, SCQY, WMQY, XGMQY, NONE = None, none = None, UNDEFINED = None, Unknow = None, unknown = None, AGENT = XGMQY + 1, BGQT, JISUDS = SCQY, JMQY = BGQT + 1, QYJPB, YBNSR,
+        Cfwmcd = WMQY, Local = SCQY, Tssb = SCQY, MasterCop = YBNSR + 1, TradeCop, Mzmt, Sqkj, Wmqy = WMQY, production = SCQY, trade = WMQY, sc = SCQY,
+        未知 = None, 基础版 = None, 生产企业 = SCQY, 外贸企业 = WMQY, 小规模企业 = XGMQY, 二代 = SCQY, 网贸 = WMQY, 一般 = Sqkj + 1, 小型, 一般企业, 一般增值税企业 = None, 代理记账企业 = 一般企业 + 1,
         企业, 企业所得税, 出口企业, 申报企业, 生产请退税, 综合市场商户, 自理出口,
+        SC = SCQY,
+        WM = WMQY,
+        Wm = WMQY,
+        生产 = SCQY,
+        外贸 = WMQY,
     }
     
     [System.SerializableAttribute()]
