@@ -58,6 +58,8 @@ namespace TaxRefundTools.Tests
 
         public void Dispose()
         {
+            // windows a failed test left open would take part in the next one
+            for (int i = Application.OpenForms.Count - 1; i >= 0; i--) Application.OpenForms[i].Dispose();
             foreach (string path in made)
             {
                 if (Directory.Exists(path)) Directory.Delete(path, true);
