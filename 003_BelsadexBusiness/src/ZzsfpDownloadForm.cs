@@ -6,6 +6,7 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Newtonsoft.Json.Linq;
 using Belsadex.Common;
+using Belsadex.Tssb;
 
 namespace Belsadex.Business
 {

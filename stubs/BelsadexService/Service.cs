@@ -217,6 +217,11 @@ namespace BelsadexServiceStandIn
                     return BgdCloudDocuments(S(a, "cpcode"), S(a, "FilterSql"));
                 case "GetAllBgdTz":
                     return BgdTz(S(a, "cpcode"), S(a, "filterSql"));
+                case "SaveBgdProperty":
+                    // A declaration's properties come column by column (the ledger dialog all of them, the invoice
+                    // download the invoice number and date): what is sent merges into the row.
+                    Write("Update", "BgdProperty", op, new[] { "bgdproperty" }, new Dictionary<string, object>(), new[] { (DataTable)a["table"] });
+                    return null;
                 case "SaveFkxx":
                     // The feedback rows are kept, and served as fkxx\<cpcode>FK.XML, the file DownloadFile gives the clients.
                     Write("Save", "Fkxx", op, new[] { "fkxx" }, new Dictionary<string, object> { { "cpcode", a["cpcode"] }, { "type", a["type"] } }, new[] { (DataTable)a["table"] });

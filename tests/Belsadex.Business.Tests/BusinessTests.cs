@@ -14,6 +14,7 @@ using System.Windows.Forms;
 using Belsadex.Business;
 using Belsadex.Common;
 using Belsadex.Service;
+using Belsadex.Tssb;
 using JalteRel.Data;
 using Newtonsoft.Json.Linq;
 using NPOI.HSSF.UserModel;
@@ -285,5 +286,67 @@ public class BusinessTests : IClassFixture<LocalServer>
         // bsm, contract, data, horizontal data, declaration PDF, consignment contract, release notice, horizontal PDF
         Assert.Equal(new[] { "330120240000666001", "HT-001", "√", "", "√", "", "√", "" }, rows[0]);
         Assert.Equal(new[] { "330120240000666002", "HT-002", "", "√", "", "√", "", "√" }, rows[1]);
+    }
+
+    /// <summary>
+    /// 增值税发票数据下载 from the tax digital account (its session saved by an earlier login): the invoices are saved,
+    /// and a zero-tax ordinary invoice whose note names a declaration becomes that declaration's invoice in the ledger;
+    /// an invoice with tax is not linked.
+    /// </summary>
+    [Fact]
+    public void ZzsfpDownloadFormLinksAZeroTaxInvoiceToTheDeclarationItsNoteNames()
+    {
+        const string shxy = "91330100MA2BBBBB1Y";
+        DataTable cpinfo = new DataTable("cpinfo");
+        cpinfo.Columns.Add("cpcode");
+        cpinfo.Columns.Add("OldCpcode");
+        cpinfo.Columns.Add("shxy_no");
+        cpinfo.Rows.Add(LocalServer.Cpcode, "", shxy);
+        local.Server.SaveTssbCpinfo(cpinfo);
+        local.Server.SaveTssbCookieHeader("SSO_TOKEN=abc", TssbCookieType.Zzsfpcy3_0);
+        DataTable header = local.Server.CreateBgdPropertyTable();
+        header.Rows.Add(LocalServer.Cpcode, "330120240000555001", new DateTime(2024, 3, 31), "WT5", "", "", 7.1, 1.0, "");
+        local.Server.SaveBgdProperty(header);
+        string[] invoices =
+        {
+            "{\"Fphm\":\"24332000000000000082\",\"Kprq\":\"2024-03-07 16:00:00\",\"Hjje\":900.00,\"Hjse\":0,\"Jshj\":900.00,\"Fppzdm\":\"82\",\"Fpztdm\":\"01\",\"Bz\":\"出口报关单号330120240000555001\"}",
+            "{\"Fphm\":\"24332000000000000081\",\"Kprq\":\"2024-03-08 10:00:00\",\"Hjje\":1000.00,\"Hjse\":130.00,\"Jshj\":1130.00,\"Fppzdm\":\"81\",\"Fpztdm\":\"01\",\"Bz\":\"330120240000555002\"}",
+        };
+        HttpListener platform = new HttpListener();
+        string address = "http://127.0.0.1:" + new Random().Next(20000, 30000) + "/";
+        platform.Prefixes.Add(address);
+        platform.Start();
+        new System.Threading.Thread(() =>
+        {
+            while (platform.IsListening)
+            {
+                HttpListenerContext context;
+                try { context = platform.GetContext(); } catch { return; }
+                string body = !(context.Request.Headers["Cookie"] ?? "").Contains("SSO_TOKEN=abc") ? "{\"msg\":\"登录信息失效\"}"
+                    : context.Request.Url.AbsolutePath.EndsWith("/queryNsrxx") ? "{\"Response\":{\"Data\":{\"Nsrsbh\":\"" + shxy + "\"}}}"
+                    : "{\"Response\":{\"Data\":{\"Total\":2,\"List\":[" + string.Join(",", invoices) + "]}}}";
+                byte[] data = Encoding.UTF8.GetBytes(body);
+                context.Response.OutputStream.Write(data, 0, data.Length);
+                context.Response.Close();
+            }
+        }) { IsBackground = true }.Start();
+        DataRow config = Server.GetConfiguration();
+        config["DpptWebPage"] = address;
+        Server.SaveConfiguration(config);
+
+        ZzsfpDownloadForm form = new ZzsfpDownloadForm(LocalServer.Cpcode, "13800000000", "secret");
+        form.Show();
+        Field<TabControl>(form, "tabControl1").SelectedIndex = 1;
+        Field<CheckBox>(form, "zyfpCheck").Checked = true;
+        Field<DateTimePicker>(form, "DpptStartDate").Value = new DateTime(2024, 3, 1);
+        Field<DateTimePicker>(form, "DpptEndDate").Value = new DateTime(2024, 3, 31);
+        List<string> said = Answering(Field<Button>(form, "downloadbutton").PerformClick, true);
+        platform.Close();
+
+        Assert.Equal(new[] { "增值税发票信息下载成功！" }, said.ToArray());
+        form.Dispose();
+        DataRow linked = local.Server.GetAllBgdTz(LocalServer.Cpcode, "jk_bgd.bsm='330120240000555001'").Tables[0].Rows[0];
+        Assert.Equal(new object[] { "24332000000000000082", new DateTime(2024, 3, 7, 16, 0, 0), "WT5" }, new[] { linked["inv_no"], Convert.ToDateTime(linked["jxs_date"]), linked["bgwt_no"] });
+        Assert.Empty(local.Server.GetAllBgdTz(LocalServer.Cpcode, "jk_bgd.bsm='330120240000555002'").Tables[0].Rows);
     }
 }
