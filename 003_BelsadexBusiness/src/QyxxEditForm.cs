@@ -72,8 +72,9 @@ namespace Belsadex.Business
 
         private Boolean isEdit = false;
 
-        private byte[] IV = Convert.FromBase64String("AAAAAAAAAAA=");
-        private byte[] Key = Convert.FromBase64String("AAAAAAAAAAA=");
+        //与Server读取代理企业密码（GetAgentBsyPassword等）所用的密钥相同
+        private byte[] IV = Convert.FromBase64String(Server.strIV);
+        private byte[] Key = Convert.FromBase64String(Server.strKey);
 
         private JalteRel.Security.CryptographyString jmobj;
 
