@@ -8,6 +8,7 @@ namespace JalteRel.WinForm
 		Number,
 		Date,
 		DateTime,
+		Chars = String,
 	}
 
 	public enum SearchStyle

@@ -39,6 +39,7 @@ namespace JalteRel.WinForm
 			Access,
 			VisualFoxPro,
 			SQLSERVER = SQLServer,
+			MsSql = SQLServer,
 		}
 		#endregion
         #region Controls

@@ -20,6 +20,7 @@ namespace JalteRel.WinForm
 		Price = Number,
 		DOUBLE = Number,
 		STRING = String,
+		Time = DateTime,
 	}
 	/// <summary>
 	/// Sorts ListView rows by the text of one column, read as text, number or date.

@@ -88,14 +88,14 @@ namespace Belsadex.Common
 				try
 				{
 					//实例化WebService
-					this.client = new ServiceClient("WSHttpBinding_VerifySignature_IService", this.GetWebPage() + "Service.svc");//初始化实例
+					this.client = new ServiceClient("WSHttpBinding_VerifySignature_IService", GetWebPage() + "Service.svc");//初始化实例
 					this.client.Open();//打开连接
 					success = true;
 				}
 				catch
 				{
 					//实例化WebService
-					this.client = new ServiceClient("WSHttpBinding_IService", this.GetWebPage() + "Service.svc");//初始化实例
+					this.client = new ServiceClient("WSHttpBinding_IService", GetWebPage() + "Service.svc");//初始化实例
 					this.client.Open();//打开连接
 				}
 				this.gsServer = this.client;

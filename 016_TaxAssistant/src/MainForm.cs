@@ -6,6 +6,7 @@ using System.Diagnostics;
 using System.Reflection;
 
 using Belsadex.Service;
+using Belsadex.Common;
 using Belsadex.Business;
 using Belsadex.Tssb;
 
@@ -113,7 +114,7 @@ namespace TaxAssistant
 
         private void SetupButton_Click(object sender, EventArgs e)
         {
-            SetupForm form = new SetupForm();
+            SetupForm form = new SetupForm((string)Server.GetConfiguration()["UserName"]);
             form.ShowDialog(this);
         }
 
@@ -201,7 +202,7 @@ namespace TaxAssistant
         }
 
         /// <summary>
-        /// The out parameters overwrite every field, including the DocumentID set just above, with
+        /// The ref parameters overwrite every field, including the DocumentID set just above, with
         /// what the service returns.
         /// </summary>
         private CloudDocumentMessage DownloadCloudDocument(string documentID)
@@ -209,17 +210,17 @@ namespace TaxAssistant
             CloudDocumentMessage document = new CloudDocumentMessage();
             document.DocumentID = documentID;
             client.DownloadCloudDocument(
-                out document.Bsm,
-                out document.ContractNo,
-                out document.Cpcode,
-                out document.DocumentDate,
-                out document.DocumentID,
-                out document.DocumentName,
-                out document.DocumentType,
-                out document.FileName,
-                out document.FileSize,
-                out document.Nsrsbh,
-                out document.FileData);
+                ref document.Bsm,
+                ref document.ContractNo,
+                ref document.Cpcode,
+                ref document.DocumentDate,
+                ref document.DocumentID,
+                ref document.DocumentName,
+                ref document.DocumentType,
+                ref document.FileName,
+                ref document.FileSize,
+                ref document.Nsrsbh,
+                ref document.FileData);
             return document;
         }
 
@@ -854,7 +855,7 @@ namespace TaxAssistant
 
         private void SetupMenuItem_Click(object sender, EventArgs e)
         {
-            SetupForm form = new SetupForm();
+            SetupForm form = new SetupForm((string)Server.GetConfiguration()["UserName"]);
             form.ShowDialog(this);
         }
 

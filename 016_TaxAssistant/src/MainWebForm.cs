@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using JalteRel.Security;
-using JalteRel.Security.DataObject;
 using Belsadex.Business;
 using Belsadex.Common;
 using System.Diagnostics;
@@ -190,7 +189,7 @@ namespace TaxAssistant
         {
             try
             {
-                SetupForm fm = new SetupForm();
+                SetupForm fm = new SetupForm(cpcode);
                 fm.ShowDialog(this);
             }
             catch (Exception ex)

@@ -11,7 +11,6 @@ using System.Runtime.InteropServices;
 using System.IO;
 using System.Diagnostics;
 using JalteRel.WinForm;
-using JalteRel.WinForm.Setup;
 namespace TaxAssistant
 {
     static class Program

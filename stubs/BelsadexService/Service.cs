@@ -155,10 +155,10 @@ namespace BelsadexServiceStandIn
                     if (Randoms.Count > 1000) Randoms.RemoveAt(0);
                     return random;
                 case "VerifySignature":
-                    // sign = MD5(random + AccessKey + SecretKey), of a random this service gave out and has not yet seen used.
+                    // sign = MD5(random + AccessKey + SecretKey) (for an app id MD5(random + app secret)), of a random this service gave out and has not yet seen used.
                     string accessKey = S(a, "accessKey");
-                    if (!Secrets.TryGetValue(accessKey, out string secret)) return false;
-                    string used = Randoms.FirstOrDefault(r => string.Equals(Md5(r + accessKey + secret), S(a, "sign"), StringComparison.OrdinalIgnoreCase));
+                    if (!Secrets.TryGetValue(accessKey, out string secret) && !AppSecrets.TryGetValue(accessKey, out secret)) return false;
+                    string used = Randoms.FirstOrDefault(r => string.Equals(Md5(r + (AppSecrets.ContainsKey(accessKey) ? "" : accessKey) + secret), S(a, "sign"), StringComparison.OrdinalIgnoreCase));
                     if (used == null) return false;
                     Randoms.Remove(used);
                     Verified.Enqueue(accessKey);
@@ -169,7 +169,7 @@ namespace BelsadexServiceStandIn
                     Tokens[token] = Tuple.Create(Verified.Dequeue(), DateTime.Now.AddHours(12));
                     return token;
                 case "VerifyAccessToken":
-                    return Tokens.TryGetValue(S(a, "accessToken"), out Tuple<string, DateTime> issued) && issued.Item1 == S(a, "accessKey") && issued.Item2 > DateTime.Now;
+                    return Tokens.TryGetValue(S(a, "accessToken"), out Tuple<string, DateTime> issued) && (issued.Item1 == S(a, "accessKey") || AppSecrets.ContainsKey(S(a, "accessKey")) || AppSecrets.ContainsKey(issued.Item1)) && issued.Item2 > DateTime.Now;
                 case "Login":
                     return new LoginResult { RegCode = S(a, "regCode"), Version = "", ErrorMessage = Refused, ServerDate = DateTime.Now };
                 case "VerifyDataTraffic":
@@ -267,6 +267,18 @@ namespace BelsadexServiceStandIn
                 case "DelFkxxFile":
                     Db.Delete("files", new Dictionary<string, object> { { "path", FilePath(@"fkxx\" + S(a, "cpcode") + "FK.XML") } });
                     return null;
+                // The filings (单证备案) are the company's declarations (tssb, as 011's sync sends them): GetAllDzba gives each
+                // period and batch with its count and the filing flag that SaveDzbaFlag and DelDzbaFlag keep in dzba by batch;
+                // GetDzba gives the declarations of one batch, the documents filed for it.
+                case "GetAllDzba":
+                    Db.Ensure("dzba", new[] { "cpcode", "sb_ym", "sb_pc" }.Select(c => new KeyValuePair<string, Type>(c, typeof(string))).Concat(new[] { new KeyValuePair<string, Type>("sb_flag", typeof(int)) }));
+                    DataSet filings = new DataSet();
+                    filings.Tables.Add(Db.Query("select tssb.sb_ym, tssb.sb_pc, count(*) as bgd_count, max(ifnull(dzba.sb_flag, 0)) as sb_flag from tssb left join dzba"
+                        + " on dzba.cpcode=tssb.cpcode and dzba.sb_ym=tssb.sb_ym and dzba.sb_pc=tssb.sb_pc where tssb.cpcode=@cpcode" + (S(a, "filterSql").Trim() == "" ? "" : " and (" + S(a, "filterSql") + ")")
+                        + " group by tssb.sb_ym, tssb.sb_pc order by tssb.sb_ym, tssb.sb_pc", new Dictionary<string, object> { { "cpcode", a["cpcode"] } }));
+                    return filings;
+                case "GetDzba":
+                    return Db.Select("tssb", new Dictionary<string, object> { { "cpcode", a["cpcode"] }, { "sb_ym", a["sb_ym"] }, { "sb_pc", a["sb_pc"] } }, null, null);
             }
             if (a.TryGetValue("FileData", out object data) && data is Stream)
             {
@@ -556,5 +568,11 @@ namespace BelsadexServiceStandIn
             ledger.Tables.Add(lines);
             return ledger;
         }
+
+        /// <summary>
+        /// 016 TaxAssistant's BgdBrowseForm signs in with its app id: sign = MD5(random + app secret). It shares one token
+        /// with the program's Server (Server.AccessToken), so a live token given to or checked by an app id passes.
+        /// </summary>
+        public static Dictionary<string, string> AppSecrets = new Dictionary<string, string> { { "YOUR_APP_ID", "YOUR_APP_SECRET" } };
     }
 }
