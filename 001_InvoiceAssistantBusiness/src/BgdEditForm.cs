@@ -7,7 +7,8 @@ using System.Data.OleDb;
 using System.Data.SqlClient;
 using System.Data.Odbc;
 using JalteRel.WinForm;
-using InvoiceAssistant.Common;
+using TextBox = System.Windows.Forms.TextBox;
+using Belsadex.Common;
 
 
 namespace InvoiceAssistant.Business

@@ -5,9 +5,12 @@ using System.Data;
 using System.ComponentModel;
 using System.Windows.Forms;
 using JalteRel.WinForm;
+using TextBox = System.Windows.Forms.TextBox;
 using System.Text.RegularExpressions;
 using InvoiceAssistant.Authentication;
 using InvoiceAssistant.Common;
+using Belsadex.Common;
+using Belsadex.Service;
 using Belsadex.Tssb;
 using InvoiceAssistant.AutomaticInvoicing;
 
@@ -345,7 +348,7 @@ namespace InvoiceAssistant.Business
             try
             {
                 DataRow outconfig = Server.GetConfiguration();
-                IBgdDownload download = new Belsadex.Tssb.BgdDownload(cpcode, Server.ChinaPortService);
+                IBgdDownload download = new Belsadex.Tssb.BgdDownload(cpcode, ChinaPortService.Value);
                 // The two modes come from the stored configuration. The download is saved before
                 // Getbgd reloads the list, so the new declaration can be found in it.
                 DataTable dt = download.Download(bsm, 1, (string)outconfig["FobJsMode"], (string)outconfig["ExwJsMode"]);

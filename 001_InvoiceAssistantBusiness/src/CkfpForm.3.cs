@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using InvoiceAssistant.Common;
+using Belsadex.Common;
 
 namespace InvoiceAssistant.Business
 {

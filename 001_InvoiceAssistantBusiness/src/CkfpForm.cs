@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 using JalteRel.WinForm;
 using Belsadex.Business;
-using InvoiceAssistant.Common;
+using Belsadex.Common;
 
 #endregion
 
@@ -379,7 +379,7 @@ namespace InvoiceAssistant.Business
             }
         }
 
-        private void ShowData(InvoiceAssistant.Common.CkfpTssb value)
+        private void ShowData(Belsadex.Common.CkfpTssb value)
         {
             try
             {

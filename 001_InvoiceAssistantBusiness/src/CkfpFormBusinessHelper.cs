@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using JalteRel.Data;
 using Belsadex.Tssb;
-using InvoiceAssistant.Common;
+using Belsadex.Common;
 using Belsadex.Service;
 
 namespace InvoiceAssistant.Business

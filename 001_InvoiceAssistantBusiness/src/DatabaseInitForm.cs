@@ -33,7 +33,7 @@ namespace InvoiceAssistant.Business
             switch (database.ToLower())
             {
                 case "data.mdb":
-                    config = InvoiceAssistant.Common.Server.GetConfiguration();
+                    config = Belsadex.Common.Server.GetConfiguration();
                     // A bare "data.mdb" is taken relative to the program folder, e.g. "C:\App"
                     // becomes "C:\App\data.mdb". The full path is written back into the
                     // configuration row.
@@ -58,7 +58,7 @@ namespace InvoiceAssistant.Business
         private JalteRel.Data.Database CreateDatabase(string database)
         {
             DataRow config;
-            config = InvoiceAssistant.Common.Server.GetConfiguration();
+            config = Belsadex.Common.Server.GetConfiguration();
             
             return JalteRel.Data.DatabaseFactory.CreateDatabase((string)config["DatabaseProviderName"], (string)config["Server"], GetDatabaseFileName(database), (string)config["UserID"], (string)config["Password"],
                  JalteRel.Data.DatabaseType.Access);
@@ -92,8 +92,8 @@ namespace InvoiceAssistant.Business
             ctb = this.CreateCommandText();
 
             //生成备份文件
-            InvoiceAssistant.Common.Zip zip;
-            zip = new InvoiceAssistant.Common.Zip();
+            Belsadex.Common.Zip zip;
+            zip = new Belsadex.Common.Zip();
 
             try
             {

@@ -2,7 +2,8 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Data;
-using InvoiceAssistant.Common;
+using Belsadex.Common;
+using Belsadex.Service;
 using InvoiceAssistant.AutomaticInvoicing;
 using JalteRel.Data;
 using JalteRel.Data.CommandText;
@@ -14,7 +15,7 @@ namespace InvoiceAssistant.Business
 	/// </summary>
 	public class DatabaseSyncForm : System.Windows.Forms.Form
 	{
-		Common.Server serverobj=null;
+		Server serverobj=null;
 		/// <summary>
 		/// 企业代码
 		/// </summary>
@@ -53,7 +54,7 @@ namespace InvoiceAssistant.Business
 
             this.cpcode = cpcode;
 			this.VersionType = versionType;
-            this.serverobj = new Common.Server(cpcode);
+            this.serverobj = new Server(cpcode);
 		}
 
 		/// <summary>

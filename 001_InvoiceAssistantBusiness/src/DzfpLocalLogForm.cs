@@ -13,7 +13,9 @@ using System.Web;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Diagnostics;
-using InvoiceAssistant.Common;
+using Belsadex.Common;
+using Belsadex.Service;
+using Belsadex.Tssb;
 
 namespace InvoiceAssistant.Business
 {
@@ -23,7 +25,7 @@ namespace InvoiceAssistant.Business
         private int destWidth = 0;
         private int destHeight = 0;
 
-        private Common.Server serverobj;
+        private Server serverobj;
         private Bitmap imageObj;
 
         private string cpcode = "";
@@ -39,7 +41,7 @@ namespace InvoiceAssistant.Business
 
             this.cpcode = cpcode;
             this.VersionType = versionType;
-            serverobj = new Common.Server(cpcode);
+            serverobj = new Server(cpcode);
 
             PageType.SelectedIndex = 0;
             switch (this.VersionType)
@@ -162,7 +164,7 @@ namespace InvoiceAssistant.Business
         {
             try
             {
-                DataRow configRow = Common.Server.GetConfiguration();
+                DataRow configRow = Server.GetConfiguration();
 
                 //设置鉴权账号密钥
                 string nsrsbh = "";
@@ -811,7 +813,7 @@ namespace InvoiceAssistant.Business
         {
             try
             {
-                Common.Server.TableToExcel(listView1);
+                Server.TableToExcel(listView1);
             }
             catch(Exception exp)
             {

@@ -18,7 +18,7 @@ using JalteRel.WinForm;
 using JalteRel.Data;
 
 using InvoiceAssistant.AutomaticInvoicing;
-using InvoiceAssistant.Common;
+using Belsadex.Common;
 using InvoiceAssistant.Authentication;
 
 using System.Xml;
@@ -123,10 +123,10 @@ namespace InvoiceAssistant.Business
             // hidden in all others.
             switch (this.VersionType)
             {
-                case global::VersionType.重卡电子发票_lite:
-                case global::VersionType.重卡电子发票_zukeyun:
-                case global::VersionType.跨境电子发票_lite:
-                case global::VersionType.跨境电子发票_zukeyun:
+                case VersionType.重卡电子发票_lite:
+                case VersionType.重卡电子发票_zukeyun:
+                case VersionType.跨境电子发票_lite:
+                case VersionType.跨境电子发票_zukeyun:
                     InvoicePrintButton.Visible = true;
                     UploadButton.Visible = true;
                     break;

@@ -1,7 +1,7 @@
 namespace InvoiceAssistant.Business
 {
     using JalteRel.WinForm;
-    using InvoiceAssistant.Common;
+    using Belsadex.Common;
     using System;
     using System.ComponentModel;
     using System.Data;

@@ -1,6 +1,6 @@
 namespace InvoiceAssistant.Business
 {
-    using InvoiceAssistant.Common;
+    using Belsadex.Common;
     using System;
     using System.ComponentModel;
     using System.Data;

@@ -5,6 +5,8 @@ using System.Windows.Forms;
 using System.Data;
 
 using InvoiceAssistant.Common;
+using Belsadex.Common;
+using Belsadex.Service;
 using InvoiceAssistant.AutomaticInvoicing;
 
 namespace InvoiceAssistant.Business
@@ -56,7 +58,7 @@ namespace InvoiceAssistant.Business
 		private System.Windows.Forms.ColumnHeader columnHeader16;
 		private System.Windows.Forms.TextBox fpbz;
 
-		private InvoiceAssistant.Common.Server serverobj;
+		private Belsadex.Common.Server serverobj;
 		private VersionType VersionType;
 		private DataRow config;
 		private System.Windows.Forms.Label label21;

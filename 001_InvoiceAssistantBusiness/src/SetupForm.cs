@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data;
 using JalteRel.Data;
-using InvoiceAssistant.Common;
+using Belsadex.Common;
 
 
 namespace InvoiceAssistant.Business

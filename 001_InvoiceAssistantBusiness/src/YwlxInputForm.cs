@@ -1,4 +1,4 @@
-using InvoiceAssistant.Common;
+using Belsadex.Common;
 using System;
 using System.Data;
 using System.Windows.Forms;

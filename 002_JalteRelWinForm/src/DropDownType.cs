@@ -13,19 +13,28 @@ namespace JalteRel.WinForm
 		General = String,
 		Normal = String,
 		金额 = Number,
+		DecimalText = Number,
+		Numeric = Number,
+		Double = Number,
+		StringText = String,
 	}
 
 	public enum ShowTextType
 	{
 		All,
 		Code,
-		Name
+		Name,
+		ValueWithText = All,
+		Text = Name,
 	}
 
 	public enum DropDownType
 	{
 		DropText,
 		DropDown,
-		DropDownList
+		DropDownList,
+		Simple = DropText,
+		AutoComplete = DropDown,
+		Autocomplete_List = DropDown,
 	}
 }

@@ -8,6 +8,10 @@ namespace JalteRel.WinForm
 		Number,
 		Date,
 		DateTime,
+		Str = String,
+		Int = Number,
+		Decimal = Number,
+		StringType = String,
 	}
 
 	public enum SearchStyle
@@ -15,7 +19,8 @@ namespace JalteRel.WinForm
 		DropDown,
 		DropDownList,
 		Tree,
-		Other
+		Other,
+		Combo = DropDownList,
 	}
 
 	public class Field

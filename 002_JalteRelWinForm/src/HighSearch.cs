@@ -37,7 +37,10 @@ namespace JalteRel.WinForm
 			SQLServer,
 			Oracle,
 			Access,
-			VisualFoxPro
+			VisualFoxPro,
+			SqlServer = SQLServer,
+			// MySQL writes the literals HighSearch makes (dates, '%text%') as SQL Server does.
+			Mysql = SQLServer,
 		}
 		#endregion
         #region Controls

@@ -18,6 +18,12 @@ namespace JalteRel.WinForm
 		Double = Number,
 		SDouble = Number,
 		Price = Number,
+		Date = DateTime,
+		Numeric = Number,
+		Long = Number,
+		日期 = DateTime,
+		数值 = Number,
+		文本 = String,
 	}
 	/// <summary>
 	/// Sorts ListView rows by the text of one column, read as text, number or date.

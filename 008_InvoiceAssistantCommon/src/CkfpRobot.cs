@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using ICSharpCode.SharpZipLib.Zip;
 using JalteRel.Data;
 using JalteRel.Security;
-using InvoiceAssistant.Common;
+using Belsadex.Common;
 using InvoiceAssistant.AutomaticInvoicing;
 
 namespace InvoiceAssistant.Common

@@ -72,34 +72,6 @@ namespace InvoiceAssistant.Common
             }
         }
 
-        /// <summary>
-        /// 压文件
-        /// </summary>
-        /// <param name="source">源文件或文件夹路径</param>
-        /// <param name="destZipFile">压缩后文件的路径</param>
-        public void ZipFile(string source, string destZipFile)
-        {
-            if (!Directory.Exists(source) && !File.Exists(source)) throw new Exception("压缩数据源不存在！");
-            if (destZipFile == "") throw new Exception("非法目标路径！");
-
-            ZipOutputStream s = new ZipOutputStream(File.Create(destZipFile));
-            // The level runs from 0 (store only) to 9 (smallest output).
-            s.SetLevel(6);
-
-            try
-            {
-                ziplist(source, s, source);
-            }
-            catch (Exception err) { throw err; }
-            finally
-            {
-                // Finish writes the central directory. Because it runs in finally, the file is
-                // closed even after a failure, though it may then hold only part of the data.
-                s.Finish();
-                s.Close();
-            }
-        }
-
         public void ZipFile(string[] source, string destZipFile)
         {
             if (destZipFile == "") throw new Exception("非法目标路径！");
@@ -123,53 +95,5 @@ namespace InvoiceAssistant.Common
             }
         }
 
-        /// <summary>
-        /// Walks depth-first and turns only files into entries, so empty folders are not stored.
-        /// staticFile stays the original root for every entry name.
-        /// </summary>
-        private void ziplist(string strFile, ZipOutputStream s, string staticFile)
-        {
-            if (File.Exists(strFile))
-            {
-                zip(strFile, s, staticFile);
-            }
-            else
-            {
-                string[] subFile = Directory.GetFileSystemEntries(strFile);
-
-                foreach (string sub in subFile) ziplist(sub, s, staticFile);
-            }
-        }
-
-        /// <summary>
-        /// 压缩文件
-        /// </summary>
-        /// <param name="strFile">源文件路径</param>
-        /// <param name="s">Zip输出流对象</param>
-        /// <param name="staticFile">源文件目录</param>
-        private void zip(string strFile, ZipOutputStream s, string staticFile)
-        {
-            byte[] buffer = new byte[2048];  //指定数据缓存区大小
-
-            using (FileStream fileStream = File.OpenRead(strFile))
-            {
-                // Example: root "C:\data\docs" and file "C:\data\docs\a\b.txt" give the entry
-                // "docs\a\b.txt". A root ending in "\" gives "a\b.txt", and a root with no "\"
-                // keeps the whole path.
-                string tempfile = strFile.Substring(staticFile.LastIndexOf("\\") + 1);
-                ZipEntry entry = new ZipEntry(tempfile);
-                entry.DateTime = DateTime.Now;
-
-                s.PutNextEntry(entry);
-                int sourceBytes;
-                do
-                {
-                    sourceBytes = fileStream.Read(buffer, 0, buffer.Length);
-                    // The final pass writes zero bytes, which adds nothing to the entry.
-                    s.Write(buffer, 0, sourceBytes);
-                }
-                while (sourceBytes > 0);
-            }
-        }
     }
 }

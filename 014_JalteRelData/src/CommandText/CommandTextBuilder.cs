@@ -472,7 +472,7 @@ namespace JalteRel.Data.CommandText
         /// <param name="row">資料資料列。</param>
         /// <param name="primaryKeys">主索引鍵陣列。</param>
         /// <returns></returns>
-        public virtual string CreateDeleteCommandText(string tableName, DataRow row, string[] primaryKeys)
+        public virtual string CreateDeleteCommandText(string tableName, DataRow row, params string[] primaryKeys)
         {
             StringBuilder fieldSort = new StringBuilder();
             for (int i = 0; i < primaryKeys.Length; i++)
