@@ -333,65 +333,6 @@ namespace InvoiceAssistant.Common
 
 
 
-                // Receipt rows use the currency name from bicode, which fills biname the same way
-                // the cloud table supplies it.
-                dt = db.ExecuteDataTable(CommandType.Text, "select ckfp_sh.*,bicode.name as biname from (ckfp inner join ckfp_sh on ckfp.ckfp_ID=ckfp_sh.ckfp_ID) inner join bicode on bicode.code=ckfp_sh.bicode " + BuilderFilter("ckfp", "ckfp.ckfp_ID='" + (ckfp_ID ?? "").Replace("'", "''") + "'") + " order by ckfp_sh.ID", "ckfp_sh");
-
-                foreach (DataRow row3 in dt.Rows)
-
-                {
-
-                    TssbData data2 = new TssbData();
-
-                    data2.bgd_no        = (string)row3["bgd_no"];
-
-                    data2.sb_no          = (string)row3["sb_no"];
-
-                    data2.busicode      = (string)row3["busicode"];
-
-                    data2.srpz_no       = (string)row3["srpz_no"];
-
-                    data2.sh_date       = Convert.ToDateTime(row3["sh_date"]);
-
-                    data2.bicode        = (string)row3["bicode"];
-
-                    data2.biname        = (string)row3["biname"];
-
-                    data2.sh_yb_amt     = Convert.ToDouble(row3["sh_yb_amt"]);
-
-                    data2.yb_amt        = Convert.ToDouble(row3["yb_amt"]);
-
-                    data2.yb_hl         = Convert.ToDouble(row3["yb_hl"]);
-
-                    // Same per-100 rate conversion as in the cloud branch; both branches must give
-                    // the same rmb_amt.
-                    data2.rmb_amt       = Round(data2.yb_amt * data2.yb_hl / 100.0, 2);
-
-                    data2.fh_user       = (string)row3["fh_user"];
-
-                    data2.fjksfh_yy     = (string)row3["fjksfh_yy"];
-
-                    data2.stsh_yycd     = (string)row3["stsh_yycd"];
-
-                    data2.stsh_yysm     = (string)row3["stsh_yysm"];
-
-                    data2.stsh_jzclzl   = (string)row3["stsh_jzclzl"];
-
-                    data2.stsh_jzclmc   = (string)row3["stsh_jzclmc"];
-
-                    data2.stsh_rmb_amt  = Convert.ToDouble(row3["stsh_rmb_amt"]);
-
-                    data2.htsh_date     = Convert.ToDateTime(row3["htsh_date"]);
-
-                    data2.ht_no         = (string)row3["ht_no"];
-
-                    data2.note          = (string)row3["note"];
-
-
-
-                    ckfpTssb.CkshList.Add(data2);
-
-                }
 
             }
 
@@ -418,10 +359,6 @@ namespace InvoiceAssistant.Common
             }
             else
             {
-                // The join to v_bgdmx matches on the last 12 characters of bgd_no. The
-                // iif(isnull(...),'',...) wrappers turn missing lookups into empty strings, so the
-                // string casts in GetCkfpFactory do not fail on those columns.
-                DataTable dt = db.ExecuteDataTable(CommandType.Text, "select ckfp.bsm,ckfp_sub.bgd_no,ckfp_sub.hxd_no,ckfp_sub.dlzm_no,ckfp.lj_date,ckfp_sub.cmcode,cmcode.name as cmname,cmcode.unit as cmunit,cmcode.zssl_set,cmcode.tsl,ckfp_sub.qnt,ckfp_sub.yb_amt,bicode.shortname as bicode,bicode.name as biname,ckfp.sb_ym,ckfp.jxs_date,ckfp.ss_year,ckfp.hgdjc_no,ckfp.inv_no,ckfp.dzbq_flag,ckfp.yb_hl,ckfp.usd_hl,ckfp.note,ckfp.fpnote,ckfp.gfnsrmc,ckfp.gfnsrsbh,ckfp.gfdzdh,ckfp.gfyhzh,ckfp_sub.swcmcode,iif(isnull(swcmcode.name),'',swcmcode.name) as swcmname,iif(isnull(swcmcode.fullname),'',swcmcode.fullname) as swcmfullname,ckfp_sub.hgcmname,ckfp_sub.ggxh,ckfp_sub.ywlxcode,ckfp_sub.ywlx,ckfp_sub.sb_flag,v_bgdmx.dwname as sbjldw,v_bgdmx.bg_qnt as sb_qnt,v_bgdmx.dwname2,v_bgdmx.bg_qnt2,v_bgdmx.dwname3,v_bgdmx.bg_qnt3,v_bgdmx.ht_no,v_bgdmx.yd_no,v_bgdmx.yf_amt,v_bgdmx.bf_amt,iif(isnull(gbcode.name),'',gbcode.name) as gbname,iif(isnull(cjcode.name),'',cjcode.name) as cjname,iif(isnull(tdcode.name),'',tdcode.name) as tdname from ((((((((ckfp inner join ckfp_sub on ckfp.ckfp_ID=ckfp_sub.ckfp_ID) inner join bicode on ckfp.bicode=bicode.code) inner join cmcode on cmcode.code=ckfp_sub.cmcode) inner join v_bgdmx on v_bgdmx.cpcode=ckfp.cpcode and v_bgdmx.bsm=ckfp.bsm and v_bgdmx.bgd_no=right(ckfp_sub.bgd_no,12)) left join swcmcode on swcmcode.code=ckfp_sub.swcmcode) left join gbcode on gbcode.code=v_bgdmx.gbcode) left join cjcode on cjcode.code=v_bgdmx.cjcode) left join tdcode on tdcode.code=v_bgdmx.tdcode) " + BuilderFilter("ckfp", "ckfp.lj_date>=cmcode.st_date and ckfp.lj_date<=cmcode.end_date and ckfp.ckfp_ID='" + (ckfp_ID ?? "").Replace("'", "''") + "'") + " order by ckfp_sub.ID", "ckfp");
 
 
 

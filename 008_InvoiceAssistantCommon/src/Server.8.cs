@@ -64,14 +64,8 @@ namespace InvoiceAssistant.Common
                 try
                 {
                     db.BeginTransaction();
-                    DataTable table = db.ExecuteDataTable(CommandType.Text, "select * from ckfp_sh where ckfp_ID='" + QuoteSqlLiteral(value.ckfp_ID) + "'", "ckfp_sh");
-                    foreach (DataRow row in table.Rows)
-                    {
-                        db.ExecuteCommand(CommandType.Text, "update cksh set sb_yb_amt=sb_yb_amt - " + Convert.ToDouble(row["yb_amt"]).ToString("0.00") + " where sb_yb_amt>0 and cpcode='" + QuoteSqlLiteral(Cpcode) + "' and sb_no='" + QuoteSqlLiteral((string)row["sb_no"]) + "' and busicode='" + QuoteSqlLiteral((string)row["busicode"]) + "'");
-                    }
                     db.ExecuteCommand(CommandType.Text, ctb.CreateDeleteCommandText("ckfp", new string[] { "ckfp_ID" }, value.ckfp_ID));
                     db.ExecuteCommand(CommandType.Text, ctb.CreateDeleteCommandText("ckfp_sub", new string[] { "ckfp_ID" }, value.ckfp_ID));
-                    db.ExecuteCommand(CommandType.Text, ctb.CreateDeleteCommandText("ckfp_sh", new string[] { "ckfp_ID" }, value.ckfp_ID));
                     db.ExecuteCommand(CommandType.Text, ctb.CreateInsertCommandText("ckfp",
                                                                                  new string[] { "ckfp_ID", "cpcode", "bsm", "sb_ym", "lj_date", "jxs_date", "ss_year", "hgdjc_no", "inv_no", "dzbq_flag",
                                                                              "bicode", "yb_hl", "usd_hl","note","fpnote","salesMan","gfnsrmc","gfnsrsbh","gfdzdh","gfyhzh" },
@@ -85,16 +79,6 @@ namespace InvoiceAssistant.Common
                                                                             , "cmcode", "qnt", "yb_amt", "sb_flag","ywlxcode","ywlx" },
                                                                             value.ckfp_ID, item.bgd_no, item.hxd_no, item.dlzm_no, item.swcmcode, item.hgcmname, item.ggxh
                                                                             , item.cmcode, item.qnt, item.amt, item.sb_flag, item.ywlxcode, item.ywlxname));
-                    }
-                    for (int i = 0; i < value.CkshList.Count - 1; i++)
-                    {
-                        var item = value.CkshList[i];
-                        db.ExecuteCommand(CommandType.Text, "update cksh set sb_yb_amt=sb_yb_amt+" + item.yb_amt.ToString("0.00") + " where cpcode='" + QuoteSqlLiteral(Cpcode) + "' and sb_no='" + QuoteSqlLiteral(item.sb_no) + "' and busicode='" + QuoteSqlLiteral(item.busicode) + "'");
-                        db.ExecuteCommand(CommandType.Text, ctb.CreateInsertCommandText("ckfp_sh",
-                                   new string[] {"ckfp_ID","bgd_no", "sb_no", "busicode", "srpz_no", "sh_date", "bicode", "sh_yb_amt", "yb_amt", "yb_hl",
-                       "fh_user","fjksfh_yy","stsh_yycd","stsh_yysm","stsh_jzclzl","stsh_jzclmc","stsh_rmb_amt","htsh_date","ht_no","note"},
-                                   value.ckfp_ID, item.bgd_no, item.sb_no, item.busicode, item.srpz_no, item.sh_date, item.bicode, item.sh_yb_amt, item.yb_amt, item.yb_hl,
-                                   item.fh_user, item.fjksfh_yy, item.stsh_yycd, item.stsh_yysm, item.stsh_jzclzl, item.stsh_jzclmc, item.stsh_rmb_amt, item.htsh_date, item.ht_no, item.note));
                     }
                     db.CommitTransaction();
                 }

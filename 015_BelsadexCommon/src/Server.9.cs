@@ -23,7 +23,7 @@ namespace Belsadex.Common
             // Only sub-lines whose product code is valid on the invoice's lj_date come back,
             // because of the cmcode date-range join; lines with no matching period are dropped. If
             // nothing matches, an empty CkfpTssb is returned rather than null.
-            DataTable table = db.ExecuteDataTable(CommandType.Text, @"select ckfp.*,cmcode.name as cmname,cmcode.unit as cmunit,ckfp_sub.bgd_no,ckfp_sub.hxd_no,ckfp_sub.dlzm_no,ckfp_sub.swcmcode,ckfp_sub.hgcmname,ckfp_sub.cmcode,iif(isnull(swcmcode.name),'','*' + swcmcode.name + '*' + swcmcode.fullname) as swcmname,ckfp_sub.qnt,ckfp_sub.yb_amt,ckfp_sub.sb_flag as sub_sb_flag,ckfp_sub.ywlxcode,ckfp_sub.ywlx from (((ckfp inner join ckfp_sub on ckfp.ckfp_ID=ckfp_sub.ckfp_ID) inner join cmcode on cmcode.code=ckfp_sub.cmcode) left join swcmcode on swcmcode.code=ckfp_sub.swcmcode) " + BuilderFilter("ckfp", "ckfp.lj_date>=cmcode.st_date and ckfp.lj_date<=cmcode.end_date and ckfp.ckfp_ID='" + EscapeSqlText(ckfp_ID) + "'") + " order by ckfp_sub.ID", "ckfp");
+            DataTable table = db.ExecuteDataTable(CommandType.Text, @"select ckfp.*,cmcode.name as cmname,cmcode.unit as cmunit,ckfp_sub.bgd_no,ckfp_sub.hxd_no,ckfp_sub.dlzm_no,ckfp_sub.swcmcode,ckfp_sub.hgcmname,ckfp_sub.ggxh,ckfp_sub.cmcode,iif(isnull(swcmcode.name),'','*' + swcmcode.name + '*' + swcmcode.fullname) as swcmname,ckfp_sub.qnt,ckfp_sub.yb_amt,ckfp_sub.sb_flag as sub_sb_flag,ckfp_sub.ywlxcode,ckfp_sub.ywlx from (((ckfp inner join ckfp_sub on ckfp.ckfp_ID=ckfp_sub.ckfp_ID) inner join cmcode on cmcode.code=ckfp_sub.cmcode) left join swcmcode on swcmcode.code=ckfp_sub.swcmcode) " + BuilderFilter("ckfp", "ckfp.lj_date>=cmcode.st_date and ckfp.lj_date<=cmcode.end_date and ckfp.ckfp_ID='" + EscapeSqlText(ckfp_ID) + "'") + " order by ckfp_sub.ID", "ckfp");
             if (table.Rows.Count > 0)
             {
                 // The joined rows repeat the ckfp header columns, so the header is read once from
@@ -46,6 +46,10 @@ namespace Belsadex.Common
                 data.bicode = (string)table.Rows[0]["bicode"];
                 data.yb_hl = Convert.ToDouble(table.Rows[0]["yb_hl"]);
                 data.usd_hl = Convert.ToDouble(table.Rows[0]["usd_hl"]);
+                if (table.Rows[0]["fpnote"] != DBNull.Value)
+                    data.fpnote = (string)table.Rows[0]["fpnote"];
+                data.salesMan = (string)table.Rows[0]["salesMan"];
+                data.jhfpl = Convert.ToDouble(table.Rows[0]["jhfpl"]);
                 TssbData row;
                 // Each joined row becomes one TssbData, in ckfp_sub.ID order as set by the query.
                 foreach (DataRow dataRow in table.Rows)
@@ -59,6 +63,7 @@ namespace Belsadex.Common
                     // an empty string. When there is a match it becomes '*name*fullname'.
                     row.swcmname = (string)dataRow["swcmname"];
                     row.hgcmname = (string)dataRow["hgcmname"];
+                    row.ggxh = (string)dataRow["ggxh"];
                     row.cmcode = (string)dataRow["cmcode"];
                     row.cmname = (string)dataRow["cmname"];
                     row.cmunit = (string)dataRow["cmunit"];
@@ -72,6 +77,35 @@ namespace Belsadex.Common
                     data.TssbList.Add(row);
                 }
             }
+            // Receipt rows, with the currency name from bicode.
+            table = db.ExecuteDataTable(CommandType.Text, "select ckfp_sh.*,bicode.name as biname from (ckfp inner join ckfp_sh on ckfp.ckfp_ID=ckfp_sh.ckfp_ID) inner join bicode on bicode.code=ckfp_sh.bicode " + BuilderFilter("ckfp", "ckfp.ckfp_ID='" + (ckfp_ID ?? "").Replace("'", "''") + "'") + " order by ckfp_sh.ID", "ckfp_sh");
+            foreach (DataRow row3 in table.Rows)
+            {
+                TssbData data2 = new TssbData();
+                data2.bgd_no        = (string)row3["bgd_no"];
+                data2.sb_no          = (string)row3["sb_no"];
+                data2.busicode      = (string)row3["busicode"];
+                data2.srpz_no       = (string)row3["srpz_no"];
+                data2.sh_date       = Convert.ToDateTime(row3["sh_date"]);
+                data2.bicode        = (string)row3["bicode"];
+                data2.biname        = (string)row3["biname"];
+                data2.sh_yb_amt     = Convert.ToDouble(row3["sh_yb_amt"]);
+                data2.yb_amt        = Convert.ToDouble(row3["yb_amt"]);
+                data2.yb_hl         = Convert.ToDouble(row3["yb_hl"]);
+                // Rates are per 100 units of foreign currency.
+                data2.rmb_amt       = Round(data2.yb_amt * data2.yb_hl / 100.0, 2);
+                data2.fh_user       = (string)row3["fh_user"];
+                data2.fjksfh_yy     = (string)row3["fjksfh_yy"];
+                data2.stsh_yycd     = (string)row3["stsh_yycd"];
+                data2.stsh_yysm     = (string)row3["stsh_yysm"];
+                data2.stsh_jzclzl   = (string)row3["stsh_jzclzl"];
+                data2.stsh_jzclmc   = (string)row3["stsh_jzclmc"];
+                data2.stsh_rmb_amt  = Convert.ToDouble(row3["stsh_rmb_amt"]);
+                data2.htsh_date     = Convert.ToDateTime(row3["htsh_date"]);
+                data2.ht_no         = (string)row3["ht_no"];
+                data2.note          = (string)row3["note"];
+                data.CkshList.Add(data2);
+            }
             return data;
         }
         /// <summary>
@@ -81,11 +115,10 @@ namespace Belsadex.Common
         /// <returns>DataTable</returns>
         public DataTable GetCkfpData(string ckfp_ID)
         {
-            // Only sub-lines already flagged sb_flag=1 are exported. v_bgdmx is matched on the
-            // last 12 characters of ckfp_sub.bgd_no, so a longer number joins by its trailing 12.
-            // Because these are inner joins, a line with no v_bgdmx, bicode or valid cmcode row is
-            // left out. gbname and cjname fall back to an empty string.
-            DataTable table = db.ExecuteDataTable(CommandType.Text, @"select ckfp.bsm,ckfp_sub.bgd_no,ckfp_sub.hxd_no,ckfp_sub.dlzm_no,ckfp.lj_date,ckfp_sub.cmcode,cmcode.name as cmname,cmcode.unit as cmunit,cmcode.zssl_set,cmcode.tsl,ckfp_sub.qnt,ckfp_sub.yb_amt,bicode.shortname as bicode,bicode.name as biname,ckfp.sb_ym,ckfp.jxs_date,ckfp.ss_year,ckfp.hgdjc_no,ckfp.inv_no,ckfp.dzbq_flag,ckfp.yb_hl,ckfp.usd_hl,ckfp.note,ckfp.gfnsrmc,ckfp.gfnsrsbh,ckfp.gfdzdh,ckfp.gfyhzh,ckfp_sub.swcmcode,ckfp_sub.hgcmname,ckfp_sub.ywlxcode,ckfp_sub.ywlx,v_bgdmx.dwname as sbjldw,v_bgdmx.bg_qnt as sb_qnt,v_bgdmx.ht_no,v_bgdmx.yd_no,v_bgdmx.yf_amt,v_bgdmx.bf_amt,iif(isnull(gbcode.name),'',gbcode.name) as gbname,iif(isnull(cjcode.name),'',cjcode.name) as cjname from ((((((ckfp inner join ckfp_sub on ckfp.ckfp_ID=ckfp_sub.ckfp_ID) inner join bicode on ckfp.bicode=bicode.code) inner join cmcode on cmcode.code=ckfp_sub.cmcode) inner join v_bgdmx on v_bgdmx.cpcode=ckfp.cpcode and v_bgdmx.bsm=ckfp.bsm and v_bgdmx.bgd_no=right(ckfp_sub.bgd_no,12)) left join gbcode on gbcode.code=v_bgdmx.gbcode) left join cjcode on cjcode.code=v_bgdmx.cjcode) " + BuilderFilter("ckfp", "ckfp.lj_date>=cmcode.st_date and ckfp.lj_date<=cmcode.end_date and ckfp_sub.sb_flag=1 and ckfp.ckfp_ID='" + EscapeSqlText(ckfp_ID) + "'") + " order by ckfp_sub.ID", "ckfp");
+            // The join to v_bgdmx matches on the last 12 characters of bgd_no. The
+            // iif(isnull(...),'',...) wrappers turn missing lookups into empty strings, so the
+            // string casts in GetCkfpFactory do not fail on those columns.
+            DataTable table = db.ExecuteDataTable(CommandType.Text, "select ckfp.bsm,ckfp_sub.bgd_no,ckfp_sub.hxd_no,ckfp_sub.dlzm_no,ckfp.lj_date,ckfp_sub.cmcode,cmcode.name as cmname,cmcode.unit as cmunit,cmcode.zssl_set,cmcode.tsl,ckfp_sub.qnt,ckfp_sub.yb_amt,bicode.shortname as bicode,bicode.name as biname,ckfp.sb_ym,ckfp.jxs_date,ckfp.ss_year,ckfp.hgdjc_no,ckfp.inv_no,ckfp.dzbq_flag,ckfp.yb_hl,ckfp.usd_hl,ckfp.note,ckfp.fpnote,ckfp.gfnsrmc,ckfp.gfnsrsbh,ckfp.gfdzdh,ckfp.gfyhzh,ckfp_sub.swcmcode,iif(isnull(swcmcode.name),'',swcmcode.name) as swcmname,iif(isnull(swcmcode.fullname),'',swcmcode.fullname) as swcmfullname,ckfp_sub.hgcmname,ckfp_sub.ggxh,ckfp_sub.ywlxcode,ckfp_sub.ywlx,ckfp_sub.sb_flag,v_bgdmx.dwname as sbjldw,v_bgdmx.bg_qnt as sb_qnt,v_bgdmx.dwname2,v_bgdmx.bg_qnt2,v_bgdmx.dwname3,v_bgdmx.bg_qnt3,v_bgdmx.ht_no,v_bgdmx.yd_no,v_bgdmx.yf_amt,v_bgdmx.bf_amt,iif(isnull(gbcode.name),'',gbcode.name) as gbname,iif(isnull(cjcode.name),'',cjcode.name) as cjname,iif(isnull(tdcode.name),'',tdcode.name) as tdname from ((((((((ckfp inner join ckfp_sub on ckfp.ckfp_ID=ckfp_sub.ckfp_ID) inner join bicode on ckfp.bicode=bicode.code) inner join cmcode on cmcode.code=ckfp_sub.cmcode) inner join v_bgdmx on v_bgdmx.cpcode=ckfp.cpcode and v_bgdmx.bsm=ckfp.bsm and v_bgdmx.bgd_no=right(ckfp_sub.bgd_no,12)) left join swcmcode on swcmcode.code=ckfp_sub.swcmcode) left join gbcode on gbcode.code=v_bgdmx.gbcode) left join cjcode on cjcode.code=v_bgdmx.cjcode) left join tdcode on tdcode.code=v_bgdmx.tdcode) " + BuilderFilter("ckfp", "ckfp.lj_date>=cmcode.st_date and ckfp.lj_date<=cmcode.end_date and ckfp.ckfp_ID='" + (ckfp_ID ?? "").Replace("'", "''") + "'") + " order by ckfp_sub.ID", "ckfp");
             return table;
         }
         /// <summary>
@@ -112,15 +145,32 @@ namespace Belsadex.Common
                 // re-inserted inside one transaction, so a failure leaves the previous rows in
                 // place.
                 db.BeginTransaction();
+                // The receipt amounts the old record claimed are given back to their export receipts (cksh).
+                DataTable table = db.ExecuteDataTable(CommandType.Text, "select * from ckfp_sh where ckfp_ID='" + EscapeSqlText(value.ckfp_ID) + "'", "ckfp_sh");
+                foreach (DataRow shRow in table.Rows)
+                {
+                    db.ExecuteCommand(CommandType.Text, "update cksh set sb_yb_amt=sb_yb_amt - " + Convert.ToDouble(shRow["yb_amt"]).ToString("0.00") + " where sb_yb_amt>0 and cpcode='" + EscapeSqlText(Cpcode) + "' and sb_no='" + EscapeSqlText((string)shRow["sb_no"]) + "' and busicode='" + EscapeSqlText((string)shRow["busicode"]) + "'");
+                }
                 db.ExecuteCommand(CommandType.Text, ctb.CreateDeleteCommandText("ckfp", new string[] { "ckfp_ID" }, new object[] { value.ckfp_ID }));
                 db.ExecuteCommand(CommandType.Text, ctb.CreateDeleteCommandText("ckfp_sub", new string[] { "ckfp_ID" }, new object[] { value.ckfp_ID }));
+                db.ExecuteCommand(CommandType.Text, ctb.CreateDeleteCommandText("ckfp_sh", new string[] { "ckfp_ID" }, new object[] { value.ckfp_ID }));
                 // cpcode is always taken from the current Cpcode, not from the value object.
-                db.ExecuteCommand(CommandType.Text, ctb.CreateInsertCommandText("ckfp", new string[] { "ckfp_ID", "cpcode", "bsm", "sb_ym", "lj_date", "jxs_date", "ss_year", "hgdjc_no", "inv_no", "dzbq_flag", "bicode", "yb_hl", "usd_hl", "note", "gfnsrmc", "gfnsrsbh", "gfdzdh", "gfyhzh" }, new object[] { value.ckfp_ID, Cpcode, value.bsm, value.sb_ym, value.lj_date, value.jxs_date, value.ss_year, value.hgdjc_no, value.inv_no, value.dzbq_flag, value.bicode, value.yb_hl, value.usd_hl, value.note, value.gfnsrmc, value.gfnsrsbh, value.gfdzdh, value.gfyhzh }));
+                db.ExecuteCommand(CommandType.Text, ctb.CreateInsertCommandText("ckfp", new string[] { "ckfp_ID", "cpcode", "bsm", "sb_ym", "lj_date", "jxs_date", "ss_year", "hgdjc_no", "inv_no", "dzbq_flag", "bicode", "yb_hl", "usd_hl", "note", "gfnsrmc", "gfnsrsbh", "gfdzdh", "gfyhzh", "fpnote", "salesMan", "jhfpl" }, new object[] { value.ckfp_ID, Cpcode, value.bsm, value.sb_ym, value.lj_date, value.jxs_date, value.ss_year, value.hgdjc_no, value.inv_no, value.dzbq_flag, value.bicode, value.yb_hl, value.usd_hl, value.note, value.gfnsrmc, value.gfnsrsbh, value.gfdzdh, value.gfyhzh, value.fpnote, value.salesMan, value.jhfpl }));
                 TssbData row;
                 for (int i = 0; i < value.TssbList.Count - 1; i++)
                 {
                     row = value.TssbList[i];
-                    db.ExecuteCommand(CommandType.Text, ctb.CreateInsertCommandText("ckfp_sub", new string[] { "ckfp_ID", "bgd_no", "hxd_no", "dlzm_no", "swcmcode", "hgcmname", "cmcode", "qnt", "yb_amt", "sb_flag", "ywlxcode", "ywlx" }, new object[] { value.ckfp_ID, row.bgd_no, row.hxd_no, row.dlzm_no, row.swcmcode, row.hgcmname, row.cmcode, row.qnt, row.amt, row.sb_flag, row.ywlxcode, row.ywlxname }));
+                    db.ExecuteCommand(CommandType.Text, ctb.CreateInsertCommandText("ckfp_sub", new string[] { "ckfp_ID", "bgd_no", "hxd_no", "dlzm_no", "swcmcode", "hgcmname", "cmcode", "qnt", "yb_amt", "sb_flag", "ywlxcode", "ywlx", "ggxh" }, new object[] { value.ckfp_ID, row.bgd_no, row.hxd_no, row.dlzm_no, row.swcmcode, row.hgcmname, row.cmcode, row.qnt, row.amt, row.sb_flag, row.ywlxcode, row.ywlxname, row.ggxh }));
+                }
+                for (int i = 0; i < value.CkshList.Count - 1; i++)
+                {
+                    var item = value.CkshList[i];
+                    db.ExecuteCommand(CommandType.Text, "update cksh set sb_yb_amt=sb_yb_amt+" + item.yb_amt.ToString("0.00") + " where cpcode='" + EscapeSqlText(Cpcode) + "' and sb_no='" + EscapeSqlText(item.sb_no) + "' and busicode='" + EscapeSqlText(item.busicode) + "'");
+                    db.ExecuteCommand(CommandType.Text, ctb.CreateInsertCommandText("ckfp_sh",
+                               new string[] {"ckfp_ID","bgd_no", "sb_no", "busicode", "srpz_no", "sh_date", "bicode", "sh_yb_amt", "yb_amt", "yb_hl",
+                   "fh_user","fjksfh_yy","stsh_yycd","stsh_yysm","stsh_jzclzl","stsh_jzclmc","stsh_rmb_amt","htsh_date","ht_no","note"}, new object[] {
+                               value.ckfp_ID, item.bgd_no, item.sb_no, item.busicode, item.srpz_no, item.sh_date, item.bicode, item.sh_yb_amt, item.yb_amt, item.yb_hl,
+                               item.fh_user, item.fjksfh_yy, item.stsh_yycd, item.stsh_yysm, item.stsh_jzclzl, item.stsh_jzclmc, item.stsh_rmb_amt, item.htsh_date, item.ht_no, item.note }));
                 }
                 db.CommitTransaction();
             }
