@@ -203,6 +203,11 @@ namespace InvoiceAssistant.Business
             GetAllYwlx();
             GetAllSwCmcode();
             GetSalesMan();
+            //记销售日期：当月15号之后取本月末，否则取上月末
+            if (DateTime.Now.Day > 15)
+                jxs_date.Value = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1).AddMonths(1).AddDays(-1);
+            else
+                jxs_date.Value = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1).AddDays(-1);
             InitLite();
         }
 
