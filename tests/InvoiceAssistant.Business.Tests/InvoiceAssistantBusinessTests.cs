@@ -167,5 +167,43 @@ namespace InvoiceAssistant.Business.Tests
             Assert.Contains("<Bz>出口业务；出口销售总额：2000.00；币种：美元</Bz>", xml);
             form.Dispose();
         }
+
+        [Fact]
+        public void SetupForm_SavesTheSettingsIntoConfigurationXml()
+        {
+            SetupForm form = null;
+            List<string> titles = Closing(form, delegate
+            {
+                form = new SetupForm(Cpcode);
+                form.Show();
+                Get<TextBox>(form, "QyxxNsrmc").Text = "杭州出口有限公司";
+                Get<TextBox>(form, "CAPassword").Text = "88888888";
+                Call(form, "button3_Click", null, EventArgs.Empty);
+            });
+            Assert.Empty(titles);
+            Assert.Equal(DialogResult.OK, form.DialogResult);
+            string xml = File.ReadAllText(dir + "Configuration.XML");
+            Assert.Contains("<Property Name=\"QyxxNsrmc\" Value=\"杭州出口有限公司\" />", xml);
+            // the signing device's password is kept encrypted and read back in plain
+            Assert.DoesNotContain("88888888", xml);
+            Assert.Equal("88888888", Server.GetConfiguration()["CAPassword"]);
+            form.Dispose();
+        }
+
+        [Fact]
+        public void YwlxInputForm_ReturnsTheBusinessTypesPicked()
+        {
+            YwlxInputForm form = new YwlxInputForm(Cpcode);
+            form.YwlxCode = "01";
+            form.Show();
+            ListView list = Get<ListView>(form, "listView1");
+            Assert.True(list.Items[0].Checked);
+            list.Items[1].Checked = true;
+            Call(form, "button1_Click", null, EventArgs.Empty);
+            Assert.Equal(DialogResult.OK, form.DialogResult);
+            Assert.Equal("01,KJ", form.YwlxCode);
+            Assert.Equal("一般贸易,跨境贸易", form.YwlxName);
+            form.Dispose();
+        }
     }
 }
