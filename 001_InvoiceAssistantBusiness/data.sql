@@ -39,10 +39,11 @@ create table ckfp_sh(ID integer primary key, ckfp_ID text, bgd_no text, sb_no te
     sh_date datetime, bicode text, sh_yb_amt double, yb_amt double, yb_hl double, fh_user text, fjksfh_yy text,
     stsh_yycd text, stsh_yysm text, stsh_jzclzl text, stsh_jzclmc text, stsh_rmb_amt double, htsh_date datetime,
     ht_no text, note text);
--- Access AutoNumber columns the screens read as int: declared int (Int32), numbered from rowid on insert.
-create table InvoiceTitle(ID int, cpcode text, code text, nsrmc text, nsrsbh text, dzdh text, yhzh text, memo text);
-create trigger InvoiceTitle_ID after insert on InvoiceTitle when new.ID is null
-  begin update InvoiceTitle set ID = new.rowid where rowid = new.rowid; end;
+create table InvoiceTitle(ID integer primary key, cpcode text, code text, nsrmc text, nsrsbh text, dzdh text,
+    yhzh text, memo text);
+create table dzfp_log(ID integer primary key, cpcode text, bsm text, fpqqlsh text, fp_dm text, inv_no text,
+    kprq datetime, gfnsrmc text, gfnsrsbh text, je double, se double, invoiceFileUrl text, invoiceImageUrl text,
+    statusMsg text, op_date datetime default (datetime('now', 'localtime')));
 
 -- views (Access saved queries)
 create view v_bgdmx as select bgd.*,

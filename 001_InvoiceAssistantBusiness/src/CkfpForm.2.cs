@@ -602,6 +602,7 @@ namespace InvoiceAssistant.Business
                         // the same order.
                         dr["hgcmname"] = scObj.TssbList[i].hgcmname;
                         dr["swcmcode"] = scObj.TssbList[i].swcmcode;
+                        dr["model"] = scObj.TssbList[i].ggxh;
                         dt.Rows.Add(dr);
                     }
                 }

@@ -24,7 +24,7 @@ namespace JalteRel.WinForm
 		All,
 		Code,
 		Name,
-		ValueWithText = All,
+		ValueWithText = Code,
 		Text = Name,
 	}
 

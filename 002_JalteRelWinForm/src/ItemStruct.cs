@@ -19,11 +19,10 @@ namespace JalteRel.WinForm
 		}
 
 		/// <summary>
-		/// 编码与名称之间隔SpaceLength个空格；空项（无编码、无名称）为空文本。
+		/// 编码与名称之间隔SpaceLength个空格。
 		/// </summary>
 		public string ToString(int SpaceLength)
 		{
-			if (string.IsNullOrEmpty(code) && string.IsNullOrEmpty(name)) return "";
 			return code + new string(' ', SpaceLength) + name;
 		}
 	}

@@ -413,11 +413,6 @@ namespace InvoiceAssistant.Common
                 return client.GetAllBgd(Cpcode, FilterSql);
             else
             {
-                DataTable table = db.ExecuteDataTable(CommandType.Text,
-                    "select bgd.cpcode,bgd.bsm,bgd.bicode,bgd.hxd_no,bgd.hgdjc_no,bgd.lj_date,bgd.jz_date,bgd.inv_no,bgd.ht_no,bgd.yd_no,bgd.consignee,bgd.yf_amt,bgd.bf_amt,bgd.zf_amt,sum(yb_amt) as yb_amt,sum(usd_amt) as usd_amt,iif(isnull(kacode.name),'',kacode.name) as kaname,iif(isnull(gbcode.name),'',gbcode.name) as gbname,iif(isnull(dqcode.name),'',dqcode.name) as hzdwdqname,iif(isnull(tdcode.name),'',tdcode.name) as tdname,iif(isnull(cjcode.name),'',cjcode.name) as cjname,bicode.name as biname,iif(isnull(ckfp.bsm),0,1) as kp_flag from (((((((bgd left join kacode on kacode.code=bgd.kacode) left join gbcode on gbcode.code=bgd.gbcode) left join dqcode on dqcode.code=bgd.hzdwdqdm) left join tdcode on tdcode.code=bgd.tdcode) left join cjcode on cjcode.code=bgd.cjcode) inner join bicode on bicode.code=bgd.bicode) left join ckfp on ckfp.cpcode=bgd.cpcode and ckfp.bsm=bgd.bsm) "
-                    + BuilderFilter("bgd", FilterSql)
-                    + " group by bgd.cpcode,bgd.bsm,bgd.bicode,bgd.hxd_no,bgd.hgdjc_no,bgd.lj_date,bgd.jz_date,bgd.inv_no,bgd.ht_no,bgd.yd_no,bgd.consignee,bgd.yf_amt,bgd.bf_amt,bgd.zf_amt,iif(isnull(kacode.name),'',kacode.name),iif(isnull(gbcode.name),'',gbcode.name),iif(isnull(dqcode.name),'',dqcode.name),iif(isnull(tdcode.name),'',tdcode.name),iif(isnull(cjcode.name),'',cjcode.name),bicode.name,iif(isnull(ckfp.bsm),0,1)",
-                    "bgd");
                 return table;
             }
         }

@@ -65,12 +65,41 @@ namespace JalteRel.Data.AccessStandIn
 
         public override DataTable ExecuteDataTable(DbCommand command, string tableName)
         {
-            return base.ExecuteDataTable(ToSQLite(command), tableName);
+            return ToAccessNumbers(base.ExecuteDataTable(ToSQLite(command), tableName));
         }
 
         public override DataSet ExecuteDataSet(DbCommand command, string[] tableNames)
         {
-            return base.ExecuteDataSet(ToSQLite(command), tableNames);
+            DataSet data = base.ExecuteDataSet(ToSQLite(command), tableNames);
+            DataTable[] tables = new DataTable[data.Tables.Count];
+            data.Tables.CopyTo(tables, 0);
+            data.Tables.Clear();
+            foreach (DataTable table in tables) data.Tables.Add(ToAccessNumbers(table));
+            return data;
+        }
+
+        /// <summary>
+        /// Access's widest integer is Long (Int32), which AutoNumber IDs and integer expressions such as
+        /// iif(..., 0, 1) come back as; SQLite gives Int64 for them. Int64 columns are read as Int32.
+        /// </summary>
+        private static DataTable ToAccessNumbers(DataTable table)
+        {
+            bool wide = false;
+            foreach (DataColumn column in table.Columns) wide |= column.DataType == typeof(long);
+            if (!wide) return table;
+            DataTable access = table.Clone();
+            foreach (DataColumn column in access.Columns)
+                if (column.DataType == typeof(long)) column.DataType = typeof(int);
+            access.BeginLoadData();
+            foreach (DataRow row in table.Rows)
+            {
+                object[] values = row.ItemArray;
+                for (int i = 0; i < values.Length; i++)
+                    if (values[i] is long) values[i] = Convert.ToInt32(values[i]);
+                access.LoadDataRow(values, true);
+            }
+            access.EndLoadData();
+            return access;
         }
 
         public override DbDataReader ExecuteReader(DbCommand command, CommandBehavior cmdBehavior)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.ServiceModel;
 using System.Windows.Forms;
@@ -106,7 +107,6 @@ namespace InvoiceAssistant.Business.Tests
                     {
                         FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                         titles.Add(text == null ? form.Text : form.Text + ": " + text.GetValue(form));
-                        Console.WriteLine("DBG " + titles[titles.Count - 1]);
                         seen = form;
                     }
                     break;
@@ -128,10 +128,13 @@ namespace InvoiceAssistant.Business.Tests
             return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
         }
 
-        [Fact]
-        public void CkfpForm_SavesTheExportInvoiceOfADeclarationAndWritesItsInvoicingFile()
+        /// <summary>
+        /// The export invoice of the declaration Bsm, as a user makes it in CkfpForm: the buyer is a
+        /// registered customer (InvoiceTitleEditForm keeps them), the goods line's tax classification
+        /// code is picked and the model typed in their cells, and 保存 is pressed. Returns the windows that came up.
+        /// </summary>
+        private List<string> SaveInvoiceThroughCkfpForm()
         {
-            // the buyer is a registered customer (InvoiceTitleEditForm keeps them)
             Server server = new Server(Cpcode);
             DataTable customer = server.CreateInvoiceTitleTable();
             customer.Rows.Add(0, "C01", Cpcode, "ABC Trading Ltd.", "", "12 Harbour Road", "HSBC 001-2");
@@ -141,16 +144,26 @@ namespace InvoiceAssistant.Business.Tests
             {
                 form = new CkfpForm(Cpcode, VersionType.Professional, Bsm);
                 form.Show();
-                // the declaration's goods line is in the grid; the tax classification code is picked in its cell
                 ListView grid = Get<ListView>(form, "BgdTable");
                 grid.Items[0].Selected = true;
                 form.GetType().GetField("ColIndex", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, 1);
                 Call(form, "ShowControl");
                 Get<JalteRel.WinForm.ComboBox>(form, "swcmcode").SelectedIndex = 0;
+                form.GetType().GetField("ColIndex", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, 3);
+                Call(form, "ShowControl");
+                Get<TextBox>(form, "ggxh").Text = "M-100";
                 Call(form, "button1_Click", null, EventArgs.Empty);
             });
-            Assert.Contains("提示: 发票数据保存成功！", titles);
+            form.Dispose();
+            return titles;
+        }
 
+        [Fact]
+        public void CkfpForm_SavesTheExportInvoiceOfADeclarationAndWritesItsInvoicingFile()
+        {
+            Assert.Contains("提示: 发票数据保存成功！", SaveInvoiceThroughCkfpForm());
+
+            Server server = new Server(Cpcode);
             DataRow saved = (DataRow)Assert.Single(server.GetAllCkfp("ckfp.bsm='" + Bsm + "'").Rows);
             CkfpTssb ckfp = server.GetCkfp((string)saved["ckfp_ID"]);
             Assert.Equal("ABC Trading Ltd.", ckfp.gfnsrmc);
@@ -159,13 +172,79 @@ namespace InvoiceAssistant.Business.Tests
             TssbData line = ckfp.TssbList[0];
             Assert.Equal(Bsm + "001", line.bgd_no);
             Assert.Equal("1040201010000000000", line.swcmcode);
+            Assert.Equal("M-100", line.ggxh);
             Assert.Equal(1000, line.qnt);
             Assert.Equal(2000, line.amt);
             // the invoicing software's import file, in CkfpOutputPath: RMB amount at the rate, remark from CkfpNote
             string xml = File.ReadAllText(dir + "out/IA_INV001_" + Bsm + "_1.xml", System.Text.Encoding.GetEncoding("GBK"));
             Assert.Contains("<Je>13510</Je>", xml);
             Assert.Contains("<Bz>出口业务；出口销售总额：2000.00；币种：美元</Bz>", xml);
+        }
+
+        [Fact]
+        public void CkfpForm_TheNextDeclarationOfTheSameGoodsComesWithTheTaxCodeAndModelOfTheLastInvoice()
+        {
+            SaveInvoiceThroughCkfpForm();
+            Execute("insert into bgd(cpcode, bsm, bgd_no, hxd_no, hgdjc_no, lj_date, ht_no, yd_no, consignee, cmcode, hgcmname, dwcode, bg_qnt, dwcode2, bg_qnt2, dwcode3, bg_qnt3, bicode, yf_amt, bf_amt, zf_amt, yb_amt, usd_amt, inv_no) "
+                + "values('" + Cpcode + "', '530120220001234568', '001234568001', '', '', #2022-05-25#, 'HT002', 'YD002', 'XYZ GmbH', '6109100010', '棉制T恤衫', '011', 500, '', 0, '', 0, '502', 0, 0, 0, 1000, 1000, 'INV002')");
+            CkfpForm form = null;
+            Assert.Empty(Closing(form, delegate { form = new CkfpForm(Cpcode, VersionType.Professional, "530120220001234568"); form.Show(); }));
+            ListViewItem line = Get<ListView>(form, "BgdTable").Items[0];
+            Assert.Equal("*针织服装*针织或钩编服装", line.SubItems[1].Text);
+            Assert.Equal("M-100", line.SubItems[3].Text);
+            Assert.Equal("1040201010000000000", ((VoucherListViewItem)line).TssbInfo.swcmcode);
             form.Dispose();
+        }
+
+        [Fact]
+        public void CkfpBatchProcessForm_InvoicesWithTheTaxCodeRememberedFromTheLastInvoiceAndSkipsInvoicedDeclarations()
+        {
+            SaveInvoiceThroughCkfpForm();
+            // a second declaration of the same goods, invoiced in a batch from the declaration list
+            Execute("insert into bgd(cpcode, bsm, bgd_no, hxd_no, hgdjc_no, lj_date, ht_no, yd_no, consignee, cmcode, hgcmname, dwcode, bg_qnt, dwcode2, bg_qnt2, dwcode3, bg_qnt3, bicode, yf_amt, bf_amt, zf_amt, yb_amt, usd_amt, inv_no) "
+                + "values('" + Cpcode + "', '530120220001234568', '001234568001', '', '', #2022-05-25#, 'HT002', 'YD002', 'XYZ GmbH', '6109100010', '棉制T恤衫', '011', 500, '', 0, '', 0, '502', 0, 0, 0, 1000, 1000, 'INV002')",
+                "insert into bicode_sub values('" + Cpcode + "', '202205', '502', 640)");
+            Server server = new Server(Cpcode);
+            ListView list = new ListView();
+            foreach (DataRow row in server.GetAllBgd("").Rows)
+                list.Items.Add(new ListViewItem((string)row["bsm"]) { Tag = row, Selected = true });
+            CkfpBatchProcessForm form = new CkfpBatchProcessForm(Cpcode, list);
+            ListView batch = Get<ListView>(form, "listView1");
+            Call(form, "Invoice");
+
+            Assert.Equal(new[] { "该报关单已开票！", "开票数据生成成功" }, new[] { batch.Items[0].SubItems[4].Text, batch.Items[1].SubItems[4].Text });
+            DataRow saved = (DataRow)Assert.Single(server.GetAllCkfp("ckfp.bsm='530120220001234568'").Rows);
+            CkfpTssb ckfp = server.GetCkfp((string)saved["ckfp_ID"]);
+            Assert.Equal("XYZ GmbH", ckfp.gfnsrmc);
+            // the rate of the month the goods left (the sales date defaults to that month's end)
+            Assert.Equal(640, ckfp.yb_hl);
+            Assert.Equal("1040201010000000000", ckfp.TssbList[0].swcmcode);
+            Assert.Equal(500, ckfp.TssbList[0].qnt);
+            form.Dispose();
+        }
+
+        [Fact]
+        public void SaveCkfp_ReSavingAnInvoiceDoesNotClaimItsReceiptTwice()
+        {
+            Execute("insert into cksh(cpcode, sb_no, busicode, sh_date, fh_user, bicode, yb_amt) values('" + Cpcode + "', 'SH001', 'BANK0001', #2022-06-01#, 'ABC Trading Ltd.', '502', 5000)");
+            SaveInvoiceThroughCkfpForm();
+            Server server = new Server(Cpcode);
+            string id = (string)server.GetAllCkfp("").Rows[0]["ckfp_ID"];
+            CkfpTssb ckfp = server.GetCkfp(id);
+            // the rows as CkfpForm's grids keep them: the last row is the empty one being typed
+            ckfp.TssbList.Add(new TssbData());
+            ckfp.CkshList.Add(new TssbData { bgd_no = Bsm + "001", sb_no = "SH001", busicode = "BANK0001", srpz_no = "BANK0001", sh_date = new DateTime(2022, 6, 1), bicode = "502", sh_yb_amt = 5000, yb_amt = 2000, yb_hl = 675.5, fh_user = "ABC Trading Ltd." });
+            ckfp.CkshList.Add(new TssbData());
+            server.SaveCkfp(ckfp);
+            CkfpTssb again = server.GetCkfp(id);
+            again.TssbList.Add(new TssbData());
+            again.CkshList.Add(new TssbData());
+            server.SaveCkfp(again);
+
+            TssbData receipt = Assert.Single(server.GetCkfp(id).CkshList.Cast<TssbData>());
+            Assert.Equal("美元", receipt.biname);
+            Assert.Equal(13510, receipt.rmb_amt);
+            Assert.Equal(2000, Convert.ToDouble(server.GetCksh("SH001").Rows[0]["sb_yb_amt"]));
         }
 
         [Fact]
