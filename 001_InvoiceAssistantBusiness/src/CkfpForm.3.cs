@@ -415,7 +415,7 @@ namespace InvoiceAssistant.Business
 
         private void toolStripSplitButton1_ButtonClick(object sender, EventArgs e)
         {
-            // The split button re-applies whichever layout is currently checked.
+            // The split button switches to the other layout.
             if (CkfpToolStripMenuItem.Checked)
                 InitComplete();
             else

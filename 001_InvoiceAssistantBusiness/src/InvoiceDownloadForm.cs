@@ -70,11 +70,15 @@ namespace InvoiceAssistant.Business
             this.label1.Text = "开票日期：";
             this.sdate.Location = new System.Drawing.Point(84, 16);
             this.sdate.Size = new System.Drawing.Size(112, 21);
+            this.sdate.CustomFormat = "yyyy-MM-dd";
+            this.sdate.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
             this.label2.AutoSize = true;
             this.label2.Location = new System.Drawing.Point(200, 20);
             this.label2.Text = "至";
             this.edate.Location = new System.Drawing.Point(220, 16);
             this.edate.Size = new System.Drawing.Size(112, 21);
+            this.edate.CustomFormat = "yyyy-MM-dd";
+            this.edate.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
             this.button1.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.button1.Location = new System.Drawing.Point(196, 52);
             this.button1.Size = new System.Drawing.Size(64, 24);

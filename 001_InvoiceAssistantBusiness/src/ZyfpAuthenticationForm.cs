@@ -58,11 +58,15 @@ namespace InvoiceAssistant.Business
             this.label1.Text = "开票日期：";
             this.sdate.Location = new System.Drawing.Point(76, 8);
             this.sdate.Size = new System.Drawing.Size(112, 21);
+            this.sdate.CustomFormat = "yyyy-MM-dd";
+            this.sdate.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
             this.label2.AutoSize = true;
             this.label2.Location = new System.Drawing.Point(192, 12);
             this.label2.Text = "至";
             this.edate.Location = new System.Drawing.Point(212, 8);
             this.edate.Size = new System.Drawing.Size(112, 21);
+            this.edate.CustomFormat = "yyyy-MM-dd";
+            this.edate.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
             this.panel1.Controls.AddRange(new System.Windows.Forms.Control[] { this.label1, this.sdate, this.label2, this.edate });
             this.panel1.Dock = System.Windows.Forms.DockStyle.Top;
             this.panel1.Size = new System.Drawing.Size(760, 36);
