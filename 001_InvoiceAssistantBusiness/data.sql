@@ -45,6 +45,13 @@ create table dzfp_log(ID integer primary key, cpcode text, bsm text, fpqqlsh tex
     kprq datetime, gfnsrmc text, gfnsrsbh text, je double, se double, invoiceFileUrl text, invoiceImageUrl text,
     statusMsg text, op_date datetime default (datetime('now', 'localtime')));
 
+-- 系统初始化 (DatabaseInitForm) backs data.mdb up and then runs these, in ID order: the business records go,
+-- the code tables and customers stay.
+create table SoftInit(ID integer primary key, TableName text, CommandText text);
+insert into SoftInit(TableName, CommandText) values('报关单', 'delete from bgd'), ('出口收汇', 'delete from cksh'),
+    ('出口发票', 'delete from ckfp'), ('出口发票明细', 'delete from ckfp_sub'), ('出口发票收汇', 'delete from ckfp_sh'),
+    ('电子发票开票日志', 'delete from dzfp_log');
+
 -- views (Access saved queries)
 create view v_bgdmx as select bgd.*,
     ifnull((select name from cmcode where cmcode.code = bgd.cmcode and bgd.lj_date >= st_date and bgd.lj_date <= end_date), '') as cmname,

@@ -97,10 +97,8 @@ namespace InvoiceAssistant.Business
 
             try
             {
-                // This runs on the worker thread, so the label and progress bar are touched from
-                // outside the UI thread.
-                MessageLabel.Text = "正在备份数据库，请稍候......";
-                MessageLabel.Refresh();
+                // This runs on the worker thread: the label and progress bar are set through Invoke.
+                Invoke((MethodInvoker)delegate { MessageLabel.Text = "正在备份数据库，请稍候......"; MessageLabel.Refresh(); });
 
                 string backupFileName;
                 backupFileName = Path.GetDirectoryName(this.GetDatabaseFileName("data.mdb"));
@@ -111,8 +109,7 @@ namespace InvoiceAssistant.Business
                 if (!Directory.Exists(Path.GetDirectoryName(backupFileName))) Directory.CreateDirectory(Path.GetDirectoryName(backupFileName));
                 zip.ZipFile(this.GetDatabaseFileName("data.mdb"), backupFileName);
 
-                MessageLabel.Text = "正在读取需要清空的数据表列表，请稍候......";
-                MessageLabel.Refresh();
+                Invoke((MethodInvoker)delegate { MessageLabel.Text = "正在读取需要清空的数据表列表，请稍候......"; MessageLabel.Refresh(); });
                 DataTable softInitTable;
                 softInitTable = db.ExecuteDataTable(CommandType.Text, "SELECT * FROM SoftInit order by ID", "list");
                 // The transaction starts after the backup and the list read, so a failed zip
@@ -120,21 +117,20 @@ namespace InvoiceAssistant.Business
                 db.BeginTransaction();
                 // One progress step per SoftInit row; with zero rows no command runs and the empty
                 // transaction is committed.
-                progressBar1.Maximum = softInitTable.Rows.Count;
+                Invoke((MethodInvoker)delegate { progressBar1.Maximum = softInitTable.Rows.Count; });
 
                 foreach (DataRow temp in softInitTable.Rows)
                 {
                     string tableName;
                     tableName = (string)temp["TableName"];
 
-                    MessageLabel.Text = "正在清空<" + tableName + ">表数据，请稍候......";
-                    MessageLabel.Refresh();
+                    Invoke((MethodInvoker)delegate { MessageLabel.Text = "正在清空<" + tableName + ">表数据，请稍候......"; MessageLabel.Refresh(); });
 
                     // The SQL comes from the CommandText column of SoftInit as stored; only
                     // TableName is used for the progress message.
                     db.ExecuteCommand(CommandType.Text, (string)temp["CommandText"]);
 
-                    progressBar1.Value += 1;
+                    Invoke((MethodInvoker)delegate { progressBar1.Value += 1; });
                 }
 
                 db.CommitTransaction();

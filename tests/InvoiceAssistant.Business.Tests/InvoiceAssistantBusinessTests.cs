@@ -52,6 +52,7 @@ namespace InvoiceAssistant.Business.Tests
             System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Threading.SynchronizationContext());
             made.Add(dir + "data.mdb");
             made.Add(dir + "out");
+            made.Add(dir + "backup");
             Dispose();
             Put("Configuration.XML", File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../011_TaxRefundTools/Configuration.XML"))
                 .Replace(":8558/", ":8668/").Replace("\"CkfpOutputPath\" Value=\"\"", "\"CkfpOutputPath\" Value=\"" + dir + "out\""));
@@ -245,6 +246,26 @@ namespace InvoiceAssistant.Business.Tests
             Assert.Equal("美元", receipt.biname);
             Assert.Equal(13510, receipt.rmb_amt);
             Assert.Equal(2000, Convert.ToDouble(server.GetCksh("SH001").Rows[0]["sb_yb_amt"]));
+        }
+
+        [Fact]
+        public void DatabaseInitForm_BacksTheDatabaseUpAndClearsTheBusinessRecords()
+        {
+            SaveInvoiceThroughCkfpForm();
+            // the form's BackgroundWorker reports back through the WinForms context (the other tests keep a plain one)
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            List<string> titles = Closing(null, delegate { new DatabaseInitForm().ShowDialog(); });
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Threading.SynchronizationContext());
+
+            Assert.Equal(new[] { "提示: 系统初始化成功！" }, titles.ToArray());
+            Server server = new Server(Cpcode);
+            Assert.Empty(server.GetAllBgd("").Rows);
+            Assert.Empty(server.GetAllCkfp("").Rows);
+            Assert.Single(server.GetAllInvoiceTitle("").Rows);
+            // the backup holds the database as it was
+            string backup = Assert.Single(Directory.GetFiles(dir + "backup", "*.zip"));
+            new Zip().UnZipFile(backup, dir + "backup/restored");
+            Assert.Single(new AccessDatabase("Data Source=" + dir + "backup/restored/data.mdb;").ExecuteDataTable(CommandType.Text, "select bsm from ckfp", "t").Rows);
         }
 
         [Fact]
