@@ -24,6 +24,7 @@ namespace JalteRel.WinForm
 		All,
 		Code,
 		Name,
+		Both = All,
 		ValueWithText = Code,
 		Text = Name,
 	}

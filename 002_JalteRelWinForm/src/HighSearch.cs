@@ -38,6 +38,7 @@ namespace JalteRel.WinForm
 			Oracle,
 			Access,
 			VisualFoxPro,
+			SQLSERVER = SQLServer,
 			SqlServer = SQLServer,
 			// MySQL writes the literals HighSearch makes (dates, '%text%') as SQL Server does.
 			Mysql = SQLServer,

@@ -18,6 +18,8 @@ namespace JalteRel.WinForm
 		Double = Number,
 		SDouble = Number,
 		Price = Number,
+		DOUBLE = Number,
+		STRING = String,
 		Date = DateTime,
 		Numeric = Number,
 		Long = Number,
