@@ -39,6 +39,9 @@ namespace JalteRel.WinForm
 			Access,
 			VisualFoxPro,
 			SQLSERVER = SQLServer,
+			SqlServer = SQLServer,
+			// MySQL writes the literals HighSearch makes (dates, '%text%') as SQL Server does.
+			Mysql = SQLServer,
 		}
 		#endregion
         #region Controls

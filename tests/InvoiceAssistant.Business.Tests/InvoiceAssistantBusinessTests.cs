@@ -1,0 +1,309 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.ServiceModel;
+using System.Windows.Forms;
+using Belsadex.Common;
+using Belsadex.Service;
+using JalteRel.Data.AccessStandIn;
+using Xunit;
+
+namespace InvoiceAssistant.Business.Tests
+{
+    /// <summary>
+    /// The vendor service stand-in, hosted once for all tests on port 8668, which Server.GetWebPage keeps (Server's constructor checks in
+    /// with it, and some look-ups go to it).
+    /// </summary>
+    public class ServiceFixture : IDisposable
+    {
+        private readonly string db = Path.GetTempFileName();
+        private readonly ServiceHost host;
+
+        public ServiceFixture()
+        {
+            host = BelsadexServiceStandIn.Program.Start("http://127.0.0.1:8668/belsadexservice/Service.svc", db);
+        }
+
+        public void Dispose()
+        {
+            host.Close();
+            File.Delete(db);
+        }
+    }
+
+    /// <summary>
+    /// Each test puts the program's Configuration.XML in Application.StartupPath (the runner's folder),
+    /// pointing at the service stand-in, and a fresh data.mdb is made from 001's data.sql. Tests begin
+    /// behind the licence check: the screens are created with the company code a login would have given.
+    /// </summary>
+    public class InvoiceAssistantBusinessTests : IClassFixture<ServiceFixture>, IDisposable
+    {
+        private const string Cpcode = "3301960001";
+        private const string Bsm = "530120220001234567";
+        private readonly string dir = Application.StartupPath + "/";
+        private readonly List<string> made = new List<string>();
+
+        public InvoiceAssistantBusinessTests()
+        {
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Threading.SynchronizationContext());
+            made.Add(dir + "data.mdb");
+            made.Add(dir + "out");
+            made.Add(dir + "backup");
+            Dispose();
+            Put("Configuration.XML", File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../011_TaxRefundTools/Configuration.XML"))
+                .Replace(":8558/", ":8668/").Replace("\"CkfpOutputPath\" Value=\"\"", "\"CkfpOutputPath\" Value=\"" + dir + "out\""));
+            Execute("insert into bicode values('502', '美元', 'USD', 'US Dollar')",
+                "insert into bicode_sub values('" + Cpcode + "', '" + DateTime.Today.ToString("yyyyMM") + "', '502', 675.5), ('" + Cpcode + "', '" + DateTime.Today.AddMonths(-1).ToString("yyyyMM") + "', '502', 675.5)",
+                "insert into dwcode values('011', '件', 'PCS')",
+                "insert into cmcode values('6109100010', #2000-01-01#, #2099-12-31#, '棉制针织T恤衫', '011', '件', '*', '', '', 0, 0, 13, '')",
+                "insert into swcmcode values('1040201010000000000', '针织服装', '针织或钩编服装')",
+                "insert into ywlx values('01', '一般贸易'), ('KJ', '跨境贸易')",
+                "insert into bgd(cpcode, bsm, bgd_no, hxd_no, hgdjc_no, lj_date, ht_no, yd_no, consignee, cmcode, hgcmname, dwcode, bg_qnt, dwcode2, bg_qnt2, dwcode3, bg_qnt3, bicode, yf_amt, bf_amt, zf_amt, yb_amt, usd_amt, inv_no) "
+                    + "values('" + Cpcode + "', '" + Bsm + "', '001234567001', '', '', #2022-05-20#, 'HT001', 'YD001', 'ABC Trading Ltd.', '6109100010', '棉制T恤衫', '011', 1000, '', 0, '', 0, '502', 0, 0, 0, 2000, 2000, 'INV001')");
+        }
+
+        public void Dispose()
+        {
+            foreach (string path in made)
+            {
+                if (Directory.Exists(path)) Directory.Delete(path, true);
+                else if (File.Exists(path)) File.Delete(path);
+            }
+        }
+
+        private string Put(string name, string text)
+        {
+            File.WriteAllText(dir + name, text);
+            made.Add(dir + name);
+            return dir + name;
+        }
+
+        private void Execute(params string[] sql)
+        {
+            AccessDatabase db = new AccessDatabase("Data Source=" + dir + "data.mdb;");
+            foreach (string text in sql) db.ExecuteCommand(CommandType.Text, text);
+        }
+
+        /// <summary>
+        /// Runs the action while a timer records the title (and a message box's text) of each window it
+        /// opens and closes it on the next tick; keep stays open.
+        /// </summary>
+        internal static List<string> Closing(Form keep, Action action)
+        {
+            List<string> titles = new List<string>();
+            Form seen = null;
+            Timer timer = new Timer { Interval = 500 };
+            timer.Tick += delegate
+            {
+                for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
+                {
+                    Form form = Application.OpenForms[i];
+                    if (form == keep || !form.Visible) continue;
+                    if (form == seen) form.Close();
+                    else
+                    {
+                        FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                        titles.Add(text == null ? form.Text : form.Text + ": " + text.GetValue(form));
+                        seen = form;
+                    }
+                    break;
+                }
+            };
+            timer.Start();
+            try { action(); }
+            finally { timer.Stop(); timer.Dispose(); }
+            return titles;
+        }
+
+        private static T Get<T>(object target, string field)
+        {
+            return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+        }
+
+        private static object Call(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
+        }
+
+        /// <summary>
+        /// The export invoice of the declaration Bsm, as a user makes it in CkfpForm: the buyer is a
+        /// registered customer (InvoiceTitleEditForm keeps them), the goods line's tax classification
+        /// code is picked and the model typed in their cells, and 保存 is pressed. Returns the windows that came up.
+        /// </summary>
+        private List<string> SaveInvoiceThroughCkfpForm()
+        {
+            Server server = new Server(Cpcode);
+            DataTable customer = server.CreateInvoiceTitleTable();
+            customer.Rows.Add(0, "C01", Cpcode, "ABC Trading Ltd.", "", "12 Harbour Road", "HSBC 001-2");
+            server.SaveInvoiceTitle(customer);
+            CkfpForm form = null;
+            List<string> titles = Closing(form, delegate
+            {
+                form = new CkfpForm(Cpcode, VersionType.Professional, Bsm);
+                form.Show();
+                ListView grid = Get<ListView>(form, "BgdTable");
+                grid.Items[0].Selected = true;
+                form.GetType().GetField("ColIndex", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, 1);
+                Call(form, "ShowControl");
+                Get<JalteRel.WinForm.ComboBox>(form, "swcmcode").SelectedIndex = 0;
+                form.GetType().GetField("ColIndex", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, 3);
+                Call(form, "ShowControl");
+                Get<TextBox>(form, "ggxh").Text = "M-100";
+                Call(form, "button1_Click", null, EventArgs.Empty);
+            });
+            form.Dispose();
+            return titles;
+        }
+
+        [Fact]
+        public void CkfpForm_SavesTheExportInvoiceOfADeclarationAndWritesItsInvoicingFile()
+        {
+            Assert.Contains("提示: 发票数据保存成功！", SaveInvoiceThroughCkfpForm());
+
+            Server server = new Server(Cpcode);
+            DataRow saved = (DataRow)Assert.Single(server.GetAllCkfp("ckfp.bsm='" + Bsm + "'").Rows);
+            CkfpTssb ckfp = server.GetCkfp((string)saved["ckfp_ID"]);
+            Assert.Equal("ABC Trading Ltd.", ckfp.gfnsrmc);
+            Assert.Equal("HSBC 001-2", ckfp.gfyhzh);
+            Assert.Equal(675.5, ckfp.yb_hl);
+            TssbData line = ckfp.TssbList[0];
+            Assert.Equal(Bsm + "001", line.bgd_no);
+            Assert.Equal("1040201010000000000", line.swcmcode);
+            Assert.Equal("M-100", line.ggxh);
+            Assert.Equal(1000, line.qnt);
+            Assert.Equal(2000, line.amt);
+            // the invoicing software's import file, in CkfpOutputPath: RMB amount at the rate, remark from CkfpNote
+            string xml = File.ReadAllText(dir + "out/IA_INV001_" + Bsm + "_1.xml", System.Text.Encoding.GetEncoding("GBK"));
+            Assert.Contains("<Je>13510</Je>", xml);
+            Assert.Contains("<Bz>出口业务；出口销售总额：2000.00；币种：美元</Bz>", xml);
+        }
+
+        [Fact]
+        public void CkfpForm_TheNextDeclarationOfTheSameGoodsComesWithTheTaxCodeAndModelOfTheLastInvoice()
+        {
+            SaveInvoiceThroughCkfpForm();
+            Execute("insert into bgd(cpcode, bsm, bgd_no, hxd_no, hgdjc_no, lj_date, ht_no, yd_no, consignee, cmcode, hgcmname, dwcode, bg_qnt, dwcode2, bg_qnt2, dwcode3, bg_qnt3, bicode, yf_amt, bf_amt, zf_amt, yb_amt, usd_amt, inv_no) "
+                + "values('" + Cpcode + "', '530120220001234568', '001234568001', '', '', #2022-05-25#, 'HT002', 'YD002', 'XYZ GmbH', '6109100010', '棉制T恤衫', '011', 500, '', 0, '', 0, '502', 0, 0, 0, 1000, 1000, 'INV002')");
+            CkfpForm form = null;
+            Assert.Empty(Closing(form, delegate { form = new CkfpForm(Cpcode, VersionType.Professional, "530120220001234568"); form.Show(); }));
+            ListViewItem line = Get<ListView>(form, "BgdTable").Items[0];
+            Assert.Equal("*针织服装*针织或钩编服装", line.SubItems[1].Text);
+            Assert.Equal("M-100", line.SubItems[3].Text);
+            Assert.Equal("1040201010000000000", ((VoucherListViewItem)line).TssbInfo.swcmcode);
+            form.Dispose();
+        }
+
+        [Fact]
+        public void CkfpBatchProcessForm_InvoicesWithTheTaxCodeRememberedFromTheLastInvoiceAndSkipsInvoicedDeclarations()
+        {
+            SaveInvoiceThroughCkfpForm();
+            // a second declaration of the same goods, invoiced in a batch from the declaration list
+            Execute("insert into bgd(cpcode, bsm, bgd_no, hxd_no, hgdjc_no, lj_date, ht_no, yd_no, consignee, cmcode, hgcmname, dwcode, bg_qnt, dwcode2, bg_qnt2, dwcode3, bg_qnt3, bicode, yf_amt, bf_amt, zf_amt, yb_amt, usd_amt, inv_no) "
+                + "values('" + Cpcode + "', '530120220001234568', '001234568001', '', '', #2022-05-25#, 'HT002', 'YD002', 'XYZ GmbH', '6109100010', '棉制T恤衫', '011', 500, '', 0, '', 0, '502', 0, 0, 0, 1000, 1000, 'INV002')",
+                "insert into bicode_sub values('" + Cpcode + "', '202205', '502', 640)");
+            Server server = new Server(Cpcode);
+            ListView list = new ListView();
+            foreach (DataRow row in server.GetAllBgd("").Rows)
+                list.Items.Add(new ListViewItem((string)row["bsm"]) { Tag = row, Selected = true });
+            CkfpBatchProcessForm form = new CkfpBatchProcessForm(Cpcode, list);
+            ListView batch = Get<ListView>(form, "listView1");
+            Call(form, "Invoice");
+
+            Assert.Equal(new[] { "该报关单已开票！", "开票数据生成成功" }, new[] { batch.Items[0].SubItems[4].Text, batch.Items[1].SubItems[4].Text });
+            DataRow saved = (DataRow)Assert.Single(server.GetAllCkfp("ckfp.bsm='530120220001234568'").Rows);
+            CkfpTssb ckfp = server.GetCkfp((string)saved["ckfp_ID"]);
+            Assert.Equal("XYZ GmbH", ckfp.gfnsrmc);
+            // the rate of the month the goods left (the sales date defaults to that month's end)
+            Assert.Equal(640, ckfp.yb_hl);
+            Assert.Equal("1040201010000000000", ckfp.TssbList[0].swcmcode);
+            Assert.Equal(500, ckfp.TssbList[0].qnt);
+            form.Dispose();
+        }
+
+        [Fact]
+        public void SaveCkfp_ReSavingAnInvoiceDoesNotClaimItsReceiptTwice()
+        {
+            Execute("insert into cksh(cpcode, sb_no, busicode, sh_date, fh_user, bicode, yb_amt) values('" + Cpcode + "', 'SH001', 'BANK0001', #2022-06-01#, 'ABC Trading Ltd.', '502', 5000)");
+            SaveInvoiceThroughCkfpForm();
+            Server server = new Server(Cpcode);
+            string id = (string)server.GetAllCkfp("").Rows[0]["ckfp_ID"];
+            CkfpTssb ckfp = server.GetCkfp(id);
+            // the rows as CkfpForm's grids keep them: the last row is the empty one being typed
+            ckfp.TssbList.Add(new TssbData());
+            ckfp.CkshList.Add(new TssbData { bgd_no = Bsm + "001", sb_no = "SH001", busicode = "BANK0001", srpz_no = "BANK0001", sh_date = new DateTime(2022, 6, 1), bicode = "502", sh_yb_amt = 5000, yb_amt = 2000, yb_hl = 675.5, fh_user = "ABC Trading Ltd." });
+            ckfp.CkshList.Add(new TssbData());
+            server.SaveCkfp(ckfp);
+            CkfpTssb again = server.GetCkfp(id);
+            again.TssbList.Add(new TssbData());
+            again.CkshList.Add(new TssbData());
+            server.SaveCkfp(again);
+
+            TssbData receipt = Assert.Single(server.GetCkfp(id).CkshList.Cast<TssbData>());
+            Assert.Equal("美元", receipt.biname);
+            Assert.Equal(13510, receipt.rmb_amt);
+            Assert.Equal(2000, Convert.ToDouble(server.GetCksh("SH001").Rows[0]["sb_yb_amt"]));
+        }
+
+        [Fact]
+        public void DatabaseInitForm_BacksTheDatabaseUpAndClearsTheBusinessRecords()
+        {
+            SaveInvoiceThroughCkfpForm();
+            // the form's BackgroundWorker reports back through the WinForms context (the other tests keep a plain one)
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            List<string> titles = Closing(null, delegate { new DatabaseInitForm().ShowDialog(); });
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Threading.SynchronizationContext());
+
+            Assert.Equal(new[] { "提示: 系统初始化成功！" }, titles.ToArray());
+            Server server = new Server(Cpcode);
+            Assert.Empty(server.GetAllBgd("").Rows);
+            Assert.Empty(server.GetAllCkfp("").Rows);
+            Assert.Single(server.GetAllInvoiceTitle("").Rows);
+            // the backup holds the database as it was
+            string backup = Assert.Single(Directory.GetFiles(dir + "backup", "*.zip"));
+            new Zip().UnZipFile(backup, dir + "backup/restored");
+            Assert.Single(new AccessDatabase("Data Source=" + dir + "backup/restored/data.mdb;").ExecuteDataTable(CommandType.Text, "select bsm from ckfp", "t").Rows);
+        }
+
+        [Fact]
+        public void SetupForm_SavesTheSettingsIntoConfigurationXml()
+        {
+            SetupForm form = null;
+            List<string> titles = Closing(form, delegate
+            {
+                form = new SetupForm(Cpcode);
+                form.Show();
+                Get<TextBox>(form, "QyxxNsrmc").Text = "杭州出口有限公司";
+                Get<TextBox>(form, "CAPassword").Text = "88888888";
+                Call(form, "button3_Click", null, EventArgs.Empty);
+            });
+            Assert.Empty(titles);
+            Assert.Equal(DialogResult.OK, form.DialogResult);
+            string xml = File.ReadAllText(dir + "Configuration.XML");
+            Assert.Contains("<Property Name=\"QyxxNsrmc\" Value=\"杭州出口有限公司\" />", xml);
+            // the signing device's password is kept encrypted and read back in plain
+            Assert.DoesNotContain("88888888", xml);
+            Assert.Equal("88888888", Server.GetConfiguration()["CAPassword"]);
+            form.Dispose();
+        }
+
+        [Fact]
+        public void YwlxInputForm_ReturnsTheBusinessTypesPicked()
+        {
+            YwlxInputForm form = new YwlxInputForm(Cpcode);
+            form.YwlxCode = "01";
+            form.Show();
+            ListView list = Get<ListView>(form, "listView1");
+            Assert.True(list.Items[0].Checked);
+            list.Items[1].Checked = true;
+            Call(form, "button1_Click", null, EventArgs.Empty);
+            Assert.Equal(DialogResult.OK, form.DialogResult);
+            Assert.Equal("01,KJ", form.YwlxCode);
+            Assert.Equal("一般贸易,跨境贸易", form.YwlxName);
+            form.Dispose();
+        }
+    }
+}
