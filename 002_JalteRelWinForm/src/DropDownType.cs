@@ -13,6 +13,10 @@ namespace JalteRel.WinForm
 		General = String,
 		Normal = String,
 		金额 = Number,
+		DecimalText = Number,
+		Numeric = Number,
+		Double = Number,
+		StringText = String,
 	}
 
 	public enum ShowTextType
@@ -21,12 +25,17 @@ namespace JalteRel.WinForm
 		Code,
 		Name,
 		Both = All,
+		ValueWithText = Code,
+		Text = Name,
 	}
 
 	public enum DropDownType
 	{
 		DropText,
 		DropDown,
-		DropDownList
+		DropDownList,
+		Simple = DropText,
+		AutoComplete = DropDown,
+		Autocomplete_List = DropDown,
 	}
 }

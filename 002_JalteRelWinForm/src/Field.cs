@@ -9,6 +9,10 @@ namespace JalteRel.WinForm
 		Date,
 		DateTime,
 		Chars = String,
+		Str = String,
+		Int = Number,
+		Decimal = Number,
+		StringType = String,
 	}
 
 	public enum SearchStyle
@@ -16,7 +20,8 @@ namespace JalteRel.WinForm
 		DropDown,
 		DropDownList,
 		Tree,
-		Other
+		Other,
+		Combo = DropDownList,
 	}
 
 	public class Field

@@ -40,6 +40,9 @@ namespace JalteRel.WinForm
 			VisualFoxPro,
 			SQLSERVER = SQLServer,
 			MsSql = SQLServer,
+			SqlServer = SQLServer,
+			// MySQL writes the literals HighSearch makes (dates, '%text%') as SQL Server does.
+			Mysql = SQLServer,
 		}
 		#endregion
         #region Controls

@@ -21,6 +21,12 @@ namespace JalteRel.WinForm
 		DOUBLE = Number,
 		STRING = String,
 		Time = DateTime,
+		Date = DateTime,
+		Numeric = Number,
+		Long = Number,
+		日期 = DateTime,
+		数值 = Number,
+		文本 = String,
 	}
 	/// <summary>
 	/// Sorts ListView rows by the text of one column, read as text, number or date.
