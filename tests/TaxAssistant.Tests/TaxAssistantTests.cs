@@ -40,6 +40,7 @@ namespace TaxAssistant.Tests
     {
         private readonly string dir = Application.StartupPath + "/";
         private MainWebForm main;
+        private readonly List<Form> seen = new List<Form>();
 
         public TaxAssistantTests()
         {
@@ -51,6 +52,8 @@ namespace TaxAssistant.Tests
         public void Dispose()
         {
             for (int i = Application.OpenForms.Count - 1; i >= 0; i--) Application.OpenForms[i].Dispose();
+            // a closed dialog left to the finalizer throws there under Mono (its owner's layout), ending the run
+            foreach (Form form in seen) form.Dispose();
             foreach (string path in new[] { dir + "data.mdb", dir + "temp", dir + "update.exe", dir + "updated" })
             {
                 if (Directory.Exists(path)) Directory.Delete(path, true);
@@ -74,7 +77,7 @@ namespace TaxAssistant.Tests
         private List<string> Run(string job, Action<Form> work)
         {
             List<string> titles = new List<string>();
-            List<Form> seen = new List<Form>(), done = new List<Form>();
+            List<Form> done = new List<Form>();
             Timer timer = new Timer { Interval = 300 };
             timer.Tick += delegate
             {
@@ -277,6 +280,36 @@ namespace TaxAssistant.Tests
             Assert.Equal(new[] { "出口退税台账管理", "报关单台账维护", "提示: 报关单台账数据修改成功！" }, titles.ToArray());
             Assert.Equal(new[] { "B9 | 530120240000000099 | 2024-03-05 | HT9 | INV9 | WT9 |  | 7.1 | 7.1 | " }, before.ToArray());
             Assert.Equal(new[] { "B9 | 530120240000000099 | 2024-03-05 | HT9 | INV9-2 | WT9 |  | 7.1 | 7.1 | " }, after.ToArray());
+        }
+
+        [Fact]
+        public void Setup_SavesTheSettingsIntoConfigurationXml()
+        {
+            Open("3301960105");
+            List<string> titles = Run("系统设置", delegate (Form form)
+            {
+                Field<TextBox>(form, "QyxxNsrmc").Text = "杭州出口有限公司";
+                Field<TextBox>(form, "CAPassword").Text = "88888888";
+                Call(form, "button3_Click", null, EventArgs.Empty);
+            });
+            Assert.Equal(new[] { "系统配置" }, titles.ToArray());
+            Assert.Contains("<Property Name=\"QyxxNsrmc\" Value=\"杭州出口有限公司\" />", File.ReadAllText(dir + "Configuration.XML"));
+            Assert.Equal("88888888", Server.GetConfiguration()["CAPassword"]);
+        }
+
+        [Fact]
+        public void ZyfpAuthentication_QueriesTheInvoicePlatformWithTheCompanysDevicePassword()
+        {
+            File.WriteAllText(dir + "Configuration.XML", File.ReadAllText(dir + "Configuration.XML").Replace("\"ZyfpWebPage\" Value=\"\"", "\"ZyfpWebPage\" Value=\"http://127.0.0.1:8669/\""));
+            Open("3301960106");
+            List<string> titles = Run("发票认证", delegate (Form form)
+            {
+                ToolStrip bar = Field<ToolStrip>(form, "toolStrip1");
+                foreach (ToolStripItem item in bar.Items)
+                    if (item.Text == "查询可勾选发票") Call(form, "toolStrip1_ItemClicked", bar, new ToolStripItemClickedEventArgs(item));
+            });
+            // the platform is a host this machine lacks: the query goes to the configured address and stops there
+            Assert.Equal(new[] { "增值税专用发票认证", "错误: Error: ConnectFailure (Connection refused)" }, titles.ToArray());
         }
 
         [Fact]
