@@ -14,13 +14,8 @@ for dll in tests/*/bin/Debug/*.Tests.dll; do
   # The runner is copied beside each test assembly: Application.StartupPath, where the programs
   # keep Configuration.XML and their data, is then the test's own folder.
   cp "$runner"/xunit.console.exe* "$runner"/*.dll "$(dirname "$dll")/"
-  for try in 1 2; do
-    (cd "$(dirname "$dll")" && timeout 600 mono xunit.console.exe "$(basename "$dll")" -parallel none -noshadow) 2>&1 | tee "$log"
-    line=$(grep -E "Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+, Skipped: [0-9]+" "$log" | tail -1)
-    # Mono's WCF client now and then stalls a call until its timeout (README): one more run, said aloud.
-    echo "$line" | grep -q "Errors: 0, Failed: 0" && break
-    [ "$try" = 1 ] && echo "!! $dll failed; running it once more"
-  done
+  (cd "$(dirname "$dll")" && timeout 600 mono xunit.console.exe "$(basename "$dll")" -parallel none -noshadow) 2>&1 | tee "$log"
+  line=$(grep -E "Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+, Skipped: [0-9]+" "$log" | tail -1)
   if [ -z "$line" ]; then failed=$((failed + 1)); echo "!! $dll did not finish"; continue; fi
   read -r total errors fails skipped <<<"$(echo "$line" | sed -E 's/.*Total: ([0-9]+), Errors: ([0-9]+), Failed: ([0-9]+), Skipped: ([0-9]+).*/\1 \2 \3 \4/')"
   passed=$((passed + total - errors - fails - skipped)); failed=$((failed + errors + fails))

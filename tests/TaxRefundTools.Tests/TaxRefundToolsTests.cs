@@ -46,9 +46,6 @@ namespace TaxRefundTools.Tests
 
         public TaxRefundToolsTests()
         {
-            // Under Mono a service call made on a thread with WinForms' synchronization context now and
-            // then stalls until its timeout (see README); a plain context makes that rarer.
-            System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Threading.SynchronizationContext());
             made.Add(dir + "data.mdb");
             made.Add(dir + "data_new.mdb");
             Dispose();
