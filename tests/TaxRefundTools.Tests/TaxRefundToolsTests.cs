@@ -166,7 +166,8 @@ namespace TaxRefundTools.Tests
                 "insert into dwcode(code, name) values('035', '千克(旧)')");
             Execute(dir + "data_new.mdb", "insert into dwcode(code, name) values('035', '千克')");
 
-            Assert.Empty(Closing(null, delegate { new DatabaseUpdateForm().ShowDialog(); }));
+            DatabaseUpdateForm form = new DatabaseUpdateForm();
+            Assert.Empty(Closing(form, delegate { form.ShowDialog(); }));
 
             Assert.Equal("1.0.22.0520", Query(dir + "data.mdb", "select value from information where name='version'").Rows[0][0]);
             DataTable bgd = Query(dir + "data.mdb", "select bsm, bgd_no, lj_date from bgd");
