@@ -8,20 +8,34 @@ namespace JalteRel.WinForm
 	public enum TextType
 	{
 		String,
-		Number
+		Number,
+		None = String,
+		General = String,
+		Normal = String,
+		金额 = Number,
+		DecimalText = Number,
+		Numeric = Number,
+		Double = Number,
+		StringText = String,
 	}
 
 	public enum ShowTextType
 	{
 		All,
 		Code,
-		Name
+		Name,
+		Both = All,
+		ValueWithText = Code,
+		Text = Name,
 	}
 
 	public enum DropDownType
 	{
 		DropText,
 		DropDown,
-		DropDownList
+		DropDownList,
+		Simple = DropText,
+		AutoComplete = DropDown,
+		Autocomplete_List = DropDown,
 	}
 }

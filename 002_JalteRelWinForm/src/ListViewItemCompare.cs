@@ -13,7 +13,19 @@ namespace JalteRel.WinForm
 	{
 		String,
 		Number,
-		DateTime
+		DateTime,
+		Text = String,
+		Double = Number,
+		SDouble = Number,
+		Price = Number,
+		DOUBLE = Number,
+		STRING = String,
+		Date = DateTime,
+		Numeric = Number,
+		Long = Number,
+		日期 = DateTime,
+		数值 = Number,
+		文本 = String,
 	}
 	/// <summary>
 	/// Sorts ListView rows by the text of one column, read as text, number or date.

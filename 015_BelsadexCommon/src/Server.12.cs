@@ -1249,5 +1249,26 @@ namespace Belsadex.Common
         {
             return client.GetAisinoAccessToken(nsrsbh);
         }
+
+        /// <summary>
+        /// 预约正式申报(证书申报)
+        /// </summary>
+        public void SaveCasb(string sb_ym, string sb_pc, int sb_flag, DateTime sb_date)
+        {
+            client.SaveCasb(Cpcode, sb_ym, sb_pc, sb_flag, sb_date);
+        }
+
+        /// <summary>
+        /// 已下载的报关单云单证：每份报关单一行，标明各类单证是否已上传
+        /// </summary>
+        public DataTable GetAllBgdCloudDocument(string filterSql)
+        {
+            return client.GetAllBgdCloudDocument(Cpcode, filterSql);
+        }
+
+        public DataSet GetAllBgdTz(string cpcode, string FilterSql)
+        {
+            return client.GetAllBgdTz(cpcode, FilterSql);
+        }
     }
 }

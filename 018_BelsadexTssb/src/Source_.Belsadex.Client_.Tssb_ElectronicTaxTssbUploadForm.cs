@@ -5,7 +5,6 @@ using System.Threading;
 using System.Data;
 using System.IO;
 using System.Web;
-using Spire.Pdf;
 
 using Belsadex.Service;
 using Belsadex.Common; 
@@ -402,7 +401,7 @@ namespace Belsadex.Tssb
                                 // Both rates are looked up per row by the commodity code and the
                                 // ckrq1 date. "V" is passed unchanged to GetCmtsl.
                                 dr["tsl"] = serverobj.GetCmtsl((string)dr["ckspDm"], "V", Convert.ToDateTime(dr["ckrq1"])).ToString();
-                                dr["zssl"] = serverobj.GetCmzssl((string)dr["ckspDm"], Convert.ToDateTime(dr["ckrq1"])).ToString();
+                                dr["zssl"] = serverobj.GetCmzsl((string)dr["ckspDm"], Convert.ToDateTime(dr["ckrq1"])).ToString();
 
                                 //回读备注
                                 try

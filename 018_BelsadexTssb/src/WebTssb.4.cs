@@ -1,11 +1,11 @@
 using System;
+using Belsadex.Service;
 using System.Web;
 using Belsadex.Common;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using System.Windows.Forms;
 using System.Diagnostics;
-using System.Xml;
 using System.Data;
 using System.Text;
 using System.Threading;
