@@ -78,9 +78,6 @@ public class BusinessTests : IClassFixture<LocalServer>
     public BusinessTests(LocalServer local)
     {
         this.local = local;
-        // Under Mono a service call made on a thread with WinForms' synchronization context now and then stalls
-        // until its timeout (see README); a plain context keeps it off.
-        System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Threading.SynchronizationContext());
     }
 
     /// <summary>
