@@ -44,8 +44,6 @@ namespace TaxAssistant.Tests
 
         public TaxAssistantTests()
         {
-            // Under Mono a service call made on a thread with WinForms' synchronization context now and then stalls.
-            System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Threading.SynchronizationContext());
             File.WriteAllText(dir + "Configuration.XML", File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../016_TaxAssistant/Configuration.XML")).Replace(":8558/", ":8668/"));
         }
 
@@ -98,7 +96,6 @@ namespace TaxAssistant.Tests
                         // posted, so that the windows the work opens meet the next ticks (Mono does not tick a timer whose tick is running)
                         form.BeginInvoke(new MethodInvoker(delegate
                         {
-                            System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Threading.SynchronizationContext()); // TEMP until stall fix
                             if (work != null) work(form);
                             done.Add(form);
                         }));
