@@ -310,5 +310,15 @@ namespace JalteRel.WinForm
 			ListData = (DataTable)info.GetValue("DataTable", typeof(DataTable));
 
 		}
+
+		/// <summary>
+		/// 添加一组ItemStruct类型的值。
+		/// </summary>
+		/// <param name="items">添加的项。</param>
+		public void AddRange(object[] items)
+		{
+			foreach (ItemStruct item in items)
+				Add(item);
+		}
 	}
 }

@@ -8,6 +8,12 @@ namespace JalteRel.WinForm
 		Number,
 		Date,
 		DateTime,
+		Boolean = Number,
+		Int = Number,
+		整数 = Number,
+		VarChar = String,
+		文本 = String,
+		日期 = Date,
 	}
 
 	public enum SearchStyle
@@ -15,7 +21,8 @@ namespace JalteRel.WinForm
 		DropDown,
 		DropDownList,
 		Tree,
-		Other
+		Other,
+		Equal = DropDownList,
 	}
 
 	public class Field

@@ -37,7 +37,9 @@ namespace JalteRel.WinForm
 			SQLServer,
 			Oracle,
 			Access,
-			VisualFoxPro
+			VisualFoxPro,
+			SqlServer = SQLServer,
+			MsAccess = Access,
 		}
 		#endregion
         #region Controls

@@ -18,6 +18,17 @@ namespace JalteRel.WinForm
 		Double = Number,
 		SDouble = Number,
 		Price = Number,
+		Auto = String,
+		Character = String,
+		CurrentCultureString = String,
+		STRINGEX = String,
+		文本型 = String,
+		CurrentCultureFloatString = Number,
+		DECIMAL = Number,
+		Decimal = Number,
+		整型 = Number,
+		浮点型 = Number,
+		Date = DateTime,
 	}
 	/// <summary>
 	/// Sorts ListView rows by the text of one column, read as text, number or date.

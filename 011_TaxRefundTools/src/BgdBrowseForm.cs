@@ -10,6 +10,8 @@ using System.Data.OleDb;
 using JalteRel.WinForm;
 using Belsadex.Business;
 using Belsadex.Tssb;
+using InvoiceAssistant.Business;
+using Belsadex.Service;
 
 namespace TaxRefundTools
 {

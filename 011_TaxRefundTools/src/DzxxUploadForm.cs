@@ -8,6 +8,7 @@ using Belsadex;
 using Belsadex.Common;
 using Belsadex.Tssb;
 using JalteRel.WinForm;
+using TextBox = System.Windows.Forms.TextBox;
 
 namespace TaxRefundTools
 {

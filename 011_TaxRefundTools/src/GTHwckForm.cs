@@ -11,7 +11,10 @@ using Belsadex.Common;
 using Belsadex.Tssb;
 using JalteRel;
 using JalteRel.Data;
+using WinForm = JalteRel.WinForm;
 using JalteRel.Data.CommandText;
+using Belsadex.Service;
+using InvoiceAssistant.Business;
 
 namespace TaxRefundTools
 {

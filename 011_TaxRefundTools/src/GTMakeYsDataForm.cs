@@ -9,6 +9,7 @@ using Belsadex.Common;
 using JalteRel.Data.CommandText;
 using JalteRel.Data;
 using Belsadex.Tssb;
+using Belsadex.Service;
 
 namespace TaxRefundTools
 {

@@ -10,6 +10,7 @@ namespace TaxRefundTools
     using JalteRel.WinForm;
     using Belsadex.Common;
     using Belsadex.Tssb;
+    using Belsadex.Service;
 
     public partial class GTTssbForm : Form
     {
@@ -22,6 +23,11 @@ namespace TaxRefundTools
         private ListViewItemCompare sortobj = new ListViewItemCompare();
         private int BgdMatchLength = 5;
         private int ZyfpMatchLength = 8;
+        private Server serverobj;
+        private WMTssb jcObj;
+        private VersionType VersionType;
+        private DataRow config;
+        private WaitForm waitobj;
 
         private System.ComponentModel.IContainer components = null;
 

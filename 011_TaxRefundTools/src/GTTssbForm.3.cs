@@ -4,6 +4,7 @@ using System.Data;
 using System.Windows.Forms;
 using System.Text.RegularExpressions;
 using JalteRel.WinForm;
+using InvoiceAssistant.Business;
 
 namespace TaxRefundTools
 {

@@ -3,6 +3,7 @@ using System.Data;
 using System.Windows.Forms;
 
 using JalteRel.WinForm;
+using TextBox = System.Windows.Forms.TextBox;
 
 using Belsadex.Common;
 using Belsadex.Tssb;

@@ -6,6 +6,8 @@ using System.Windows.Forms;
 using System.Text.RegularExpressions;
 using Excel = Microsoft.Office.Interop.Excel;
 using Belsadex.Common;
+using Belsadex.Service;
+using Belsadex.Tssb;
 
 namespace TaxRefundTools
 {

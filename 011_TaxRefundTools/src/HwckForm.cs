@@ -12,6 +12,7 @@ using Belsadex.Common;
 using Belsadex.Business;
 using Belsadex.Service;
 using Belsadex.Tssb;
+using InvoiceAssistant.Business;
 
 namespace TaxRefundTools
 {

@@ -8,6 +8,7 @@ using Belsadex.Common;
 using Belsadex.Robot;
 using Belsadex.Service;
 using JalteRel.WinForm;
+using Belsadex.Tssb;
 
 namespace TaxRefundTools
 {

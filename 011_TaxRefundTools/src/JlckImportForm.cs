@@ -11,6 +11,8 @@ using JalteRel.Data.CommandText;
 using JalteRel.WinForm;
 using JalteRel.Excel2003.ExcelOperation;
 using JalteRel.Excel2003.ExcelReport;
+using Belsadex.Service;
+using Belsadex.Tssb;
 namespace TaxRefundTools
 {
 	/// <summary>

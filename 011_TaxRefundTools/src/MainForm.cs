@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Belsadex.Service;
+using Belsadex.Common;
 
 namespace TaxRefundTools
 {
@@ -27,6 +28,25 @@ namespace TaxRefundTools
 			AddMenuItem("代理费维护", delegate { return new AgentFeeEditForm(loginResult); });
 			AddMenuItem("收费标准设置", delegate { return new FeeEditForm(loginResult); });
 			AddMenuItem("浙江省电子税务局服务授权", delegate { return new WebNorroTorForm(); });
+			AddMenuItem("申报数据传递", delegate { return new WMCDBrowseForm(cpcode, versionType); });
+			AddMenuItem("报关单管理", delegate { return new BgdBrowseForm(cpcode, versionType); });
+			AddMenuItem("专用发票管理", delegate { return new ZyfpBrowseForm(cpcode, versionType); });
+			AddMenuItem("收齐前期数据维护", delegate { return new QqsqForm(cpcode, versionType); });
+			AddMenuItem("补报关单数据维护", delegate { return new BBgdForm(cpcode); });
+			AddMenuItem("出口货物申报数据维护", delegate { return new HwckForm(cpcode, versionType); });
+			AddMenuItem("出口货物申报数据导入", delegate { return new HwckImportForm(cpcode); });
+			AddMenuItem("已核销出口报关单调整数据导入", delegate { return new JlckImportForm(cpcode, versionType); });
+			AddMenuItem("无电子信息数据维护", delegate { return new DzxxUploadForm(cpcode); });
+			AddMenuItem("添加发票函调信息", delegate
+			{
+				Server serverobj = new Server(cpcode);
+				return new FphdEditForm(cpcode, serverobj.GetYSWebPage(), serverobj.GetCAPassword());
+			});
+			foreach (string functionName in new string[] { "反馈信息处理", "批量初始化", "数据优化", "更新申报系统", "更新申报系统补丁", "更新基本信息", "重置基本信息", "重置数字签名配置", "更新商品代码库", "申报系统数据备份" })
+			{
+				string name = functionName;
+				AddMenuItem(name, delegate { return new QyxxBatchProcessForm(loginResult, name); });
+			}
 		}
 
 		public LoginResult LoginResult

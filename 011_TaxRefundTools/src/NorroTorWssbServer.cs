@@ -9,6 +9,7 @@ using System.Diagnostics;
 using System.Data;
 using Newtonsoft.Json.Linq;
 using System.IO;
+using Belsadex.Service;
 
 
 namespace TaxRefundTools

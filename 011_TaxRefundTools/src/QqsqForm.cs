@@ -9,6 +9,7 @@ using Belsadex.Business;
 using JalteRel.Data;
 using JalteRel.Data.OleDb;
 using JalteRel.Data.CommandText;
+using Belsadex.Service;
 
 
 namespace TaxRefundTools

@@ -9,6 +9,7 @@ using Belsadex.Service;
 using System.Xml;
 using JalteRel.WinForm;
 using JalteRel;
+using Belsadex.Tssb;
 
 namespace TaxRefundTools
 {

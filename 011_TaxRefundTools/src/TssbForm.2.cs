@@ -7,6 +7,7 @@ using Belsadex.Common;
 using Belsadex.Service;
 using JalteRel.Security;
 using Belsadex.Tssb;
+using InvoiceAssistant.Business;
 
 namespace TaxRefundTools
 {

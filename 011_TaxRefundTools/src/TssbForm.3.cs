@@ -4,6 +4,7 @@ using System.Data;
 using System.Windows.Forms;
 using Belsadex.Common;
 using JalteRel.WinForm;
+using TextBox = System.Windows.Forms.TextBox;
 using JalteRel.Data;
 using Belsadex.Service;
 using Excel = Microsoft.Office.Interop.Excel;

@@ -1,6 +1,8 @@
 namespace TaxRefundTools
 {
     using Belsadex.Common;
+    using Belsadex.Service;
+    using Belsadex.Tssb;
     using JalteRel.WinForm;
     using System;
     using System.Data;
@@ -580,7 +582,7 @@ namespace TaxRefundTools
                             if (Server.Round(item.TssbInfo.qnt - item.TssbInfo.jhqnt, 4) <= 0)
                                 continue;
                             hgmc = item.TssbInfo.hgcmname;
-                            Server.LevenshteinDistance(Server.ToDBC(spmc).ToLower(), Server.ToDBC(hgmc).ToLower(), ref dis, false);
+                            Server.LevenshteinDistance(Server.ToDBC(spmc).ToLower(), Server.ToDBC(hgmc).ToLower(), out dis, false);
                             if (dis > maxMatchNum)  //修改为近似度最高者
                             {
                                 maxMatchitem = item;

@@ -103,7 +103,7 @@ namespace TaxRefundTools
                 jcObj.TsjhList.Add(item.TssbInfo);
 
             // 重新加载统计项到列表
-            AddItem(jhTable, null);
+            AddItem(jhTable, null, -1, 0);
         }
 
 

@@ -6,6 +6,8 @@ using System.Windows.Forms;
 using Belsadex.Common;       //接口
 using JalteRel.WinForm;//控件
 using System.Xml;
+using Belsadex.Service;
+using Belsadex.Tssb;
 
 namespace TaxRefundTools
 {

@@ -7,6 +7,7 @@ using System.Data;
 using System.Data.Common;
 using JalteRel.WinForm;
 using Belsadex.Common;
+using Belsadex.Tssb;
 
 namespace TaxRefundTools
 {
@@ -79,7 +80,7 @@ namespace TaxRefundTools
         private ColumnHeader columnHeader9;
         private ColumnHeader columnHeader11;
         private Label label5;
-        private TextBox SheetName;
+        private System.Windows.Forms.TextBox SheetName;
         /// <summary>
         /// 必需的设计器变量。
         /// </summary>

@@ -14,6 +14,7 @@ using JalteRel.WinForm;
 using Belsadex.Common;
 using Belsadex.Business;
 using Belsadex.Tssb;
+using Belsadex.Service;
 
 
 namespace TaxRefundTools
@@ -789,15 +790,34 @@ namespace TaxRefundTools
 
 		private void Add()
 		{
+			TssbForm objform = new TssbForm(cpcode, this.VersionType);
+			objform.ShowDialog(this);
+			ShowData();
 		}
 
         private void Edit()
         {
+			if (listView1.SelectedItems.Count == 0) return;
+			TssbForm objform = new TssbForm(cpcode, (string)(listView1.SelectedItems[0].Tag as DataRow)["bsm"], this.VersionType);
+			objform.ShowDialog(this);
+			ShowData();
  	    }
 
 		private void Del()
 		{
-
+			try
+			{
+				if (listView1.SelectedItems.Count > 0 && MessageBox.Show(this, "确定要删除？", "询问", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+				{
+					serverobj.DelTssb(new string[] { (string)(listView1.SelectedItems[0].Tag as DataRow)["bsm"] });
+					MessageBox.Show(this, "申报数据删除成功！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
+					ShowData();
+				}
+			}
+			catch (Exception e)
+			{
+				MessageBox.Show(this, e.Message, "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
 		}
 
 		private void DelAll()
@@ -833,7 +853,7 @@ namespace TaxRefundTools
 		{
 			try
 			{
-				WMCDToolForm objform = new WMCDToolForm(cpcode, this.VersionType);
+				GTTssbToolForm objform = new GTTssbToolForm(cpcode, this.VersionType);
 				if (objform.ShowDialog(this) == DialogResult.OK)
 				{
 					string ldlp_no = objform.ldlp_no.Text;
@@ -1979,7 +1999,7 @@ namespace TaxRefundTools
 				{
 					webObj.Logout();
 					string nsrmc = "", nsrsbh = "";
-					webObj.GetNsrxx(ref nsrmc, ref nsrsbh);
+					webObj.GetNsrxx(out nsrmc, out nsrsbh);
 					throw new Exception("签名设备与当前企业信息不符。设备中企业信息为：" + nsrmc + "(" + nsrsbh + ")");
 				}
 				serverobj.SaveCACookieHeader(webObj.GetCookieHeader());

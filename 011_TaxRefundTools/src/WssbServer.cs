@@ -9,6 +9,7 @@ namespace TaxRefundTools
 	using Belsadex.Tssb;
 	using Newtonsoft.Json.Linq;
 	using System.IO;
+	using Belsadex.Service;
     /// <summary>
     /// 电子税务局访问。
     /// </summary>

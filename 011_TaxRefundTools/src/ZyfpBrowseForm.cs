@@ -9,6 +9,8 @@ using JalteRel.WinForm;
 using Belsadex.Common;
 using System.Xml;
 using InvoiceAssistant.Authentication;
+using Belsadex.Service;
+using Belsadex.Tssb;
 
 namespace TaxRefundTools
 {

@@ -45,5 +45,9 @@ namespace JalteRel.Data
         /// SQLite 数据库。
         /// </summary>
         SQLite = 9,
+        /// <summary>
+        /// Visual FoxPro 自由表(.dbf)。
+        /// </summary>
+        VisualFoxPro = VisualFoxPro_DBF,
     }
 }

@@ -39,7 +39,7 @@ namespace TaxRefundTools.Tests
     /// each test puts Configuration.XML there, pointing at the service stand-in, and removes what it
     /// made. Each test begins behind the licence check, as the program would after a login.
     /// </summary>
-    public class TaxRefundToolsTests : IClassFixture<ServiceFixture>, IDisposable
+    public partial class TaxRefundToolsTests : IClassFixture<ServiceFixture>, IDisposable
     {
         private readonly string dir = Application.StartupPath + "/";
         private readonly List<string> made = new List<string>();
