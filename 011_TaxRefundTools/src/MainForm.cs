@@ -45,7 +45,13 @@ namespace TaxRefundTools
 			foreach (string functionName in new string[] { "反馈信息处理", "批量初始化", "数据优化", "更新申报系统", "更新申报系统补丁", "更新基本信息", "重置基本信息", "重置数字签名配置", "更新商品代码库", "申报系统数据备份" })
 			{
 				string name = functionName;
-				AddMenuItem(name, delegate { return new QyxxBatchProcessForm(loginResult, name); });
+				AddMenuItem(name, delegate
+				{
+					// the batch jobs run over the agent's companies
+					QyxxBatchProcessForm form = new QyxxBatchProcessForm(loginResult, name);
+					foreach (System.Data.DataRow row in new Server(cpcode).GetAllQyxx("").Rows) form.AddItem(row);
+					return form;
+				});
 			}
 		}
 
@@ -68,7 +74,7 @@ namespace TaxRefundTools
 						form.WindowState = FormWindowState.Maximized;
 						form.Show();
 					}
-					else form.ShowDialog(this);
+					else using (form) form.ShowDialog(this);
 				}
 				catch(Exception ex)
 				{

@@ -798,7 +798,7 @@ namespace TaxRefundTools
         private void Edit()
         {
 			if (listView1.SelectedItems.Count == 0) return;
-			TssbForm objform = new TssbForm(cpcode, (string)(listView1.SelectedItems[0].Tag as DataRow)["bsm"], this.VersionType);
+			TssbForm objform = new TssbForm(cpcode, serverobj.GetTssb((string)(listView1.SelectedItems[0].Tag as DataRow)["bsm"]));
 			objform.ShowDialog(this);
 			ShowData();
  	    }

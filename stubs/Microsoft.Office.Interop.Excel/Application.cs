@@ -1,7 +1,7 @@
 // Stand-in for Excel's COM interop assembly (Microsoft.Office.Interop.Excel), which cannot be had here.
 // It holds only the types and members that the suite calls. Workbooks are NPOI HSSF workbooks, so they
-// are really created, filled, opened, read and saved as .xls files; showing, printing and the window
-// state do nothing. Numbers of the Xl enumerations are Excel's own.
+// are really created, filled, opened, read and saved as .xls files; showing writes the open workbooks to
+// the temp folder (there is no window); printing and the window state do nothing. Numbers of the Xl enumerations are Excel's own.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,7 +21,18 @@ namespace Microsoft.Office.Interop.Excel
             workbooks = new Workbooks(this);
         }
 
-        public bool Visible { get; set; }
+        private bool visible;
+
+        /// <summary>There is no window: showing Excel writes each open workbook to the temp folder as &lt;name&gt;.xls, for the user to open.</summary>
+        public bool Visible
+        {
+            get { return visible; }
+            set
+            {
+                visible = value;
+                if (value) foreach (Workbook book in workbooks.List) book.Show();
+            }
+        }
         public bool DisplayAlerts { get; set; } = true;
         public int SheetsInNewWorkbook { get; set; } = 3;
         public XlWindowState WindowState { get; set; } = XlWindowState.xlNormal;

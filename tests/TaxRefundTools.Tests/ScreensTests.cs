@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Belsadex.Service;
@@ -63,7 +64,15 @@ namespace TaxRefundTools.Tests
                         seen.Add(form);
                         titles.Add(Describe(form));
                         // worked after this tick, so that the windows it opens are seen in turn
-                        form.BeginInvoke((MethodInvoker)delegate { if (!drive(form)) closing.Add(form); });
+                        form.BeginInvoke((MethodInvoker)delegate
+                        {
+                            try { if (!drive(form)) closing.Add(form); }
+                            catch (Exception e)
+                            {
+                                titles.Add(e.ToString());
+                                closing.Add(form);
+                            }
+                        });
                     }
                     break;
                 }
@@ -96,7 +105,7 @@ namespace TaxRefundTools.Tests
                 "insert into dwcode(code, name) values('001', '台')",
                 "insert into cmcode(code, st_date, end_date, name, dwcode, unit, bcflag, sz, zssl_set, clde, cjdl, tsl) values('8517120010', #2000-01-01#, #2099-12-31#, '手机', '001', '台', '*', 'V', '13', 0, 0, 13)",
                 "insert into bgd(cpcode, bsm, bgd_no, hxd_no, hgdjc_no, lj_date, jz_date, kacode, ht_no, yd_no, consignee, gbcode, hzdwdqdm, tdcode, cjcode, cmcode, hgcmname, dwcode, bg_qnt, bicode, yf_amt, bf_amt, zf_amt, yb_amt, usd_amt, inv_no) "
-                    + "values('" + Company + "', 'B1', 'B1001', '', '', #2024-03-05#, #2024-03-05#, '', 'HT1', '', '买家', '', '', '', '', '8517120010', '手机', '001', 10, '502', 0, 0, 0, 1000, 1000, 'INV1')",
+                    + "values('" + Company + "', '530120240000000001', '000000001001', '', '', #2024-03-05#, #2024-03-05#, '', 'HT1', '', '买家', '', '', '', '', '8517120010', '手机', '001', 10, '502', 0, 0, 0, 1000, 1000, 'INV1')",
                 "insert into zyfp(cpcode, zyfp_no, xfswsbh, kprq, je, se) values('" + Company + "', 'F1', '913300000000000001', #2024-03-01#, 1000, 130)");
         }
 
@@ -110,12 +119,12 @@ namespace TaxRefundTools.Tests
                 if (form is WMCDBrowseForm)
                 {
                     list = Get<ListView>(form, "listView1");
-                    Call(form, "Add");
+                    Click(form, "添加");
                     return true;
                 }
                 if (!(form is TssbForm)) return false;
                 JalteRel.WinForm.ComboBox bsm = Get<JalteRel.WinForm.ComboBox>(form, "bsm");
-                Call(form, "Getbgd", "B1");
+                Call(form, "Getbgd", "0001");
                 bsm.SelectedIndex = 0;
                 Get<Control>(form, "sb_ym").Text = "202403";
                 Get<Control>(form, "sb_pc").Text = "001";
@@ -136,7 +145,285 @@ namespace TaxRefundTools.Tests
                 return true;
             });
             Assert.Equal(new[] { "申报数据传递", "申报数据维护", "提示: 申报数据保存成功！" }, titles.ToArray());
-            Assert.Equal("B1", ((ListViewItem)Assert.Single(list.Items)).Text);
+            Assert.Equal("530120240000000001 202403 001 00001 1000.00 7100.00", Row((ListViewItem)Assert.Single(list.Items), 0, 3, 4, 5, 11, 13));
+
+            // 修改 opens the selected record, 删除 deletes it
+            string purchase = null;
+            titles = Menu("申报数据传递", delegate (Form form)
+            {
+                if (form is WMCDBrowseForm)
+                {
+                    list = Get<ListView>(form, "listView1");
+                    Click(form, "刷新");
+                    list.Items[0].Selected = true;
+                    Click(form, "修改");
+                    list.Items[0].Selected = true;
+                    Click(form, "删除");
+                    return true;
+                }
+                if (!(form is TssbForm)) return false;
+                purchase = Row(Get<ListView>(form, "jhTable").Items[0], 0, 1, 5, 6, 7, 8);
+                form.Close();
+                return true;
+            });
+            Assert.Equal(new[] { "申报数据传递", "申报数据维护", "询问: 确定要删除？", "提示: 申报数据删除成功！" }, titles.ToArray());
+            Assert.Equal("000000001001 8517120010 F1 10.0000 1000.00 130.00", purchase);
+            Assert.Empty(list.Items);
+            Assert.Empty(Query(dir + "data.mdb", "select * from tssb_jh").Rows);
+        }
+
+        [Fact]
+        public void HwckForm_SavesTheExportOfADeclaration()
+        {
+            Declaration();
+            List<string> titles = Menu("出口货物申报数据维护", delegate (Form form)
+            {
+                if (!(form is HwckForm)) return false;
+                Call(form, "Getbgd", "0001");
+                Get<JalteRel.WinForm.ComboBox>(form, "bsm").SelectedIndex = 0;
+                Get<Control>(form, "sb_ym").Text = "202403";
+                Call(form, "button1_Click", null, EventArgs.Empty);
+                return true;
+            });
+            Assert.Equal(new[] { "申报数据维护", "提示: 申报数据保存成功！" }, titles.ToArray());
+            DataRow line = (DataRow)Assert.Single(Query(dir + "data.mdb", "select hwck.bsm, hwck.sb_ym, bgd_no, cmcode, qnt, yb_amt from hwck inner join hwck_sub on hwck.hwck_ID = hwck_sub.hwck_ID").Rows);
+            Assert.Equal(new object[] { "530120240000000001", "202403", "530120240000000001001", "8517120010", 10.0, 1000.0 }, line.ItemArray);
+        }
+
+        [Fact]
+        public void BgdBrowseForm_ListsEditsAndExportsADeclaration()
+        {
+            Declaration();
+            string book = Path.Combine(Path.GetTempPath(), "Book1.xls");
+            File.Delete(book);
+            ListView list = null;
+            List<string> titles = Menu("报关单管理", delegate (Form form)
+            {
+                if (form is BgdBrowseForm)
+                {
+                    list = Get<ListView>(form, "listView1");
+                    Click(form, "刷新");
+                    list.Items[0].Selected = true;
+                    Click(form, "修改");
+                    Click(form, "刷新");
+                    Click(form, "导出");
+                    return true;
+                }
+                if (!(form is BgdEditForm)) return false;
+                Get<Control>(form, "inv_no").Text = "INV2";
+                Call(form, "button1_Click", null, EventArgs.Empty);
+                return true;
+            });
+            Assert.Equal(new[] { "报关单管理", "报关单数据维护", "提示: 报关单数据修改成功！" }, titles.ToArray());
+            Assert.Equal("530120240000000001 2024-03-05 INV2 HT1 1000.00", Row((ListViewItem)Assert.Single(list.Items), 0, 2, 7, 8, list.Columns.Count - 2));
+            NPOI.SS.UserModel.ISheet sheet;
+            using (FileStream fs = File.OpenRead(book)) sheet = new NPOI.HSSF.UserModel.HSSFWorkbook(fs).GetSheetAt(0);
+            Assert.Equal(list.Columns[7].Text + " INV2", sheet.GetRow(0).GetCell(7) + " " + sheet.GetRow(1).GetCell(7));
+            File.Delete(book);
+        }
+
+        [Fact]
+        public void ZyfpBrowseForm_AddsEditsAndDeletesAnInvoice()
+        {
+            ListView list = null;
+            List<string> shown = new List<string>();
+            List<string> titles = Menu("专用发票管理", delegate (Form form)
+            {
+                if (form is ZyfpBrowseForm)
+                {
+                    list = Get<ListView>(form, "listView1");
+                    Click(form, "添加");
+                    list.Items[0].Selected = true;
+                    Click(form, "修改");
+                    shown.Add(Row(list.Items[0], 0, 1, 2, 3, 4));
+                    list.Items[0].Selected = true;
+                    Click(form, "批量删除");
+                    return true;
+                }
+                if (form is ZyfpEditForm)
+                {
+                    if (Get<Control>(form, "zyfp_no").Text == "")
+                    {
+                        Get<Control>(form, "zyfp_no").Text = "3300241130001234";
+                        Get<Control>(form, "xfswsbh").Text = "913300000000000001";
+                        Get<DateTimePicker>(form, "kprq").Value = new DateTime(2024, 3, 1);
+                        Get<Control>(form, "je").Text = "1000";
+                    }
+                    Get<Control>(form, "se").Text = Get<Control>(form, "se").Text == "0" ? "130" : "120";
+                    Call(form, "OkButton_Click", null, EventArgs.Empty);
+                    return true;
+                }
+                if (!(form is ZyfpBatchProcessForm)) return false;
+                Click(form, "删除");
+                form.Close();
+                return true;
+            });
+            Assert.Equal(new[] { "专用发票管理", "添加专用发票信息", "提示: 专用发票信息添加成功！", "修改专用发票信息", "提示: 专用发票信息修改成功！", "批量删除", "询问: 确定要删除所选专用发票？" }, titles.ToArray());
+            Assert.Equal(new[] { "3300241130001234 913300000000000001 2024-03-01 1000.00 120.00" }, shown.ToArray());
+            Assert.Empty(list.Items);
+            Assert.Empty(Query(dir + "data.mdb", "select * from zyfp").Rows);
+        }
+
+        [Fact]
+        public void DzxxUploadForm_UploadsADeclarationWithoutElectronicData()
+        {
+            Declaration();
+            List<string> titles = Menu("无电子信息数据维护", delegate (Form form)
+            {
+                if (!(form is DzxxUploadForm)) return false;
+                Get<JalteRel.WinForm.ComboBox>(form, "dzxx_type").SelectedIndex = 0;
+                JalteRel.WinForm.ComboBox number = Get<JalteRel.WinForm.ComboBox>(form, "dzxx_no");
+                Call(form, "Getbgd", "00001");
+                number.SelectedIndex = 0;
+                Get<Control>(form, "memo").Text = "未上传";
+                Call(form, "button1_Click", null, EventArgs.Empty);
+                return true;
+            });
+            Assert.Equal(new[] { "无电子信息数据维护", "提示: 无电子信息数据上传成功！" }, titles.ToArray());
+            DataRow uploaded = (DataRow)Assert.Single(new Belsadex.Common.Server(Company).GetUploadDzxxList("").Rows);
+            Assert.Equal("01 530120240000000001 2024-03-05 未上传", uploaded["dzxx_type"] + " " + uploaded["dzxx_no"] + " " + Convert.ToDateTime(uploaded["dzxx_date"]).ToString("yyyy-MM-dd") + " " + uploaded["memo"]);
+        }
+
+        [Fact]
+        public void BBgdForm_SavesASupplementaryDeclaration()
+        {
+            Declaration();
+            List<string> titles = Menu("补报关单数据维护", delegate (Form form)
+            {
+                if (!(form is BBgdForm)) return false;
+                Get<JalteRel.WinForm.ComboBox>(form, "bsm").SelectedIndex = 0;
+                Get<Control>(form, "ss_ym").Text = "202403";
+                Get<Control>(form, "no").Text = "001";
+                Get<Control>(form, "reason").Text = "遗失";
+                Call(form, "button1_Click", null, EventArgs.Empty);
+                return true;
+            });
+            Assert.Equal(new[] { "补报关单数据维护", "提示: 申报数据保存成功！" }, titles.ToArray());
+            DataRow line = (DataRow)Assert.Single(Query(dir + "data.mdb", "select bbgd.bsm, ss_ym, reason, bbgd.inv_no, yb_hl, bgd_no, cmcode, qnt from bbgd inner join bbgd_sub on bbgd.bsm = bbgd_sub.bsm").Rows);
+            Assert.Equal(new object[] { "530120240000000001", "202403", "遗失", "INV1", 710.0, "000000001001", "8517120010", 10.0 }, line.ItemArray);
+        }
+
+        [Fact]
+        public void HwckImportForm_SavesTheRowsReadFromTheSheetAsExports()
+        {
+            Declaration();
+            List<string> titles = Menu("出口货物申报数据导入", delegate (Form form)
+            {
+                if (!(form is HwckImportForm)) return false;
+                // the rows of a sheet as reading it gives them (through OLE DB, which Mono lacks)
+                Set(form, "config", Belsadex.Common.Server.GetConfiguration());
+                Get<Control>(form, "sb_ym").Text = "202403";
+                Get<DateTimePicker>(form, "jxs_date").Value = new DateTime(2024, 3, 31);
+                ListViewItem row = Get<ListView>(form, "DataView1").Items.Add(new ListViewItem(new[] { "1", "INV9", "530120240000000001", "" }));
+                row.Checked = true;
+                Call(form, "button3_Click", null, EventArgs.Empty);
+                return true;
+            });
+            Assert.Equal(new[] { "出口货物申报数据导入", "提示: 数据导入成功！" }, titles.ToArray());
+            DataRow export = (DataRow)Assert.Single(Query(dir + "data.mdb", "select bsm, sb_ym, inv_no, yb_hl from hwck").Rows);
+            Assert.Equal(new object[] { "530120240000000001", "202403", "INV9", 710.0 }, export.ItemArray);
+        }
+
+        [Fact]
+        public void QqsqForm_ShowsTheDeclarationAndLooksForItsEntriesInTheDeclarationSystem()
+        {
+            Declaration();
+            string shown = null;
+            List<string> titles = Menu("收齐前期数据维护", delegate (Form form)
+            {
+                if (!(form is QqsqForm)) return false;
+                Get<JalteRel.WinForm.ComboBox>(form, "bsm").SelectedIndex = 0;
+                shown = Get<Control>(form, "lj_date").Text + " " + Get<JalteRel.WinForm.ComboBox>(form, "bgd_no").Items[0].code;
+                form.Close();
+                return true;
+            });
+            // the entries filed before are read from the declaration system's own database
+            Assert.Equal(new[] { "收齐前期数据维护", "错误: 申报系统路径不存在，请重新配置申报系统路径！" }, titles.ToArray());
+            Assert.Equal("2024-03-05 000000001001", shown);
+        }
+
+        [Fact]
+        public void JlckImportForm_TakesARowsCommodityCodeFromTheCodeTable()
+        {
+            Declaration();
+            ListViewItem row = null;
+            List<string> titles = Menu("已核销出口报关单调整数据导入", delegate (Form form)
+            {
+                if (!(form is JlckImportForm)) return false;
+                ListView view = Get<ListView>(form, "DataView");
+                string[] cells = new string[view.Columns.Count];
+                cells[3] = "2024-03-05";
+                cells[7] = cells[8] = "85171200";
+                row = view.Items.Add(new ListViewItem(cells));
+                row.Selected = true;
+                Set(form, "ColIndex", 8);
+                Call(form, "ShowControl");
+                Get<JalteRel.WinForm.ComboBox>(form, "cmcode").SelectedIndex = 0;
+                form.Close();
+                return true;
+            });
+            Assert.Equal(new[] { "已核销出口报关单调整数据导入" }, titles.ToArray());
+            Assert.Equal("8517120010 手机 台", Row(row, 8, 9, 10));
+        }
+
+        [Fact]
+        public void FphdEditForm_FillsTheLetterFromADeclaredInvoiceAndKeepsTheSupplier()
+        {
+            Declaration();
+            Execute(dir + "data.mdb",
+                "insert into tssb(cpcode, bsm, sb_ym, sb_pc) values('" + Company + "', '530120240000000001', '202403', '001')",
+                "insert into tssb_jh(cpcode, bsm, bgd_no, cmcode, zyfp_no, qnt, amt, se) values('" + Company + "', '530120240000000001', '000000001001', '8517120010', 'F1', 10, 1000, 130)");
+            // the tax bureau's site is not here: the setting points at a port of this machine where nothing listens
+            DataRow config = Belsadex.Common.Server.GetConfiguration();
+            config["YSWebPage"] = "127.0.0.1:9";
+            Belsadex.Common.Server.SaveConfiguration(config);
+            string shown = null;
+            List<string> titles = Menu("添加发票函调信息", delegate (Form form)
+            {
+                if (!(form is FphdEditForm)) return false;
+                Get<JalteRel.WinForm.ComboBox>(form, "zyfp_no").SelectedIndex = 0;
+                shown = string.Join(" ", new[] { "ghnsrsbh", "cmcode", "cmunit", "qnt", "amt", "se", "bgd_no" }.Select(delegate (string name) { return Get<Control>(form, name).Text; }).ToArray());
+                Get<Control>(form, "swjgmc").Text = "杭州市税务局";
+                Get<Control>(form, "ghqymc").Text = "供货企业";
+                Get<Control>(form, "cmname").Text = "手机";
+                Get<Control>(form, "fhyy").Text = "核实";
+                Call(form, "button1_Click", null, EventArgs.Empty);
+                form.Close();
+                return true;
+            });
+            Assert.Equal("913300000000000001 8517120010 台 10.000000 1000.00 130.00 530120240000000001", shown);
+            // the letter itself goes to the tax bureau's site
+            Assert.Equal(2, titles.Count);
+            Assert.StartsWith("错误: ", titles[1]);
+            Assert.Equal(new object[] { "供货企业", "913300000000000001", "杭州市税务局" }, ((DataRow)Assert.Single(Query(dir + "data.mdb", "select nsrmc, nsrsbh, swjgmc from ghqyxx").Rows)).ItemArray);
+        }
+
+        /// <summary>
+        /// Clicks the form's toolbar button (or menu item) of that text.
+        /// </summary>
+        private static void Click(Control control, string text)
+        {
+            foreach (Control child in control.Controls)
+            {
+                ToolStrip strip = child as ToolStrip;
+                if (strip != null)
+                    foreach (ToolStripItem item in strip.Items)
+                        if (item.Text == text)
+                        {
+                            // a mouse click raises both the item's Click and the strip's ItemClicked
+                            item.PerformClick();
+                            typeof(ToolStrip).GetMethod("OnItemClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(strip, new object[] { new ToolStripItemClickedEventArgs(item) });
+                            return;
+                        }
+                Click(child, text);
+            }
+        }
+
+        private static string Row(ListViewItem item, params int[] columns)
+        {
+            List<string> cells = new List<string>();
+            foreach (int column in columns) cells.Add(item.SubItems[column].Text);
+            return string.Join(" ", cells.ToArray());
         }
     }
 }
