@@ -7,6 +7,8 @@ insert into information(name, value) values('version', '1.0.22.0520');
 
 -- code tables
 create table bicode(code text, name text, shortname text, enname text);
+-- the currency the code names by its code (502, the USD rates) and that the screens select by default
+insert into bicode(code, name, shortname) values('502', '美元', 'USD');
 create table bicode_sub(cpcode text, sb_ym text, code text, hl double);
 create table bzcode(code text, name text);
 create table cjcode(code text, name text);

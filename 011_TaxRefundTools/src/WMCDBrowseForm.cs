@@ -273,7 +273,6 @@ namespace TaxRefundTools
 			this.AddButton.Name = "AddButton";
 			this.AddButton.Size = new System.Drawing.Size(52, 22);
 			this.AddButton.Text = "添加";
-			this.AddButton.Visible = false;
 			this.AddButton.Click += new System.EventHandler(this.toolStrip1_Click);
 			
 			this.EditButton.Image = ((System.Drawing.Image)(resources.GetObject("EditButton.Image")));
@@ -281,7 +280,6 @@ namespace TaxRefundTools
 			this.EditButton.Name = "EditButton";
 			this.EditButton.Size = new System.Drawing.Size(52, 22);
 			this.EditButton.Text = "修改";
-			this.EditButton.Visible = false;
 			this.EditButton.Click += new System.EventHandler(this.toolStrip1_Click);
 			
 			this.DelButton.Image = ((System.Drawing.Image)(resources.GetObject("DelButton.Image")));
@@ -289,12 +287,10 @@ namespace TaxRefundTools
 			this.DelButton.Name = "DelButton";
 			this.DelButton.Size = new System.Drawing.Size(52, 22);
 			this.DelButton.Text = "删除";
-			this.DelButton.Visible = false;
 			this.DelButton.Click += new System.EventHandler(this.toolStrip1_Click);
 			
 			this.toolStripSeparator3.Name = "toolStripSeparator3";
 			this.toolStripSeparator3.Size = new System.Drawing.Size(6, 25);
-			this.toolStripSeparator3.Visible = false;
 			
 			this.toolStripButton1.Image = ((System.Drawing.Image)(resources.GetObject("toolStripButton1.Image")));
 			this.toolStripButton1.ImageTransparentColor = System.Drawing.Color.Magenta;

@@ -56,8 +56,10 @@ namespace TaxRefundTools.Tests
                     if (form == keep || !form.Visible || form.IsMdiChild) continue;
                     if (closing.Contains(form))
                     {
+                        closing.Remove(form);
+                        // a window may ask before it closes: closed after this tick, so the question is seen
                         if (form.GetType().Name == "MessageBoxForm") form.DialogResult = DialogResult.Yes;
-                        else form.Close();
+                        else form.BeginInvoke((MethodInvoker)form.Close);
                     }
                     else if (!seen.Contains(form))
                     {
@@ -80,6 +82,8 @@ namespace TaxRefundTools.Tests
             timer.Start();
             try { action(); }
             finally { timer.Stop(); timer.Dispose(); }
+            // closed dialogs are disposed here, as Mono's finalizer thread cannot do it
+            foreach (Form form in seen) if (!form.Visible) form.Dispose();
             return titles;
         }
 
@@ -100,7 +104,6 @@ namespace TaxRefundTools.Tests
         private void Declaration()
         {
             Execute(dir + "data.mdb",
-                "insert into bicode(code, name, shortname) values('502', '美元', 'USD')",
                 "insert into bicode_sub(cpcode, sb_ym, code, hl) values('" + Company + "', '202403', '502', 710)",
                 "insert into dwcode(code, name) values('001', '台')",
                 "insert into cmcode(code, st_date, end_date, name, dwcode, unit, bcflag, sz, zssl_set, clde, cjdl, tsl) values('8517120010', #2000-01-01#, #2099-12-31#, '手机', '001', '台', '*', 'V', '13', 0, 0, 13)",
