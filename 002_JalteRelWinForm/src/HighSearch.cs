@@ -40,6 +40,7 @@ namespace JalteRel.WinForm
 			VisualFoxPro,
 			SqlServer = SQLServer,
 			MsAccess = Access,
+			SQLSERVER = SQLServer,
 		}
 		#endregion
         #region Controls

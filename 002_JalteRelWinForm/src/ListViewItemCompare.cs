@@ -29,6 +29,8 @@ namespace JalteRel.WinForm
 		整型 = Number,
 		浮点型 = Number,
 		Date = DateTime,
+		DOUBLE = Number,
+		STRING = String,
 	}
 	/// <summary>
 	/// Sorts ListView rows by the text of one column, read as text, number or date.

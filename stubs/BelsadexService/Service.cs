@@ -26,7 +26,7 @@ namespace BelsadexServiceStandIn
         public const string Refused = "许可被拒绝：本服务是开发用的替身，不授予任何许可。";
 
         public static Store Db;
-        private static readonly object Gate = new object();
+        internal static readonly object Gate = new object();
 
         /// <summary>
         /// AccessKey → SecretKey, and the 3DES keys, as the clients hold them: 015 Belsadex.Common.Server and
@@ -62,7 +62,8 @@ namespace BelsadexServiceStandIn
             { "GetYsbShyd", "ysb" }, { "ResetYsb", "ysb" }, { "GetZssbShyd", "zssb" }, { "GetHxdState", "hxd" },
             { "GetAccountYSHZ", "accountfee" }, { "GetAccountYSMX", "accountfee" },
             { "GetAccountFeeYe", "select sum(amt) from accountfee where regCode=@regCode and cpcode=@cpcode" },
-            { "GetFeeFormula", "select formula from fee where ID=(select FeeID from dlcpcode where regCode=@regCode and cpcode=@cpcode)" },
+            { "GetFeeFormula", "select formula from fee_sub where FeeID=(select feeid from regdlinfo where regcode=@regCode and cpcode=@cpcode) and amt>=@amt order by amt limit 1" },
+            { "AddDlCpcode", "regdlinfo" }, { "UpdateDlCpcode", "regdlinfo" }, { "DelDlCpcode", "regdlinfo" },
             { "GetCustomReportConfiguration", "select configuration from customreport where ID=@customReportID" },
             { "ChangeDlUserPassword", "dluser" }, { "ChangePassword", "user" }, { "SaveDocumentMatchStatus", "documentmatch" }, { "SaveZyfpCAStatus", "zyfpca" },
         };
@@ -76,6 +77,35 @@ namespace BelsadexServiceStandIn
             { "dzxx", "cpcode,dzxx_type,dzxx_no" }, { "dluser", "userID" }, { "user", "regCode" }, { "fshyd", "cpcode,sb_ym,sb_pc" }, { "fkxx", "cpcode,type" },
             { "SaveDocumentMatchStatus", "cpcode,bsm" }, { "UploadDBData", "cpcode" },
             { "casb", "cpcode,sb_ym,sb_pc" },
+        };
+
+        /// <summary>
+        /// Columns named otherwise than the data contract properties that fill them (RegisterAgentEnterprise into regdlinfo).
+        /// </summary>
+        private static readonly Dictionary<string, string> Renamed = new Dictionary<string, string>
+        {
+            { "JfMode", "jf_mode" }, { "BsyTel", "bsy_tel" }, { "BsyMobile", "bsy_mobile" }, { "FrMobile", "fr_mobile" },
+        };
+
+        /// <summary>
+        /// The tables GetAllDlCpcode joins, with the columns its callers' column lists and filters name (":int" an integer,
+        /// ":date" a date): the agent's companies (regdlinfo, from AddDlCpcode), their companies (cpcode, keyed by code),
+        /// fee schedules (fee, from SaveFee) and the agent's users (RegDlUser). Those nothing has filled yet are made empty.
+        /// </summary>
+        private static readonly Dictionary<string, string> DlCpcodeTables = new Dictionary<string, string>
+        {
+            { "regdlinfo", "regcode cpcode qylx:int jf_mode:int feeid:int userid:int ysusername yspassword bsy bsy_tel bsy_mobile fr fr_mobile memo op_date:date "
+                + "capassword portnumber chinaportusername chinaportpassword chinaportcapassword gllb lb zs_user js_user" },
+            { "cpcode", "code name nsrdj_no shxy_no tel address" }, { "fee", "ID:int name" }, { "RegDlUser", "ID:int FullName" },
+        };
+
+        /// <summary>
+        /// DownloadDBData's date filter is on the declaration: the rows of these tables, which lack that date, go by the
+        /// parent rows they were uploaded with (parent table and the column that joins them).
+        /// </summary>
+        private static readonly Dictionary<string, string> Parents = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "hwck_sub", "hwck hwck_ID" }, { "hwck_cj", "hwck hwck_ID" }, { "tssb", "bgd bsm" }, { "tssb_jh", "bgd bsm" }, { "tssb_ck", "bgd bsm" },
         };
 
         public static object Dispatch(string op, object[] args)
@@ -183,6 +213,15 @@ namespace BelsadexServiceStandIn
                 case "DelCloudDocument":
                     Db.Delete("CloudDocument", new Dictionary<string, object> { { "DocumentID", a["DocumentID"] }, { "Cpcode", a["Cpcode"] } });
                     return null;
+                case "GetAllBgdCloudDocument":
+                    return BgdCloudDocuments(S(a, "cpcode"), S(a, "FilterSql"));
+                case "GetAllBgdTz":
+                    return BgdTz(S(a, "cpcode"), S(a, "filterSql"));
+                case "SaveBgdProperty":
+                    // A declaration's properties come column by column (the ledger dialog all of them, the invoice
+                    // download the invoice number and date): what is sent merges into the row.
+                    Write("Update", "BgdProperty", op, new[] { "bgdproperty" }, new Dictionary<string, object>(), new[] { (DataTable)a["table"] });
+                    return null;
                 case "SaveFkxx":
                     // The feedback rows are kept, and served as fkxx\<cpcode>FK.XML, the file DownloadFile gives the clients.
                     Write("Save", "Fkxx", op, new[] { "fkxx" }, new Dictionary<string, object> { { "cpcode", a["cpcode"] }, { "type", a["type"] } }, new[] { (DataTable)a["table"] });
@@ -190,6 +229,41 @@ namespace BelsadexServiceStandIn
                     Db.Select("fkxx", new Dictionary<string, object> { { "cpcode", a["cpcode"] } }, null, null).WriteXml(xml, XmlWriteMode.WriteSchema);
                     SaveFile(@"fkxx\" + S(a, "cpcode") + "FK.XML", Encoding.UTF8.GetBytes(xml.ToString()));
                     return null;
+                case "SaveFee":
+                    // A fee schedule comes as the form keeps it: the schedule (fee) and its steps (fee_sub), each step's FeeID
+                    // the schedule's ID. A new schedule (ID 0) is given the next ID; saving replaces its steps.
+                    DataSet schedule = (DataSet)a["ds"];
+                    foreach (DataRow head in schedule.Tables[0].Rows)
+                    {
+                        if (Convert.ToInt32(head["ID"]) == 0)
+                        {
+                            Db.Ensure("fee", new[] { new KeyValuePair<string, Type>("ID", typeof(int)) });
+                            head["ID"] = Convert.ToInt32(Db.ExecuteScalar(CommandType.Text, "select ifnull(max(ID), 0) + 1 from fee"));
+                        }
+                        Db.Delete("fee_sub", new Dictionary<string, object> { { "FeeID", head["ID"] } });
+                        foreach (DataRow step in schedule.Tables[1].Rows) step["FeeID"] = head["ID"];
+                    }
+                    Write("Save", "Fee", op, new[] { "fee", "fee_sub" }, new Dictionary<string, object>(), new[] { schedule.Tables[0], schedule.Tables[1] });
+                    return null;
+                case "GetFee":
+                    DataSet fee = new DataSet();
+                    fee.Tables.Add(Db.Select("fee", new Dictionary<string, object> { { "ID", a["ID"] } }, null, null));
+                    fee.Tables.Add(Db.Select("fee_sub", new Dictionary<string, object> { { "FeeID", a["ID"] } }, null, null));
+                    return fee;
+                case "GetAllDlCpcode":
+                    foreach (KeyValuePair<string, string> t in DlCpcodeTables)
+                        Db.Ensure(t.Key, t.Value.Split(' ').Select(c => new KeyValuePair<string, Type>(c.Split(':')[0], c.EndsWith(":int") ? typeof(int) : c.EndsWith(":date") ? typeof(DateTime) : typeof(string))));
+                    return Db.Query("select " + S(a, "fields") + " from regdlinfo left join cpcode on cpcode.code=regdlinfo.cpcode left join fee on fee.ID=regdlinfo.feeid"
+                        + " left join RegDlUser on RegDlUser.ID=regdlinfo.userid where regdlinfo.regcode=@regCode" + (S(a, "filterSql").Trim() == "" ? "" : " and (" + S(a, "filterSql") + ")"),
+                        new Dictionary<string, object> { { "regCode", a["regCode"] } });
+                case "DownloadDBData":
+                    string table = S(a, "tableName");
+                    if (Parents.TryGetValue(table, out string parent) && S(a, "filterSql").Trim() != "")
+                    {
+                        string[] p = parent.Split(' ');
+                        a["filterSql"] = Store.Name(table) + "." + p[1] + " in (select " + p[1] + " from " + p[0] + " where " + p[0] + ".cpcode=" + Store.Name(table) + ".cpcode and (" + a["filterSql"] + "))";
+                    }
+                    break;
                 case "DelFkxxFile":
                     Db.Delete("files", new Dictionary<string, object> { { "path", FilePath(@"fkxx\" + S(a, "cpcode") + "FK.XML") } });
                     return null;
@@ -216,7 +290,7 @@ namespace BelsadexServiceStandIn
                 if (IsScalar(p.Value)) scalars[p.Key] = p.Value;
                 else if (!(p.Value is DataTable || p.Value is DataSet))
                     foreach (PropertyInfo property in p.Value.GetType().GetProperties().Where(x => !x.Name.EndsWith("Specified")))
-                        scalars[property.Name] = property.GetValue(p.Value);
+                        scalars[Renamed.TryGetValue(property.Name, out string column) ? column : property.Name] = property.GetValue(p.Value);
             }
             DataTable[] rows = a.Values.OfType<DataTable>().Concat(a.Values.OfType<DataSet>().SelectMany(d => d.Tables.Cast<DataTable>())).ToArray();
 
@@ -435,6 +509,52 @@ namespace BelsadexServiceStandIn
             MemoryStream stream = new MemoryStream();
             book.Write(stream);
             return new MemoryStream(stream.ToArray());
+        }
+
+        /// <summary>
+        /// The declarations among the company's cloud documents that the filter picks (on CloudDocument), one row
+        /// each: its contract number and, as 1 or 0, whether each kind of its documents has been uploaded.
+        /// </summary>
+        private static DataTable BgdCloudDocuments(string cpcode, string filter)
+        {
+            Dictionary<string, CloudDocumentType> kinds = new Dictionary<string, CloudDocumentType>
+            {
+                { "bgddata", CloudDocumentType.Bgd }, { "bgdhwsbdata", CloudDocumentType.HwdzBgdTxt }, { "bgd", CloudDocumentType.BgdPdf },
+                { "ConsignContract", CloudDocumentType.BgConsignContract }, { "Notice", CloudDocumentType.Notice }, { "bgdhwsb", CloudDocumentType.BgdHwsbPdf },
+            };
+            DataTable result = new DataTable("CloudDocument");
+            result.Columns.Add("bsm", typeof(string));
+            result.Columns.Add("ContractNo", typeof(string));
+            foreach (string kind in kinds.Keys) result.Columns.Add(kind, typeof(int));
+            DataTable documents = Db.Select("CloudDocument", new Dictionary<string, object> { { "Cpcode", cpcode } }, filter, "Bsm, ContractNo, type");
+            foreach (IGrouping<string, DataRow> bgd in documents.Rows.Cast<DataRow>().Where(r => kinds.ContainsValue((CloudDocumentType)Convert.ToInt32(r["type"])))
+                .GroupBy(r => Convert.ToString(r["Bsm"])).OrderBy(g => g.Key))
+            {
+                DataRow row = result.NewRow();
+                row["bsm"] = bgd.Key;
+                row["ContractNo"] = bgd.Select(r => Convert.ToString(r["ContractNo"])).FirstOrDefault(c => c != "") ?? "";
+                foreach (KeyValuePair<string, CloudDocumentType> kind in kinds)
+                    row[kind.Key] = bgd.Any(r => Convert.ToInt32(r["type"]) == (int)kind.Value) ? 1 : 0;
+                result.Rows.Add(row);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// The declaration ledger the filter picks (written on jk_bgd, the ledger's header: what SaveBgdProperty
+        /// keeps), then the lines of those declarations (what UploadBgdTz keeps).
+        /// </summary>
+        private static DataSet BgdTz(string cpcode, string filter)
+        {
+            string picked = "from bgdproperty jk_bgd where jk_bgd.cpcode=@cpcode" + (filter.Trim() == "" ? "" : " and (" + filter + ")");
+            Dictionary<string, object> parameters = new Dictionary<string, object> { { "cpcode", cpcode } };
+            DataTable header = Db.Query("select jk_bgd.* " + picked, parameters), lines = Db.Query("select * from bgdtz where cpcode=@cpcode and bsm in (select jk_bgd.bsm " + picked + ") order by bgd_no", parameters);
+            header.TableName = "jk_bgd";
+            lines.TableName = "bgdtz";
+            DataSet ledger = new DataSet();
+            ledger.Tables.Add(header);
+            ledger.Tables.Add(lines);
+            return ledger;
         }
     }
 }

@@ -1,7 +1,8 @@
 // Stand-in for Excel's COM interop assembly (Microsoft.Office.Interop.Excel), which cannot be had here.
 // It holds only the types and members that the suite calls. Workbooks are NPOI HSSF workbooks, so they
-// are really created, filled, opened, read and saved as .xls files; showing writes the open workbooks to
-// the temp folder (there is no window); printing and the window state do nothing. Numbers of the Xl enumerations are Excel's own.
+// are really created, filled, opened, read and saved as .xls files; printing goes where the settings say
+// (Worksheet.PrintOut); showing writes the open workbooks to the temp folder (there is no window); the
+// window state does nothing. Numbers of the Xl enumerations are Excel's own.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -16,7 +16,7 @@ namespace TaxRefundTools.Tests
     /// </summary>
     public partial class TaxRefundToolsTests
     {
-        private const string Company = "3301960021";
+        private const string CompanyCode = "3301960021";
 
         /// <summary>
         /// MainForm as a login would have given it; the menu item named text is clicked while
@@ -26,7 +26,7 @@ namespace TaxRefundTools.Tests
         /// </summary>
         private static List<string> Menu(string text, Func<Form, bool> drive)
         {
-            LoginResult login = new LoginResult { RegCode = Company, RegName = "测试企业", VersionType = VersionType.Professional, Version = "", ErrorMessage = "", ServerDate = DateTime.Today, EndDate = DateTime.Today.AddYears(1) };
+            LoginResult login = new LoginResult { RegCode = CompanyCode, RegName = "测试企业", VersionType = VersionType.Professional, Version = "", ErrorMessage = "", ServerDate = DateTime.Today, EndDate = DateTime.Today.AddYears(1) };
             MainForm main = new MainForm(login);
             main.Show();
             ToolStripMenuItem menu = (ToolStripMenuItem)main.MainMenuStrip.Items[0];
@@ -104,12 +104,12 @@ namespace TaxRefundTools.Tests
         private void Declaration()
         {
             Execute(dir + "data.mdb",
-                "insert into bicode_sub(cpcode, sb_ym, code, hl) values('" + Company + "', '202403', '502', 710)",
+                "insert into bicode_sub(cpcode, sb_ym, code, hl) values('" + CompanyCode + "', '202403', '502', 710)",
                 "insert into dwcode(code, name) values('001', '台')",
                 "insert into cmcode(code, st_date, end_date, name, dwcode, unit, bcflag, sz, zssl_set, clde, cjdl, tsl) values('8517120010', #2000-01-01#, #2099-12-31#, '手机', '001', '台', '*', 'V', '13', 0, 0, 13)",
                 "insert into bgd(cpcode, bsm, bgd_no, hxd_no, hgdjc_no, lj_date, jz_date, kacode, ht_no, yd_no, consignee, gbcode, hzdwdqdm, tdcode, cjcode, cmcode, hgcmname, dwcode, bg_qnt, bicode, yf_amt, bf_amt, zf_amt, yb_amt, usd_amt, inv_no) "
-                    + "values('" + Company + "', '530120240000000001', '000000001001', '', '', #2024-03-05#, #2024-03-05#, '', 'HT1', '', '买家', '', '', '', '', '8517120010', '手机', '001', 10, '502', 0, 0, 0, 1000, 1000, 'INV1')",
-                "insert into zyfp(cpcode, zyfp_no, xfswsbh, kprq, je, se) values('" + Company + "', 'F1', '913300000000000001', #2024-03-01#, 1000, 130)");
+                    + "values('" + CompanyCode + "', '530120240000000001', '000000001001', '', '', #2024-03-05#, #2024-03-05#, '', 'HT1', '', '买家', '', '', '', '', '8517120010', '手机', '001', 10, '502', 0, 0, 0, 1000, 1000, 'INV1')",
+                "insert into zyfp(cpcode, zyfp_no, xfswsbh, kprq, je, se) values('" + CompanyCode + "', 'F1', '913300000000000001', #2024-03-01#, 1000, 130)");
         }
 
         [Fact]
@@ -283,7 +283,7 @@ namespace TaxRefundTools.Tests
                 return true;
             });
             Assert.Equal(new[] { "无电子信息数据维护", "提示: 无电子信息数据上传成功！" }, titles.ToArray());
-            DataRow uploaded = (DataRow)Assert.Single(new Belsadex.Common.Server(Company).GetUploadDzxxList("").Rows);
+            DataRow uploaded = (DataRow)Assert.Single(new Belsadex.Common.Server(CompanyCode).GetUploadDzxxList("").Rows);
             Assert.Equal("01 530120240000000001 2024-03-05 未上传", uploaded["dzxx_type"] + " " + uploaded["dzxx_no"] + " " + Convert.ToDateTime(uploaded["dzxx_date"]).ToString("yyyy-MM-dd") + " " + uploaded["memo"]);
         }
 
@@ -341,7 +341,7 @@ namespace TaxRefundTools.Tests
                 return true;
             });
             // the entries filed before are read from the declaration system's own database
-            Assert.Equal(new[] { "收齐前期数据维护", "错误: 申报系统路径不存在，请重新配置申报系统路径！" }, titles.ToArray());
+            Assert.Equal(new[] { "收齐前期数据维护", "错误: 申报系统数据库文件不存在！", "询问: 申报数据修改未保存，是否关闭？" }, titles.ToArray());
             Assert.Equal("2024-03-05 000000001001", shown);
         }
 
@@ -374,8 +374,8 @@ namespace TaxRefundTools.Tests
         {
             Declaration();
             Execute(dir + "data.mdb",
-                "insert into tssb(cpcode, bsm, sb_ym, sb_pc) values('" + Company + "', '530120240000000001', '202403', '001')",
-                "insert into tssb_jh(cpcode, bsm, bgd_no, cmcode, zyfp_no, qnt, amt, se) values('" + Company + "', '530120240000000001', '000000001001', '8517120010', 'F1', 10, 1000, 130)");
+                "insert into tssb(cpcode, bsm, sb_ym, sb_pc) values('" + CompanyCode + "', '530120240000000001', '202403', '001')",
+                "insert into tssb_jh(cpcode, bsm, bgd_no, cmcode, zyfp_no, qnt, amt, se) values('" + CompanyCode + "', '530120240000000001', '000000001001', '8517120010', 'F1', 10, 1000, 130)");
             // the tax bureau's site is not here: the setting points at a port of this machine where nothing listens
             DataRow config = Belsadex.Common.Server.GetConfiguration();
             config["YSWebPage"] = "127.0.0.1:9";
