@@ -51,7 +51,7 @@ public class LocalServer : IDisposable
 
         Exec("insert into tdcode(code, name) values(@p0, @p1)", "0110", "一般贸易");
         Exec("insert into gbcode(code, name) values(@p0, @p1)", "110", "香港");
-        Exec("insert into bicode(code, name, shortname) values(@p0, @p1, @p2)", "502", "美元", "USD");
+        // the schema holds USD (502)
         Exec("insert into bicode_sub(cpcode, sb_ym, code, hl) values(@p0, @p1, @p2, @p3)", Cpcode, "202403", "502", 710.5);
     }
 

@@ -38,7 +38,7 @@ public class LocalServer : IDisposable
         Server = new Server(Cpcode);
         Db = (Database)typeof(Server).GetField("db", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Server);
 
-        Exec("insert into bicode(code, name, shortname) values(@p0, @p1, @p2)", "502", "美元", "USD");
+        // the schema holds USD (502)
         Exec("insert into bicode_sub(cpcode, sb_ym, code, hl) values(@p0, @p1, @p2, @p3)", Cpcode, "202403", "502", 710.5);
         Exec("insert into dwcode(code, name) values(@p0, @p1)", "001", "台");
         Exec("insert into dwcode(code, name) values(@p0, @p1)", "035", "千克");
