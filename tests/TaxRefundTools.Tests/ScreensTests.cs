@@ -401,6 +401,40 @@ namespace TaxRefundTools.Tests
             Assert.Equal(new object[] { "供货企业", "913300000000000001", "杭州市税务局" }, ((DataRow)Assert.Single(Query(dir + "data.mdb", "select nsrmc, nsrsbh, swjgmc from ghqyxx").Rows)).ItemArray);
         }
 
+        [Fact]
+        public void QyxxBatchProcessForm_BacksUpEachCompanysDeclarationSystem()
+        {
+            new Belsadex.Common.Server(CompanyCode).AddQyxx(Company("3301961021", 0));
+            DataRow config = Belsadex.Common.Server.GetConfiguration();
+            // the base path comes back upper-cased (a case-insensitive Windows path)
+            config["tssbPath"] = "%STARTPATH%TSSB";
+            Belsadex.Common.Server.SaveConfiguration(config);
+            Put("TSSB/3301961021/tssb.exe", "");
+            Put("TSSB/3301961021/JSdotnet.db", "filing data");
+            Directory.CreateDirectory(dir + "backup");
+            made.Add(dir + "backup");
+            string status = null;
+            List<string> titles = Menu("申报系统数据备份", delegate (Form form)
+            {
+                if (form.GetType().DeclaringType == typeof(CommonDialog) || form is Belsadex.Tssb.WaitForm)
+                {
+                    // OK on the folder picked before; the wait window goes when the job ends
+                    Button ok = Find<Button>(form, "OK");
+                    if (ok != null) ok.PerformClick();
+                    return true;
+                }
+                if (!(form is QyxxBatchProcessForm)) return false;
+                Get<FolderBrowserDialog>(form, "folderBrowserDialog1").SelectedPath = dir + "backup";
+                Call(form, "button4_Click", null, EventArgs.Empty);
+                status = Row(Get<ListView>(form, "listView1").Items[0], 0, 7);
+                form.Close();
+                return true;
+            });
+            Assert.Equal(new[] { "申报系统数据备份", "Browse For Folder", "提示: 批量处理完成！" }, titles.ToArray());
+            new Belsadex.Common.Zip().UnZipFile(dir + "backup/3301961021.zip", dir + "backup/unzipped");
+            Assert.Equal("filing data", File.ReadAllText(dir + "backup/unzipped/JSdotnet.db"));
+        }
+
         /// <summary>
         /// Clicks the form's toolbar button (or menu item) of that text.
         /// </summary>
@@ -420,6 +454,17 @@ namespace TaxRefundTools.Tests
                         }
                 Click(child, text);
             }
+        }
+
+        private static T Find<T>(Control control, string text) where T : Control
+        {
+            foreach (Control child in control.Controls)
+            {
+                if (child is T && child.Text == text) return (T)child;
+                T found = Find<T>(child, text);
+                if (found != null) return found;
+            }
+            return null;
         }
 
         private static string Row(ListViewItem item, params int[] columns)
