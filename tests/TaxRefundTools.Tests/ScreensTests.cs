@@ -98,8 +98,8 @@ namespace TaxRefundTools.Tests
         }
 
         /// <summary>
-        /// A customs declaration B1 of 2024-03-05 (one line of 10 台 手机, USD 1000), the month's
-        /// USD rate and a purchase invoice F1 of 1000 + 130 tax.
+        /// A customs declaration 530120240000000001 of 2024-03-05 (one line of 10 台 手机, USD 1000),
+        /// the month's USD rate and a purchase invoice F1 of 1000 + 130 tax.
         /// </summary>
         private void Declaration()
         {
