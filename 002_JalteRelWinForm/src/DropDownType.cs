@@ -17,7 +17,10 @@ namespace JalteRel.WinForm
 		Varchar = String,
 		Decimal = Number,
 		Float = Number,
+		DecimalText = Number,
 		Numeric = Number,
+		Double = Number,
+		StringText = String,
 	}
 
 	public enum ShowTextType
@@ -37,6 +40,8 @@ namespace JalteRel.WinForm
 		Both = All,
 		ValueAndText = All,
 		CodeAndText = All,
+		ValueWithText = Code,
+		Text = Name,
 	}
 
 	public enum DropDownType
@@ -46,9 +51,11 @@ namespace JalteRel.WinForm
 		DropDownList,
 		Camparison = DropDownList,
 		OnlySelected = DropDownList,
-		Simple = DropDownList,
 		Normal = DropDown,
 		Editable = DropDown,
 		ValueOnly = DropDown,
+		Simple = DropText,
+		AutoComplete = DropDown,
+		Autocomplete_List = DropDown,
 	}
 }

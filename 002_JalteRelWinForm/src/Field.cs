@@ -9,11 +9,14 @@ namespace JalteRel.WinForm
 		Date,
 		DateTime,
 		Boolean = Number,
-		Int = Number,
 		整数 = Number,
 		VarChar = String,
 		文本 = String,
 		日期 = Date,
+		Str = String,
+		Int = Number,
+		Decimal = Number,
+		StringType = String,
 	}
 
 	public enum SearchStyle
@@ -23,6 +26,7 @@ namespace JalteRel.WinForm
 		Tree,
 		Other,
 		Equal = DropDownList,
+		Combo = DropDownList,
 	}
 
 	public class Field

@@ -41,6 +41,9 @@ namespace JalteRel.WinForm
 			SqlServer = SQLServer,
 			MsAccess = Access,
 			SQLSERVER = SQLServer,
+			SqlServer = SQLServer,
+			// MySQL writes the literals HighSearch makes (dates, '%text%') as SQL Server does.
+			Mysql = SQLServer,
 		}
 		#endregion
         #region Controls

@@ -31,6 +31,12 @@ namespace JalteRel.WinForm
 		Date = DateTime,
 		DOUBLE = Number,
 		STRING = String,
+		Date = DateTime,
+		Numeric = Number,
+		Long = Number,
+		日期 = DateTime,
+		数值 = Number,
+		文本 = String,
 	}
 	/// <summary>
 	/// Sorts ListView rows by the text of one column, read as text, number or date.
