@@ -38,10 +38,9 @@ namespace JalteRel.WinForm
 			Oracle,
 			Access,
 			VisualFoxPro,
-			SqlServer = SQLServer,
-			MsAccess = Access,
 			SQLSERVER = SQLServer,
 			SqlServer = SQLServer,
+			MsAccess = Access,
 			// MySQL writes the literals HighSearch makes (dates, '%text%') as SQL Server does.
 			Mysql = SQLServer,
 		}

@@ -28,7 +28,6 @@ namespace JalteRel.WinForm
 		Decimal = Number,
 		整型 = Number,
 		浮点型 = Number,
-		Date = DateTime,
 		DOUBLE = Number,
 		STRING = String,
 		Date = DateTime,

@@ -138,15 +138,8 @@ namespace TaxRefundTools
 
         private void DownloadZyfp()
         {
-            ZyfpDownloadForm form;
-            if (this.VersionType == VersionType.Lite || this.VersionType == VersionType.LiteEngineering)
-            {
-                form = new ZyfpDownloadForm(this.cpcode, serverobj.GetCAPassword(Server.AgentQyxx));
-            }
-            else
-            {
-                form = new ZyfpDownloadForm(this.cpcode, serverobj.GetCAPassword());
-            }
+            Belsadex.Business.ZzsfpDownloadForm form;
+            form = new Belsadex.Business.ZzsfpDownloadForm(this.cpcode, serverobj.GetBsyUserName(), serverobj.GetBsyPassword());
             if (form.ShowDialog(this) == DialogResult.OK)
             {               
             }

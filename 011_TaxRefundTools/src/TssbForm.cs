@@ -273,11 +273,8 @@ namespace TaxRefundTools
         //下载专用发票
         private void DownloadZyfp()
         {
-            ZyfpDownloadForm frm;
-            if (this.VersionType == VersionType.版3 || this.VersionType == VersionType.地税)
-                frm = new ZyfpDownloadForm(cpcode, serverobj.GetCAPassword(Server.AgentQyxx));
-            else
-                frm = new ZyfpDownloadForm(cpcode, serverobj.GetCAPassword());
+            Belsadex.Business.ZzsfpDownloadForm frm;
+            frm = new Belsadex.Business.ZzsfpDownloadForm(cpcode, serverobj.GetBsyUserName(), serverobj.GetBsyPassword());
             if (frm.ShowDialog(this) == DialogResult.OK)
             {
                 //下载成功

@@ -234,11 +234,9 @@ namespace TaxRefundTools
 		/// </summary>
 		private void Download()
 		{
-			ZyfpDownloadForm frm=null;
-			// Agent and End versions read the CA password with Server.AgentQyxx; every other
-			// version uses the default overload.
-			if (this.VersionType == VersionType.Agent || this.VersionType == VersionType.End) frm=new ZyfpDownloadForm(cpcode,serverobj.GetCAPassword(Belsadex.Common.Server.AgentQyxx));
-			else frm=new ZyfpDownloadForm(cpcode,serverobj.GetCAPassword());
+			Belsadex.Business.ZzsfpDownloadForm frm=null;
+			// The download form signs in with the tax bureau user name and password of the configuration.
+			frm=new Belsadex.Business.ZzsfpDownloadForm(cpcode,serverobj.GetBsyUserName(),serverobj.GetBsyPassword());
 			
 			if ( frm.ShowDialog(this) == DialogResult.OK ) ShowData();
 		}

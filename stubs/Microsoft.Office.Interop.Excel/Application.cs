@@ -1,8 +1,9 @@
 // Stand-in for Excel's COM interop assembly (Microsoft.Office.Interop.Excel), which cannot be had here.
 // It holds only the types and members that the suite calls. Workbooks are NPOI HSSF workbooks, so they
 // are really created, filled, opened, read and saved as .xls files; printing goes where the settings say
-// (Worksheet.PrintOut); showing writes the open workbooks to the temp folder (there is no window); the
-// window state does nothing. Numbers of the Xl enumerations are Excel's own.
+// (Worksheet.PrintOut); showing and the window state do nothing on the screen (there is none): the
+// application last shown is Application.Active, as Windows hands a running Excel to
+// Marshal.GetActiveObject. Numbers of the Xl enumerations are Excel's own.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,14 +25,16 @@ namespace Microsoft.Office.Interop.Excel
 
         private bool visible;
 
-        /// <summary>There is no window: showing Excel writes each open workbook to the temp folder as &lt;name&gt;.xls, for the user to open.</summary>
+        /// <summary>The application last made visible: the Excel a user sees, with the workbooks it shows.</summary>
+        public static Application Active { get; private set; }
+
         public bool Visible
         {
             get { return visible; }
             set
             {
                 visible = value;
-                if (value) foreach (Workbook book in workbooks.List) book.Show();
+                if (value) Active = this;
             }
         }
         public bool DisplayAlerts { get; set; } = true;

@@ -42,12 +42,6 @@ namespace Microsoft.Office.Interop.Excel
             fullName = Path.GetFullPath((string)Filename);
         }
 
-        /// <summary>Writes the workbook to the temp folder as &lt;name&gt;.xls (Excel shown, see Application.Visible).</summary>
-        internal void Show()
-        {
-            using (FileStream fs = new FileStream(Path.Combine(Path.GetTempPath(), Path.GetFileNameWithoutExtension(Name) + ".xls"), FileMode.Create)) Book.Write(fs);
-        }
-
         public void Close(object SaveChanges, object Filename, object RouteWorkbook)
         {
             if (SaveChanges is bool && (bool)SaveChanges) SaveAs(Filename as string ?? fullName);

@@ -197,8 +197,6 @@ namespace TaxRefundTools.Tests
         public void BgdBrowseForm_ListsEditsAndExportsADeclaration()
         {
             Declaration();
-            string book = Path.Combine(Path.GetTempPath(), "Book1.xls");
-            File.Delete(book);
             ListView list = null;
             List<string> titles = Menu("报关单管理", delegate (Form form)
             {
@@ -219,10 +217,13 @@ namespace TaxRefundTools.Tests
             });
             Assert.Equal(new[] { "报关单管理", "报关单数据维护", "提示: 报关单数据修改成功！" }, titles.ToArray());
             Assert.Equal("530120240000000001 2024-03-05 INV2 HT1 1000.00", Row((ListViewItem)Assert.Single(list.Items), 0, 2, 7, 8, list.Columns.Count - 2));
+            // the user saves the workbook that Excel shows
+            string book = dir + "export.xls";
+            made.Add(book);
+            Microsoft.Office.Interop.Excel.Application.Active.Workbooks[1].SaveAs(book);
             NPOI.SS.UserModel.ISheet sheet;
             using (FileStream fs = File.OpenRead(book)) sheet = new NPOI.HSSF.UserModel.HSSFWorkbook(fs).GetSheetAt(0);
             Assert.Equal(list.Columns[7].Text + " INV2", sheet.GetRow(0).GetCell(7) + " " + sheet.GetRow(1).GetCell(7));
-            File.Delete(book);
         }
 
         [Fact]
