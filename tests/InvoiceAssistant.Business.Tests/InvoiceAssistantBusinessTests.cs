@@ -48,8 +48,6 @@ namespace InvoiceAssistant.Business.Tests
 
         public InvoiceAssistantBusinessTests()
         {
-            WindowsFormsSynchronizationContext.AutoInstall = false;
-            System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Threading.SynchronizationContext());
             made.Add(dir + "data.mdb");
             made.Add(dir + "out");
             made.Add(dir + "backup");
@@ -252,10 +250,7 @@ namespace InvoiceAssistant.Business.Tests
         public void DatabaseInitForm_BacksTheDatabaseUpAndClearsTheBusinessRecords()
         {
             SaveInvoiceThroughCkfpForm();
-            // the form's BackgroundWorker reports back through the WinForms context (the other tests keep a plain one)
-            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             List<string> titles = Closing(null, delegate { new DatabaseInitForm().ShowDialog(); });
-            System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Threading.SynchronizationContext());
 
             Assert.Equal(new[] { "提示: 系统初始化成功！" }, titles.ToArray());
             Server server = new Server(Cpcode);
