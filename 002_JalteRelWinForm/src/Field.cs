@@ -8,6 +8,11 @@ namespace JalteRel.WinForm
 		Number,
 		Date,
 		DateTime,
+		Boolean = Number,
+		整数 = Number,
+		VarChar = String,
+		文本 = String,
+		日期 = Date,
 		Str = String,
 		Int = Number,
 		Decimal = Number,
@@ -20,6 +25,7 @@ namespace JalteRel.WinForm
 		DropDownList,
 		Tree,
 		Other,
+		Equal = DropDownList,
 		Combo = DropDownList,
 	}
 

@@ -40,6 +40,7 @@ namespace JalteRel.WinForm
 			VisualFoxPro,
 			SQLSERVER = SQLServer,
 			SqlServer = SQLServer,
+			MsAccess = Access,
 			// MySQL writes the literals HighSearch makes (dates, '%text%') as SQL Server does.
 			Mysql = SQLServer,
 		}

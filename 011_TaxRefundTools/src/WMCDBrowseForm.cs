@@ -14,6 +14,7 @@ using JalteRel.WinForm;
 using Belsadex.Common;
 using Belsadex.Business;
 using Belsadex.Tssb;
+using Belsadex.Service;
 
 
 namespace TaxRefundTools
@@ -272,7 +273,6 @@ namespace TaxRefundTools
 			this.AddButton.Name = "AddButton";
 			this.AddButton.Size = new System.Drawing.Size(52, 22);
 			this.AddButton.Text = "添加";
-			this.AddButton.Visible = false;
 			this.AddButton.Click += new System.EventHandler(this.toolStrip1_Click);
 			
 			this.EditButton.Image = ((System.Drawing.Image)(resources.GetObject("EditButton.Image")));
@@ -280,7 +280,6 @@ namespace TaxRefundTools
 			this.EditButton.Name = "EditButton";
 			this.EditButton.Size = new System.Drawing.Size(52, 22);
 			this.EditButton.Text = "修改";
-			this.EditButton.Visible = false;
 			this.EditButton.Click += new System.EventHandler(this.toolStrip1_Click);
 			
 			this.DelButton.Image = ((System.Drawing.Image)(resources.GetObject("DelButton.Image")));
@@ -288,12 +287,10 @@ namespace TaxRefundTools
 			this.DelButton.Name = "DelButton";
 			this.DelButton.Size = new System.Drawing.Size(52, 22);
 			this.DelButton.Text = "删除";
-			this.DelButton.Visible = false;
 			this.DelButton.Click += new System.EventHandler(this.toolStrip1_Click);
 			
 			this.toolStripSeparator3.Name = "toolStripSeparator3";
 			this.toolStripSeparator3.Size = new System.Drawing.Size(6, 25);
-			this.toolStripSeparator3.Visible = false;
 			
 			this.toolStripButton1.Image = ((System.Drawing.Image)(resources.GetObject("toolStripButton1.Image")));
 			this.toolStripButton1.ImageTransparentColor = System.Drawing.Color.Magenta;
@@ -789,15 +786,34 @@ namespace TaxRefundTools
 
 		private void Add()
 		{
+			TssbForm objform = new TssbForm(cpcode, this.VersionType);
+			objform.ShowDialog(this);
+			ShowData();
 		}
 
         private void Edit()
         {
+			if (listView1.SelectedItems.Count == 0) return;
+			TssbForm objform = new TssbForm(cpcode, serverobj.GetTssb((string)(listView1.SelectedItems[0].Tag as DataRow)["bsm"]));
+			objform.ShowDialog(this);
+			ShowData();
  	    }
 
 		private void Del()
 		{
-
+			try
+			{
+				if (listView1.SelectedItems.Count > 0 && MessageBox.Show(this, "确定要删除？", "询问", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+				{
+					serverobj.DelTssb(new string[] { (string)(listView1.SelectedItems[0].Tag as DataRow)["bsm"] });
+					MessageBox.Show(this, "申报数据删除成功！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
+					ShowData();
+				}
+			}
+			catch (Exception e)
+			{
+				MessageBox.Show(this, e.Message, "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
 		}
 
 		private void DelAll()
@@ -833,7 +849,7 @@ namespace TaxRefundTools
 		{
 			try
 			{
-				WMCDToolForm objform = new WMCDToolForm(cpcode, this.VersionType);
+				GTTssbToolForm objform = new GTTssbToolForm(cpcode, this.VersionType);
 				if (objform.ShowDialog(this) == DialogResult.OK)
 				{
 					string ldlp_no = objform.ldlp_no.Text;
@@ -1979,7 +1995,7 @@ namespace TaxRefundTools
 				{
 					webObj.Logout();
 					string nsrmc = "", nsrsbh = "";
-					webObj.GetNsrxx(ref nsrmc, ref nsrsbh);
+					webObj.GetNsrxx(out nsrmc, out nsrsbh);
 					throw new Exception("签名设备与当前企业信息不符。设备中企业信息为：" + nsrmc + "(" + nsrsbh + ")");
 				}
 				serverobj.SaveCACookieHeader(webObj.GetCookieHeader());

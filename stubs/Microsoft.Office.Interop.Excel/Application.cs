@@ -1,8 +1,9 @@
 // Stand-in for Excel's COM interop assembly (Microsoft.Office.Interop.Excel), which cannot be had here.
 // It holds only the types and members that the suite calls. Workbooks are NPOI HSSF workbooks, so they
 // are really created, filled, opened, read and saved as .xls files; printing goes where the settings say
-// (Worksheet.PrintOut); showing and the window
-// state do nothing. Numbers of the Xl enumerations are Excel's own.
+// (Worksheet.PrintOut); showing and the window state do nothing on the screen (there is none): the
+// application last shown is Application.Active, as Windows hands a running Excel to
+// Marshal.GetActiveObject. Numbers of the Xl enumerations are Excel's own.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,7 +23,20 @@ namespace Microsoft.Office.Interop.Excel
             workbooks = new Workbooks(this);
         }
 
-        public bool Visible { get; set; }
+        private bool visible;
+
+        /// <summary>The application last made visible: the Excel a user sees, with the workbooks it shows.</summary>
+        public static Application Active { get; private set; }
+
+        public bool Visible
+        {
+            get { return visible; }
+            set
+            {
+                visible = value;
+                if (value) Active = this;
+            }
+        }
         public bool DisplayAlerts { get; set; } = true;
         public int SheetsInNewWorkbook { get; set; } = 3;
         public XlWindowState WindowState { get; set; } = XlWindowState.xlNormal;

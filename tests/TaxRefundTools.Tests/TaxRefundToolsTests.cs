@@ -40,7 +40,7 @@ namespace TaxRefundTools.Tests
     /// each test puts Configuration.XML there, pointing at the service stand-in, and removes what it
     /// made. Each test begins behind the licence check, as the program would after a login.
     /// </summary>
-    public class TaxRefundToolsTests : IClassFixture<ServiceFixture>, IDisposable
+    public partial class TaxRefundToolsTests : IClassFixture<ServiceFixture>, IDisposable
     {
         private readonly string dir = Application.StartupPath + "/";
         private readonly List<string> made = new List<string>();
@@ -183,13 +183,15 @@ namespace TaxRefundTools.Tests
             Assert.NotEmpty(menu.DropDownItems);
             foreach (ToolStripItem item in menu.DropDownItems)
             {
-                List<string> titles = Closing(main, item.PerformClick);
+                List<string> titles = Driving(main, item.PerformClick, delegate { return false; });
                 foreach (Form child in main.MdiChildren)
                 {
-                    titles.Add(child.Text);
+                    titles.Insert(0, child.Text);
                     child.Close();
                 }
-                Assert.Equal(new[] { item.Text }, titles.ToArray());
+                // 出口货物申报数据维护 is HwckForm, titled 申报数据维护, which asks before it closes unsaved
+                Assert.EndsWith(titles[0], item.Text);
+                Assert.DoesNotContain(titles, delegate (string title) { return title.StartsWith("错误"); });
             }
             main.Close();
         }
@@ -399,7 +401,6 @@ namespace TaxRefundTools.Tests
         {
             const string cpcode = "3301960014";
             Execute(dir + "data.mdb",
-                "insert into bicode(code, name, shortname) values('502', '美元', 'USD')",
                 "insert into cmcode(code, st_date, end_date, name, unit, zssl_set, tsl) values('8517120010', #2000-01-01#, #2099-12-31#, '手机', '台', '13', 13)",
                 "insert into bgd(cpcode, bsm, bgd_no, lj_date, hgcmname) values('" + cpcode + "', 'B1', '240000000001', #2024-03-05#, '手机')",
                 "insert into hwck(hwck_ID, cpcode, bsm, sb_ym, lj_date, jxs_date, ss_year, hgdjc_no, inv_no, dzbq_flag, jhfpl, bicode, yb_hl, usd_hl, note) "
