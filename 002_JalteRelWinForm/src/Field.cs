@@ -9,6 +9,11 @@ namespace JalteRel.WinForm
 		Date,
 		DateTime,
 		Chars = String,
+		Boolean = Number,
+		整数 = Number,
+		VarChar = String,
+		文本 = String,
+		日期 = Date,
 		Str = String,
 		Int = Number,
 		Decimal = Number,
@@ -21,6 +26,7 @@ namespace JalteRel.WinForm
 		DropDownList,
 		Tree,
 		Other,
+		Equal = DropDownList,
 		Combo = DropDownList,
 	}
 

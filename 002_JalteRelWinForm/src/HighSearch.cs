@@ -41,6 +41,7 @@ namespace JalteRel.WinForm
 			SQLSERVER = SQLServer,
 			MsSql = SQLServer,
 			SqlServer = SQLServer,
+			MsAccess = Access,
 			// MySQL writes the literals HighSearch makes (dates, '%text%') as SQL Server does.
 			Mysql = SQLServer,
 		}

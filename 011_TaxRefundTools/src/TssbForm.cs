@@ -6,6 +6,8 @@ using System.Windows.Forms;
 using Belsadex.Common;       //接口
 using JalteRel.WinForm;//控件
 using System.Xml;
+using Belsadex.Service;
+using Belsadex.Tssb;
 
 namespace TaxRefundTools
 {
@@ -271,11 +273,8 @@ namespace TaxRefundTools
         //下载专用发票
         private void DownloadZyfp()
         {
-            ZyfpDownloadForm frm;
-            if (this.VersionType == VersionType.版3 || this.VersionType == VersionType.地税)
-                frm = new ZyfpDownloadForm(cpcode, serverobj.GetCAPassword(Server.AgentQyxx));
-            else
-                frm = new ZyfpDownloadForm(cpcode, serverobj.GetCAPassword());
+            Belsadex.Business.ZzsfpDownloadForm frm;
+            frm = new Belsadex.Business.ZzsfpDownloadForm(cpcode, serverobj.GetBsyUserName(), serverobj.GetBsyPassword());
             if (frm.ShowDialog(this) == DialogResult.OK)
             {
                 //下载成功
