@@ -8,6 +8,7 @@ namespace JalteRel.WinForm
 		Number,
 		Date,
 		DateTime,
+		Chars = String,
 		Boolean = Number,
 		整数 = Number,
 		VarChar = String,

@@ -39,6 +39,7 @@ namespace JalteRel.WinForm
 			Access,
 			VisualFoxPro,
 			SQLSERVER = SQLServer,
+			MsSql = SQLServer,
 			SqlServer = SQLServer,
 			MsAccess = Access,
 			// MySQL writes the literals HighSearch makes (dates, '%text%') as SQL Server does.

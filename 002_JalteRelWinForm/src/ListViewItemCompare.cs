@@ -30,6 +30,7 @@ namespace JalteRel.WinForm
 		浮点型 = Number,
 		DOUBLE = Number,
 		STRING = String,
+		Time = DateTime,
 		Date = DateTime,
 		Numeric = Number,
 		Long = Number,
