@@ -13,8 +13,11 @@ for dll in tests/*/bin/Debug/*.Tests.dll; do
   log=$(mktemp)
   # The runner is copied beside each test assembly: Application.StartupPath, where the programs
   # keep Configuration.XML and their data, is then the test's own folder.
+  # The tests run in the runner's own AppDomain, whose config is the test assembly's: Mono aborts the threads of an
+  # AppDomain it unloads, and an abort inside its timer thread now and then ended or hung the run after the tests.
   cp "$runner"/xunit.console.exe* "$runner"/*.dll "$(dirname "$dll")/"
-  (cd "$(dirname "$dll")" && timeout 600 mono xunit.console.exe "$(basename "$dll")" -parallel none -noshadow) 2>&1 | tee "$log"
+  [ -f "$dll.config" ] && cp "$dll.config" "$(dirname "$dll")/xunit.console.exe.config"
+  (cd "$(dirname "$dll")" && timeout 600 mono xunit.console.exe "$(basename "$dll")" -parallel none -noshadow -noappdomain) 2>&1 | tee "$log"
   line=$(grep -E "Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+, Skipped: [0-9]+" "$log" | tail -1)
   if [ -z "$line" ]; then failed=$((failed + 1)); echo "!! $dll did not finish"; continue; fi
   read -r total errors fails skipped <<<"$(echo "$line" | sed -E 's/.*Total: ([0-9]+), Errors: ([0-9]+), Failed: ([0-9]+), Skipped: ([0-9]+).*/\1 \2 \3 \4/')"
