@@ -7,21 +7,29 @@ using Belsadex.Common;
 namespace InvoiceAssistant.Business
 {
     /// <summary>
-    /// 批量删除：删除报关单列表中勾选的报关单
+    /// 批量删除：删除报关单列表中勾选的报关单（CkfpBatchProcessForm 以同一列表批量开票）
     /// </summary>
     public class BgdBatchProcessForm : System.Windows.Forms.Form
     {
-        private System.Windows.Forms.ListView listView1;
+        protected System.Windows.Forms.ListView listView1;
         private System.Windows.Forms.ToolStrip toolStrip1;
         private System.Windows.Forms.StatusStrip statusStrip1;
-        private Server serverobj;
+        protected Server serverobj;
         private ListView sourceList;
-        private string cpcode = "";
-        private int statusColIndex = 4;
+        protected string cpcode = "";
+        protected int statusColIndex = 4;
+        private string action;
 
         public BgdBatchProcessForm(string cpcode, ListView lv)
+            : this(cpcode, lv, "批量删除", "删除")
         {
+        }
+
+        protected BgdBatchProcessForm(string cpcode, ListView lv, string title, string action)
+        {
+            this.action = action;
             InitializeComponent();
+            this.Text = title;
             this.cpcode = cpcode;
             serverobj = new Server(cpcode);
             sourceList = lv;
@@ -34,7 +42,7 @@ namespace InvoiceAssistant.Business
             this.toolStrip1 = new System.Windows.Forms.ToolStrip();
             this.statusStrip1 = new System.Windows.Forms.StatusStrip();
             this.SuspendLayout();
-            foreach (string text in new string[] { "选择所有", "选择反选", "清除选择", "删除" })
+            foreach (string text in new string[] { "选择所有", "选择反选", "清除选择", action })
                 this.toolStrip1.Items.Add(new System.Windows.Forms.ToolStripButton(text));
             this.toolStrip1.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.toolStrip1_ItemClicked);
             this.listView1.CheckBoxes = true;
@@ -58,7 +66,6 @@ namespace InvoiceAssistant.Business
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-            this.Text = "批量删除";
             this.ResumeLayout(false);
             this.PerformLayout();
         }
@@ -106,13 +113,13 @@ namespace InvoiceAssistant.Business
                         break;
                 }
             }
-            if (e.ClickedItem.Text == "删除") Delete();
+            if (e.ClickedItem.Text == action) Process();
         }
 
         /// <summary>
         /// 删除勾选的报关单，同时从报关单列表中移去；结果写在处理结果栏
         /// </summary>
-        private void Delete()
+        protected virtual void Process()
         {
             if (MessageBox.Show(this, "确定要删除所选报关单？", "询问", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes) return;
             foreach (ListViewItem item in listView1.Items)

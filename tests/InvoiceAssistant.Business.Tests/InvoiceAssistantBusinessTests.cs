@@ -209,7 +209,7 @@ namespace InvoiceAssistant.Business.Tests
                 list.Items.Add(new ListViewItem((string)row["bsm"]) { Tag = row, Selected = true });
             CkfpBatchProcessForm form = new CkfpBatchProcessForm(Cpcode, list);
             ListView batch = Get<ListView>(form, "listView1");
-            Call(form, "Invoice");
+            Call(form, "Process");
 
             Assert.Equal(new[] { "该报关单已开票！", "开票数据生成成功" }, new[] { batch.Items[0].SubItems[4].Text, batch.Items[1].SubItems[4].Text });
             DataRow saved = (DataRow)Assert.Single(server.GetAllCkfp("ckfp.bsm='530120220001234568'").Rows);
