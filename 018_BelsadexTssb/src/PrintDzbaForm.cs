@@ -16,11 +16,18 @@ namespace Belsadex.Tssb
         private Button closeButton;
 
         public PrintDzbaForm(string cpcode, string sb_ym, string sb_pc, VersionType versionType)
+            : this("备案单证(" + sb_ym + "-" + sb_pc + ")", new Server(cpcode).GetDzba(cpcode, sb_ym, sb_pc))
+        {
+        }
+
+        /// <summary>
+        /// 标题和所列单证（PrintTzdForm 以同一画面列出退税通知单）
+        /// </summary>
+        protected PrintDzbaForm(string title, DataTable data)
         {
             InitializeComponent();
-            this.Text = "备案单证(" + sb_ym + "-" + sb_pc + ")";
-            Server serverobj = new Server(cpcode);
-            TssbListView.Fill(listView1, serverobj.GetDzba(cpcode, sb_ym, sb_pc));
+            this.Text = title;
+            TssbListView.Fill(listView1, data);
         }
 
         private void printButton_Click(object sender, EventArgs e)
