@@ -74,29 +74,31 @@ namespace BelsadexServiceStandIn
         private static readonly Dictionary<string, string> Keys = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
             { "bgd", "cpcode,bsm,bgd_no" }, { "bgdtz", "cpcode,bsm,bgd_no" }, { "bicode_sub", "cpcode,sb_ym,code" }, { "cmcode_kz", "cpcode,code" },
-            { "dzxx", "cpcode,dzxx_type,dzxx_no" }, { "dluser", "userID" }, { "user", "regCode" }, { "fshyd", "cpcode,sb_ym,sb_pc" }, { "fkxx", "cpcode,type" },
+            { "dzxx", "cpcode,dzxx_type,dzxx_no" }, { "dluser", "id" }, { "user", "regCode" }, { "fshyd", "cpcode,sb_ym,sb_pc" }, { "fkxx", "cpcode,type" },
             { "SaveDocumentMatchStatus", "cpcode,bsm" }, { "UploadDBData", "cpcode" },
             { "casb", "cpcode,sb_ym,sb_pc" },
         };
 
         /// <summary>
-        /// Columns named otherwise than the data contract properties that fill them (RegisterAgentEnterprise into regdlinfo).
+        /// Columns named otherwise than the data contract properties or arguments that fill them (RegisterAgentEnterprise into
+        /// regdlinfo; the userID of Update/Del/ChangeDlUser… is dluser's id).
         /// </summary>
         private static readonly Dictionary<string, string> Renamed = new Dictionary<string, string>
         {
-            { "JfMode", "jf_mode" }, { "BsyTel", "bsy_tel" }, { "BsyMobile", "bsy_mobile" }, { "FrMobile", "fr_mobile" },
+            { "JfMode", "jf_mode" }, { "BsyTel", "bsy_tel" }, { "BsyMobile", "bsy_mobile" }, { "FrMobile", "fr_mobile" }, { "userID", "id" },
         };
 
         /// <summary>
         /// The tables GetAllDlCpcode joins, with the columns its callers' column lists and filters name (":int" an integer,
         /// ":date" a date): the agent's companies (regdlinfo, from AddDlCpcode), their companies (cpcode, keyed by code),
-        /// fee schedules (fee, from SaveFee) and the agent's users (RegDlUser). Those nothing has filled yet are made empty.
+        /// fee schedules (fee, from SaveFee) and the agent's users (dluser, from AddDlUser, which the clients name RegDlUser). Those
+        /// nothing has filled yet are made empty.
         /// </summary>
         private static readonly Dictionary<string, string> DlCpcodeTables = new Dictionary<string, string>
         {
             { "regdlinfo", "regcode cpcode qylx:int jf_mode:int feeid:int userid:int ysusername yspassword bsy bsy_tel bsy_mobile fr fr_mobile memo op_date:date "
                 + "capassword portnumber chinaportusername chinaportpassword chinaportcapassword gllb lb zs_user js_user" },
-            { "cpcode", "code name nsrdj_no shxy_no tel address" }, { "fee", "ID:int name" }, { "RegDlUser", "ID:int FullName" },
+            { "cpcode", "code name nsrdj_no shxy_no tel address" }, { "fee", "ID:int name" }, { "dluser", "id:int fullname" },
         };
 
         /// <summary>
@@ -254,7 +256,7 @@ namespace BelsadexServiceStandIn
                     foreach (KeyValuePair<string, string> t in DlCpcodeTables)
                         Db.Ensure(t.Key, t.Value.Split(' ').Select(c => new KeyValuePair<string, Type>(c.Split(':')[0], c.EndsWith(":int") ? typeof(int) : c.EndsWith(":date") ? typeof(DateTime) : typeof(string))));
                     return Db.Query("select " + S(a, "fields") + " from regdlinfo left join cpcode on cpcode.code=regdlinfo.cpcode left join fee on fee.ID=regdlinfo.feeid"
-                        + " left join RegDlUser on RegDlUser.ID=regdlinfo.userid where regdlinfo.regcode=@regCode" + (S(a, "filterSql").Trim() == "" ? "" : " and (" + S(a, "filterSql") + ")"),
+                        + " left join dluser RegDlUser on RegDlUser.id=regdlinfo.userid where regdlinfo.regcode=@regCode" + (S(a, "filterSql").Trim() == "" ? "" : " and (" + S(a, "filterSql") + ")"),
                         new Dictionary<string, object> { { "regCode", a["regCode"] } });
                 case "DownloadDBData":
                     string table = S(a, "tableName");
@@ -299,7 +301,7 @@ namespace BelsadexServiceStandIn
             Dictionary<string, object> scalars = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
             foreach (KeyValuePair<string, object> p in a.Where(p => p.Value != null && !Regex.IsMatch(p.Key, "^(filterSql|fields|tableName)$", RegexOptions.IgnoreCase)))
             {
-                if (IsScalar(p.Value)) scalars[p.Key] = p.Value;
+                if (IsScalar(p.Value)) scalars[Renamed.TryGetValue(p.Key, out string column) ? column : p.Key] = p.Value;
                 else if (!(p.Value is DataTable || p.Value is DataSet))
                     foreach (PropertyInfo property in p.Value.GetType().GetProperties().Where(x => !x.Name.EndsWith("Specified")))
                         scalars[Renamed.TryGetValue(property.Name, out string column) ? column : property.Name] = property.GetValue(p.Value);

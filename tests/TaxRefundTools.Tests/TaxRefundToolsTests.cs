@@ -342,6 +342,35 @@ namespace TaxRefundTools.Tests
         }
 
         [Fact]
+        public void AgentImportForm_ListsTheOperatorsAndAnOperatorsCompanies()
+        {
+            LoginResult login = Login("3301960015");
+            Belsadex.Common.Server server = new Belsadex.Common.Server(login.RegCode);
+            DataTable users = new DataTable();
+            foreach (string column in new[] { "loginname", "fullname", "password", "memo" }) users.Columns.Add(column);
+            server.AddDlUser(users.Rows.Add("zhang", "张三", "", ""));
+            server.AddDlUser(users.Rows.Add("li", "李四", "", ""));
+
+            AgentImportForm form = null;
+            Assert.Empty(Closing(null, delegate { form = new AgentImportForm(login); form.Show(); }));
+            JalteRel.WinForm.ComboBox operators = Field<JalteRel.WinForm.ComboBox>(form, "userID");
+            Assert.Equal(2, operators.Items.Count);
+            Assert.Equal(new[] { "张三", "李四" }, new[] { operators.Items[0].code, operators.Items[1].code });
+            DataRow company = Company("3301961015", 0);
+            company["userid"] = operators.Items[1].id;
+            server.AddQyxx(company);
+            server.AddQyxx(Company("3301962015", 0));
+            // picking an operator lists that operator's companies
+            operators.SelectedIndex = 1;
+            JalteRel.WinForm.ComboBox companies = Field<JalteRel.WinForm.ComboBox>(form, "cpcodeControl");
+            Assert.Equal(1, companies.Items.Count);
+            Assert.Equal("3301961015", companies.Items[0].code);
+            form.Dispose();
+            // the company list names each company's operator
+            Assert.Equal("李四", server.GetAllQyxx("cpcode='3301961015'").Rows[0]["UserName"]);
+        }
+
+        [Fact]
         public void DatabaseSyncForm_SendsAMonthUpAndBringsItBackAndLeavesTheMainWindowUsable()
         {
             Execute(dir + "data.mdb",
