@@ -52,6 +52,7 @@ namespace BelsadexServiceStandIn
             { "GetBgdHgdjc_no", "select hgdjc_no from bgd where cpcode=@cpcode and bsm=@bsm and bgd_no=@bgd_no" },
             { "GetAllDzxxList", "dzxx" }, { "BdDzxx", "select count(*) from dzxx where cpcode=@cpcode and dzxx_type=@dzxx_type and dzxx_no=@dzxx_no" },
             { "GetTssb", "tssb,tssb_jh,tssb_ck,tssb_sh" }, { "DelTssb", "tssb,tssb_jh,tssb_ck,tssb_sh" }, { "GetTssb_cd", "tssb_ck" }, { "GetTsjhb_cd", "tssb_jh" }, { "GetTsjhb_cd_TSCD", "tssb_jh" },
+            { "GetAllSbData_SC", "sb_data" }, { "GetAllSbData_WM", "sb_data" },
             { "GetAllTssb_sc", "hwck" }, { "SaveTssbFlag_sc", "hwck" }, { "DelTssbFlag_sc", "hwck" },
             { "GetTssb_sc", "hwck,hwck_sub,hwck_cj" }, { "GetTssb_sc_cd", "hwck,hwck_sub,hwck_cj" }, { "DelTssb_sc", "hwck,hwck_sub,hwck_cj" },
             { "GetAllCkfpClient", "ckfp" }, { "GetCkfpData", "ckfp_sub" }, { "GetCkfp_sc_cd", "ckfp_sub" }, { "GetCkfp_Cksh_sc_cd", "ckfp_sub" }, { "DelCkfp", "ckfp,ckfp_sub" },

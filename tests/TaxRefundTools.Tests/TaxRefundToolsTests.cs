@@ -371,6 +371,54 @@ namespace TaxRefundTools.Tests
         }
 
         [Fact]
+        public void AgentImportForm_ListsTheCloudDeclarationsOfEachCompanyAndSavesTheirFees()
+        {
+            LoginResult login = Login("3301960016");
+            Belsadex.Common.Server server = new Belsadex.Common.Server(login.RegCode);
+            DataSet schedule = new DataSet();
+            schedule.Tables.Add("fee").Columns.Add("ID", typeof(int));
+            schedule.Tables[0].Columns.Add("regcode");
+            schedule.Tables[0].Columns.Add("name");
+            schedule.Tables[0].Rows.Add(0, login.RegCode, "云端代理费百分之一");
+            schedule.Tables.Add("steps").Columns.Add("FeeID", typeof(int));
+            schedule.Tables[1].Columns.Add("amt", typeof(double));
+            schedule.Tables[1].Columns.Add("formula");
+            schedule.Tables[1].Rows.Add(0, 99999999.0, "金额*0.01");
+            server.SaveFee(schedule);
+            int feeID = (int)server.GetAllFee("name='云端代理费百分之一'").Rows[0]["ID"];
+            server.AddQyxx(Company("3301961016", feeID));
+            DataRow trading = Company("3301962016", feeID);
+            trading["qylx"] = (int)QylxEnum.WMQY;
+            server.AddQyxx(trading);
+            // the bureau's declared data that the service keeps for each company
+            foreach (object[] row in new[] { new object[] { "3301961016", "202403", "", 10000.0 }, new object[] { "3301962016", "202404", "002", 20000.0 } })
+            {
+                Dictionary<string, object> declared = new Dictionary<string, object> { { "cpcode", row[0] }, { "sb_ym", row[1] }, { "sb_pc", row[2] }, { "rmb_amt", row[3] }, { "op_date", new DateTime(2024, 5, 6) } };
+                BelsadexServiceStandIn.Service.Db.Ensure("sb_data", declared.Select(c => new KeyValuePair<string, Type>(c.Key, c.Value.GetType())));
+                BelsadexServiceStandIn.Service.Db.Insert("sb_data", declared);
+            }
+
+            AgentImportForm form = null;
+            Assert.Empty(Closing(null, delegate { form = new AgentImportForm(login); form.Show(); }));
+            Field<System.Windows.Forms.TextBox>(form, "s_sb_ym").Text = "202401";
+            Field<System.Windows.Forms.TextBox>(form, "e_sb_ym").Text = "202412";
+            Field<DateTimePicker>(form, "s_op_date").Value = new DateTime(2024, 1, 1);
+            Field<DateTimePicker>(form, "e_op_date").Value = new DateTime(2024, 12, 31);
+            Assert.Empty(Closing(form, delegate { Call(form, "button7_Click", null, EventArgs.Empty); }));
+            List<string> listed = new List<string>();
+            foreach (ListViewItem item in Field<ListView>(form, "listView1").Items) listed.Add(item.SubItems[0].Text + " " + item.SubItems[2].Text + " " + item.SubItems[3].Text + " " + item.SubItems[4].Text + " " + item.SubItems[5].Text);
+            Assert.Equal(new[] { "3301961016 202403  10000.00 100.00", "3301962016 202404 002 20000.00 200.00" }, listed.ToArray());
+            Call(form, "button4_Click", null, EventArgs.Empty);
+            Assert.Equal(new[] { "提示: 2条数据导入成功！" }, Closing(form, delegate { Call(form, "button3_Click", null, EventArgs.Empty); }).ToArray());
+            form.Dispose();
+
+            List<string> saved = new List<string>();
+            foreach (DataRow fee in server.GetAllAgentFee("").Rows) saved.Add(fee["cpcode"] + " " + fee["sb_ym"] + " " + fee["sb_pc"] + " " + fee["amt"] + " " + fee["je"]);
+            saved.Sort();
+            Assert.Equal(new[] { "3301961016 202403  10000 100", "3301962016 202404 002 20000 200" }, saved.ToArray());
+        }
+
+        [Fact]
         public void DatabaseSyncForm_SendsAMonthUpAndBringsItBackAndLeavesTheMainWindowUsable()
         {
             Execute(dir + "data.mdb",
