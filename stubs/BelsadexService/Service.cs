@@ -103,6 +103,15 @@ namespace BelsadexServiceStandIn
         };
 
         /// <summary>
+        /// The cloud settings row GetConfiguration gives a company that has saved none: the columns its callers read and write
+        /// (001 SetupForm, 015 Server.ConvertCloudConfiguration), as text, with the program's own defaults (Server.CreateConfigurationTable).
+        /// </summary>
+        private const string Settings = "DataMode=0 ConfigMode=0 ChinaPortWebPage=http://www1.chinaport.gov.cn ChinaPortCAPassword= ChinaPortUserName= ChinaPortPassword= "
+            + "DpptWebPage= YSWebPage= YSUserName= YSPassword= BsyUserName= BsyPassword= CAPassword= FobJsMode=0 ExwJsMode=0 LdlpMode=0 HlMode=0 BiMode=0 "
+            + "CkfpType=0 CkfpSpbmbbh= CkfpUpperLimit=100000 CkfpTaxRate=免税 CkfpListFlag=1 CkfpAllTaxRateFlag=0 CkfpUnitMode=1 CkfpNote=出口业务；出口销售总额：{出口额}；币种：{币种} "
+            + "CkfpOutputPath= FpNsrmc= FpNsrsbh= FpAddress= FpTel= FpBankName= FpAccount= FpKpr= FpSkr= FpFhr=";
+
+        /// <summary>
         /// DownloadDBData's date filter is on the declaration: the rows of these tables, which lack that date, go by the
         /// parent rows they were uploaded with (parent table and the column that joins them).
         /// </summary>
@@ -248,6 +257,15 @@ namespace BelsadexServiceStandIn
                     }
                     Write("Save", "Fee", op, new[] { "fee", "fee_sub" }, new Dictionary<string, object>(), new[] { schedule.Tables[0], schedule.Tables[1] });
                     return null;
+                case "GetConfiguration":
+                    // Every company has a settings row: one that has saved none is given the defaults, which its first save stores.
+                    DataTable settings = Db.Select("configuration", new Dictionary<string, object> { { "cpcode", a["cpcode"] } }, null, null);
+                    if (settings.Rows.Count > 0) return settings;
+                    settings = new DataTable("configuration");
+                    settings.Columns.Add("cpcode").DefaultValue = a["cpcode"];
+                    foreach (string setting in Settings.Split(' ')) settings.Columns.Add(setting.Split('=')[0]).DefaultValue = setting.Substring(setting.IndexOf('=') + 1);
+                    settings.Rows.Add();
+                    return settings;
                 case "GetFee":
                     DataSet fee = new DataSet();
                     fee.Tables.Add(Db.Select("fee", new Dictionary<string, object> { { "ID", a["ID"] } }, null, null));

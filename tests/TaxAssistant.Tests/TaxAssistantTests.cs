@@ -295,6 +295,22 @@ namespace TaxAssistant.Tests
         }
 
         [Fact]
+        public void Setup_CloudSettingsOfANewCompanyLoadAndTheFirstSaveStoresThemOnTheService()
+        {
+            Open("3301960107");
+            List<string> titles = Run("系统设置", delegate (Form form)
+            {
+                Field<CheckBox>(form, "ConfigMode").Checked = true;
+                Call(form, "button9_Click", null, EventArgs.Empty);
+                Field<TextBox>(form, "QyxxNsrmc").Text = "宁波出口有限公司";
+                Call(form, "button3_Click", null, EventArgs.Empty);
+            });
+            Assert.Equal(new[] { "系统配置" }, titles.ToArray());
+            DataRow cloud = new Server("3301960107").GetCloudConfiguration();
+            Assert.Equal(new object[] { "宁波出口有限公司", "1" }, new[] { cloud["FpNsrmc"], cloud["ConfigMode"] });
+        }
+
+        [Fact]
         public void ZyfpAuthentication_QueriesTheInvoicePlatformWithTheCompanysDevicePassword()
         {
             File.WriteAllText(dir + "Configuration.XML", File.ReadAllText(dir + "Configuration.XML").Replace("\"ZyfpWebPage\" Value=\"\"", "\"ZyfpWebPage\" Value=\"http://127.0.0.1:8669/\""));
