@@ -37,6 +37,18 @@ namespace JalteRel.Data.AccessStandIn
                 DbCommand command = connection.CreateCommand();
                 command.CommandText = script;
                 command.ExecuteNonQuery();
+                // Jet stores a date given as text into a Date/Time column as a date (CDate); SQLite keeps the
+                // text, so each table's datetime columns get triggers that do what Jet does
+                command.CommandText = "select m.name, group_concat('[' || c.name || ']=cdate([' || c.name || '])') from sqlite_master m, "
+                    + "pragma_table_info(m.name) c where m.type='table' and c.type='datetime' group by m.name";
+                DataTable tables = new DataTable();
+                tables.Load(command.ExecuteReader());
+                foreach (DataRow table in tables.Rows)
+                    foreach (string change in new[] { "insert", "update" })
+                    {
+                        command.CommandText = string.Format("create trigger [{0} {1}] after {1} on [{0}] begin update [{0}] set {2} where rowid=new.rowid; end", table[0], change, table[1]);
+                        command.ExecuteNonQuery();
+                    }
             }
         }
 

@@ -1,6 +1,7 @@
 // Part of the Access stand-in: turns the Access SQL the code sends into SQLite SQL and supplies,
 // as SQLite functions, the Access functions that SQL calls (isnull, val, format, dateadd,
-// datediff, left, right, mid, date; SQLite has iif itself).
+// datediff, left, right, mid, date; SQLite has iif itself) and cdate, which the triggers of the
+// datetime columns call.
 using System;
 using System.Data.SQLite;
 using System.Globalization;
@@ -116,6 +117,7 @@ namespace JalteRel.Data.AccessStandIn
             Bind(connection, "right", 2, a => a[0] is DBNull ? a[0] : Mid(a[0], Math.Max(1, Text(a[0]).Length - Convert.ToInt32(a[1]) + 1), Convert.ToInt32(a[1])));
             Bind(connection, "mid", 3, a => a[0] is DBNull ? a[0] : Mid(a[0], Convert.ToInt32(a[1]), Convert.ToInt32(a[2])));
             Bind(connection, "date", 0, a => DateTime.Today.ToString(DateFormat, CultureInfo.InvariantCulture));
+            Bind(connection, "cdate", 1, a => CDate(a[0]));
         }
 
         private static void Bind(SQLiteConnection connection, string name, int arguments, Func<object[], object> body)
@@ -160,6 +162,18 @@ namespace JalteRel.Data.AccessStandIn
         {
             if (Convert.ToString(interval).ToLowerInvariant() != "d") throw new NotSupportedException("interval " + interval);
             return 1;
+        }
+
+        /// <summary>
+        /// CDate of a text: the date it reads as in the culture (Jet reads it in the system's), stored in the
+        /// stand-in's form; a text that is no date, and any other value, stays as it is.
+        /// </summary>
+        private static object CDate(object value)
+        {
+            DateTime date;
+            if (value is string && DateTime.TryParse((string)value, CultureInfo.CurrentCulture, DateTimeStyles.None, out date))
+                return date.ToString(DateFormat, CultureInfo.InvariantCulture);
+            return value;
         }
 
         private static DateTime ToDate(object value)

@@ -63,5 +63,24 @@ namespace JalteRel.Data.AccessStandIn.Tests
             Assert.Equal(2.5, row["bg_qnt"]);
             Assert.Equal("", row["dwname2"]);
         }
+
+        /// <summary>
+        /// A date given as text, in the form of the culture (as 011's CmcodeUpdateForm puts a DateTime into the string
+        /// column of the data set it read from cmcode.xml), is stored into a date/time column as a date, as Jet does.
+        /// </summary>
+        [Fact]
+        public void ADateGivenAsTextIsStoredAsADate()
+        {
+            Database db = CreateDatabase();
+            DataTable cmcode = new DataTable();
+            foreach (string column in new[] { "code", "st_date", "end_date", "zssl_set" }) cmcode.Columns.Add(column, typeof(string));
+            DataRow row = cmcode.Rows.Add("6109100010", new DateTime(2024, 1, 1), new DateTime(2024, 6, 30), "9");
+            db.ExecuteCommand(CommandType.Text, new AccessCommandTextBuilder().CreateInsertCommandText("cmcode", row));
+            row["end_date"] = new DateTime(2099, 12, 31);
+            db.ExecuteCommand(CommandType.Text, new AccessCommandTextBuilder().CreateUpdateCommandText("cmcode", row, new[] { "code" }, new[] { "end_date" }, true));
+
+            Assert.Equal("9", db.ExecuteScalar(CommandType.Text, "select zssl_set from cmcode where code like '6109100010%' and st_date<=#2026-03-01# and end_date>=#2026-03-01#"));
+            Assert.Equal(new DateTime(2024, 1, 1), db.ExecuteDataTable(CommandType.Text, "select * from cmcode", "cmcode").Rows[0]["st_date"]);
+        }
     }
 }
