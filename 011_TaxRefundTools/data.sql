@@ -33,7 +33,7 @@ create table bgd(cpcode text, bsm text, bgd_no text, hxd_no text, hgdjc_no text,
     kacode text, ht_no text, yd_no text, consignee text, gbcode text, hzdwdqdm text, tdcode text, cjcode text,
     yscode text, ysname text, cmcode text, hgcmname text, dwcode text, bg_qnt double, dwcode2 text, bg_qnt2 double,
     dwcode3 text, bg_qnt3 double, bicode text, yf_amt double, bf_amt double, zf_amt double, yb_amt double,
-    usd_amt double, tradeCode text, ownerCode text, inv_no text);
+    usd_amt double, tradeCode text, ownerCode text, inv_no text default '');
 create table zyfp(cpcode text, zyfp_no text, xfswsbh text, kprq datetime, je double, se double,
     sb_je double default 0, sb_se double default 0);
 create table hxd(cpcode text, hxd_no text, ld_date datetime, dz_user text, memo text,

@@ -328,6 +328,53 @@ namespace TaxRefundTools.Tests
             Assert.Equal(new object[] { "530120240000000001", "202403", "INV9", 710.0 }, export.ItemArray);
         }
 
+        /// <summary>
+        /// Declarations imported from the E-port's decrypted data (导入 ▸ 电子口岸解密数据) come without an invoice
+        /// number: 刷新 lists them and 出口货物申报数据导入 imports one.
+        /// </summary>
+        [Fact]
+        public void BgdBrowseForm_ListsImportedDeclarationsAndHwckImportFormImportsOne()
+        {
+            Declaration();
+            string xml = "<RtxMessage>";
+            foreach (string bsm in new[] { "530120240000000002", "530120240000000003" })
+                xml += "<Dec><DecHead><bgd_no>" + bsm + "</bgd_no><hgdjc_no></hgdjc_no><lj_date>20240306</lj_date><ht_no>HT2</ht_no><my_type>0110</my_type>"
+                    + "<cj_type>FOB</cj_type></DecHead><DecLists><Item><cmcode>8517120010</cmcode><cm_name>手机</cm_name><Cj_unit>001</Cj_unit><Cj_qnt>10</Cj_qnt>"
+                    + "<Fd_unit></Fd_unit><Fd_qnt></Fd_qnt><No2_Fd_unit></No2_Fd_unit><No2_Fd_qnt></No2_Fd_qnt><Yb_bz>USD</Yb_bz><yb_amt>500</yb_amt></Item></DecLists></Dec>";
+            string file = Put("bgd.XML", xml + "</RtxMessage>");
+            ListView list = null;
+            List<string> titles = Menu("报关单管理", delegate (Form form)
+            {
+                if (form is BgdBrowseForm)
+                {
+                    list = Get<ListView>(form, "listView1");
+                    Get<ToolStripMenuItem>(form, "toolStripMenuItem3").PerformClick();
+                    Click(form, "刷新");
+                    return true;
+                }
+                if (form.GetType().DeclaringType != typeof(CommonDialog)) return false;
+                // the file typed into the open dialog
+                FileDialog dialog = Get<FileDialog>(form, "owner");
+                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).Text = file;
+                Find<Button>(form, "Open").PerformClick();
+                return true;
+            });
+            Assert.Equal(new[] { "报关单管理", "Open", "提示: 数据导入成功！" }, titles.ToArray());
+            Assert.Equal(new[] { "530120240000000001 INV1", "530120240000000002 ", "530120240000000003 " }, list.Items.Cast<ListViewItem>().Select(i => Row(i, 0, 7)).OrderBy(r => r).ToArray());
+
+            titles = Menu("出口货物申报数据导入", delegate (Form form)
+            {
+                if (!(form is HwckImportForm)) return false;
+                Set(form, "config", Belsadex.Common.Server.GetConfiguration());
+                Get<Control>(form, "sb_ym").Text = "202403";
+                Get<ListView>(form, "DataView1").Items.Add(new ListViewItem(new[] { "1", "", "530120240000000002", "" })).Checked = true;
+                Call(form, "button3_Click", null, EventArgs.Empty);
+                return true;
+            });
+            Assert.Equal(new[] { "出口货物申报数据导入", "提示: 数据导入成功！" }, titles.ToArray());
+            Assert.Equal(new object[] { "530120240000000002", "" }, ((DataRow)Assert.Single(Query(dir + "data.mdb", "select bsm, inv_no from hwck").Rows)).ItemArray);
+        }
+
         [Fact]
         public void QqsqForm_ShowsTheDeclarationAndLooksForItsEntriesInTheDeclarationSystem()
         {
