@@ -566,6 +566,8 @@ namespace Belsadex.Common
                 + ",rtrim(isnull(cpcode.address,'')) as address" //企业地址
                 + ",regdlinfo.ysusername" //预审帐户
                 + ",regdlinfo.yspassword" //预审密码
+                + ",regdlinfo.bsyusername" //办税员帐户
+                + ",regdlinfo.bsypassword" //办税员密码
                 + ",regdlinfo.memo" //备注
                 + ",regdlinfo.op_date" //绑定日期
                 + ",regdlinfo.capassword" //CA密码
@@ -600,6 +602,8 @@ namespace Belsadex.Common
                 entity.QylxSpecified = true;
                 entity.YsUserName = (String)rw["ysusername"];
                 entity.YsPassword = (String)rw["yspassword"];
+                entity.BsyUserName = (String)rw["bsyusername"];
+                entity.BsyPassword = (String)rw["bsypassword"];
                 entity.Bsy = (String)rw["bsy"];
                 entity.BsyTel = (String)rw["bsy_tel"];
                 entity.BsyMobile = (String)rw["bsy_mobile"];
@@ -641,6 +645,8 @@ namespace Belsadex.Common
                 entity.QylxSpecified = true;
                 entity.YsUserName = (String)rw["ysusername"];
                 entity.YsPassword = (String)rw["yspassword"];
+                entity.BsyUserName = (String)rw["bsyusername"];
+                entity.BsyPassword = (String)rw["bsypassword"];
                 entity.Bsy = (String)rw["bsy"];
                 entity.BsyTel = (String)rw["bsy_tel"];
                 entity.BsyMobile = (String)rw["bsy_mobile"];

@@ -94,7 +94,7 @@ namespace BelsadexServiceStandIn
         /// </summary>
         private static readonly Dictionary<string, string> DlCpcodeTables = new Dictionary<string, string>
         {
-            { "regdlinfo", "regcode cpcode qylx:int jf_mode:int feeid:int userid:int ysusername yspassword bsy bsy_tel bsy_mobile fr fr_mobile memo op_date:date "
+            { "regdlinfo", "regcode cpcode qylx:int jf_mode:int feeid:int userid:int ysusername yspassword bsyusername bsypassword bsy bsy_tel bsy_mobile fr fr_mobile memo op_date:date "
                 + "capassword portnumber chinaportusername chinaportpassword chinaportcapassword gllb lb zs_user js_user" },
             { "cpcode", "code name nsrdj_no shxy_no tel address" }, { "fee", "ID:int name" }, { "RegDlUser", "ID:int FullName" },
         };

@@ -346,4 +346,28 @@ public class BusinessTests : IClassFixture<LocalServer>
         Assert.Equal(new object[] { "24332000000000000082", new DateTime(2024, 3, 7, 16, 0, 0), "WT5" }, new[] { linked["inv_no"], Convert.ToDateTime(linked["jxs_date"]), linked["bgwt_no"] });
         Assert.Empty(local.Server.GetAllBgdTz(LocalServer.Cpcode, "jk_bgd.bsm='330120240000555002'").Tables[0].Rows);
     }
+
+    /// <summary>
+    /// 企业信息维护 (QyxxEditForm, a library screen): a company saved with its 办税员 account, opened again on its row of
+    /// GetAllQyxx as its callers open it, shows that account with the rest.
+    /// </summary>
+    [Fact]
+    public void QyxxEditFormReopensASavedCompanyWithItsBsyAccount()
+    {
+        LoginResult login = new LoginResult { RegCode = LocalServer.Cpcode, RegName = "测试企业", VersionType = VersionType.Agent, Version = "", ErrorMessage = "", ServerDate = DateTime.Today, EndDate = DateTime.Today.AddYears(1) };
+        QyxxEditForm form = new QyxxEditForm(login);
+        form.Show();
+        Field<TextBox>(form, "cpcode").Text = "3301961031";
+        Field<TextBox>(form, "bsy").Text = "张三";
+        Field<TextBox>(form, "BsyUserName").Text = "13800000001";
+        Field<TextBox>(form, "BsyPassword").Text = "bsy-secret";
+        Assert.Equal(new[] { "企业信息保存成功！" }, Answering(Field<Button>(form, "button1").PerformClick).ToArray());
+        form.Dispose();
+
+        DataRow row = local.Server.GetAllQyxx("regdlinfo.cpcode='3301961031'").Rows[0];
+        Assert.Empty(Answering(() => form = new QyxxEditForm(login, row)));
+        Assert.Equal(new[] { "3301961031", "张三", "13800000001", "bsy-secret" },
+            new[] { "cpcode", "bsy", "BsyUserName", "BsyPassword" }.Select(n => Field<TextBox>(form, n).Text).ToArray());
+        form.Dispose();
+    }
 }

@@ -152,7 +152,7 @@ namespace TaxRefundTools.Tests
         private static DataRow Company(string cpcode, int feeID)
         {
             DataTable table = new DataTable();
-            foreach (string column in new[] { "cpcode", "ysusername", "yspassword", "bsy", "bsy_tel", "bsy_mobile", "fr", "fr_mobile", "memo", "capassword", "portnumber", "chinaportusername", "chinaportpassword", "chinaportcapassword" })
+            foreach (string column in new[] { "cpcode", "ysusername", "yspassword", "bsyusername", "bsypassword", "bsy", "bsy_tel", "bsy_mobile", "fr", "fr_mobile", "memo", "capassword", "portnumber", "chinaportusername", "chinaportpassword", "chinaportcapassword" })
                 table.Columns.Add(column, typeof(string)).DefaultValue = "";
             foreach (string column in new[] { "qylx", "jf_mode", "feeid", "userid" }) table.Columns.Add(column, typeof(int)).DefaultValue = 0;
             DataRow row = table.NewRow();
