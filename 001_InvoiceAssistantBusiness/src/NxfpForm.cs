@@ -13,7 +13,7 @@ namespace InvoiceAssistant.Business
 {
 	public class NxfpForm : System.Windows.Forms.Form
 	{
-		public enum TableItemIndex : int { swcmname, cmname, ggxh, unit, qnt, dj, amt, zsl, se}
+		public enum TableItemIndex : int { xh, swcmname, cmname, ggxh, unit, qnt, dj, amt, zsl, se}
 		private System.Windows.Forms.Button button2;
         private System.Windows.Forms.Button button4;
         private System.Windows.Forms.Button button1;
@@ -804,9 +804,9 @@ namespace InvoiceAssistant.Business
 						ggxh.Focus();
 						break;
 					case (int)TableItemIndex.qnt:
-						// Quantity and amount editors only open once the row has a cmcode. The
+						// Quantity and amount editors only open once the row has its tax code. The
 						// method returns early so that no editor is shown for that cell.
-						if(Tag.cmcode=="") return;
+						if(Tag.swcmcode=="") return;
 						qnt.Location=GetControlLocation(BgdTable,ColIndex,2,3);
 						qnt.Size=GetControlSize(BgdTable,ColIndex,-3,0);
 						BgdTable.Controls.Add(qnt);						
@@ -815,7 +815,7 @@ namespace InvoiceAssistant.Business
 						qnt.Focus();
 						break;
 					case (int)TableItemIndex.amt:
-						if(Tag.cmcode=="") return;
+						if(Tag.swcmcode=="") return;
 						yb_amt.Location=GetControlLocation(BgdTable,ColIndex,2,3);
 						yb_amt.Size=GetControlSize(BgdTable,ColIndex,-3,0);
 						BgdTable.Controls.Add(yb_amt);						
@@ -835,6 +835,7 @@ namespace InvoiceAssistant.Business
                 gfnsrsbh.Text = value.gfnsrsbh;
                 gfdzdh.Text = value.gfdzdh;
                 gfyhzh.Text = value.gfyhzh;
+                fpbz.Text = value.fpnote;
 				BgdTable.Items.Clear();
 				foreach(TssbData _item in value.TssbList)
 				{
@@ -842,11 +843,6 @@ namespace InvoiceAssistant.Business
 					temp[(int)TableItemIndex.swcmname]=_item.swcmname;
 					temp[(int)TableItemIndex.cmname]=_item.hgcmname;
 					temp[(int)TableItemIndex.ggxh]=_item.ggxh;
-                    // This unit value is overwritten on the next line by the item's stored cmunit,
-                    // so only its side effects matter. It still requires bgd_no to hold at least
-                    // 21 characters and CkfpUnitMode to parse as an int, or the whole load fails
-                    // into the catch below.
-                    temp[(int)TableItemIndex.unit]=serverobj.GetBgdCmunit(value.bsm,_item.bgd_no.Substring(9,12), int.Parse((string)config["CkfpUnitMode"]));
                     temp[(int)TableItemIndex.unit] = _item.cmunit;
 					temp[(int)TableItemIndex.qnt]=_item.qnt.ToString("0.0000");
 					temp[(int)TableItemIndex.amt]=_item.amt.ToString("0.00");
@@ -952,6 +948,9 @@ namespace InvoiceAssistant.Business
 		{
 			ClearText();
 			scObj=new CkfpTssb();
+			// A domestic invoice is in RMB (142), whose rate per 100 is 100.
+			scObj.bicode="142";
+			scObj.yb_hl=100;
 			AddItem(BgdTable,null,-1,0);
 		}
 		private void InsertRow()
@@ -1013,6 +1012,7 @@ namespace InvoiceAssistant.Business
 			scObj.gfnsrsbh=gfnsrsbh.Text;
 			scObj.gfdzdh=gfdzdh.Text;
 			scObj.gfyhzh=gfyhzh.Text;
+			scObj.fpnote=fpbz.Text;
 			scObj.Check();
 			// The last TssbList entry belongs to the blank trailing row, so it is left out of the
 			// tax-code check.
@@ -1227,6 +1227,8 @@ namespace InvoiceAssistant.Business
 					ListViewItem item=BgdTable.SelectedItems[0];
 					item.SubItems[(int)TableItemIndex.swcmname].Text=Tag.swcmname;
 					isEdit=true;				
+					// A tax code picked on the last row opens the next one.
+					if(BgdTable.SelectedItems[0].Index==BgdTable.Items.Count-1) AddItem(BgdTable,null,-1,0);
 				}
 			}
 			catch(Exception ex)

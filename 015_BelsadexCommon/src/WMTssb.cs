@@ -1093,7 +1093,9 @@ namespace Belsadex.Common
 			if(this.TssbList.Count<=1)
 				throw new Exception("未包含出口明细数据！");
 			for(int i=0;i<TssbList.Count-1;i++){
-				if(this.dzbq_flag==""){
+				// A domestic invoice (NxfpForm, no bsm) has no declaration: its lines have no declaration
+				// number or goods code.
+				if(this.dzbq_flag=="" && this.bsm!=""){
 					if(this.TssbList[i].bgd_no=="")
 						throw new Exception("报关单号码不能为空！");
 				}
@@ -1103,7 +1105,7 @@ namespace Belsadex.Common
 					throw new Exception("税收分类编码不能为空！");
 				if(this.TssbList[i].hgcmname=="")
 					throw new Exception("开票名称不能为空！");
-				if(this.TssbList[i].cmcode=="")
+				if(this.TssbList[i].cmcode=="" && this.bsm!="")
 					throw new Exception("商品代码不能为空！");
 				if(this.TssbList[i].qnt==0)
 					throw new Exception("数量不能为零！");

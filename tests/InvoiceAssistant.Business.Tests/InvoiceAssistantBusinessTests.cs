@@ -180,6 +180,65 @@ namespace InvoiceAssistant.Business.Tests
             Assert.Contains("<Bz>出口业务；出口销售总额：2000.00；币种：美元</Bz>", xml);
         }
 
+        /// <summary>
+        /// 内销发票数据维护 (NxfpForm) on a new invoice, as a user fills it: the buyer picked from the customers, the remark,
+        /// and for each line (the next one opens when a tax code is picked on the last) a click in each column under its
+        /// heading, the tax code picked, the billing name, quantity and amount typed; 保存 saves it in RMB, it reopens with
+        /// its lines under their headings and its invoicing file is written.
+        /// </summary>
+        [Fact]
+        public void NxfpForm_SavesADomesticInvoiceOfTypedLinesThatReopensAndWritesItsInvoicingFile()
+        {
+            Server server = new Server(Cpcode);
+            DataTable customer = server.CreateInvoiceTitleTable();
+            customer.Rows.Add(0, "C02", Cpcode, "杭州百货有限公司", "91330100MA2CCCCC3Z", "", "");
+            server.SaveInvoiceTitle(customer);
+            Execute("insert into bicode values('142', '人民币', 'CNY', 'Yuan Renminbi')");
+            NxfpForm form = null;
+            Func<string, int> column = heading => Get<ListView>(form, "BgdTable").Columns.Cast<ColumnHeader>().First(c => c.Text == heading).Index;
+            Action<int, string> click = (row, heading) =>
+            {
+                Get<ListView>(form, "BgdTable").Items[row].Selected = true;
+                form.GetType().GetField("ColIndex", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, column(heading));
+                Call(form, "ShowControl");
+            };
+            List<string> titles = Closing(form, delegate
+            {
+                form = new NxfpForm(Cpcode, VersionType.Professional);
+                form.Show();
+                Get<JalteRel.WinForm.ComboBox>(form, "gfnsrmc").SelectedIndex = 0;
+                Get<TextBox>(form, "fpbz").Text = "内销百货";
+                foreach (var line in new[] { new { Row = 0, Name = "T恤衫", Qnt = "100", Amt = "5000" }, new { Row = 1, Name = "针织衫", Qnt = "20", Amt = "1800.5" } })
+                {
+                    click(line.Row, "税收编码");
+                    Get<JalteRel.WinForm.ComboBox>(form, "swcmcode").SelectedIndex = 0;
+                    click(line.Row, "开票名称");
+                    Get<TextBox>(form, "hgcmname").Text = line.Name;
+                    click(line.Row, "数量");
+                    Get<TextBox>(form, "qnt").Text = line.Qnt;
+                    click(line.Row, "金额");
+                    Get<TextBox>(form, "yb_amt").Text = line.Amt;
+                }
+                Call(form, "button1_Click", null, EventArgs.Empty);
+            });
+            form.Dispose();
+
+            Assert.Equal(new[] { "提示: 发票数据保存成功！" }, titles.ToArray());
+            DataRow saved = (DataRow)Assert.Single(server.GetAllCkfp("").Rows);
+            Assert.Equal(new object[] { "人民币", 6800.5 }, new[] { saved["biname"], saved["rmb_amt"] });
+            Assert.Empty(Closing(form, delegate { form = new NxfpForm(Cpcode, VersionType.Professional, server.GetCkfp((string)saved["ckfp_ID"])); form.Show(); }));
+            Assert.Equal(new[] { "杭州百货有限公司", "内销百货" }, new[] { Get<JalteRel.WinForm.ComboBox>(form, "gfnsrmc").Text, Get<TextBox>(form, "fpbz").Text });
+            string[][] lines = Get<ListView>(form, "BgdTable").Items.Cast<ListViewItem>().Select(i => new[] { "税收编码", "开票名称", "数量", "金额" }.Select(h => i.SubItems[column(h)].Text).ToArray()).ToArray();
+            form.Dispose();
+            // the two lines, and the empty one being typed
+            Assert.Equal(new[] { new[] { "*针织服装*针织或钩编服装", "T恤衫", "100.0000", "5000.00" }, new[] { "*针织服装*针织或钩编服装", "针织衫", "20.0000", "1800.50" }, new[] { "", "", "", "" } }, lines);
+            string xml = File.ReadAllText(dir + "out/IA__1.xml", System.Text.Encoding.GetEncoding("GBK"));
+            Assert.Contains("<Gfmc>杭州百货有限公司</Gfmc>", xml);
+            Assert.Contains("<Je>5000</Je>", xml);
+            Assert.Contains("<Je>1800.5</Je>", xml);
+            Assert.Contains("<Bz>内销百货</Bz>", xml);
+        }
+
         [Fact]
         public void CkfpForm_TheNextDeclarationOfTheSameGoodsComesWithTheTaxCodeAndModelOfTheLastInvoice()
         {
