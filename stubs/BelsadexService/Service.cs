@@ -229,6 +229,11 @@ namespace BelsadexServiceStandIn
                     Db.Select("fkxx", new Dictionary<string, object> { { "cpcode", a["cpcode"] } }, null, null).WriteXml(xml, XmlWriteMode.WriteSchema);
                     SaveFile(@"fkxx\" + S(a, "cpcode") + "FK.XML", Encoding.UTF8.GetBytes(xml.ToString()));
                     return null;
+                case "SaveCpinfo":
+                    // A feedback file's company row (cpinfo) names its company hgqyDm: it is kept under that cpcode.
+                    DataTable cpinfo = (DataTable)a["table"];
+                    if (!cpinfo.Columns.Contains("cpcode") && cpinfo.Columns.Contains("hgqyDm")) cpinfo.Columns.Add("cpcode", typeof(string), "hgqyDm");
+                    break;
                 case "SaveFee":
                     // A fee schedule comes as the form keeps it: the schedule (fee) and its steps (fee_sub), each step's FeeID
                     // the schedule's ID. A new schedule (ID 0) is given the next ID; saving replaces its steps.

@@ -177,6 +177,19 @@ public class ServerTests : IClassFixture<LocalServer>
         Assert.Contains("<wzhqy>1</wzhqy>", File.ReadAllText(file));
     }
 
+    /// <summary>
+    /// 011's 反馈信息处理 saves the company row (cpinfo) of a downloaded feedback file; GetTssbCpinfo reads it back.
+    /// </summary>
+    [Fact]
+    public void FeedbackFileCpinfoReachesTheService()
+    {
+        string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "fk.xml");
+        File.WriteAllText(file, "<taxML xmlns=\"http://www.chinatax.gov.cn/dataspec/\"><cpinfo><hgqyDm>" + LocalServer.Cpcode +
+            "</hgqyDm><nsrmc>测试企业</nsrmc></cpinfo><ywxx>UEsFBgAAAAAAAAAAAAAAAAAAAAAAAA==</ywxx></taxML>");
+        server.SaveTssbCpinfo(file);
+        Assert.Equal("测试企业", ((DataRow)Assert.Single(server.GetTssbCpinfo(LocalServer.Cpcode).Rows))["nsrmc"]);
+    }
+
     private void SaveBgd(string bsm, int lines)
     {
         DataTable table = new DataTable("bgd");
