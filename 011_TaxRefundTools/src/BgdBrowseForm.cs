@@ -425,7 +425,8 @@ namespace TaxRefundTools
                     password = serverobj.GetChinaPortPassword();
                     capassword = serverobj.GetChinaPortCAPassword();
                 }
-                BgdDownloadForm bgddownloadform = new BgdDownloadForm(cpcode, userName, password, capassword);
+                BgdDownloadForm bgddownloadform = new BgdDownloadForm(cpcode, userName, password, capassword, serverobj.GetYSWebPage(), "",
+                                                                      serverobj.GetYSUserName(), serverobj.GetBsyUserName(), serverobj.GetBsyPassword());
                 if (bgddownloadform.ShowDialog(this) == DialogResult.OK)
                 {
                     ShowData();

@@ -227,6 +227,34 @@ namespace TaxRefundTools.Tests
         }
 
         [Fact]
+        public void BgdBrowseForm_DownloadOfAgencyCertificatesLogsInToTheTaxBureau()
+        {
+            // the configured tax clerk; the bureau's site is not here: nothing listens on this machine's port 8443
+            DataRow config = Belsadex.Common.Server.GetConfiguration();
+            config["YSWebPage"] = "127.0.0.1";
+            config["BsyUserName"] = "13800000000";
+            config["BsyPassword"] = "secret";
+            Belsadex.Common.Server.SaveConfiguration(config);
+            List<string> titles = Menu("报关单管理", delegate (Form form)
+            {
+                if (form is BgdBrowseForm)
+                {
+                    Click(form, "下载");
+                    return true;
+                }
+                if (form is Belsadex.Tssb.WaitForm) return true;
+                if (!(form is Belsadex.Business.BgdDownloadForm)) return false;
+                Get<TabControl>(form, "tabControl1").SelectedIndex = 1;
+                Get<TabControl>(form, "tabControl3").SelectedIndex = 2;
+                Call(form, "downloadbutton_Click", null, EventArgs.Empty);
+                form.Close();
+                return true;
+            });
+            // the bureau's login request left for the bureau
+            Assert.Equal(new[] { "报关单管理", "报关单数据下载", "错误: Error: ConnectFailure (Connection refused)" }, titles.ToArray());
+        }
+
+        [Fact]
         public void ZyfpBrowseForm_AddsEditsAndDeletesAnInvoice()
         {
             ListView list = null;
