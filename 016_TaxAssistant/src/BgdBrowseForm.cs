@@ -726,11 +726,11 @@ namespace TaxAssistant
         // 判断文件是否位于指定目录内
         private bool IsInsideFolder(string folder, string file)
         {
-            // The trailing backslash stops a sibling folder from passing as inside:
-            // C:\a\temp2\x.pdf does not start with C:\a\temp\. GetFullPath resolves .., so
-            // C:\a\temp\..\x.pdf becomes C:\a\x.pdf and is refused.
-            string baseFolder = Path.GetFullPath(folder).TrimEnd('\\') + "\\";
-            string fullFile = Path.GetFullPath(file);
+            // The callers' backslashes are read as this system's separator. The trailing separator
+            // stops a sibling folder from passing as inside: C:\a\temp2\x.pdf does not start with
+            // C:\a\temp\. GetFullPath resolves .., so C:\a\temp\..\x.pdf becomes C:\a\x.pdf and is refused.
+            string baseFolder = Path.GetFullPath(folder.Replace('\\', Path.DirectorySeparatorChar)).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            string fullFile = Path.GetFullPath(file.Replace('\\', Path.DirectorySeparatorChar));
             // The path must be longer than the base, so the folder itself (an empty file name) is
             // refused. Case is ignored, as in Windows paths.
             return fullFile.Length > baseFolder.Length && fullFile.StartsWith(baseFolder, StringComparison.OrdinalIgnoreCase);

@@ -181,6 +181,22 @@ namespace TaxAssistant.Tests
         }
 
         [Fact]
+        public void BgdBrowse_OpensADeclarationPdfFromTemp()
+        {
+            Open("3301960107");
+            Upload("3301960107", "530120240000000031", CloudDocumentType.BgdPdf, "530120240000000031.pdf", "%PDF-1.4 31");
+            List<string> titles = Run("报关单管理", delegate (Form form)
+            {
+                Call(form, "RunFunction", "刷新");
+                Field<ListView>(form, "listView1").Items[0].Selected = true;
+                Call(form, "listView1_DoubleClick", null, EventArgs.Empty);
+            });
+            // the file is handed to the program that opens its kind, which this machine lacks (Mono: "Access denied")
+            Assert.Equal(new[] { "报关单管理", "错误: Access denied" }, titles.ToArray());
+            Assert.Equal("%PDF-1.4 31", File.ReadAllText(dir + "temp/530120240000000031.pdf"));
+        }
+
+        [Fact]
         public void Dzba_ListsTheDeclaredBatchesFilesOneAndShowsAMonthsFilingDocuments()
         {
             DataTable tssb = new DataTable("tssb");
