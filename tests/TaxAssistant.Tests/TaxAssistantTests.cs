@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.ServiceModel;
 using System.Windows.Forms;
@@ -194,6 +196,42 @@ namespace TaxAssistant.Tests
             // the file is handed to the program that opens its kind, which this machine lacks (Mono: "Access denied")
             Assert.Equal(new[] { "报关单管理", "错误: Access denied" }, titles.ToArray());
             Assert.Equal("%PDF-1.4 31", File.ReadAllText(dir + "temp/530120240000000031.pdf"));
+        }
+
+        [Fact]
+        public void BgdBrowse_DownloadLogsInToTheEportWithTheStoredCardPassword()
+        {
+            Open("3301960107");
+            Run("系统设置", delegate (Form form)
+            {
+                Field<TextBox>(form, "ChinaPortCAPassword").Text = "88888888";
+                Call(form, "button3_Click", null, EventArgs.Empty);
+            });
+            // the e-port is a host this machine lacks: its requests go to a proxy here, which reads the first and hangs up
+            TcpListener eport = new TcpListener(IPAddress.Loopback, 0);
+            eport.Start();
+            string request = null;
+            System.Threading.Tasks.Task.Run(delegate
+            {
+                using (TcpClient client = eport.AcceptTcpClient()) request = new StreamReader(client.GetStream()).ReadLine();
+            });
+            IWebProxy proxy = WebRequest.DefaultWebProxy;
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)eport.LocalEndpoint).Port + "/", true);
+            List<string> titles;
+            try
+            {
+                titles = Run("报关单管理", delegate (Form form)
+                {
+                    if (form is BgdBrowseForm) Call(form, "RunFunction", "下载");
+                    else if (form is BgdDownloadMiniForm) Field<Button>(form, "okButton").PerformClick();
+                    // the wait window stays until the job ends
+                    else while (form.Visible && !form.IsDisposed) { Application.DoEvents(); System.Threading.Thread.Sleep(10); }
+                });
+            }
+            finally { WebRequest.DefaultWebProxy = proxy; eport.Stop(); }
+            // the login's first request left for the e-port (its failure comes back wrapped by Mono's Control.Invoke)
+            Assert.Equal(new[] { "报关单管理", "报关单数据下载" }, titles.GetRange(0, 2).ToArray());
+            Assert.Equal("CONNECT app.singlewindow.cn:443 HTTP/1.1", request);
         }
 
         [Fact]
