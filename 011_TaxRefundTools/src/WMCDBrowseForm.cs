@@ -787,7 +787,7 @@ namespace TaxRefundTools
 		private void Add()
 		{
 			TssbForm objform = new TssbForm(cpcode, this.VersionType);
-			objform.ShowDialog(this);
+			using (objform) objform.ShowDialog(this);
 			ShowData();
 		}
 
@@ -795,7 +795,7 @@ namespace TaxRefundTools
         {
 			if (listView1.SelectedItems.Count == 0) return;
 			TssbForm objform = new TssbForm(cpcode, serverobj.GetTssb((string)(listView1.SelectedItems[0].Tag as DataRow)["bsm"]));
-			objform.ShowDialog(this);
+			using (objform) objform.ShowDialog(this);
 			ShowData();
  	    }
 

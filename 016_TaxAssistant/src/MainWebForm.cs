@@ -93,12 +93,12 @@ namespace TaxAssistant
 
                 #endregion
             }
-
+            lf.Dispose();
         }
         private void ChangePassword()
         {
             ChangePasswordForm cpf = new ChangePasswordForm(loginResult);
-            cpf.ShowDialog(this);
+            using (cpf) cpf.ShowDialog(this);
         }
 
         private void ShowBgdBrowseForm()
@@ -106,7 +106,7 @@ namespace TaxAssistant
             try
             {
                 BgdBrowseForm fm = new BgdBrowseForm(loginResult.RegCode,loginResult.VersionType);
-                fm.ShowDialog(this);
+                using (fm) fm.ShowDialog(this);
             }
             catch (Exception ex)
             {
@@ -120,7 +120,7 @@ namespace TaxAssistant
             try
             {
                 CloudDocumentBrowseForm fm = new CloudDocumentBrowseForm(loginResult.RegCode,loginResult.VersionType);
-                fm.ShowDialog(this);
+                using (fm) fm.ShowDialog(this);
             }
             catch (Exception ex)
             {
@@ -134,7 +134,7 @@ namespace TaxAssistant
                 InvoiceAssistant.Business.ZyfpAuthenticationForm fm = new ZyfpAuthenticationForm(loginResult.RegCode,loginResult.VersionType);
                 fm.Icon = this.Icon;
                 fm.WindowState = FormWindowState.Maximized;
-                fm.ShowDialog(this);
+                using (fm) fm.ShowDialog(this);
             }
             catch (Exception ex)
             {
@@ -149,7 +149,7 @@ namespace TaxAssistant
                 BgdTzBrowseForm fm = new BgdTzBrowseForm(loginResult.RegCode, loginResult.VersionType) { Name = "出口退税台账管理" };
                 fm.Icon = this.Icon;
                 fm.WindowState = FormWindowState.Maximized;
-                fm.ShowDialog(this);
+                using (fm) fm.ShowDialog(this);
             }
             catch (Exception ex)
             {
@@ -164,7 +164,7 @@ namespace TaxAssistant
                 DzbaBrowseForm fm = new DzbaBrowseForm(loginResult.RegCode,loginResult.VersionType);
                 fm.Icon = this.Icon;
                 fm.WindowState=FormWindowState.Maximized ;
-                fm.ShowDialog(this);
+                using (fm) fm.ShowDialog(this);
             }
             catch (Exception ex)
             {
@@ -178,7 +178,7 @@ namespace TaxAssistant
                 DzbaBrowseForm fm = new DzbaBrowseForm(loginResult.RegCode, loginResult.VersionType, sb_ym, sb_pc);
                 fm.Icon = this.Icon;
                 fm.WindowState = FormWindowState.Maximized;
-                fm.ShowDialog(this);
+                using (fm) fm.ShowDialog(this);
             }
             catch (Exception ex)
             {
@@ -190,7 +190,7 @@ namespace TaxAssistant
             try
             {
                 SetupForm fm = new SetupForm(cpcode);
-                fm.ShowDialog(this);
+                using (fm) fm.ShowDialog(this);
             }
             catch (Exception ex)
             {
