@@ -45,6 +45,7 @@ namespace Belsadex.Tssb
         private void InitializeComponent()
         {
             this.listView1 = TssbListView.Create();
+            this.listView1.Name = "listView1";
             this.printButton = new Button();
             this.closeButton = new Button();
             this.SuspendLayout();

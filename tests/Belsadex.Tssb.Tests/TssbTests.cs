@@ -1,7 +1,9 @@
 // Tests of Belsadex.Tssb (018) on the Access stand-in (stubs/AccessDatabase), the vendor-service stand-in
-// (stubs/BelsadexService, hosted here) and the Microsoft.JScript stand-in. Configuration.XML sits in
-// Application.StartupPath (the runner's folder); it is restored after.
+// (stubs/BelsadexService, hosted here), the Microsoft.JScript stand-in and the Excel stand-in, whose printer
+// writes each printout into the folder App.config names. Configuration.XML sits in Application.StartupPath
+// (the runner's folder); it is restored after.
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -13,6 +15,8 @@ using System.Xml;
 using Belsadex.Common;
 using Belsadex.Tssb;
 using JalteRel.Data;
+using NPOI.HSSF.UserModel;
+using NPOI.SS.UserModel;
 using Xunit;
 
 public class LocalServer : IDisposable
@@ -27,15 +31,16 @@ public class LocalServer : IDisposable
     public LocalServer()
     {
         savedConfig = File.Exists(configFile) ? File.ReadAllText(configFile) : null;
-        string dbFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tssb.db");
+        string dbFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tssb.db"), serviceDb = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tssb-service.db");
         File.Delete(dbFile);
+        File.Delete(serviceDb);
         DataRow row = Server.CreateConfigurationTable().NewRow();
         row["DatabaseProviderName"] = "JalteRel.Data.AccessStandIn.AccessDatabase, JalteRel.Data.AccessStandIn";
         row["Database"] = dbFile;
         row["WebPage"] = "127.0.0.1:8558/belsadexservice";
         Server.SaveConfiguration(row);
 
-        host = BelsadexServiceStandIn.Program.Start("http://127.0.0.1:8558/belsadexservice/Service.svc", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tssb-service.db"));
+        host = BelsadexServiceStandIn.Program.Start("http://127.0.0.1:8558/belsadexservice/Service.svc", serviceDb);
         Server = new Server(Cpcode);
         Db = (Database)typeof(Server).GetField("db", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Server);
 
@@ -67,6 +72,80 @@ public class TssbTests : IClassFixture<LocalServer>
     public TssbTests(LocalServer local)
     {
         this.local = local;
+    }
+
+    private static T Field<T>(object target, string name)
+    {
+        return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+    }
+
+    /// <summary>
+    /// Runs the action while a timer records the title (and a message box's text) of each window it opens and
+    /// closes it on the next tick; a window that drive takes (returns true for) is worked by it instead; keep stays open.
+    /// </summary>
+    private static List<string> Closing(Form keep, Action action, Func<Form, bool> drive)
+    {
+        List<string> titles = new List<string>();
+        Form seen = null;
+        Timer timer = new Timer { Interval = 300 };
+        timer.Tick += delegate
+        {
+            for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
+            {
+                Form form = Application.OpenForms[i];
+                if (form == keep || !form.Visible) continue;
+                if (drive != null && drive(form)) break;
+                FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                if (form == seen) form.Close();
+                else titles.Add(text == null ? form.Text : form.Text + ": " + text.GetValue(seen = form));
+                break;
+            }
+        };
+        timer.Start();
+        try { action(); }
+        finally { timer.Stop(); timer.Dispose(); }
+        return titles;
+    }
+
+    /// <summary>
+    /// The user prints the workbook that Excel shows; the printout (the Excel stand-in's print folder) read back.
+    /// </summary>
+    private static ISheet PrintShown()
+    {
+        string printed = Path.GetFullPath("printed");
+        if (Directory.Exists(printed)) Directory.Delete(printed, true);
+        ((Microsoft.Office.Interop.Excel.Worksheet)Microsoft.Office.Interop.Excel.Application.Active.Workbooks[1].Worksheets[1]).PrintOut();
+        using (FileStream fs = File.OpenRead(Directory.GetFiles(printed).Single())) return new HSSFWorkbook(fs).GetSheetAt(0);
+    }
+
+    private static string Cell(ISheet sheet, int row, int column)
+    {
+        return sheet.GetRow(row)?.GetCell(column)?.ToString() ?? "";
+    }
+
+    /// <summary>
+    /// 备案单证 (as 016 DzbaBrowseForm and ElectronicTaxZssbControl open it) lists the batch's declarations from
+    /// the service; 打印 hands the list to Excel, whose printout holds the header and the listed rows.
+    /// </summary>
+    [Fact]
+    public void PrintDzbaFormPrintsTheListedDeclarations()
+    {
+        DataTable tssb = new DataTable("tssb");
+        foreach (string column in new[] { "cpcode", "bsm", "sb_ym", "sb_pc", "htxy_no", "inv_no" }) tssb.Columns.Add(column);
+        tssb.Rows.Add(LocalServer.Cpcode, "B1", "202403", "001", "HT1", "INV1");
+        tssb.Rows.Add(LocalServer.Cpcode, "B2", "202403", "001", "HT2", "INV2");
+        tssb.Rows.Add(LocalServer.Cpcode, "B3", "202403", "002", "HT3", "INV3");
+        local.Server.UploadDBData("tssb", tssb);
+
+        PrintDzbaForm form = new PrintDzbaForm(LocalServer.Cpcode, "202403", "001", Belsadex.Service.VersionType.Professional);
+        form.Show();
+        List<string> said = Closing(form, Field<Button>(form, "printButton").PerformClick, null);
+        form.Dispose();
+
+        Assert.Empty(said);
+        ISheet sheet = PrintShown();
+        Assert.Equal(new[] { "bsm", "B1", "B2", "" }, new[] { Cell(sheet, 0, 1), Cell(sheet, 1, 1), Cell(sheet, 2, 1), Cell(sheet, 3, 1) });
+        Assert.Equal("INV2", Cell(sheet, 2, 5));
     }
 
     /// <summary>
