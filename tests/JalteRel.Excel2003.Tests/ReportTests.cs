@@ -95,5 +95,17 @@ namespace JalteRel.Excel2003.Tests
             Assert.Equal(XlLineStyle.xlContinuous, sheet.Cells[3, 1].Borders[XlBordersIndex.xlEdgeBottom].LineStyle);
             factory.Close();
         }
+
+        /// <summary>The notice shown while a report reads its data, with its (placeholder) picture.</summary>
+        [Fact]
+        public void StatusFormShows()
+        {
+            StatusForm form = new StatusForm();
+            form.Show();
+
+            Assert.True(form.Visible);
+            Assert.NotNull(((System.Windows.Forms.PictureBox)typeof(StatusForm).GetField("PictureBox1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).Image);
+            form.Close();
+        }
     }
 }
