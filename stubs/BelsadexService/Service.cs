@@ -279,6 +279,10 @@ namespace BelsadexServiceStandIn
                     return filings;
                 case "GetDzba":
                     return Db.Select("tssb", new Dictionary<string, object> { { "cpcode", a["cpcode"] }, { "sb_ym", a["sb_ym"] }, { "sb_pc", a["sb_pc"] } }, null, null);
+                case "GetCpinfo":
+                    // The company row carries the period and batch that its callers write into it for a declaration file.
+                    Db.Ensure("cpinfo", new[] { "cpcode", "sb_ym", "sb_pc" }.Select(c => new KeyValuePair<string, Type>(c, typeof(string))));
+                    break;
             }
             if (a.TryGetValue("FileData", out object data) && data is Stream)
             {

@@ -124,6 +124,17 @@ public class TssbTests : IClassFixture<LocalServer>
     }
 
     /// <summary>
+    /// The company row the service keeps, as the declaration system's feedback gives it (no batch).
+    /// </summary>
+    private void SaveCpinfo()
+    {
+        DataTable cpinfo = new DataTable("cpinfo");
+        foreach (string c in "cpcode cpname shxy_no sb_version sh_version cm_version sb_ym".Split(' ')) cpinfo.Columns.Add(c);
+        cpinfo.Rows.Add(LocalServer.Cpcode, "测试企业", "91330100000000000X", "1.0", "1.0", "2024A", "202402");
+        local.Server.SaveTssbCpinfo(cpinfo);
+    }
+
+    /// <summary>
     /// 备案单证 (as 016 DzbaBrowseForm and ElectronicTaxZssbControl open it) lists the batch's declarations from
     /// the service; 打印 hands the list to Excel, whose printout holds the header and the listed rows.
     /// </summary>
@@ -146,6 +157,51 @@ public class TssbTests : IClassFixture<LocalServer>
         ISheet sheet = PrintShown();
         Assert.Equal(new[] { "bsm", "B1", "B2", "" }, new[] { Cell(sheet, 0, 1), Cell(sheet, 1, 1), Cell(sheet, 2, 1), Cell(sheet, 3, 1) });
         Assert.Equal("INV2", Cell(sheet, 2, 5));
+    }
+
+    /// <summary>
+    /// 生成企业撤回退（免）税申报 on a filing of the list (ElectronicTaxZssbControl in ElectronicTaxMdtSbForm): the
+    /// period and batch typed in the dialog head the withdrawal file, with the company row the service keeps.
+    /// </summary>
+    [Fact]
+    public void ZssbControlWritesTheWithdrawalFile()
+    {
+        SaveCpinfo();
+        ElectronicTaxMdtSbForm form = new ElectronicTaxMdtSbForm(LocalServer.Cpcode, "", "", "", "", "", Belsadex.Service.VersionType.Professional);
+        form.Show();
+        ElectronicTaxZssbControl control = Field<ElectronicTaxZssbControl>(form, "electronicTaxZssbControl1");
+        DataTable zssb = new DataTable();
+        foreach (string c in "swsxMc sqrq sb_ym sb_pc sxblztMc sblx ycxxms operateCols swsxDm sxblztDm sqxh lcslid".Split(' ')) zssb.Columns.Add(c);
+        DataRow row = zssb.Rows.Add("外贸企业免退税申报", "2024-04-10", "202403", "001", "审核通过", "1", "", "[]", "SXN022002301", "201", "SQ1", "LC1");
+        ListView list = Field<ListView>(control, "listView2");
+        list.Items.Add(new ListViewItem("外贸企业免退税申报") { Tag = row }).Selected = true;
+        string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "chsb");
+        if (Directory.Exists(dir)) Directory.Delete(dir, true);
+        Directory.CreateDirectory(dir);
+        SaveFileDialog save = Field<SaveFileDialog>(control, "saveFileDialog1");
+
+        List<string> said = Closing(form, Field<ToolStripMenuItem>(control, "qychsbMenuItem").PerformClick, delegate (Form shown)
+        {
+            if (shown is SbYmPcForm)
+            {
+                Field<TextBox>(shown, "sbYmText").Text = "202404";
+                Field<TextBox>(shown, "sbPcText").Text = "2";
+                Field<Button>(shown, "button1").PerformClick();
+                return true;
+            }
+            if (shown.GetType().Name != "DialogForm") return false;
+            // Mono's save dialog: the user saves the file, under the name offered, into the folder
+            Func<string, Control> part = name => (Control)typeof(FileDialog).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(save);
+            part("fileNameComboBox").Text = Path.Combine(dir, save.FileName);
+            ((Button)part("openSaveButton")).PerformClick();
+            return true;
+        });
+        form.Dispose();
+
+        Assert.Equal(new[] { "提示: 企业撤回退（免）税申报文件生成成功！" }, said.ToArray());
+        XmlDocument doc = new XmlDocument();
+        doc.Load(Path.Combine(dir, LocalServer.Cpcode + "_202404_002_chsbsj.xml"));
+        Assert.Equal(new[] { "测试企业", "202404", "002" }, new[] { "nsrmc", "ssq", "sbpc" }.Select(n => doc.GetElementsByTagName(n)[0].InnerText));
     }
 
     /// <summary>
