@@ -205,6 +205,37 @@ public class TssbTests : IClassFixture<LocalServer>
     }
 
     /// <summary>
+    /// 导出疑点 of the production company's (Mdt) and the trading company's (Mts) declarations: the doubtful points
+    /// the list shows, under the company row, are the report Excel shows (Reports\scshyd.XML, Reports\wmshyd.XML).
+    /// </summary>
+    [Fact]
+    public void ExportShydShowsTheDoubtfulPointsReport()
+    {
+        SaveCpinfo();
+        Func<Form, ISheet> export = delegate (Form form)
+        {
+            DataTable shyd = new DataTable("shyd");
+            foreach (string c in "sb_ym sb_pc ldlp_no sb_no ydcode err_obj err_lev err_msg pass_flag".Split(' ')) shyd.Columns.Add(c);
+            shyd.Rows.Add("202403", form is ElectronicTaxMtsSbForm ? "001" : "", "L1", "00000001", "Y101", "出口明细", "E", "报关单信息不存在", "N");
+            shyd.Rows.Add("202403", form is ElectronicTaxMtsSbForm ? "001" : "", "L2", "00000002", "Y202", "出口明细", "W", "商品代码不符", "Y");
+            form.Show();
+            ListView view = Field<ListView>(form, "WmYdView");
+            view.Tag = shyd;
+            foreach (DataRow r in shyd.Rows) view.Items.Add(new ListViewItem((string)r["err_obj"]) { Tag = r });
+            List<string> said = Closing(form, Field<ToolStripButton>(form, "ExportButton").PerformClick, null);
+            form.Dispose();
+            Assert.Empty(said);
+            return PrintShown();
+        };
+
+        ISheet mdt = export(new ElectronicTaxMdtSbForm(LocalServer.Cpcode, "", "", "", "", "", Belsadex.Service.VersionType.Professional));
+        ISheet mts = export(new ElectronicTaxMtsSbForm(LocalServer.Cpcode, "", "", "", "", "", Belsadex.Service.VersionType.Professional));
+
+        Assert.Equal(new[] { "测试企业", "202403", "00000002", "Y202", "商品代码不符" }, new[] { Cell(mdt, 1, 1), Cell(mdt, 1, 5), Cell(mdt, 4, 2), Cell(mdt, 4, 3), Cell(mdt, 4, 5) });
+        Assert.Equal(new[] { "测试企业", "202403", "001", "L1", "报关单信息不存在", "L2" }, new[] { Cell(mts, 1, 1), Cell(mts, 1, 5), Cell(mts, 1, 7), Cell(mts, 3, 3), Cell(mts, 3, 7), Cell(mts, 4, 3) });
+    }
+
+    /// <summary>
     /// An E-port declaration (decrypted XML) as 011's BgdBrowseForm imports it: BgdImport.ImportXML, then
     /// Server.SaveBgd into the local database. CIF: insurance by rate and freight in another currency come
     /// off the total, the lines share the rest, the USD amounts use the month's rates.
