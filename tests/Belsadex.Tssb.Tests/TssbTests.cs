@@ -1,7 +1,9 @@
 // Tests of Belsadex.Tssb (018) on the Access stand-in (stubs/AccessDatabase), the vendor-service stand-in
-// (stubs/BelsadexService, hosted here) and the Microsoft.JScript stand-in. Configuration.XML sits in
-// Application.StartupPath (the runner's folder); it is restored after.
+// (stubs/BelsadexService, hosted here), the Microsoft.JScript stand-in and the Excel stand-in, whose printer
+// writes each printout into the folder App.config names. Configuration.XML sits in Application.StartupPath
+// (the runner's folder); it is restored after.
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -13,6 +15,8 @@ using System.Xml;
 using Belsadex.Common;
 using Belsadex.Tssb;
 using JalteRel.Data;
+using NPOI.HSSF.UserModel;
+using NPOI.SS.UserModel;
 using Xunit;
 
 public class LocalServer : IDisposable
@@ -27,15 +31,16 @@ public class LocalServer : IDisposable
     public LocalServer()
     {
         savedConfig = File.Exists(configFile) ? File.ReadAllText(configFile) : null;
-        string dbFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tssb.db");
+        string dbFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tssb.db"), serviceDb = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tssb-service.db");
         File.Delete(dbFile);
+        File.Delete(serviceDb);
         DataRow row = Server.CreateConfigurationTable().NewRow();
         row["DatabaseProviderName"] = "JalteRel.Data.AccessStandIn.AccessDatabase, JalteRel.Data.AccessStandIn";
         row["Database"] = dbFile;
         row["WebPage"] = "127.0.0.1:8558/belsadexservice";
         Server.SaveConfiguration(row);
 
-        host = BelsadexServiceStandIn.Program.Start("http://127.0.0.1:8558/belsadexservice/Service.svc", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tssb-service.db"));
+        host = BelsadexServiceStandIn.Program.Start("http://127.0.0.1:8558/belsadexservice/Service.svc", serviceDb);
         Server = new Server(Cpcode);
         Db = (Database)typeof(Server).GetField("db", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Server);
 
@@ -67,6 +72,167 @@ public class TssbTests : IClassFixture<LocalServer>
     public TssbTests(LocalServer local)
     {
         this.local = local;
+    }
+
+    private static T Field<T>(object target, string name)
+    {
+        return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+    }
+
+    /// <summary>
+    /// Runs the action while a timer records the title (and a message box's text) of each window it opens and
+    /// closes it on the next tick; a window that drive takes (returns true for) is worked by it instead; keep stays open.
+    /// </summary>
+    private static List<string> Closing(Form keep, Action action, Func<Form, bool> drive)
+    {
+        List<string> titles = new List<string>();
+        Form seen = null;
+        Timer timer = new Timer { Interval = 300 };
+        timer.Tick += delegate
+        {
+            for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
+            {
+                Form form = Application.OpenForms[i];
+                if (form == keep || !form.Visible) continue;
+                if (drive != null && drive(form)) break;
+                FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                if (form == seen) form.Close();
+                else titles.Add(text == null ? form.Text : form.Text + ": " + text.GetValue(seen = form));
+                break;
+            }
+        };
+        timer.Start();
+        try { action(); }
+        finally { timer.Stop(); timer.Dispose(); }
+        return titles;
+    }
+
+    /// <summary>
+    /// The user prints the workbook that Excel shows; the printout (the Excel stand-in's print folder) read back.
+    /// </summary>
+    private static ISheet PrintShown()
+    {
+        string printed = Path.GetFullPath("printed");
+        if (Directory.Exists(printed)) Directory.Delete(printed, true);
+        ((Microsoft.Office.Interop.Excel.Worksheet)Microsoft.Office.Interop.Excel.Application.Active.Workbooks[1].Worksheets[1]).PrintOut();
+        using (FileStream fs = File.OpenRead(Directory.GetFiles(printed).Single())) return new HSSFWorkbook(fs).GetSheetAt(0);
+    }
+
+    private static string Cell(ISheet sheet, int row, int column)
+    {
+        return sheet.GetRow(row)?.GetCell(column)?.ToString() ?? "";
+    }
+
+    /// <summary>
+    /// The company row the service keeps, as the declaration system's feedback gives it (no batch).
+    /// </summary>
+    private void SaveCpinfo()
+    {
+        DataTable cpinfo = new DataTable("cpinfo");
+        foreach (string c in "cpcode cpname shxy_no sb_version sh_version cm_version sb_ym".Split(' ')) cpinfo.Columns.Add(c);
+        cpinfo.Rows.Add(LocalServer.Cpcode, "测试企业", "91330100000000000X", "1.0", "1.0", "2024A", "202402");
+        local.Server.SaveTssbCpinfo(cpinfo);
+    }
+
+    /// <summary>
+    /// 备案单证 (as 016 DzbaBrowseForm and ElectronicTaxZssbControl open it) lists the batch's declarations from
+    /// the service; 打印 hands the list to Excel, whose printout holds the header and the listed rows.
+    /// </summary>
+    [Fact]
+    public void PrintDzbaFormPrintsTheListedDeclarations()
+    {
+        DataTable tssb = new DataTable("tssb");
+        foreach (string column in new[] { "cpcode", "bsm", "sb_ym", "sb_pc", "htxy_no", "inv_no" }) tssb.Columns.Add(column);
+        tssb.Rows.Add(LocalServer.Cpcode, "B1", "202403", "001", "HT1", "INV1");
+        tssb.Rows.Add(LocalServer.Cpcode, "B2", "202403", "001", "HT2", "INV2");
+        tssb.Rows.Add(LocalServer.Cpcode, "B3", "202403", "002", "HT3", "INV3");
+        local.Server.UploadDBData("tssb", tssb);
+
+        PrintDzbaForm form = new PrintDzbaForm(LocalServer.Cpcode, "202403", "001", Belsadex.Service.VersionType.Professional);
+        form.Show();
+        List<string> said = Closing(form, Field<Button>(form, "printButton").PerformClick, null);
+        form.Dispose();
+
+        Assert.Empty(said);
+        ISheet sheet = PrintShown();
+        Assert.Equal(new[] { "bsm", "B1", "B2", "" }, new[] { Cell(sheet, 0, 1), Cell(sheet, 1, 1), Cell(sheet, 2, 1), Cell(sheet, 3, 1) });
+        Assert.Equal("INV2", Cell(sheet, 2, 5));
+    }
+
+    /// <summary>
+    /// 生成企业撤回退（免）税申报 on a filing of the list (ElectronicTaxZssbControl in ElectronicTaxMdtSbForm): the
+    /// period and batch typed in the dialog head the withdrawal file, with the company row the service keeps.
+    /// </summary>
+    [Fact]
+    public void ZssbControlWritesTheWithdrawalFile()
+    {
+        SaveCpinfo();
+        ElectronicTaxMdtSbForm form = new ElectronicTaxMdtSbForm(LocalServer.Cpcode, "", "", "", "", "", Belsadex.Service.VersionType.Professional);
+        form.Show();
+        ElectronicTaxZssbControl control = Field<ElectronicTaxZssbControl>(form, "electronicTaxZssbControl1");
+        DataTable zssb = new DataTable();
+        foreach (string c in "swsxMc sqrq sb_ym sb_pc sxblztMc sblx ycxxms operateCols swsxDm sxblztDm sqxh lcslid".Split(' ')) zssb.Columns.Add(c);
+        DataRow row = zssb.Rows.Add("外贸企业免退税申报", "2024-04-10", "202403", "001", "审核通过", "1", "", "[]", "SXN022002301", "201", "SQ1", "LC1");
+        ListView list = Field<ListView>(control, "listView2");
+        list.Items.Add(new ListViewItem("外贸企业免退税申报") { Tag = row }).Selected = true;
+        string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "chsb");
+        if (Directory.Exists(dir)) Directory.Delete(dir, true);
+        Directory.CreateDirectory(dir);
+        SaveFileDialog save = Field<SaveFileDialog>(control, "saveFileDialog1");
+
+        List<string> said = Closing(form, Field<ToolStripMenuItem>(control, "qychsbMenuItem").PerformClick, delegate (Form shown)
+        {
+            if (shown is SbYmPcForm)
+            {
+                Field<TextBox>(shown, "sbYmText").Text = "202404";
+                Field<TextBox>(shown, "sbPcText").Text = "2";
+                Field<Button>(shown, "button1").PerformClick();
+                return true;
+            }
+            if (shown.GetType().Name != "DialogForm") return false;
+            // Mono's save dialog: the user saves the file, under the name offered, into the folder
+            Func<string, Control> part = name => (Control)typeof(FileDialog).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(save);
+            part("fileNameComboBox").Text = Path.Combine(dir, save.FileName);
+            ((Button)part("openSaveButton")).PerformClick();
+            return true;
+        });
+        form.Dispose();
+
+        Assert.Equal(new[] { "提示: 企业撤回退（免）税申报文件生成成功！" }, said.ToArray());
+        XmlDocument doc = new XmlDocument();
+        doc.Load(Path.Combine(dir, LocalServer.Cpcode + "_202404_002_chsbsj.xml"));
+        Assert.Equal(new[] { "测试企业", "202404", "002" }, new[] { "nsrmc", "ssq", "sbpc" }.Select(n => doc.GetElementsByTagName(n)[0].InnerText));
+    }
+
+    /// <summary>
+    /// 导出疑点 of the production company's (Mdt) and the trading company's (Mts) declarations: the doubtful points
+    /// the list shows, under the company row, are the report Excel shows (Reports\scshyd.XML, Reports\wmshyd.XML).
+    /// </summary>
+    [Fact]
+    public void ExportShydShowsTheDoubtfulPointsReport()
+    {
+        SaveCpinfo();
+        Func<Form, ISheet> export = delegate (Form form)
+        {
+            DataTable shyd = new DataTable("shyd");
+            foreach (string c in "sb_ym sb_pc ldlp_no sb_no ydcode err_obj err_lev err_msg pass_flag".Split(' ')) shyd.Columns.Add(c);
+            shyd.Rows.Add("202403", form is ElectronicTaxMtsSbForm ? "001" : "", "L1", "00000001", "Y101", "出口明细", "E", "报关单信息不存在", "N");
+            shyd.Rows.Add("202403", form is ElectronicTaxMtsSbForm ? "001" : "", "L2", "00000002", "Y202", "出口明细", "W", "商品代码不符", "Y");
+            form.Show();
+            ListView view = Field<ListView>(form, "WmYdView");
+            view.Tag = shyd;
+            foreach (DataRow r in shyd.Rows) view.Items.Add(new ListViewItem((string)r["err_obj"]) { Tag = r });
+            List<string> said = Closing(form, Field<ToolStripButton>(form, "ExportButton").PerformClick, null);
+            form.Dispose();
+            Assert.Empty(said);
+            return PrintShown();
+        };
+
+        ISheet mdt = export(new ElectronicTaxMdtSbForm(LocalServer.Cpcode, "", "", "", "", "", Belsadex.Service.VersionType.Professional));
+        ISheet mts = export(new ElectronicTaxMtsSbForm(LocalServer.Cpcode, "", "", "", "", "", Belsadex.Service.VersionType.Professional));
+
+        Assert.Equal(new[] { "测试企业", "202403", "00000002", "Y202", "商品代码不符" }, new[] { Cell(mdt, 1, 1), Cell(mdt, 1, 5), Cell(mdt, 4, 2), Cell(mdt, 4, 3), Cell(mdt, 4, 5) });
+        Assert.Equal(new[] { "测试企业", "202403", "001", "L1", "报关单信息不存在", "L2" }, new[] { Cell(mts, 1, 1), Cell(mts, 1, 5), Cell(mts, 1, 7), Cell(mts, 3, 3), Cell(mts, 3, 7), Cell(mts, 4, 3) });
     }
 
     /// <summary>
