@@ -304,24 +304,30 @@ namespace TaxRefundTools.Tests
             Assert.Equal("金额*0.005+500", server.GetFeeFormula("3301961011", 250000));
         }
 
+        /// <summary>
+        /// Saves a fee schedule of one step, one per cent of any amount, as FeeEditForm does, and gives its ID.
+        /// </summary>
+        private static int OnePercentFee(Belsadex.Common.Server server, string regCode, string name)
+        {
+            DataSet schedule = new DataSet();
+            schedule.Tables.Add("fee").Columns.Add("ID", typeof(int));
+            schedule.Tables[0].Columns.Add("regcode");
+            schedule.Tables[0].Columns.Add("name");
+            schedule.Tables[0].Rows.Add(0, regCode, name);
+            schedule.Tables.Add("steps").Columns.Add("FeeID", typeof(int));
+            schedule.Tables[1].Columns.Add("amt", typeof(double));
+            schedule.Tables[1].Columns.Add("formula");
+            schedule.Tables[1].Rows.Add(0, 99999999.0, "金额*0.01");
+            server.SaveFee(schedule);
+            return (int)server.GetAllFee("name='" + name + "'").Rows[0]["ID"];
+        }
+
         [Fact]
         public void AgentFeeEditForm_ListsTheAgentsCompanyAndSavesItsFee()
         {
             LoginResult login = Login("3301960012");
             Belsadex.Common.Server server = new Belsadex.Common.Server(login.RegCode);
-            DataSet schedule = new DataSet();
-            schedule.Tables.Add("fee").Columns.Add("ID", typeof(int));
-            schedule.Tables[0].Columns.Add("regcode");
-            schedule.Tables[0].Columns.Add("name");
-            schedule.Tables[0].Columns.Add("memo");
-            schedule.Tables[0].Rows.Add(0, login.RegCode, "代理费一律百分之一", "");
-            schedule.Tables.Add("steps").Columns.Add("ID", typeof(int));
-            schedule.Tables[1].Columns.Add("FeeID", typeof(int));
-            schedule.Tables[1].Columns.Add("amt", typeof(double));
-            schedule.Tables[1].Columns.Add("formula");
-            schedule.Tables[1].Rows.Add(null, 0, 99999999.0, "金额*0.01");
-            server.SaveFee(schedule);
-            server.AddQyxx(Company("3301961012", (int)server.GetAllFee("name='代理费一律百分之一'").Rows[0]["ID"]));
+            server.AddQyxx(Company("3301961012", OnePercentFee(server, login.RegCode, "代理费一律百分之一")));
 
             AgentFeeEditForm form = new AgentFeeEditForm(login);
             form.Show();
@@ -375,17 +381,7 @@ namespace TaxRefundTools.Tests
         {
             LoginResult login = Login("3301960016");
             Belsadex.Common.Server server = new Belsadex.Common.Server(login.RegCode);
-            DataSet schedule = new DataSet();
-            schedule.Tables.Add("fee").Columns.Add("ID", typeof(int));
-            schedule.Tables[0].Columns.Add("regcode");
-            schedule.Tables[0].Columns.Add("name");
-            schedule.Tables[0].Rows.Add(0, login.RegCode, "云端代理费百分之一");
-            schedule.Tables.Add("steps").Columns.Add("FeeID", typeof(int));
-            schedule.Tables[1].Columns.Add("amt", typeof(double));
-            schedule.Tables[1].Columns.Add("formula");
-            schedule.Tables[1].Rows.Add(0, 99999999.0, "金额*0.01");
-            server.SaveFee(schedule);
-            int feeID = (int)server.GetAllFee("name='云端代理费百分之一'").Rows[0]["ID"];
+            int feeID = OnePercentFee(server, login.RegCode, "云端代理费百分之一");
             server.AddQyxx(Company("3301961016", feeID));
             DataRow trading = Company("3301962016", feeID);
             trading["qylx"] = (int)QylxEnum.WMQY;
