@@ -5,6 +5,8 @@ set -uo pipefail
 cd "$(dirname "$0")"
 if [ -z "${DISPLAY:-}" ]; then exec xvfb-run -a -s "-screen 0 1280x1024x24" bash "$0" "$@"; fi
 export MONO_IOMAP=all
+# Mono's file dialogs open in the desktop folder, which a new machine has not; without it they stop at a warning
+mkdir -p "$HOME/Desktop"
 dotnet build ExportTaxRefund.sln -nologo -v q -clp:ErrorsOnly || { echo "0 passed, 1 failed"; exit 1; }
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 runner="$packages/xunit.runner.console/2.9.3/tools/net472"
