@@ -948,6 +948,7 @@ namespace InvoiceAssistant.Business
 		{
 			ClearText();
 			scObj=new CkfpTssb();
+			scObj.ckfp_ID=Guid.NewGuid().ToString("D");
 			// A domestic invoice is in RMB (142), whose rate per 100 is 100.
 			scObj.bicode="142";
 			scObj.yb_hl=100;

@@ -181,6 +181,40 @@ namespace InvoiceAssistant.Business.Tests
         }
 
         /// <summary>
+        /// 内销发票数据维护 (NxfpForm), shown, filled as a user fills it: the buyer picked from the customers by its place,
+        /// the remark, and for each line (name, quantity, amount; the next one opens when a tax code is picked on the last) a
+        /// click in each column under its heading, the tax code picked and the rest typed; then 保存 is pressed.
+        /// </summary>
+        private static void SaveNxfp(NxfpForm form, int buyer, string remark, params string[][] lines)
+        {
+            Action<int, string> click = (row, heading) =>
+            {
+                Get<ListView>(form, "BgdTable").Items[row].Selected = true;
+                form.GetType().GetField("ColIndex", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, NxfpColumn(form, heading));
+                Call(form, "ShowControl");
+            };
+            Get<JalteRel.WinForm.ComboBox>(form, "gfnsrmc").SelectedIndex = buyer;
+            Get<TextBox>(form, "fpbz").Text = remark;
+            for (int row = 0; row < lines.Length; row++)
+            {
+                click(row, "税收编码");
+                Get<JalteRel.WinForm.ComboBox>(form, "swcmcode").SelectedIndex = 0;
+                click(row, "开票名称");
+                Get<TextBox>(form, "hgcmname").Text = lines[row][0];
+                click(row, "数量");
+                Get<TextBox>(form, "qnt").Text = lines[row][1];
+                click(row, "金额");
+                Get<TextBox>(form, "yb_amt").Text = lines[row][2];
+            }
+            Call(form, "button1_Click", null, EventArgs.Empty);
+        }
+
+        private static int NxfpColumn(NxfpForm form, string heading)
+        {
+            return Get<ListView>(form, "BgdTable").Columns.Cast<ColumnHeader>().First(c => c.Text == heading).Index;
+        }
+
+        /// <summary>
         /// 内销发票数据维护 (NxfpForm) on a new invoice, as a user fills it: the buyer picked from the customers, the remark,
         /// and for each line (the next one opens when a tax code is picked on the last) a click in each column under its
         /// heading, the tax code picked, the billing name, quantity and amount typed; 保存 saves it in RMB, it reopens with
@@ -195,31 +229,11 @@ namespace InvoiceAssistant.Business.Tests
             server.SaveInvoiceTitle(customer);
             Execute("insert into bicode values('142', '人民币', 'CNY', 'Yuan Renminbi')");
             NxfpForm form = null;
-            Func<string, int> column = heading => Get<ListView>(form, "BgdTable").Columns.Cast<ColumnHeader>().First(c => c.Text == heading).Index;
-            Action<int, string> click = (row, heading) =>
-            {
-                Get<ListView>(form, "BgdTable").Items[row].Selected = true;
-                form.GetType().GetField("ColIndex", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, column(heading));
-                Call(form, "ShowControl");
-            };
             List<string> titles = Closing(form, delegate
             {
                 form = new NxfpForm(Cpcode, VersionType.Professional);
                 form.Show();
-                Get<JalteRel.WinForm.ComboBox>(form, "gfnsrmc").SelectedIndex = 0;
-                Get<TextBox>(form, "fpbz").Text = "内销百货";
-                foreach (var line in new[] { new { Row = 0, Name = "T恤衫", Qnt = "100", Amt = "5000" }, new { Row = 1, Name = "针织衫", Qnt = "20", Amt = "1800.5" } })
-                {
-                    click(line.Row, "税收编码");
-                    Get<JalteRel.WinForm.ComboBox>(form, "swcmcode").SelectedIndex = 0;
-                    click(line.Row, "开票名称");
-                    Get<TextBox>(form, "hgcmname").Text = line.Name;
-                    click(line.Row, "数量");
-                    Get<TextBox>(form, "qnt").Text = line.Qnt;
-                    click(line.Row, "金额");
-                    Get<TextBox>(form, "yb_amt").Text = line.Amt;
-                }
-                Call(form, "button1_Click", null, EventArgs.Empty);
+                SaveNxfp(form, 0, "内销百货", new[] { "T恤衫", "100", "5000" }, new[] { "针织衫", "20", "1800.5" });
             });
             form.Dispose();
 
@@ -228,7 +242,7 @@ namespace InvoiceAssistant.Business.Tests
             Assert.Equal(new object[] { "人民币", 6800.5 }, new[] { saved["biname"], saved["rmb_amt"] });
             Assert.Empty(Closing(form, delegate { form = new NxfpForm(Cpcode, VersionType.Professional, server.GetCkfp((string)saved["ckfp_ID"])); form.Show(); }));
             Assert.Equal(new[] { "杭州百货有限公司", "内销百货" }, new[] { Get<JalteRel.WinForm.ComboBox>(form, "gfnsrmc").Text, Get<TextBox>(form, "fpbz").Text });
-            string[][] lines = Get<ListView>(form, "BgdTable").Items.Cast<ListViewItem>().Select(i => new[] { "税收编码", "开票名称", "数量", "金额" }.Select(h => i.SubItems[column(h)].Text).ToArray()).ToArray();
+            string[][] lines = Get<ListView>(form, "BgdTable").Items.Cast<ListViewItem>().Select(i => new[] { "税收编码", "开票名称", "数量", "金额" }.Select(h => i.SubItems[NxfpColumn(form, h)].Text).ToArray()).ToArray();
             form.Dispose();
             // the two lines, and the empty one being typed
             Assert.Equal(new[] { new[] { "*针织服装*针织或钩编服装", "T恤衫", "100.0000", "5000.00" }, new[] { "*针织服装*针织或钩编服装", "针织衫", "20.0000", "1800.50" }, new[] { "", "", "", "" } }, lines);
@@ -237,6 +251,45 @@ namespace InvoiceAssistant.Business.Tests
             Assert.Contains("<Je>5000</Je>", xml);
             Assert.Contains("<Je>1800.5</Je>", xml);
             Assert.Contains("<Bz>内销百货</Bz>", xml);
+        }
+
+        /// <summary>
+        /// Two new domestic invoices saved one after the other in NxfpForm both stay, each with its own lines; 保存 on one
+        /// reopened for editing replaces only that one.
+        /// </summary>
+        [Fact]
+        public void NxfpForm_EachNewInvoiceIsSavedApartAndAReopenedOneReplacesOnlyItself()
+        {
+            Server server = new Server(Cpcode);
+            DataTable customer = server.CreateInvoiceTitleTable();
+            customer.Rows.Add(0, "C02", Cpcode, "杭州百货有限公司", "91330100MA2CCCCC3Z", "", "");
+            customer.Rows.Add(0, "C03", Cpcode, "宁波商贸有限公司", "91330200MA2DDDDD4Y", "", "");
+            server.SaveInvoiceTitle(customer);
+            Execute("insert into bicode values('142', '人民币', 'CNY', 'Yuan Renminbi')");
+            Func<string[][]> stored = () => server.GetAllCkfp("").Rows.Cast<DataRow>().Select(r => server.GetCkfp((string)r["ckfp_ID"]))
+                .OrderBy(c => c.gfnsrmc, StringComparer.Ordinal).Select(c => new[] { c.gfnsrmc, c.fpnote }.Concat(c.TssbList.Cast<TssbData>().Select(l => l.hgcmname)).ToArray()).ToArray();
+            NxfpForm form = null;
+            foreach (string[] invoice in new[] { new[] { "0", "T恤衫", "针织衫" }, new[] { "1", "围巾", null } })
+            {
+                Assert.Equal(new[] { "提示: 发票数据保存成功！" }, Closing(form, delegate
+                {
+                    form = new NxfpForm(Cpcode, VersionType.Professional);
+                    form.Show();
+                    SaveNxfp(form, int.Parse(invoice[0]), "", new[] { new[] { invoice[1], "10", "100" }, new[] { invoice[2], "5", "80" } }.Where(l => l[0] != null).ToArray());
+                }).ToArray());
+                form.Dispose();
+            }
+            Assert.Equal(new[] { new[] { "宁波商贸有限公司", "", "围巾" }, new[] { "杭州百货有限公司", "", "T恤衫", "针织衫" } }, stored());
+
+            Closing(form, delegate
+            {
+                form = new NxfpForm(Cpcode, VersionType.Professional, server.GetCkfp((string)server.GetAllCkfp("ckfp.gfnsrmc='杭州百货有限公司'").Rows[0]["ckfp_ID"]));
+                form.Show();
+                Get<TextBox>(form, "fpbz").Text = "已改";
+                Call(form, "button1_Click", null, EventArgs.Empty);
+            });
+            form.Dispose();
+            Assert.Equal(new[] { new[] { "宁波商贸有限公司", "", "围巾" }, new[] { "杭州百货有限公司", "已改", "T恤衫", "针织衫" } }, stored());
         }
 
         [Fact]
