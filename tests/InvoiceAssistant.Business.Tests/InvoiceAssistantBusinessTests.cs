@@ -269,13 +269,15 @@ namespace InvoiceAssistant.Business.Tests
             Func<string[][]> stored = () => server.GetAllCkfp("").Rows.Cast<DataRow>().Select(r => server.GetCkfp((string)r["ckfp_ID"]))
                 .OrderBy(c => c.gfnsrmc, StringComparer.Ordinal).Select(c => new[] { c.gfnsrmc, c.fpnote }.Concat(c.TssbList.Cast<TssbData>().Select(l => l.hgcmname)).ToArray()).ToArray();
             NxfpForm form = null;
-            foreach (string[] invoice in new[] { new[] { "0", "T恤衫", "针织衫" }, new[] { "1", "围巾", null } })
+            // each customer's lines, in the customers' order
+            string[][][] invoices = { new[] { new[] { "T恤衫", "10", "100" }, new[] { "针织衫", "5", "80" } }, new[] { new[] { "围巾", "10", "100" } } };
+            for (int buyer = 0; buyer < invoices.Length; buyer++)
             {
                 Assert.Equal(new[] { "提示: 发票数据保存成功！" }, Closing(form, delegate
                 {
                     form = new NxfpForm(Cpcode, VersionType.Professional);
                     form.Show();
-                    SaveNxfp(form, int.Parse(invoice[0]), "", new[] { new[] { invoice[1], "10", "100" }, new[] { invoice[2], "5", "80" } }.Where(l => l[0] != null).ToArray());
+                    SaveNxfp(form, buyer, "", invoices[buyer]);
                 }).ToArray());
                 form.Dispose();
             }
