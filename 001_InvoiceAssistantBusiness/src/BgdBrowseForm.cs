@@ -43,8 +43,11 @@ namespace InvoiceAssistant.Business {
 
         public BgdBrowseForm(string cpcode, VersionType versionType, int remindDay) : this(cpcode, versionType) {
             // A reminder filter that lists declarations exported at least remindDay days ago. It
-            // uses Access syntax whatever the data mode; the data is loaded at once.
-            filterSql = "DateDiff(\"d\",bgd.lj_date,date())>=" + remindDay.ToString();
+            // uses the syntax of the active data mode; the data is loaded at once.
+            if (Server.IsCloudDataMode())
+                filterSql = "DateDiff(day,bgd.lj_date,getdate())>=" + remindDay.ToString();
+            else
+                filterSql = "DateDiff(\"d\",bgd.lj_date,date())>=" + remindDay.ToString();
             ShowData();
         }
 
