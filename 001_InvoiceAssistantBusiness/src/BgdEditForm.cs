@@ -380,7 +380,7 @@ namespace InvoiceAssistant.Business
                     this.SelectNextControl(sender as Control, true, true, false, false);
                     // Enter on the invoice number goes into the grid: it selects the first row if
                     // none is selected and opens its goods code editor.
-                    if (sender == inv_no)
+                    if (sender == inv_no && BgdTable.Items.Count > 0)
                     {
                         if (BgdTable.SelectedItems.Count == 0)
                             BgdTable.Items[0].Selected = true;
