@@ -570,7 +570,7 @@ namespace InvoiceAssistant.Business
                 scObj.ckfp_ID = Guid.NewGuid().ToString("D");
                 DataTable hasSave = serverobj.GetAllCkfp("ckfp.bsm='" + QuoteLiteral(scObj.bsm) + "'");
                 if (hasSave.Rows.Count > 0)
-                    if (MessageBox.Show(this, "该报关单已入账，所属期“" + (string)hasSave.Rows[0]["sb_ym"] + "”，是否继续保存？", "询问", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No) return;
+                    if (MessageBox.Show(this, "该报关单已入账，所属期“" + (string)hasSave.Rows[0]["sb_ym"] + "”，是否继续保存？", "询问", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No) throw new Exception("已取消保存！");
             }
             // Both of these catch their own errors, so SaveCkfp still runs if either fails.
             SaveBgdProperty();
@@ -723,9 +723,11 @@ namespace InvoiceAssistant.Business
                 if (bicode.Text == "美元") usd_hl.Text = yb_hl.Text;
                 // A change of rate recomputes column 9 for every row except the last, with the
                 // same division by 100 as in Getbgdmx.
+                double hl;
+                if (double.TryParse(yb_hl.Text, out hl))
                 for (int i = 0; i < BgdTable.Items.Count - 1; i++)
                 {
-                    BgdTable.Items[i].SubItems[9].Text = (Convert.ToDouble(BgdTable.Items[i].SubItems[8].Text) * Convert.ToDouble(yb_hl.Text) / 100.0).ToString("0.00");
+                    BgdTable.Items[i].SubItems[9].Text = (Convert.ToDouble(BgdTable.Items[i].SubItems[8].Text) * hl / 100.0).ToString("0.00");
                 }
                 CountNumber();
             }

@@ -294,6 +294,54 @@ namespace InvoiceAssistant.Business.Tests
             Assert.Equal(new[] { new[] { "宁波商贸有限公司", "", "围巾" }, new[] { "杭州百货有限公司", "已改", "T恤衫", "针织衫" } }, stored());
         }
 
+        /// <summary>
+        /// The declaration Bsm is invoiced already; a second invoice of it is filled in as SaveInvoiceThroughCkfpForm does,
+        /// 保存 is pressed and the question whether to save it anyway is answered 否: nothing is saved and the dialog stays
+        /// open with what was typed.
+        /// </summary>
+        [Fact]
+        public void CkfpForm_AnsweringNoToSavingAnInvoicedDeclarationAgainKeepsTheDialogOpen()
+        {
+            SaveInvoiceThroughCkfpForm();
+            CkfpForm form = null;
+            Assert.Empty(Closing(form, delegate { form = new CkfpForm(Cpcode, VersionType.Professional, Bsm); form.Show(); }));
+            bool asked = false;
+            Timer no = new Timer { Interval = 100 };
+            no.Tick += delegate
+            {
+                for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
+                {
+                    Form box = Application.OpenForms[i];
+                    FieldInfo text = box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                    if (text != null && ((string)text.GetValue(box)).Contains("是否继续保存"))
+                    {
+                        asked = true;
+                        box.DialogResult = DialogResult.No;
+                    }
+                }
+            };
+            no.Start();
+            List<string> titles;
+            try
+            {
+                titles = Closing(form, delegate
+                {
+                    Get<ListView>(form, "BgdTable").Items[0].Selected = true;
+                    form.GetType().GetField("ColIndex", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, 1);
+                    Call(form, "ShowControl");
+                    Get<JalteRel.WinForm.ComboBox>(form, "swcmcode").SelectedIndex = 0;
+                    Call(form, "button1_Click", null, EventArgs.Empty);
+                });
+            }
+            finally { no.Stop(); no.Dispose(); }
+
+            Assert.True(asked);
+            Assert.Equal(new[] { "错误: 已取消保存！" }, titles.ToArray());
+            Assert.NotEqual(DialogResult.OK, form.DialogResult);
+            Assert.Single(new Server(Cpcode).GetAllCkfp("ckfp.bsm='" + Bsm + "'").Rows);
+            form.Dispose();
+        }
+
         [Fact]
         public void CkfpForm_TheNextDeclarationOfTheSameGoodsComesWithTheTaxCodeAndModelOfTheLastInvoice()
         {
