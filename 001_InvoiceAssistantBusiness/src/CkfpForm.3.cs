@@ -172,29 +172,42 @@ namespace InvoiceAssistant.Business
 
         private void qnt_TextChanged(object sender, System.EventArgs e)
         {
-            TssbData tssbinfo = ((VoucherListViewItem) BgdTable.SelectedItems[0]).TssbInfo;
-            // The stored quantity is rounded to 4 places while the cell shows the raw text value
-            // in the same 4-place format. A non-numeric entry throws here, since this handler has
-            // no try block.
-            tssbinfo.qnt = Server.Round(Convert.ToDouble(qnt.Text), 4);
-            ListViewItem li = BgdTable.SelectedItems[0];
-            li.SubItems[7].Text = Convert.ToDouble(qnt.Text).ToString("0.0000");
-            CountNumber();
-            isEdit = true;
+            try
+            {
+                TssbData tssbinfo = ((VoucherListViewItem) BgdTable.SelectedItems[0]).TssbInfo;
+                // The stored quantity is rounded to 4 places while the cell shows the raw text value
+                // in the same 4-place format. A non-numeric entry is reported in a message box.
+                tssbinfo.qnt = Server.Round(Convert.ToDouble(qnt.Text), 4);
+                ListViewItem li = BgdTable.SelectedItems[0];
+                li.SubItems[7].Text = Convert.ToDouble(qnt.Text).ToString("0.0000");
+                CountNumber();
+                isEdit = true;
+            }
+            catch (Exception se)
+            {
+                MessageBox.Show(this, se.Message, "错误", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
         }
 
         private void yb_amt_TextChanged(object sender, System.EventArgs e)
         {
-            TssbData tssbinfo = ((VoucherListViewItem) BgdTable.SelectedItems[0]).TssbInfo;
-            // The amount is kept unrounded and the RMB column is recomputed from the header rate
-            // yb_hl. Like qnt, bad text throws uncaught.
-            tssbinfo.amt = Convert.ToDouble(yb_amt.Text);
+            try
+            {
+                TssbData tssbinfo = ((VoucherListViewItem) BgdTable.SelectedItems[0]).TssbInfo;
+                // The amount is kept unrounded and the RMB column is recomputed from the header rate
+                // yb_hl. Like qnt, bad text is reported in a message box.
+                tssbinfo.amt = Convert.ToDouble(yb_amt.Text);
 
-            ListViewItem li = BgdTable.SelectedItems[0];
-            li.SubItems[8].Text = Convert.ToDouble(yb_amt.Text).ToString("0.00");
-            li.SubItems[9].Text = (Convert.ToDouble(yb_amt.Text)*Convert.ToDouble(yb_hl.Text)/100).ToString("0.00");
-            CountNumber();
-            isEdit = true;
+                ListViewItem li = BgdTable.SelectedItems[0];
+                li.SubItems[8].Text = Convert.ToDouble(yb_amt.Text).ToString("0.00");
+                li.SubItems[9].Text = (Convert.ToDouble(yb_amt.Text)*Convert.ToDouble(yb_hl.Text)/100).ToString("0.00");
+                CountNumber();
+                isEdit = true;
+            }
+            catch (Exception se)
+            {
+                MessageBox.Show(this, se.Message, "错误", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
         }
 
 
