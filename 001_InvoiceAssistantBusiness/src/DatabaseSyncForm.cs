@@ -119,8 +119,7 @@ namespace InvoiceAssistant.Business
 			Zip zipobj=new Zip();
 			try
 			{
-				this.MessageLabel.Text = "正在读取需要上传的数据表列表，请稍候......";
-				this.MessageLabel.Refresh();
+				this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在读取需要上传的数据表列表，请稍候......"; this.MessageLabel.Refresh(); });
 
 				// Single quotes are doubled so the company code stays inside the SQL string
 				// literal it is concatenated into. A null code becomes an empty string, which
@@ -129,8 +128,7 @@ namespace InvoiceAssistant.Business
 				DataTable DataList=null;
 				if(this.BicodeCheck.Checked) //上传币别汇率表 
 				{
-					this.MessageLabel.Text = "正在上传<币别汇率数据>，请稍候......";
-					this.MessageLabel.Refresh();
+					this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在上传<币别汇率数据>，请稍候......"; this.MessageLabel.Refresh(); });
 					// Each table is read for the current company only. Rows are sent in key order,
 					// and the same columns are used as the delete key on download.
 					DataList=db.ExecuteDataTable(CommandType.Text,"SELECT * FROM bicode_sub where cpcode='"+cpcodeSql+"' order by cpcode,sb_ym,code","data");
@@ -138,46 +136,39 @@ namespace InvoiceAssistant.Business
 				}
 				if(this.BgdCheck.Checked) //上传报关单 
 				{
-					this.MessageLabel.Text = "正在上传<报关单数据>，请稍候......";
-					this.MessageLabel.Refresh();
+					this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在上传<报关单数据>，请稍候......"; this.MessageLabel.Refresh(); });
 					DataList=db.ExecuteDataTable(CommandType.Text,"SELECT * FROM bgd where cpcode='"+cpcodeSql+"' order by cpcode,bsm,bgd_no","data");
 					this.serverobj.UploadDBData("bgd",DataList);
 				}
 				if(this.InvoiceTitleCheck.Checked) //上传企业基础信息 
 				{
-					this.MessageLabel.Text = "正在上传<客户信息>，请稍候......";
-					this.MessageLabel.Refresh();
+					this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在上传<客户信息>，请稍候......"; this.MessageLabel.Refresh(); });
 					DataList=db.ExecuteDataTable(CommandType.Text,"SELECT * FROM invoicetitle where cpcode='"+cpcodeSql+"' order by cpcode,nsrmc","data");
 					this.serverobj.UploadDBData("invoicetitle",DataList);
 				}
 				if(this.CkshCheck.Checked) //上传收汇核销单数据
 				{
-					this.MessageLabel.Text = "正在上传<出口收汇数据>，请稍候......";
-					this.MessageLabel.Refresh();
+					this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在上传<出口收汇数据>，请稍候......"; this.MessageLabel.Refresh(); });
 					DataList=db.ExecuteDataTable(CommandType.Text,"SELECT * FROM cksh where cpcode='"+cpcodeSql+"' order by cpcode,sb_no","data");
 					this.serverobj.UploadDBData("cksh",DataList);
 				}
 				if(this.CkfpDataCheck.Checked) //上传出口发票数据
 				{
-					this.MessageLabel.Text = "正在上传<出口发票数据：出口发票明细数据>，请稍候......";
-					this.MessageLabel.Refresh();
+					this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在上传<出口发票数据：出口发票明细数据>，请稍候......"; this.MessageLabel.Refresh(); });
 					DataList=db.ExecuteDataTable(CommandType.Text,"SELECT * FROM ckfp where cpcode='"+cpcodeSql+"' order by op_date","data");
 					this.serverobj.UploadDBData("ckfp",DataList);
 
-					this.MessageLabel.Text = "正在上传<出口发票数据：出口发票明细数据>，请稍候......";
-					this.MessageLabel.Refresh();
+					this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在上传<出口发票数据：出口发票明细数据>，请稍候......"; this.MessageLabel.Refresh(); });
 					// The company filter uses the joined ckfp.cpcode, which is why the header
 					// table is read alongside each detail row.
 					DataList=db.ExecuteDataTable(CommandType.Text,"SELECT ckfp.cpcode,ckfp_sub.* FROM ckfp inner join ckfp_sub on ckfp.ckfp_ID=ckfp_sub.ckfp_ID where cpcode='"+cpcodeSql+"' order by ckfp_sub.ID","data");
 					this.serverobj.UploadDBData("ckfp_sub",DataList);
 
-					this.MessageLabel.Text = "正在上传<出口发票数据：出口货物收汇明细数据>，请稍候......";
-					this.MessageLabel.Refresh();
+					this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在上传<出口发票数据：出口货物收汇明细数据>，请稍候......"; this.MessageLabel.Refresh(); });
 					DataList=db.ExecuteDataTable(CommandType.Text,"SELECT ckfp.cpcode,ckfp_sh.* FROM ckfp inner join ckfp_sh on ckfp.ckfp_ID=ckfp_sh.ckfp_ID where cpcode='"+cpcodeSql+"' order by ckfp_sh.ID","data");
 					this.serverobj.UploadDBData("ckfp_sh",DataList);
 
-					this.MessageLabel.Text = "正在上传<出口发票数据：电子发票开票数据>，请稍候......";
-					this.MessageLabel.Refresh();
+					this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在上传<出口发票数据：电子发票开票数据>，请稍候......"; this.MessageLabel.Refresh(); });
 					DataList=db.ExecuteDataTable(CommandType.Text,"SELECT dzfp_log.* FROM dzfp_log where cpcode='"+cpcodeSql+"' order by dzfp_log.ID","data");
 					this.serverobj.UploadDBData("dzfp_log",DataList);
 				}
@@ -198,8 +189,7 @@ namespace InvoiceAssistant.Business
 			Zip zipobj=new Zip();
 			try
 			{
-				this.MessageLabel.Text = "正在读取需要下载的数据表列表，请稍候......";
-				this.MessageLabel.Refresh();
+				this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在读取需要下载的数据表列表，请稍候......"; this.MessageLabel.Refresh(); });
 
 				DataTable DataList=null;
 				// All selected tables are written inside this one transaction. Either every chosen
@@ -210,8 +200,7 @@ namespace InvoiceAssistant.Business
 				/* 下载币别代码数据表 */
 				if(this.BicodeCheck.Checked) 
 				{
-					this.MessageLabel.Text = "正在下载<币别汇率数据>，请稍候......";
-					this.MessageLabel.Refresh();
+					this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在下载<币别汇率数据>，请稍候......"; this.MessageLabel.Refresh(); });
 
 					DataList=this.serverobj.DownloadDBData("bicode_sub","");
 
@@ -219,8 +208,7 @@ namespace InvoiceAssistant.Business
 					// Maximum when the next table has fewer rows. For example, going from 120 rows
 					// to 30 rows does not overflow. An empty table gives Maximum 0 and the loop
 					// body never runs.
-					this.progressBar1.Value = 0;
-					this.progressBar1.Maximum = DataList.Rows.Count;
+					this.Invoke((MethodInvoker)delegate { this.progressBar1.Value = 0; this.progressBar1.Maximum = DataList.Rows.Count; });
 					foreach(DataRow dr in DataList.Rows)
 					{
 						rowTmp = dr;
@@ -229,100 +217,91 @@ namespace InvoiceAssistant.Business
 						// rather than duplicated.
 						db.ExecuteCommand(CommandType.Text,cmdTextBuilder.CreateDeleteCommandText("bicode_sub",rowTmp,"cpcode","sb_ym","code"));
 						db.ExecuteCommand(CommandType.Text,cmdTextBuilder.CreateInsertCommandText("bicode_sub",rowTmp));
-						this.progressBar1.Value +=1;
+						this.Invoke((MethodInvoker)delegate { this.progressBar1.Value +=1; });
 					}
 				}
 				/* 下载报关单数据表 */
 				if(this.BgdCheck.Checked) 
 				{
-					this.MessageLabel.Text = "正在下载<报关单数据>，请稍候......";
-					this.MessageLabel.Refresh();
+					this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在下载<报关单数据>，请稍候......"; this.MessageLabel.Refresh(); });
 
 					DataList=this.serverobj.DownloadDBData("bgd","");
 
-					this.progressBar1.Value = 0;
-					this.progressBar1.Maximum = DataList.Rows.Count;
+					this.Invoke((MethodInvoker)delegate { this.progressBar1.Value = 0; this.progressBar1.Maximum = DataList.Rows.Count; });
 					foreach(DataRow dr in DataList.Rows)
 					{
 						rowTmp = dr;
 						db.ExecuteCommand(CommandType.Text,cmdTextBuilder.CreateDeleteCommandText("bgd",rowTmp,"cpcode","bsm","bgd_no"));
 						db.ExecuteCommand(CommandType.Text,cmdTextBuilder.CreateInsertCommandText("bgd",rowTmp));
-						this.progressBar1.Value +=1;
+						this.Invoke((MethodInvoker)delegate { this.progressBar1.Value +=1; });
 					}
 				}
 				/* 下载企业信息数据表 */
 				if(this.InvoiceTitleCheck.Checked) 
 				{
-					this.MessageLabel.Text = "正在下载<客户信息>，请稍候......";
-					this.MessageLabel.Refresh();
+					this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在下载<客户信息>，请稍候......"; this.MessageLabel.Refresh(); });
 
 					DataList=this.serverobj.DownloadDBData("invoicetitle","");
 
-					this.progressBar1.Value = 0;
-					this.progressBar1.Maximum = DataList.Rows.Count;
+					this.Invoke((MethodInvoker)delegate { this.progressBar1.Value = 0; this.progressBar1.Maximum = DataList.Rows.Count; });
 					foreach(DataRow dr in DataList.Rows)
 					{
 						rowTmp = dr;
 						db.ExecuteCommand(CommandType.Text,cmdTextBuilder.CreateDeleteCommandText("invoicetitle",rowTmp,"cpcode","nsrmc"));
 						db.ExecuteCommand(CommandType.Text,cmdTextBuilder.CreateInsertCommandText("invoicetitle",rowTmp));
-						this.progressBar1.Value +=1;
+						this.Invoke((MethodInvoker)delegate { this.progressBar1.Value +=1; });
 					}
 				}
 				/* 下载收汇核销单数据表 */
 				if(this.CkshCheck.Checked) 
 				{
-					this.MessageLabel.Text = "正在下载<出口收汇数据>，请稍候......";
-					this.MessageLabel.Refresh();
+					this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在下载<出口收汇数据>，请稍候......"; this.MessageLabel.Refresh(); });
 
 					DataList=this.serverobj.DownloadDBData("cksh","");
 
-					this.progressBar1.Value = 0;
-					this.progressBar1.Maximum = DataList.Rows.Count;
+					this.Invoke((MethodInvoker)delegate { this.progressBar1.Value = 0; this.progressBar1.Maximum = DataList.Rows.Count; });
 					foreach(DataRow dr in DataList.Rows)
 					{
 						rowTmp = dr;
 						db.ExecuteCommand(CommandType.Text,cmdTextBuilder.CreateDeleteCommandText("cksh",rowTmp,"cpcode","sb_no","busicode"));
 						db.ExecuteCommand(CommandType.Text,cmdTextBuilder.CreateInsertCommandText("cksh",rowTmp));
-						this.progressBar1.Value +=1;
+						this.Invoke((MethodInvoker)delegate { this.progressBar1.Value +=1; });
 					}
 				}
 				/* 下载出口发票数据表：出口发票表、出口发票明细表(出口发票表对应出口发票明细表)、出口货物收汇明细表(出口发票表对应出口货物收汇明细表) */
 				if(this.CkfpDataCheck.Checked)
 				{
 					/* 下载出口发票数据表 */
-					this.MessageLabel.Text = "正在下载<出口发票数据：出口发票明细数据>，请稍候......";
-					this.MessageLabel.Refresh();
+					this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在下载<出口发票数据：出口发票明细数据>，请稍候......"; this.MessageLabel.Refresh(); });
 
 					DataList=this.serverobj.DownloadDBData("ckfp","");
 
-					this.progressBar1.Value = 0;
-					this.progressBar1.Maximum = DataList.Rows.Count;
+					this.Invoke((MethodInvoker)delegate { this.progressBar1.Value = 0; this.progressBar1.Maximum = DataList.Rows.Count; });
 					foreach(DataRow dr in DataList.Rows)
 					{
 						rowTmp = dr;
 
-						// Both the invoice header and all of its detail rows are deleted by
-						// ckfp_ID before the header is re-inserted. The ckfp_sub loop below
+						// The invoice header, all of its detail rows and its receipt rows are deleted
+						// by ckfp_ID before the header is re-inserted. The ckfp_sub loop below
 						// therefore inserts into an already cleared set and does no delete of its
 						// own. This only holds while the ckfp loop runs before the ckfp_sub loop.
 						db.ExecuteCommand(CommandType.Text,cmdTextBuilder.CreateDeleteCommandText("ckfp",rowTmp,"ckfp_ID"));
 						db.ExecuteCommand(CommandType.Text,cmdTextBuilder.CreateDeleteCommandText("ckfp_sub",rowTmp,"ckfp_ID"));
+						db.ExecuteCommand(CommandType.Text,cmdTextBuilder.CreateDeleteCommandText("ckfp_sh",rowTmp,"ckfp_ID"));
 
 						// The ID column is left out of the insert, so the local database assigns
 						// its own ID. The rows are still linked through ckfp_ID.
 						db.ExecuteCommand(CommandType.Text,cmdTextBuilder.CreateInsertCommandText("ckfp",rowTmp,new string[]{"ID"},false));
 
-						this.progressBar1.Value +=1;
+						this.Invoke((MethodInvoker)delegate { this.progressBar1.Value +=1; });
 					}
 
 					/* 下载出口发票明细表 */
-					this.MessageLabel.Text = "正在下载<出口发票数据：出口发票明细数据>，请稍候......";
-					this.MessageLabel.Refresh();
+					this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在下载<出口发票数据：出口发票明细数据>，请稍候......"; this.MessageLabel.Refresh(); });
 
 					DataList=this.serverobj.DownloadDBData("ckfp_sub","");
 
-					this.progressBar1.Value = 0;
-					this.progressBar1.Maximum = DataList.Rows.Count;
+					this.Invoke((MethodInvoker)delegate { this.progressBar1.Value = 0; this.progressBar1.Maximum = DataList.Rows.Count; });
 					foreach(DataRow dr in DataList.Rows)
 					{
 						rowTmp = dr;
@@ -331,34 +310,30 @@ namespace InvoiceAssistant.Business
 						// through the join. It is not a column of ckfp_sub itself.
 						db.ExecuteCommand(CommandType.Text,cmdTextBuilder.CreateInsertCommandText("ckfp_sub",rowTmp,new string[]{"ID","cpcode"},false));
 						
-						this.progressBar1.Value +=1;
+						this.Invoke((MethodInvoker)delegate { this.progressBar1.Value +=1; });
 					}
 
 					/* 下载出口货物收汇明细表 */
-					this.MessageLabel.Text = "正在下载<出口发票数据：出口货物出口收汇明细数据>，请稍候......";
-					this.MessageLabel.Refresh();
+					this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在下载<出口发票数据：出口货物出口收汇明细数据>，请稍候......"; this.MessageLabel.Refresh(); });
 
 					DataList=this.serverobj.DownloadDBData("ckfp_sh","");
 
-					this.progressBar1.Value = 0;
-					this.progressBar1.Maximum = DataList.Rows.Count;
+					this.Invoke((MethodInvoker)delegate { this.progressBar1.Value = 0; this.progressBar1.Maximum = DataList.Rows.Count; });
 					foreach(DataRow dr in DataList.Rows)
 					{
 						rowTmp = dr;
 						
 						db.ExecuteCommand(CommandType.Text,cmdTextBuilder.CreateInsertCommandText("ckfp_sh",rowTmp,new string[]{"ID","cpcode"},false));
 						
-						this.progressBar1.Value +=1;
+						this.Invoke((MethodInvoker)delegate { this.progressBar1.Value +=1; });
 					}
 
 					/* 下载电子发票开票日志表 */
-					this.MessageLabel.Text = "正在下载<出口发票数据：电子发票开票数据>，请稍候......";
-					this.MessageLabel.Refresh();
+					this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在下载<出口发票数据：电子发票开票数据>，请稍候......"; this.MessageLabel.Refresh(); });
 
 					DataList=this.serverobj.DownloadDBData("dzfp_log","");
 
-					this.progressBar1.Value = 0;
-					this.progressBar1.Maximum = DataList.Rows.Count;
+					this.Invoke((MethodInvoker)delegate { this.progressBar1.Value = 0; this.progressBar1.Maximum = DataList.Rows.Count; });
 					foreach(DataRow dr in DataList.Rows)
 					{
 						rowTmp = dr;
@@ -379,7 +354,7 @@ namespace InvoiceAssistant.Business
 						 
 						db.ExecuteCommand(CommandType.Text,cmdTextBuilder.CreateInsertCommandText("dzfp_log",rowTmp,new string[]{"ID"},false));
 						
-						this.progressBar1.Value +=1;
+						this.Invoke((MethodInvoker)delegate { this.progressBar1.Value +=1; });
 					}
 				}
 
@@ -421,6 +396,7 @@ namespace InvoiceAssistant.Business
 		private void backgroundWorker1_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
 		{
 			// The first radio button means local to cloud (upload). Anything else downloads.
+			// This runs on the worker thread: the label and progress bar are set through Invoke.
 			if(DataMode0.Checked)
 				UploadData();
 			else

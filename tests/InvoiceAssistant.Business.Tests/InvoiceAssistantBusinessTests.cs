@@ -342,6 +342,34 @@ namespace InvoiceAssistant.Business.Tests
             form.Dispose();
         }
 
+        /// <summary>
+        /// 系统数据同步 (DatabaseSyncForm) sends the export invoices up, then brings them back twice: each receipt row of an
+        /// invoice (ckfp_sh) is kept once.
+        /// </summary>
+        [Fact]
+        public void DatabaseSyncForm_BringingTheInvoicesBackAgainKeepsOneCopyOfEachReceiptRow()
+        {
+            SaveInvoiceThroughCkfpForm();
+            Execute("insert into ckfp_sh(ckfp_ID, bgd_no, sb_no, busicode, srpz_no, sh_date, bicode, sh_yb_amt, yb_amt, yb_hl, fh_user) "
+                + "select ckfp_ID, '" + Bsm + "001', 'SH001', 'BANK0001', 'BANK0001', #2022-06-01#, '502', 5000, 2000, 675.5, 'ABC Trading Ltd.' from ckfp");
+            foreach (string mode in new[] { "DataMode0", "DataMode1", "DataMode1" })
+            {
+                DatabaseSyncForm form = new DatabaseSyncForm(Cpcode, VersionType.Professional);
+                form.Show();
+                foreach (string check in new[] { "BicodeCheck", "BgdCheck", "InvoiceTitleCheck", "CkshCheck" }) Get<CheckBox>(form, check).Checked = false;
+                Get<RadioButton>(form, mode).Checked = true;
+                List<string> titles = Closing(form, delegate
+                {
+                    Call(form, "button3_Click", null, EventArgs.Empty);
+                    while (!form.IsDisposed) Application.DoEvents();
+                });
+                Assert.Equal(new[] { "提示: 系统数据同步成功！" }, titles.ToArray());
+            }
+
+            AccessDatabase db = new AccessDatabase("Data Source=" + dir + "data.mdb;");
+            Assert.Equal(new object[] { 1, 1, 1 }, new[] { "ckfp", "ckfp_sub", "ckfp_sh" }.Select(t => (object)Convert.ToInt32(db.ExecuteScalar(CommandType.Text, "select count(*) from " + t))).ToArray());
+        }
+
         [Fact]
         public void CkfpForm_TheNextDeclarationOfTheSameGoodsComesWithTheTaxCodeAndModelOfTheLastInvoice()
         {
