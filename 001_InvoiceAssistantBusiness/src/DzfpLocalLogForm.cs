@@ -191,8 +191,7 @@ namespace InvoiceAssistant.Business
                 if (!fileBackupPath.EndsWith("\\")) fileBackupPath += "\\";
                 if (!fileResultPath.EndsWith("\\")) fileResultPath += "\\";
                 int i = 0;
-                listView1.Items.Clear();
-                listView1.BeginUpdate();
+                this.Invoke((MethodInvoker)delegate { listView1.Items.Clear(); listView1.BeginUpdate(); });
                 string[] fileList = Directory.GetFiles(fileBackupPath, "IA_*" + FilterText.Text + "*.XML");
                 foreach (string fileName in fileList)
                 {
@@ -345,21 +344,19 @@ namespace InvoiceAssistant.Business
                         File.Delete(fileResultPath + resultFileName);
                     }
 
-                    listView1.Items.Add(item);
+                    this.Invoke((MethodInvoker)delegate { listView1.Items.Add(item); });
                     i++;
                 }
-                listView1.EndUpdate();
-
-                statusStrip1.Items[0].Text = "总共" + i.ToString() + "条记录";
+                this.Invoke((MethodInvoker)delegate { listView1.EndUpdate(); statusStrip1.Items[0].Text = "总共" + i.ToString() + "条记录"; });
             }
             catch (Exception exp)
             {
                 try
                 {
-                    listView1.EndUpdate();
+                    this.Invoke((MethodInvoker)delegate { listView1.EndUpdate(); });
                 }
                 catch{}
-                MessageBox.Show(this, exp.Message, "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                this.Invoke((MethodInvoker)delegate { MessageBox.Show(this, exp.Message, "错误", MessageBoxButtons.OK, MessageBoxIcon.Error); });
             }
         }
 
