@@ -1289,6 +1289,7 @@ namespace InvoiceAssistant.Business
                             newDocRow["gfnsrsbh"] = (item.Tag as DataRow)["gfnsrsbh"];
                             newDocRow["je"] = (item.Tag as DataRow)["je"];
                             newDocRow["se"] = (item.Tag as DataRow)["se"];
+                            newDocRow["invoiceFileUrl"] = (item.Tag as DataRow)["invoiceFileUrl"];
                             newDocRow["statusMsg"] = (item.Tag as DataRow)["statusMsg"];
                             newDocRow["op_date"] = (item.Tag as DataRow)["op_date"];
 
