@@ -308,6 +308,7 @@ namespace InvoiceAssistant.Business
             DataRow rwccloudconfig = serverobj.GetCloudConfiguration();
 
             ChinaPortCAPassword.Text = (string)rwccloudconfig["ChinaPortCAPassword"];
+            ChinaPortPassword.Text = (string)rwccloudconfig["ChinaPortPassword"];
 
             DpptWebPage.Text = (string)rwccloudconfig["DpptWebPage"];
 

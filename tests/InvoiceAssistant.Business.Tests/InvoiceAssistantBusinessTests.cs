@@ -475,6 +475,32 @@ namespace InvoiceAssistant.Business.Tests
             form.Dispose();
         }
 
+        /// <summary>
+        /// 载入云端配置 loads the settings kept on the cloud into SetupForm, and OK with cloud sync on sends them back: the
+        /// China E-port password kept on the cloud stays.
+        /// </summary>
+        [Fact]
+        public void SetupForm_LoadingTheCloudSettingsAndSavingThemKeepsTheCloudsChinaPortPassword()
+        {
+            Server server = new Server(Cpcode);
+            DataRow cloud = server.GetCloudConfiguration();
+            cloud["ChinaPortPassword"] = "port-2024";
+            server.SaveCloudConfiguration(cloud);
+            SetupForm form = null;
+            List<string> titles = Closing(form, delegate
+            {
+                form = new SetupForm(Cpcode);
+                form.Show();
+                Call(form, "button9_Click", null, EventArgs.Empty);
+                Get<CheckBox>(form, "ConfigMode").Checked = true;
+                Call(form, "button3_Click", null, EventArgs.Empty);
+            });
+            Assert.Empty(titles);
+            Assert.Equal(DialogResult.OK, form.DialogResult);
+            Assert.Equal("port-2024", server.GetCloudConfiguration()["ChinaPortPassword"]);
+            form.Dispose();
+        }
+
         [Fact]
         public void YwlxInputForm_ReturnsTheBusinessTypesPicked()
         {
