@@ -587,8 +587,9 @@ namespace JalteRel.WinForm
         #region 绑定ItemsCollection相关函数：
         /// <summary>
         /// An index of -1 means the whole collection was cleared. Removing the selected item also
-        /// resets both indexes. The popup list is cleared entirely when the index is -1; otherwise
-        /// its line at that index is removed, so it stays in step with the collection.
+        /// resets both indexes, and removing an earlier item moves them down with their item. The
+        /// popup list is cleared entirely when the index is -1; otherwise its line at that index is
+        /// removed, so it stays in step with the collection.
         /// </summary>
         private void Items_RemoveItem(int RemoveIndex)
         {
@@ -601,6 +602,14 @@ namespace JalteRel.WinForm
                 {
                     ListForm.listBox1.Items.Clear();
                     Select(Text.Length, 0);
+                }
+            }
+            else if (RemoveIndex < selectedindex)
+            {
+                selectedindex--;
+                if (RemoveIndex < oldindex)
+                {
+                    oldindex--;
                 }
             }
             if (RemoveIndex != -1)
@@ -866,17 +875,11 @@ namespace JalteRel.WinForm
         int FindItem(int StartIndex)
         {
             string MatchString = Text;
-            // Backslashes in the typed text are doubled so that they match literally, unless the
-            // backslash is itself the wildcard. In that case it must stay single so that the
-            // Replace below can still find it.
-            if (this.Wildcard != "\\")
-            {
-                MatchString = MatchString.Replace("\\", "\\\\");
-            }
-            // Each wildcard becomes one or more word characters. For example, with the default
-            // "*", the text "A*1" becomes the pattern "A\w{1,}1". The rest of the text is used as
-            // a regular expression as it stands, and the match may fall anywhere in the line.
-            MatchString = MatchString.Replace(this.Wildcard, "\\w{1,}");
+            // The text between wildcards is escaped so that it matches literally, and each
+            // wildcard becomes one or more word characters. For example, with the default "*",
+            // the text "A*1" becomes the pattern "A\w{1,}1". The match may fall anywhere in the
+            // line.
+            MatchString = string.Join("\\w{1,}", Array.ConvertAll(MatchString.Split(new string[] { this.Wildcard }, StringSplitOptions.None), Regex.Escape));
             Regex rPattern = new Regex(MatchString, RegexOptions.IgnoreCase);
             if (StartIndex < 0 || StartIndex >= ListForm.listBox1.Items.Count)
             {

@@ -695,16 +695,10 @@ namespace JalteRel.WinForm
 		private int FindItem(int StartIndex)
 		{
 			string vcomboList = Text;
-			// Backslashes in the typed text are doubled so they match literally, except when the
-			// wildcard itself is a backslash, where doubling would split it before the wildcard
-			// replacement.
-			if (Wildcard != "\\")
-				vcomboList = vcomboList.Replace(@"\", @"\\");
-			// The wildcard becomes one or more word characters, so with the default "*" the text
+			// The text between wildcards is escaped so it matches literally, and each wildcard
+			// becomes one or more word characters, so with the default "*" the text
 			// "a*1" turns into the pattern a\w{1,}1 and matches "ab1" but not "a1".
-			vcomboList = vcomboList.Replace(Wildcard, @"\w{1,}");
-			// Other regex metacharacters in the text are not escaped, so input such as "(" or "["
-			// makes this constructor throw.
+			vcomboList = string.Join(@"\w{1,}", Array.ConvertAll(vcomboList.Split(new string[] { Wildcard }, StringSplitOptions.None), Regex.Escape));
 			Regex regex = new Regex(vcomboList, RegexOptions.IgnoreCase);
 			// A start index past the end clears the selection and returns -1; F3 relies on this to
 			// stop after the last match instead of wrapping.
@@ -894,7 +888,7 @@ namespace JalteRel.WinForm
 		private void Items_RemoveItem(int RemoveIndex)
 		{
 			// -1 signals Clear, which empties both lists; removing the selected item drops the
-			// selection, while earlier removals leave selectedindex on a shifted row.
+			// selection, while earlier removals shift selectedindex down to follow its row.
 			if (RemoveIndex == -1 || selectedindex == RemoveIndex)
 			{
 				base.Items.Clear();
@@ -905,6 +899,12 @@ namespace JalteRel.WinForm
 					ListForm.listBox1.Items.Clear();
 					Select(Text.Length, 0);
 				}
+			}
+			else if (RemoveIndex < selectedindex)
+			{
+				selectedindex--;
+				if (RemoveIndex < oldindex)
+					oldindex--;
 			}
 			if (RemoveIndex != -1)
 				ListForm.listBox1.Items.RemoveAt(RemoveIndex);

@@ -47,5 +47,29 @@ namespace JalteRel.WinForm.Tests
                 Assert.Equal(3, combo.SelectedItem.id);
             }
         }
+
+        [Fact]
+        public void TypedBracketIsMatchedLiterally()
+        {
+            using (ComboBox combo = Create())
+            {
+                combo.Items.Add(4, "004", "天津(港)");
+                combo.Text = "(港";
+                Assert.Equal(3, combo.SelectedIndex);
+                Assert.Equal("004", combo.SelectedItem.code);
+            }
+        }
+
+        [Fact]
+        public void RemovingAnEarlierItemKeepsTheSelectedItem()
+        {
+            using (ComboBox combo = Create())
+            {
+                combo.Text = "003";
+                combo.Items.RemoveAt(0);
+                Assert.Equal(1, combo.SelectedIndex);
+                Assert.Equal("003", combo.SelectedItem.code);
+            }
+        }
     }
 }
