@@ -58,9 +58,12 @@ namespace JalteRel.WinForm
 		public ComboBoxItemCollection Copy()
 		{
 			ComboBoxItemCollection result=new ComboBoxItemCollection();
-			// The copy shares the same DataTable, so changes through either instance are seen by
-			// both, and the copy's events are not linked to any control.
-			result.ListData=this.ListData;
+			// The copy gets its own copy of the DataTable and the length maxima, and the copy's
+			// events are not linked to any control.
+			result.ListData.Dispose();
+			result.ListData=this.ListData.Copy();
+			result.codelength=this.codelength;
+			result.namelength=this.namelength;
 			return result;
 		}
 
@@ -253,11 +256,15 @@ namespace JalteRel.WinForm
 		public void Remove(int id, string code, string name)
 		{
 			// Walks backwards so removing rows does not skip the next candidate; every duplicate
-			// is removed, and no event is raised, so the control's list is not updated.
+			// is removed, and RemoveItem is raised for each removed index.
 			for (int i = ListData.Rows.Count - 1; i >= 0; i--)
 			{
 				if ((int)ListData.Rows[i]["id"] == id && (string)ListData.Rows[i]["code"] == code && (string)ListData.Rows[i]["name"] == name)
+				{
 					ListData.Rows.RemoveAt(i);
+					if (RemoveItem != null)
+						RemoveItem(i);
+				}
 			}
 		}
 
