@@ -1326,6 +1326,11 @@ namespace JalteRel.WinForm
                 this.ParameterView.Items.Add(item);
             }
         }
+        private bool IsNumber(string text)
+        {
+            decimal number;
+            return decimal.TryParse(text,System.Globalization.NumberStyles.Float,System.Globalization.CultureInfo.InvariantCulture,out number);
+        }
         /// <summary>
         /// Ìí¼ÓÌõ¼þ
         /// </summary>
@@ -1445,6 +1450,13 @@ namespace JalteRel.WinForm
                             {
                                 if (line!="")
                                 {
+                                    if (!IsNumber(line))
+                                    {
+                                        System.Windows.Forms.MessageBox.Show(this,"请输入数值！","提示",
+                                            System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Information);
+                                        this.RangeText.Focus();
+                                        return;
+                                    }
                                     if (list!="") list+=",";
                                     list+=line;
                                 }
@@ -1504,6 +1516,13 @@ namespace JalteRel.WinForm
                                     break;
                                 default:
                                     items[4]=this.ComboBoxValue.Text;
+                                    if (!IsNumber(this.ComboBoxValue.Text))
+                                    {
+                                        System.Windows.Forms.MessageBox.Show(this,"请输入数值！","提示",
+                                            System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Information);
+                                        this.ComboBoxValue.Focus();
+                                        return;
+                                    }
                                     strSql=field.FieldName+items[3]+this.ComboBoxValue.Text;
                                     break;
                             }
