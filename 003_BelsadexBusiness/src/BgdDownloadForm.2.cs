@@ -233,7 +233,7 @@ namespace Belsadex.Business
 
 		private void DownloadByList()
 		{
-            this.tabControl1.SelectedIndex = 0;
+            this.Invoke((MethodInvoker)delegate { this.tabControl1.SelectedIndex = 0; });
 			IBgdDownload bdDownload;
             // The downloader follows the static Server.ChinaPortIsNewVersion flag.
             // DownloadByFilter sets that flag before calling this method, so the choice must come
@@ -247,9 +247,12 @@ namespace Belsadex.Business
 			// forward would skip the item that slides into the removed slot. Failed entries stay
 			// in the list with the error text in the second column, and the completion handler
 			// counts them as a partial failure.
-			for (int i=BgdListView.Items.Count-1; i>=0; i--)
+			int count = 0;
+			this.Invoke((MethodInvoker)delegate { count = BgdListView.Items.Count; });
+			for (int i=count-1; i>=0; i--)
 			{
-				ListViewItem lvi = BgdListView.Items[i];
+				ListViewItem lvi = null;
+				this.Invoke((MethodInvoker)delegate { lvi = BgdListView.Items[i]; });
 				try
 				{
 					DataTable dt = bdDownload.Download(lvi.SubItems[0].Text, (string)Server.GetConfiguration()["FobJsMode"]);
@@ -277,11 +280,11 @@ namespace Belsadex.Business
 					server.SaveBgd(dt);
 					// The item is removed only after SaveBgd succeeds. That way the list is left
 					// holding exactly the entries that were not saved.
-					lvi.Remove();
+					this.Invoke((MethodInvoker)delegate { lvi.Remove(); });
 				}
 				catch(System.Exception ex)
 				{
-					lvi.SubItems[1].Text = ex.Message;
+					this.Invoke((MethodInvoker)delegate { lvi.SubItems[1].Text = ex.Message; });
                     if (ex.InnerException != null)
                         server.SaveErrorMessage(ex.InnerException.Message);
 				}
@@ -808,7 +811,7 @@ namespace Belsadex.Business
                     dtBgd.Rows.Add(row);
                 }
                 // 如果有舍位误差，修正
-                if (fobJsMode == "1") //1：应报价=应报价自动计算（成交总价-运费+保费+垫款保证金），自动平衡误差
+                if (fobJsMode == "1" && dtBgdRow != null) //1：应报价=应报价自动计算（成交总价-运费+保费+垫款保证金），自动平衡误差
                 {
                     // Adding yb − total to the largest row makes the goods rows sum exactly to the
                     // declared value. In the 99.99 example, that row becomes 33.34. If the header
