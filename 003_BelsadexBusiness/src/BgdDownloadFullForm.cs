@@ -115,6 +115,26 @@ namespace Belsadex.Business
 
 
 		/// <summary>
+		/// 在界面线程读取列表项选择状态
+		/// </summary>
+		private bool IsItemChecked(ListViewItem item)
+		{
+			bool isChecked = false;
+			this.Invoke((MethodInvoker)delegate { isChecked = item.Checked; });
+			return isChecked;
+		}
+
+
+		/// <summary>
+		/// 在界面线程设置列表子项文本
+		/// </summary>
+		private void SetSubItemText(ListViewItem item, int index, string text)
+		{
+			this.Invoke((MethodInvoker)delegate { item.SubItems[index].Text = text; });
+		}
+
+
+		/// <summary>
 		/// 按列表的选择下载数据
 		/// </summary>
 		private void DownloadByListView()
@@ -136,7 +156,15 @@ namespace Belsadex.Business
 			{
 				//1)建立电子口岸访问连接
 				//1.1)创建电子口岸访问接口对象
-				chinaPortService = new ChinaPortService(pwd.Text);
+				string password = "";
+				ListViewItem[] items = null;
+				this.Invoke((MethodInvoker)delegate
+				{
+					password = pwd.Text;
+					items = new ListViewItem[listView1.Items.Count];
+					listView1.Items.CopyTo(items, 0);
+				});
+				chinaPortService = new ChinaPortService(password);
 
 				//1.2)通过界面登录电子口岸
 				this.Invoke(new DChinaPortLogin(chinaPortService.Login));
@@ -168,13 +196,13 @@ namespace Belsadex.Business
 				}
 
 				//2)下载报关单数据和电子文档
-				foreach (ListViewItem item in listView1.Items)
+				foreach (ListViewItem item in items)
 				{
 					bsm = (string)((DataRow)item.Tag)["bsm"];
 					subData = null;
 					bgdRow = null;
 
-					if (item.Checked)
+					if (IsItemChecked(item))
 					{
 						//2.1)从文本下载报关单数据
 						subData = chinaPortService.GetBgdList(bsm, 1);
@@ -227,12 +255,12 @@ namespace Belsadex.Business
 
 							stream.Close();
 
-							item.SubItems[2].Text = "√";
+							SetSubItemText(item, 2, "√");
 						}
 						catch (Exception error)
 						{
 							err = error;
-							item.SubItems[2].Text = "×";
+							SetSubItemText(item, 2, "×");
 							serverobj.SaveErrorMessage(string.Format("<报关单数据>报关单编号：{0}，{1}", (string)bgdRow["entryId"], err.Message));
 						}
 
@@ -251,12 +279,12 @@ namespace Belsadex.Business
 								msg.FileData = chinaPortService.DownloadBgdPDF((string)bgdRow["entryId"], 1);
 								serverobj.UploadCloudDocument(msg);
 
-								item.SubItems[4].Text = "√";
+								SetSubItemText(item, 4, "√");
 							}
 							catch (Exception error)
 							{
 								err = error;
-								item.SubItems[4].Text = "×";
+								SetSubItemText(item, 4, "×");
 								serverobj.SaveErrorMessage(string.Format("<报关单>报关单编号：{0}，{1}", (string)bgdRow["entryId"], err.Message));
 							}
 						}
@@ -294,7 +322,7 @@ namespace Belsadex.Business
 								serverobj.UploadCloudDocument(msg);
 								stream.Close();
 
-								item.SubItems[3].Text = "√";
+								SetSubItemText(item, 3, "√");
 
 
 								//3)解析委托报关协议和收货单位名称
@@ -330,7 +358,7 @@ namespace Belsadex.Business
 							catch (Exception error)
 							{
 								err = error;
-								item.SubItems[3].Text = "×";
+								SetSubItemText(item, 3, "×");
 								serverobj.SaveErrorMessage(string.Format("<单一窗口报关单数据>报关单编号：{0}，{1}", (string)bgdRow["entryId"], err.Message));
 							}
 
@@ -349,12 +377,12 @@ namespace Belsadex.Business
 									msg.FileData = singleObj.DownloadConsignPDF(pdfNo);
 									serverobj.UploadCloudDocument(msg);
 
-									item.SubItems[5].Text = "√";
+									SetSubItemText(item, 5, "√");
 								}
 								catch (Exception error)
 								{
 									err = error;
-									item.SubItems[5].Text = "×";
+									SetSubItemText(item, 5, "×");
 									serverobj.SaveErrorMessage(string.Format("<委托报关协议1>报关单编号：{0}，{1}", (string)bgdRow["entryId"], err.Message));
 
 	                                // The fallback asks the other portal for every agreement
@@ -376,13 +404,13 @@ namespace Belsadex.Business
 	                                        msg.FileData = chinaPortService.DownloadConsignPDF((string)consignRow["seqNoString"]);
 	                                        serverobj.UploadCloudDocument(msg);
 
-	                                        item.SubItems[5].Text = "√";
+	                                        SetSubItemText(item, 5, "√");
 	                                    }
 	                                }
 	                                catch (Exception error2)
 	                                {
 	                                    err = error2;
-	                                    item.SubItems[5].Text = "×";
+	                                    SetSubItemText(item, 5, "×");
 	                                    serverobj.SaveErrorMessage(string.Format("<委托报关协议2>报关单编号：{0}，{1}", (string)bgdRow["entryId"], err.Message));
 	                                }
 								}
@@ -404,12 +432,12 @@ namespace Belsadex.Business
 									msg.FileData = singleObj.DownloadHwsbBgdPDF((string)bgdRow["entryId"]);
 									serverobj.UploadCloudDocument(msg);
 
-									item.SubItems[7].Text = "√";
+									SetSubItemText(item, 7, "√");
 								}
 								catch (Exception error)
 								{
 									err = error;
-									item.SubItems[7].Text = "×";
+									SetSubItemText(item, 7, "×");
 									serverobj.SaveErrorMessage(string.Format("<横版报关单>报关单编号：{0}，{1}", (string)bgdRow["entryId"], err.Message));
 								}
 							}
@@ -430,12 +458,12 @@ namespace Belsadex.Business
 									msg.FileData = singleObj.DownloadNoticePDF((string)bgdRow["entryId"]);
 									serverobj.UploadCloudDocument(msg);
 
-									item.SubItems[6].Text = "√";
+									SetSubItemText(item, 6, "√");
 								}
 								catch (Exception error)
 								{
 									err = error;
-									item.SubItems[6].Text = "×";
+									SetSubItemText(item, 6, "×");
 									serverobj.SaveErrorMessage(string.Format("<放行通知单>报关单编号：{0}，{1}", (string)bgdRow["entryId"], err.Message));
 								}
 							}
@@ -556,6 +584,9 @@ namespace Belsadex.Business
 			{
 				DataTable dt = serverobj.GetAllBgdCloudDocument(filterSql);
 
+				this.Invoke((MethodInvoker)delegate
+				{
+
 				listView1.Tag = dt;
 				listView1.Items.Clear();
 				this.statusStrip1.Items[0].Text = "总共" + dt.Rows.Count.ToString() + "条记录";
@@ -584,6 +615,7 @@ namespace Belsadex.Business
 					listView1.Items.Add(item);
 				}
 				listView1.EndUpdate();
+				});
 			}
 			catch (Exception error)
 			{
