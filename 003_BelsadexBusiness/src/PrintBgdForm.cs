@@ -201,9 +201,10 @@ namespace Belsadex.Business
         {
             try
             {
-                // The Excel host is only created for the Excel type. The finally-style close below
-                // runs on every outcome, including errors shown in the message box.
-                if (FileTypeName.SelectedIndex == 0)
+                // The Excel host is created for the Excel type and for the paper-document extras.
+                // The finally-style close below runs on every outcome, including errors shown in
+                // the message box.
+                if (FileTypeName.SelectedIndex == 0 || IsIncludeZyfp)
                     ExcelApp = new ExcelApplication();
                 // PDF types cannot be previewed, so this rejects the whole run before any item is
                 // touched.
@@ -280,6 +281,7 @@ namespace Belsadex.Business
             // This runs after the catch, so the Excel instance is closed whether printing
             // succeeded or not.
             if (ExcelApp != null) ExcelApp.Close();
+            ExcelApp = null;
         }
 
         private void PrintNotice(bool isPrev)
@@ -334,6 +336,7 @@ namespace Belsadex.Business
         /// </summary>
         private void PrintExcel(string bsm, bool isPrev)
         {
+            bool workbookOpen = false;
             try
             {
                 DataRow configRow = Server.GetConfiguration();//读取应用程序配置
@@ -373,6 +376,7 @@ namespace Belsadex.Business
                     // The template is reopened for every sheet. It is closed at the end of each
                     // pass, so Workbooks[0] always refers to the copy just opened here.
                     ExcelApp.Workbooks.Open(excelName, false);
+                    workbookOpen = true;
                     JalteRel.Excel2003.ExcelOperation.Worksheet sheet = ExcelApp.Workbooks[0].Worksheets[0];
                     // The path argument is passed along, but the picture comes from the clipboard
                     // set above.
@@ -456,17 +460,24 @@ namespace Belsadex.Business
                         ExcelApp.SetFocus();
                         sheet.PrintPreview();
                         ExcelApp.Workbooks[0].Close();
+                        workbookOpen = false;
                         ExcelApp.Visible = false;
                     }
                     else
                     {
                         ((_Worksheet)sheet.ComObject).PrintOut(Type.Missing, Type.Missing, GetCopies(), Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
                         ExcelApp.Workbooks[0].Close();
+                        workbookOpen = false;
                     }
                 }
             }
             catch (Exception ee)
             {
+                if (workbookOpen)
+                {
+                    try { ExcelApp.Workbooks[0].Close(); }
+                    catch { }
+                }
                 throw ee;
             }
         }
@@ -752,6 +763,7 @@ namespace Belsadex.Business
         /// </summary>
         private void PrintZyfp(string bsm, string zyfp_no, bool isPrev)
         {
+            bool workbookOpen = false;
             try
             {
                 string excelName = Application.StartupPath;
@@ -774,6 +786,7 @@ namespace Belsadex.Business
                     }
                     catch { }
                     ExcelApp.Workbooks.Open(excelName, false);
+                    workbookOpen = true;
                     JalteRel.Excel2003.ExcelOperation.Worksheet sheet = ExcelApp.Workbooks[0].Worksheets[0];
                     InsertExcelPicture("AY1", sheet.ComObject, jpgName);
                     sheet.Cells[1, 7].Value = Convert.ToString(ds.Tables[0].Rows[0]["gfsbh"]);//购方识别号(纳税人登记号)(ident_no)
@@ -812,17 +825,24 @@ namespace Belsadex.Business
                         ExcelApp.SetFocus();
                         sheet.PrintPreview();
                         ExcelApp.Workbooks[0].Close();
+                        workbookOpen = false;
                         ExcelApp.Visible = false;
                     }
                     else
                     {
                         ((_Worksheet)sheet.ComObject).PrintOut(Type.Missing, Type.Missing, GetCopies(), Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
                         ExcelApp.Workbooks[0].Close();
+                        workbookOpen = false;
                     }
                 }
             }
             catch (Exception ee)
             {
+                if (workbookOpen)
+                {
+                    try { ExcelApp.Workbooks[0].Close(); }
+                    catch { }
+                }
                 throw ee;
             }
         }
@@ -833,6 +853,7 @@ namespace Belsadex.Business
         /// <param name="dlzm_no">电子证明编号</param>
         private void PrintDlzm(string bsm, string dlzm_no, bool isPrev)
         {
+            bool workbookOpen = false;
             try
             {
                 string excelName = Application.StartupPath;
@@ -855,6 +876,7 @@ namespace Belsadex.Business
                     }
                     catch { }
                     ExcelApp.Workbooks.Open(excelName, false);
+                    workbookOpen = true;
                     JalteRel.Excel2003.ExcelOperation.Worksheet sheet = ExcelApp.Workbooks[0].Worksheets[0];
                     InsertExcelPicture("CC1", sheet.ComObject, jpgName);
                     sheet.Cells[1, 75].Value = Convert.ToString(dlzm_no);
@@ -889,17 +911,24 @@ namespace Belsadex.Business
                         ExcelApp.SetFocus();
                         sheet.PrintPreview();
                         ExcelApp.Workbooks[0].Close();
+                        workbookOpen = false;
                         ExcelApp.Visible = false;
                     }
                     else
                     {
                         ((_Worksheet)sheet.ComObject).PrintOut(Type.Missing, Type.Missing, GetCopies(), Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
                         ExcelApp.Workbooks[0].Close();
+                        workbookOpen = false;
                     }
                 }
             }
             catch (Exception ee)
             {
+                if (workbookOpen)
+                {
+                    try { ExcelApp.Workbooks[0].Close(); }
+                    catch { }
+                }
                 throw ee;
             }
         }
