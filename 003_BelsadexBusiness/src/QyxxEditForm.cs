@@ -655,6 +655,16 @@ namespace Belsadex.Business
             BsyPassword.Text = "";
             CAPassword.Text = "";
             PortNumber.Text = "";
+            ChinaPortCAPassword.Text = "";
+            ChinaPortUserName.Text = "";
+            ChinaPortPassword.Text = "";
+            bsy.Text = "";
+            bsy_tel.Text = "";
+            bsy_mobile.Text = "";
+            fr.Text = "";
+            fr_mobile.Text = "";
+            feeID.SelectedItem = new JalteRel.WinForm.ItemStruct(0, "", "");
+            userID.SelectedItem = new JalteRel.WinForm.ItemStruct(0, "", "");
         }
         //==============================================================
 

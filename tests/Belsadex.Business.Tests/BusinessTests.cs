@@ -370,4 +370,29 @@ public class BusinessTests : IClassFixture<LocalServer>
             new[] { "cpcode", "bsy", "BsyUserName", "BsyPassword" }.Select(n => Field<TextBox>(form, n).Text).ToArray());
         form.Dispose();
     }
+
+    /// <summary>
+    /// 保存并添加 in 企业信息维护 clears the screen for the next company: the company entered next is saved without the
+    /// first one's 办税员, contacts and e-port account.
+    /// </summary>
+    [Fact]
+    public void QyxxEditFormSaveAndAddStartsTheNextCompanyEmpty()
+    {
+        LoginResult login = new LoginResult { RegCode = LocalServer.Cpcode, RegName = "测试企业", VersionType = VersionType.Agent, Version = "", ErrorMessage = "", ServerDate = DateTime.Today, EndDate = DateTime.Today.AddYears(1) };
+        QyxxEditForm form = new QyxxEditForm(login);
+        form.Show();
+        Field<TextBox>(form, "cpcode").Text = "3301961041";
+        Field<TextBox>(form, "bsy").Text = "李四";
+        Field<TextBox>(form, "bsy_mobile").Text = "13900000002";
+        Field<TextBox>(form, "ChinaPortUserName").Text = "port-user";
+        Field<TextBox>(form, "ChinaPortPassword").Text = "port-secret";
+        Assert.Equal(new[] { "企业信息保存成功！" }, Answering(Field<Button>(form, "button4").PerformClick).ToArray());
+        Field<TextBox>(form, "cpcode").Text = "3301961042";
+        Assert.Equal(new[] { "企业信息保存成功！" }, Answering(Field<Button>(form, "button1").PerformClick).ToArray());
+        form.Dispose();
+
+        DataRow first = local.Server.GetAllQyxx("regdlinfo.cpcode='3301961041'").Rows[0], next = local.Server.GetAllQyxx("regdlinfo.cpcode='3301961042'").Rows[0];
+        Assert.Equal(new[] { "李四", "13900000002", "port-user" }, new[] { "bsy", "bsy_mobile", "chinaportusername" }.Select(c => (string)first[c]).ToArray());
+        Assert.Equal(new[] { "", "", "" }, new[] { "bsy", "bsy_mobile", "chinaportusername" }.Select(c => (string)next[c]).ToArray());
+    }
 }
