@@ -95,7 +95,7 @@ namespace Belsadex.Business
             // passed to the constructor.
             if (server.GetAgentUserName() != "")
             {
-                webtaxda.AgentUserName = server.GetAgentBsyUserName();
+                webtaxda.AgentUserName = server.GetAgentUserName();
                 webtaxda.BsyUserName = server.GetAgentBsyUserName();
                 webtaxda.BsyPassword = server.GetAgentBsyPassword();
             }
