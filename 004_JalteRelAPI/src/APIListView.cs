@@ -88,6 +88,8 @@ namespace JalteRel.API
                 //在进程为项文字分配内存  （MEM_COMMIT|MEM_RESERVE,PAGE_READWRITE）
                 IntPtr address = WinAPI.VirtualAllocEx(hProcess, IntPtr.Zero, 4096, 0x3000, 0x04);
                 //定义变量
+                GCHandle itemHandle = new GCHandle();
+                GCHandle buffHandle = new GCHandle();
                 try
                 {
                     // Each column gets its own remote block, opened and freed within the same
@@ -97,15 +99,19 @@ namespace JalteRel.API
                     // mask 1 requests text only. iSubItem picks the column, and the text buffer
                     // follows the struct in the block.
                     item[0] = new LVITEM { mask = 1, iItem = index, iSubItem = i, pszText = (IntPtr)((int)address + Marshal.SizeOf(typeof(LVITEM))), cchTextMax = buff.Length };
+                    itemHandle = GCHandle.Alloc(item, GCHandleType.Pinned);
+                    buffHandle = GCHandle.Alloc(buff, GCHandleType.Pinned);
                     int num = 0;
-                    WinAPI.WriteProcessMemory(hProcess, address, Marshal.UnsafeAddrOfPinnedArrayElement(item, 0), Marshal.SizeOf(typeof(LVITEM)), ref num);
+                    WinAPI.WriteProcessMemory(hProcess, address, itemHandle.AddrOfPinnedObject(), Marshal.SizeOf(typeof(LVITEM)), ref num);
                     // 0x1005 is the ANSI form of LVM_GETITEM, hence PtrToStringAnsi.
                     WinAPI.SendMessage(hwnd, 0x1000 + 5, 0, (int)address);//获得文字
-                    WinAPI.ReadProcessMemory(hProcess, (IntPtr)((int)address + Marshal.SizeOf(typeof(LVITEM))), Marshal.UnsafeAddrOfPinnedArrayElement(buff, 0), buff.Length, ref num);
-                    res = Marshal.PtrToStringAnsi(Marshal.UnsafeAddrOfPinnedArrayElement(buff, 0));
+                    WinAPI.ReadProcessMemory(hProcess, (IntPtr)((int)address + Marshal.SizeOf(typeof(LVITEM))), buffHandle.AddrOfPinnedObject(), buff.Length, ref num);
+                    res = Marshal.PtrToStringAnsi(buffHandle.AddrOfPinnedObject());
                 }
                 finally
                 {
+                    if (itemHandle.IsAllocated) itemHandle.Free();
+                    if (buffHandle.IsAllocated) buffHandle.Free();
                     WinAPI.VirtualFreeEx(hProcess, address, 0, 0x8000);
                     WinAPI.CloseHandle(hProcess);
                     GC.Collect();
@@ -134,24 +140,27 @@ namespace JalteRel.API
             //在进程中分配内存  （MEM_COMMIT|MEM_RESERVE,PAGE_READWRITE）
             IntPtr hProcess = WinAPI.VirtualAllocEx(ip, IntPtr.Zero, 4096, 0x3000, 0x04);
             //定义变量
+            GCHandle itemHandle = new GCHandle();
             try
             {
                 byte[] buff = new byte[256];
                 LVITEM[] item = new LVITEM[1];
+                itemHandle = GCHandle.Alloc(item, GCHandleType.Pinned);
                 // LVM_SETITEMSTATE (0x1000 + 43) changes only the bits in stateMask, and 2 is the
                 // selected bit. The bit is cleared first, then set.
                 item[0] = new LVITEM { state = 0, stateMask = 2 };
                 int num = 0;
-                WinAPI.WriteProcessMemory(ip, hProcess, Marshal.UnsafeAddrOfPinnedArrayElement(item, 0), Marshal.SizeOf(typeof(LVITEM)), ref num);
+                WinAPI.WriteProcessMemory(ip, hProcess, itemHandle.AddrOfPinnedObject(), Marshal.SizeOf(typeof(LVITEM)), ref num);
                 id = WinAPI.SendMessage(hwnd, 0x1000 + 43, index, (int)hProcess);
                 item[0] = new LVITEM { state = 2, stateMask = 2 };
-                WinAPI.WriteProcessMemory(ip, hProcess, Marshal.UnsafeAddrOfPinnedArrayElement(item, 0), Marshal.SizeOf(typeof(LVITEM)), ref num);
+                WinAPI.WriteProcessMemory(ip, hProcess, itemHandle.AddrOfPinnedObject(), Marshal.SizeOf(typeof(LVITEM)), ref num);
                 // Only this second result decides the return value. An index of -1 applies the
                 // state to every item.
                 id = WinAPI.SendMessage(hwnd, 0x1000 + 43, index, (int)hProcess);
             }
             finally
             {
+                if (itemHandle.IsAllocated) itemHandle.Free();
                 WinAPI.VirtualFreeEx(ip, hProcess, 0, 0x8000);
                 WinAPI.CloseHandle(ip);
                 GC.Collect();

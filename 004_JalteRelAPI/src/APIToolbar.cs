@@ -36,18 +36,21 @@ namespace JalteRel.API
             IntPtr hProcess = WinAPI.OpenProcess(0x38, false, id);
             //在进程中分配内存  （MEM_COMMIT|MEM_RESERVE,PAGE_READWRITE）
             IntPtr address = WinAPI.VirtualAllocEx(hProcess, IntPtr.Zero, 4096, 0x3000, 0x04);
+            GCHandle buffHandle = new GCHandle();
             try
             {
                 TBBUTTON[] buff = new TBBUTTON[1];
+                buffHandle = GCHandle.Alloc(buff, GCHandleType.Pinned);
                 int num = 0;
-                WinAPI.WriteProcessMemory(hProcess, address, Marshal.UnsafeAddrOfPinnedArrayElement(buff, 0), Marshal.SizeOf(typeof(TBBUTTON)), ref num);
+                WinAPI.WriteProcessMemory(hProcess, address, buffHandle.AddrOfPinnedObject(), Marshal.SizeOf(typeof(TBBUTTON)), ref num);
                 // 1047 is TB_GETBUTTON. It fills the TBBUTTON at the remote address, which is then
                 // copied back into buff.
                 WinAPI.SendMessage(hwnd, 1047, index, (int)address);
-                WinAPI.ReadProcessMemory(hProcess, (IntPtr)(int)address, Marshal.UnsafeAddrOfPinnedArrayElement(buff, 0), Marshal.SizeOf(typeof(TBBUTTON)), ref num);
+                WinAPI.ReadProcessMemory(hProcess, (IntPtr)(int)address, buffHandle.AddrOfPinnedObject(), Marshal.SizeOf(typeof(TBBUTTON)), ref num);
             }
             finally
             {
+                if (buffHandle.IsAllocated) buffHandle.Free();
                 WinAPI.VirtualFreeEx(hProcess, address, 0, 0x8000);
                 WinAPI.CloseHandle(hProcess);
                 GC.Collect();
@@ -68,15 +71,17 @@ namespace JalteRel.API
             IntPtr hProcess = WinAPI.OpenProcess(0x38, false, id);
             //在进程中为按钮区域分配内存  （MEM_COMMIT|MEM_RESERVE,PAGE_READWRITE）
             IntPtr address = WinAPI.VirtualAllocEx(hProcess, IntPtr.Zero, 4096, 0x3000, 0x04);
+            GCHandle buffHandle = new GCHandle();
             try
             {
                 RECT[] buff = new RECT[1];
+                buffHandle = GCHandle.Alloc(buff, GCHandleType.Pinned);
                 int num = 0;
-                WinAPI.WriteProcessMemory(hProcess, address, Marshal.UnsafeAddrOfPinnedArrayElement(buff, 0), Marshal.SizeOf(typeof(RECT)), ref num);
+                WinAPI.WriteProcessMemory(hProcess, address, buffHandle.AddrOfPinnedObject(), Marshal.SizeOf(typeof(RECT)), ref num);
                 // 1053 is TB_GETITEMRECT, which gives the button's rectangle in toolbar client
                 // coordinates.
                 WinAPI.SendMessage(hwnd, 1053, index, (int)address);
-                WinAPI.ReadProcessMemory(hProcess, (IntPtr)(int)address, Marshal.UnsafeAddrOfPinnedArrayElement(buff, 0), Marshal.SizeOf(typeof(RECT)), ref num);
+                WinAPI.ReadProcessMemory(hProcess, (IntPtr)(int)address, buffHandle.AddrOfPinnedObject(), Marshal.SizeOf(typeof(RECT)), ref num);
 
                 //发送消息进行单击
                 WinAPI.PostMessage(hwnd, 0x0201, 1, (buff[0].left + 1) | ((buff[0].top + 1) << 16));
@@ -87,6 +92,7 @@ namespace JalteRel.API
             }
             finally
             {
+                if (buffHandle.IsAllocated) buffHandle.Free();
                 WinAPI.VirtualFreeEx(hProcess, address, 0, 0x8000);
                 WinAPI.CloseHandle(hProcess);
                 GC.Collect();

@@ -92,6 +92,8 @@ namespace JalteRel.API
             //在进程为节点文字分配内存  （MEM_COMMIT|MEM_RESERVE,PAGE_READWRITE）
             IntPtr address = WinAPI.VirtualAllocEx(hProcess, IntPtr.Zero, 4096, 0x3000, 0x04);
             //定义变量
+            GCHandle itemHandle = new GCHandle();
+            GCHandle buffHandle = new GCHandle();
             try
             {
                 // The control writes the text inside its own process. The item struct and a
@@ -102,16 +104,20 @@ namespace JalteRel.API
                 // mask 1 asks for text only. cchTextMax caps it at 255 ANSI characters plus the
                 // terminator.
                 item[0] = new TVITEM { mask = 1, hItem = hitem, pszText = (IntPtr)((int)address + Marshal.SizeOf(typeof(TVITEM))), cchTextMax = buff.Length };
+                itemHandle = GCHandle.Alloc(item, GCHandleType.Pinned);
+                buffHandle = GCHandle.Alloc(buff, GCHandleType.Pinned);
                 int num = 0;
-                WinAPI.WriteProcessMemory(hProcess, address, Marshal.UnsafeAddrOfPinnedArrayElement(item, 0), Marshal.SizeOf(typeof(TVITEM)), ref num);
+                WinAPI.WriteProcessMemory(hProcess, address, itemHandle.AddrOfPinnedObject(), Marshal.SizeOf(typeof(TVITEM)), ref num);
                 // 4364 is the ANSI form of TVM_GETITEM, which is why the buffer is read back with
                 // PtrToStringAnsi.
                 WinAPI.SendMessage(hwnd, 4364, 0, (int)address);
-                WinAPI.ReadProcessMemory(hProcess, (IntPtr)((int)address + Marshal.SizeOf(typeof(TVITEM))), Marshal.UnsafeAddrOfPinnedArrayElement(buff, 0), buff.Length, ref num);
-                nodeText = Marshal.PtrToStringAnsi(Marshal.UnsafeAddrOfPinnedArrayElement(buff, 0));
+                WinAPI.ReadProcessMemory(hProcess, (IntPtr)((int)address + Marshal.SizeOf(typeof(TVITEM))), buffHandle.AddrOfPinnedObject(), buff.Length, ref num);
+                nodeText = Marshal.PtrToStringAnsi(buffHandle.AddrOfPinnedObject());
             }
             finally
             {
+                if (itemHandle.IsAllocated) itemHandle.Free();
+                if (buffHandle.IsAllocated) buffHandle.Free();
                 // Size 0 with MEM_RELEASE (0x8000) frees the whole block from VirtualAllocEx. This
                 // runs even when a read throws.
                 WinAPI.VirtualFreeEx(hProcess, address, 0, 0x8000);
@@ -133,6 +139,7 @@ namespace JalteRel.API
             //在进程为节点坐标分配内存  （MEM_COMMIT|MEM_RESERVE,PAGE_READWRITE）
             IntPtr address = WinAPI.VirtualAllocEx(hProcess, IntPtr.Zero, 4096, 0x3000, 0x04);
             RECT[] buff = new RECT[1];
+            GCHandle buffHandle = GCHandle.Alloc(buff, GCHandleType.Pinned);
             try
             {
                 int num = 0;
@@ -144,10 +151,11 @@ namespace JalteRel.API
                 WinAPI.WriteProcessMemory(hProcess, address, p, Marshal.SizeOf(hitem), ref num);
                 // wParam 1 asks for the label's rectangle only, in the tree's client coordinates.
                 WinAPI.SendMessage(hwnd, 4356, 1, (int)address);
-                WinAPI.ReadProcessMemory(hProcess, (IntPtr)(int)address, Marshal.UnsafeAddrOfPinnedArrayElement(buff, 0), Marshal.SizeOf(typeof(RECT)), ref num);
+                WinAPI.ReadProcessMemory(hProcess, (IntPtr)(int)address, buffHandle.AddrOfPinnedObject(), Marshal.SizeOf(typeof(RECT)), ref num);
             }
             finally
             {
+                buffHandle.Free();
                 WinAPI.VirtualFreeEx(hProcess, address, 0, 0x8000);
                 WinAPI.CloseHandle(hProcess);
             }
