@@ -183,6 +183,8 @@ namespace JalteRel.API
             // EnumWindows visits top-level windows only and returns after the last callback, so
             // the list is complete when the copy below runs.
             EnumWindows(EnumWindowCallback, hWnd);
+            Marshal.DestroyStructure(hWnd, typeof(FINDWINDOW));
+            Marshal.FreeHGlobal(hWnd);
             //生成IntPtr
             IntPtr[] hWindow = new IntPtr[findWindow.hWnd.Count];
             // Copies the untyped ArrayList into the IntPtr array callers expect. No match gives an
@@ -265,6 +267,8 @@ namespace JalteRel.API
             // EnumChildWindows also walks grandchildren and deeper descendants, so matches are not
             // limited to direct children.
             EnumChildWindows(hWndParent, EnumChildWindowCallback, hWnd);
+            Marshal.DestroyStructure(hWnd, typeof(FINDWINDOW));
+            Marshal.FreeHGlobal(hWnd);
             //生成IntPtr
             IntPtr[] hWindow = new IntPtr[findWindow.hWnd.Count];
             for (int i = 0; i < hWindow.Length; i++)
