@@ -193,6 +193,7 @@ namespace InvoiceAssistant.AutomaticInvoicing
 				int xh = 1;
 				// -1 marks "no rate seen yet" on the current invoice.
 				decimal curSlv = -1;
+				curJe = 0.00M;
 				foreach(InvoiceItem subItem in item.Spxx)
 				{
 					leftJe = subItem.Je;
@@ -222,6 +223,10 @@ namespace InvoiceAssistant.AutomaticInvoicing
 							isNewInvoice = true;
 						}
 						
+						if(isNewInvoice)
+						{
+							curJe = 0.00M;
+						}
 						// Here se is the share of this item that fits on the current invoice, not
 						// tax. It stays 0 when the whole remainder fits.
 						se = 0.00M;
@@ -230,10 +235,10 @@ namespace InvoiceAssistant.AutomaticInvoicing
 						// se 69999.
 						if(curJe + leftJe >= AmountUpperLimit)
 						{
-							// The current invoice is already full at ceiling - 1, so a fresh one
+							// The current invoice is already full at or above ceiling - 1, so a fresh one
 							// is started. If the remainder alone would reach the ceiling, the
 							// fresh invoice takes ceiling - 1.
-							if(curJe == (AmountUpperLimit - 1))
+							if(curJe >= (AmountUpperLimit - 1))
 							{
 								if(leftJe >= AmountUpperLimit)
 								{
@@ -322,7 +327,7 @@ namespace InvoiceAssistant.AutomaticInvoicing
 							{
 								// Whole units that fit the share. With none, a fractional quantity
 								// to 4 places is used. Otherwise the share is recomputed from the
-								// net unit price times whole units, so the row's price and
+								// unit price times whole units, so the row's price and
 								// quantity agree.
 								decimal n = Math.Floor(se / subItem.Je * subItem.Sl);
 								if(n == 0)
@@ -331,7 +336,7 @@ namespace InvoiceAssistant.AutomaticInvoicing
 								}
 								else
 								{
-									se = Math.Round(subItem.Dj / (1 + subItem.Slv) * n, 2, MidpointRounding.AwayFromZero);
+									se = Math.Round(subItem.Dj * n, 2, MidpointRounding.AwayFromZero);
 									splitSl = n;
 								}
 								// The tax-inclusive share is split into net and tax, and the
@@ -347,9 +352,9 @@ namespace InvoiceAssistant.AutomaticInvoicing
 							}
 							else
 							{
-								// Convert.ToInt32 rounds to nearest, with .5 going to the even
-								// number, unlike the Math.Floor in the tax-inclusive branch.
-								int n = Convert.ToInt32(se / subItem.Je * subItem.Sl);
+								// Whole units are taken with Math.Floor, as in the
+								// tax-inclusive branch.
+								int n = Convert.ToInt32(Math.Floor(se / subItem.Je * subItem.Sl));
 								if(n == 0)
 								{
 									je = se;
@@ -460,6 +465,7 @@ namespace InvoiceAssistant.AutomaticInvoicing
 				XmlElement sphElement = null;
 				int xh = 1;
 				decimal curSlv = -1;
+				curJe = 0.00M;
 				foreach(InvoiceItem subItem in item.Spxx)
 				{
 					leftJe = subItem.Je;
@@ -484,10 +490,14 @@ namespace InvoiceAssistant.AutomaticInvoicing
 							isNewInvoice = true;
 						}
 						
+						if(isNewInvoice)
+						{
+							curJe = 0.00M;
+						}
 						se = 0.00M;
 						if(curJe + leftJe >= AmountUpperLimit)
 						{
-							if(curJe == (AmountUpperLimit - 1))
+							if(curJe >= (AmountUpperLimit - 1))
 							{
 								if(leftJe >= AmountUpperLimit)
 								{
@@ -551,7 +561,7 @@ namespace InvoiceAssistant.AutomaticInvoicing
 								}
 								else
 								{
-									se = Math.Round(subItem.Dj / (1 + subItem.Slv) * n, 2, MidpointRounding.AwayFromZero);
+									se = Math.Round(subItem.Dj * n, 2, MidpointRounding.AwayFromZero);
 									splitSl = n;
 								}
 								je = Math.Round(se / (1 + subItem.Slv), 2, MidpointRounding.AwayFromZero);
@@ -565,7 +575,7 @@ namespace InvoiceAssistant.AutomaticInvoicing
 							}
 							else
 							{
-								int n = Convert.ToInt32(se / subItem.Je * subItem.Sl);
+								int n = Convert.ToInt32(Math.Floor(se / subItem.Je * subItem.Sl));
 								if(n == 0)
 								{
 									je = se;
