@@ -175,11 +175,14 @@ namespace JalteRel.Excel2003.ExcelOperation
 		#endregion
 
 		/// <summary>
-		/// This can run twice, once explicitly through Close and once from the finalizer.
+		/// Clears the reference and suppresses finalization, so after Close the finalizer does not
+		/// release the COM object a second time.
 		/// </summary>
 		public void Dispose()
 		{
 			if(_ApplicationCOM!=null) System.Runtime.InteropServices.Marshal.ReleaseComObject(_ApplicationCOM);
+			_ApplicationCOM=null;
+			GC.SuppressFinalize(this);
 			GC.Collect();
 		}
 	}

@@ -118,7 +118,9 @@ namespace JalteRel.Excel2003.ExcelOperation
             if (_ApplicationCOM != null && Marshal.IsComObject(_ApplicationCOM))
             {
                 Marshal.ReleaseComObject(_ApplicationCOM);
+                _ApplicationCOM = null;
             }
+            GC.SuppressFinalize(this);
             GC.Collect();
         }
     }
