@@ -225,9 +225,9 @@ namespace JalteRel.Excel2003.ExcelOperation
 		{
 			get
 			{
-				// Any non-zero underline style reads as true. Writing true selects whatever style
+				// Any style but none reads as true. Writing true selects whatever style
 				// the application maps true to.
-				return System.Convert.ToBoolean(_FontCOM.Underline);
+				return System.Convert.ToInt32(_FontCOM.Underline)!=(int)Microsoft.Office.Interop.Excel.XlUnderlineStyle.xlUnderlineStyleNone;
 			}
 			set
 			{
@@ -258,7 +258,12 @@ namespace JalteRel.Excel2003.ExcelOperation
 		/// </summary>
 		public void Dispose()
 		{
-			if(_FontCOM!=null) System.Runtime.InteropServices.Marshal.ReleaseComObject(_FontCOM);
+			if(_FontCOM!=null)
+			{
+				System.Runtime.InteropServices.Marshal.ReleaseComObject(_FontCOM);
+				_FontCOM=null;
+			}
+			GC.SuppressFinalize(this);
 			GC.Collect();
 
 		}
