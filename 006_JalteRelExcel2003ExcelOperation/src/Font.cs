@@ -121,8 +121,8 @@ namespace JalteRel.Excel2003.ExcelOperation
 
         public bool Underline
         {
-            // Underline comes back as a style constant rather than a bool, so this cast can throw.
-            get { return (bool)_FontCOM.Underline; }
+            // Underline comes back as a style constant rather than a bool, so it is compared with the none style.
+            get { return Convert.ToInt32(_FontCOM.Underline) != (int)Excel.XlUnderlineStyle.xlUnderlineStyleNone; }
             set { _FontCOM.Underline = value; }
         }
 
@@ -137,7 +137,9 @@ namespace JalteRel.Excel2003.ExcelOperation
             if (_FontCOM != null && Marshal.IsComObject(_FontCOM))
             {
                 Marshal.ReleaseComObject(_FontCOM);
+                _FontCOM = null;
             }
+            GC.SuppressFinalize(this);
             GC.Collect();
         }
     }

@@ -10,6 +10,7 @@ namespace Microsoft.Office.Interop.Excel
     public enum XlHAlign { }
     public enum XlVAlign { }
     public enum XlOrientation { }
+    public enum XlUnderlineStyle { xlUnderlineStyleNone = -4142, xlUnderlineStyleSingle = 2 }
     public enum XlPageBreak { xlPageBreakManual = -4135, xlPageBreakNone = -4142 }
     public enum XlPasteType { xlPasteValues = -4163, xlPasteFormats = -4122 }
     public enum XlPasteSpecialOperation { }

@@ -489,10 +489,15 @@ namespace Microsoft.Office.Interop.Excel
             set { Change(s => s.Offset = value ? FontSuperScript.Super : FontSuperScript.None); }
         }
 
-        public bool Underline
+        /// <summary>As in Excel, the underline style's number; true or a style other than none underlines.</summary>
+        public object Underline
         {
-            get { return Current.Underline != FontUnderlineType.None; }
-            set { Change(s => s.Underline = value ? FontUnderlineType.Single : FontUnderlineType.None); }
+            get { return (int)(Current.Underline != FontUnderlineType.None ? XlUnderlineStyle.xlUnderlineStyleSingle : XlUnderlineStyle.xlUnderlineStyleNone); }
+            set
+            {
+                bool on = value is bool ? (bool)value : Convert.ToInt32(value) != (int)XlUnderlineStyle.xlUnderlineStyleNone;
+                Change(s => s.Underline = on ? FontUnderlineType.Single : FontUnderlineType.None);
+            }
         }
 
         /// <summary>An .xls font written by NPOI has no outline flag.</summary>
