@@ -40,8 +40,8 @@ namespace JalteRel.Excel2003.ExcelOperation
 		}
 
 		/// <summary>
-		/// The finalizer calls the same Dispose as user code. Disposing explicitly and then being
-		/// finalized releases the COM reference a second time.
+		/// The finalizer calls the same Dispose as user code. Disposing explicitly suppresses
+		/// finalization, so the COM reference is released only once.
 		/// </summary>
 		~Style()
 		{
@@ -263,9 +263,14 @@ namespace JalteRel.Excel2003.ExcelOperation
 			_Borders = null;
 			// ReleaseComObject drops this wrapper's hold on the COM style. Any other wrapper
 			// sharing the same runtime callable wrapper loses it too.
-			if(_StyleCOM!=null) System.Runtime.InteropServices.Marshal.ReleaseComObject(_StyleCOM);
+			if(_StyleCOM!=null)
+			{
+				System.Runtime.InteropServices.Marshal.ReleaseComObject(_StyleCOM);
+				_StyleCOM = null;
+			}
 			// A full collection runs on every Dispose, which makes disposing many wrappers slow.
 			GC.Collect();
+			GC.SuppressFinalize(this);
 		}
 	}
 }
