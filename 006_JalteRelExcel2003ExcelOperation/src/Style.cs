@@ -165,7 +165,9 @@ namespace JalteRel.Excel2003.ExcelOperation
             if (_StyleCOM != null && Marshal.IsComObject(_StyleCOM))
             {
                 Marshal.ReleaseComObject(_StyleCOM);
+                _StyleCOM = null;
             }
+            GC.SuppressFinalize(this);
             // Forces a full collection on every dispose, including when called from the finalizer.
             GC.Collect();
         }
