@@ -226,9 +226,9 @@ namespace Belsadex.Robot
                 jcObj.jxs_date = new DateTime(jcObj.lj_date.Year, jcObj.lj_date.Month, 1).AddMonths(1).AddDays(-1);
             }
             jcObj.inv_no = (string)bgddt.Rows[0]["inv_no"];
-            // When Inv_No is "2" this contract number is set here, but the user-override step
-            // below then sets inv_no to "2" because Inv_No is not empty.
-            if (Inv_No == "2") jcObj.inv_no = (string)bgddt.Rows[0]["ht_no"];//三票指定发票为2，则保留合同号码
+            // When InvMode is "2" this contract number is set here; a non-empty Inv_No set by
+            // the user below still overrides it.
+            if (InvMode == "2") jcObj.inv_no = (string)bgddt.Rows[0]["ht_no"];//三票指定发票为2，则保留合同号码
             jcObj.hgdjc_no = (string)bgddt.Rows[0]["hgdjc_no"];
             jcObj.bicode = (string)bgddt.Rows[0]["bicode"];
             if (HlMode == "0")//依开票日期
