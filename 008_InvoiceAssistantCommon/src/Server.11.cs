@@ -414,6 +414,8 @@ namespace InvoiceAssistant.Common
                     else
                     {
                         DataTable dt = ReadTssbXMLDataTable(path + (string)row["wjm"]);
+                        if (dt == null)
+                            continue;
                         // ImportRow copies each row, so rows from later files keep their values
                         // but do not stay attached to their source table.
                         foreach (DataRow dr in dt.Rows)

@@ -687,6 +687,8 @@ namespace Belsadex.Common
                     else
                     {
                         dt = ReadTssbXMLDataTable(path + (string)drXmlSbf["wjm"]);
+                        if (dt == null)
+                            continue;
                         foreach (DataRow dr in dt.Rows)
                         {
                             dtresult.ImportRow(dr);
