@@ -728,7 +728,9 @@ namespace InvoiceAssistant.Common
                 TripleDESCryptoServiceProvider tdsp = new TripleDESCryptoServiceProvider() { Mode = CipherMode.CBC, Padding = PaddingMode.PKCS7 };
                 CryptoStream cStream = new CryptoStream(mStream, tdsp.CreateDecryptor(key, iv), CryptoStreamMode.Read);
                 byte[] tmp = new byte[data.Length];
-                cStream.Read(tmp, 0, tmp.Length);
+                int total = 0, n;
+                while ((n = cStream.Read(tmp, total, tmp.Length - total)) > 0) total += n;
+                Array.Resize(ref tmp, total);
                 return tmp;
             }
             catch(Exception ex)
