@@ -144,6 +144,11 @@ namespace InvoiceAssistant.Common
             if (!File.Exists(path + "JSdotnet.db")) throw new Exception("申报系统数据库文件不存在！");
 
             string destFileName = "db$" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".XML";
+            while (File.Exists(path + "BELSADEX\\" + destFileName))
+            {
+                System.Threading.Thread.Sleep(1000);
+                destFileName = "db$" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".XML";
+            }
             string tmpDir = Application.StartupPath;
             if (!tmpDir.EndsWith(@"\")) tmpDir += @"\";
             tmpDir += @"temp\";
@@ -179,6 +184,11 @@ namespace InvoiceAssistant.Common
             if (!File.Exists(path + "JSdotnet.db")) throw new Exception("申报系统数据库文件不存在！");
 
             string destFileName = "export$" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".XML";
+            while (File.Exists(path + "BELSADEX\\" + destFileName))
+            {
+                System.Threading.Thread.Sleep(1000);
+                destFileName = "export$" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".XML";
+            }
             string tmpDir = Application.StartupPath;
             if (!tmpDir.EndsWith(@"\")) tmpDir += @"\";
             tmpDir += @"temp\";

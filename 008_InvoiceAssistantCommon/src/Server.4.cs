@@ -177,6 +177,11 @@ namespace InvoiceAssistant.Common
                 throw new Exception("申报系统数据库文件不存在！");
 
             string newfilename = "export$" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".XML";
+            while (File.Exists(path + "BELSADEX\\" + newfilename))
+            {
+                System.Threading.Thread.Sleep(1000);
+                newfilename = "export$" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".XML";
+            }
             string filepath = Application.StartupPath;
             if (!filepath.EndsWith(@"\")) filepath = filepath + @"\";
             filepath = filepath + @"temp\";

@@ -884,6 +884,11 @@ namespace Belsadex.Common
                 throw new Exception("申报系统数据库文件不存在！");
 
             string newfilename = "db$" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".XML";
+            while (File.Exists(path + "BELSADEX\\" + newfilename))
+            {
+                System.Threading.Thread.Sleep(1000);
+                newfilename = "db$" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".XML";
+            }
             string filepath = Application.StartupPath;
             if (!filepath.EndsWith(@"\")) filepath = filepath + @"\";
             filepath = filepath + @"temp\";
