@@ -81,7 +81,10 @@ namespace InvoiceAssistant.Common
                 cStream = new CryptoStream(mStream, des3.CreateDecryptor(key, iv), CryptoStreamMode.Read);
 
                 byte[] tmp = new byte[data.Length];
-                cStream.Read(tmp, 0, tmp.Length);
+                int len = 0, n;
+                while (len < tmp.Length && (n = cStream.Read(tmp, len, tmp.Length - len)) > 0)
+                    len += n;
+                Array.Resize(ref tmp, len);
                 return tmp;
             }
             catch (Exception)
