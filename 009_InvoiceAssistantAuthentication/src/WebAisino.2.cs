@@ -320,7 +320,7 @@ namespace InvoiceAssistant.Authentication
             joRequest["buyerAccount"] = (string)drFPTXX["GMF_YHZH"];
 
             joRequest["orderNo"] = (string)drFPTXX["FPQQLSH"];//订单号，传入最大32位，同一企业内不能重复。
-            joRequest["invoiceDate"] = "2016-06-15 01:51:41";//时间yyyy-MM-dd HH:mm:ss
+            joRequest["invoiceDate"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");//时间yyyy-MM-dd HH:mm:ss
             joRequest["clerk"] = (string)drFPTXX["KPR"];//开票人
 
             joRequest["salerTaxNum"] = (string)drFPTXX["XSF_NSRSBH"];
