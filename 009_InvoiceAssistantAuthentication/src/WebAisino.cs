@@ -254,7 +254,7 @@ namespace InvoiceAssistant.Authentication
             outjo["buyerAdress"] = (string)dr["GMF_DZDH"];
             outjo["buyerAccount"] = (string)dr["GMF_YHZH"];
             outjo["orderNo"] = (string)dr["FPQQLSH"];
-            outjo["invoiceDate"] = "2016-06-15 01:51:41";
+            outjo["invoiceDate"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             outjo["clerk"] = (string)dr["KPR"];
             outjo["salerTaxNum"] = (string)dr["XSF_NSRSBH"];
             outjo["salerTel"] = (string)dr["XSF_Tel"];
