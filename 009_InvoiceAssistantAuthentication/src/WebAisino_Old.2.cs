@@ -337,7 +337,7 @@ namespace InvoiceAssistant.Authentication
             private_body["buyerAccount"] = (string)row["GMF_YHZH"];
 
             private_body["orderNo"] = (string)row["FPQQLSH"];
-            private_body["invoiceDate"] = "2016-06-15 01:51:41";
+            private_body["invoiceDate"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             private_body["clerk"] = (string)row["KPR"];
 
             private_body["salerTaxNum"] = (string)row["XSF_NSRSBH"];

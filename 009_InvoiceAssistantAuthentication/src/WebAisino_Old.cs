@@ -265,7 +265,7 @@ namespace InvoiceAssistant.Authentication
             order["buyerAdress"] = (String)dr["GMF_DZDH"];
             order["buyerAccount"] = (String)dr["GMF_YHZH"];
             order["orderNo"] = (String)dr["FPQQLSH"];
-            order["invoiceDate"] = "2016-06-15 01:51:41";
+            order["invoiceDate"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             order["clerk"] =(String)dr["KPR"];
             order["salerTaxNum"] = (String)dr["XSF_NSRSBH"];
             order["salerTel"] = (String)dr["XSF_Tel"];
