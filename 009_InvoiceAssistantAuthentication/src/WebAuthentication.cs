@@ -1386,7 +1386,8 @@ namespace InvoiceAssistant.Authentication
                     submit.ActionPageString = Address + "NFpxzWW/fpcx.do?callback=" + callback;
 
                     // The same 5-try retry as the header request. If every try fails, repString
-                    // still holds the previous response.
+                    // stays empty and the DataSet is returned as loaded so far.
+                    repString = "";
                     for (int i = 0, count = 5; i < count; i++)
                     {
                         try
@@ -1401,6 +1402,7 @@ namespace InvoiceAssistant.Authentication
                     }
 
                     resultJObject = this.ResultStringToJObject(repString);
+                    if (resultJObject == null) { return ds; }
                     JArray jArray = resultJObject["key3"]["aaData"] as JArray;
 
                     // The total is re-read on every page. Paging stops once the loaded rows reach

@@ -77,4 +77,28 @@ public class WebAuthenticationTests
             Assert.Equal("1700000000", auth["ts"]);
         }
     }
+
+    [Fact]
+    public void GetZyfpDataReadsNoLineTwiceWhenTheNextPageOfLinesCannotBeFetched()
+    {
+        // 12 lines come 10 a page; every try at the second page fails.
+        string page = string.Join(",", Enumerable.Range(1, 10).Select(i => "[\"" + i + "\",\"*纺织产品*棉布\",\"1040201\",\"\",\"米\",\"10\",\"100\",\"1000.00\",\"0.13\",\"130.00\"]"));
+        using (FakePlatform site = new FakePlatform((request, response) =>
+        {
+            NameValueCollection form = HttpUtility.ParseQueryString(request.Body);
+            if (!request.Path.StartsWith("/NFpxzWW/fpcx.do") || form["id"] != "cxhwxx")
+                return Answer(request);
+            if (form["aoData"].Contains("\"iDisplayStart\",\"value\":0}"))
+                return Jsonp(request.Path, "{\"key1\":\"200\",\"key3\":{\"iTotalRecords\":12,\"aaData\":[" + page + "]}}");
+            throw new Exception("site busy");
+        }))
+        {
+            WebAuthentication web = new WebAuthentication(site.Address.TrimEnd('/'), "123456");
+            web.Login();
+            DataSet ds = web.GetZyfpData("330023113001234567", new DateTime(2024, 3, 5));
+
+            Assert.Equal("01234567", ds.Tables["hz"].Rows.Cast<DataRow>().Single()["fphm"]);
+            Assert.Equal(Enumerable.Range(1, 10).Select(i => (decimal)i), ds.Tables["mx"].Rows.Cast<DataRow>().Select(r => (decimal)r["id"]));
+        }
+    }
 }
