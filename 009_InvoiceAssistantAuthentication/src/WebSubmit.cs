@@ -252,10 +252,10 @@ namespace InvoiceAssistant.Authentication
             if (ActionPageString.StartsWith("https", StringComparison.OrdinalIgnoreCase) == true)
             {
                 // ServicePointManager settings are static and apply to every later request in the
-                // process. Any major version other than 6 keeps plain Tls only.
+                // process. Major versions below 6 keep plain Tls only.
                 System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls;
                 // win7 adds support for Tls11 and Tls12
-                if (Environment.OSVersion.Version.Major == 6)
+                if (Environment.OSVersion.Version.Major >= 6)
                 {
                     System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
                 }
@@ -331,7 +331,7 @@ namespace InvoiceAssistant.Authentication
             {
                 System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls;
                 // win7 adds support for Tls11 and Tls12
-                if (Environment.OSVersion.Version.Major == 6)
+                if (Environment.OSVersion.Version.Major >= 6)
                 {
                     System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
                 }
