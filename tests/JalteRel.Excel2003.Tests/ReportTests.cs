@@ -80,6 +80,25 @@ namespace JalteRel.Excel2003.Tests
         }
 
         [Fact]
+        public void AConfigurationNamedWithoutAFolderFindsTheWorkbookBesideIt()
+        {
+            string current = Directory.GetCurrentDirectory();
+            Directory.SetCurrentDirectory(folder);
+            try
+            {
+                new ReportFactory(new Report("goods.xml")).SaveAs(Path.Combine(folder, "out.xls"));
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(current);
+            }
+
+            ISheet sheet;
+            using (FileStream fs = File.OpenRead(Path.Combine(folder, "out.xls"))) sheet = new HSSFWorkbook(fs).GetSheet("报表");
+            Assert.Equal("钢材", sheet.GetRow(3).GetCell(0).StringCellValue);
+        }
+
+        [Fact]
         public void ShowFillsTheTemplateInExcel()
         {
             ReportFactory factory = new ReportFactory(new Report(Path.Combine(folder, "goods.xml")));

@@ -446,7 +446,7 @@ namespace JalteRel.Excel2003.ExcelReport.Configuration
                     // otherwise one is inserted between the folder and the name.
                     if (Path.GetDirectoryName(ConfigurationFile).EndsWith("\\"))
                         ExcelFile = Path.GetDirectoryName(ConfigurationFile) + ExcelFile;
-                    else
+                    else if (Path.GetDirectoryName(ConfigurationFile) != "")
                         ExcelFile = Path.GetDirectoryName(ConfigurationFile) + @"\" + ExcelFile;
                 }
 
@@ -635,10 +635,9 @@ namespace JalteRel.Excel2003.ExcelReport.Configuration
         /// <param name="filename">配置文件路径</param>
         private void SaveConfiguration(string filename)
         {
-            // The guard tests ConfigurationFile, not the filename argument. SaveAs to a new path
-            // therefore still throws when the manager was built from an XmlDocument or after a
-            // failed load.
-            if (ConfigurationFile != "")
+            // The guard tests the filename argument, so Save throws when no configuration file
+            // is set, while SaveAs writes to the path it is given.
+            if (filename != "")
             {
                 // The writer is not in a using or finally block. If a write throws, Close is never
                 // reached and the file handle stays open until finalisation.

@@ -277,9 +277,9 @@ namespace JalteRel.Excel2003.ExcelReport.Configuration
         /// </summary>
         private void SaveConfiguration(string filename)
         {
-            // The check is on ConfigurationFile, not the target name, so SaveAs also needs a
-            // configuration file to be set.
-            if (ConfigurationFile != "")
+            // The check is on the target name, so Save needs a configuration file to be set,
+            // while SaveAs writes to the name it is given.
+            if (filename != "")
             {
                 // An exception before Close leaves the writer and file open and the file partly
                 // written.
