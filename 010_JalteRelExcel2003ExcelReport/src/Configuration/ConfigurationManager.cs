@@ -121,7 +121,7 @@ namespace JalteRel.Excel2003.ExcelReport.Configuration
                 {
                     // A root folder such as C:\ already ends with a separator, so none is added
                     // there.
-                    if (Path.GetDirectoryName(this.ConfigurationFile).EndsWith("\\"))
+                    if (Path.GetDirectoryName(this.ConfigurationFile).EndsWith("\\") || Path.GetDirectoryName(this.ConfigurationFile) == "")
                     {
                         this.ExcelFile = Path.GetDirectoryName(this.ConfigurationFile) + this.ExcelFile;
                     }
