@@ -333,6 +333,7 @@ namespace JalteRel.Excel2003.ExcelReport
                 for (int j = 0; j < templateRow.LastCellNum; j++)
                 {
                     NPOI.SS.UserModel.ICell c = templateRow.GetCell(j);
+                    if (c == null) continue;
                     NPOI.SS.UserModel.ICell r = row.CreateCell(j);
                     NPOI.SS.UserModel.ICellStyle cellStyle = c.CellStyle;
                     if (cellStyle != null) r.CellStyle = c.CellStyle;
@@ -384,6 +385,7 @@ namespace JalteRel.Excel2003.ExcelReport
                                             if (sheet.GetRow(curRow + item.RowIndex + i) == null) sheet.CreateRow(curRow + item.RowIndex + i);
                                             var r = sheet.GetRow(curRow + item.RowIndex + i);
                                             if (r.GetCell(item.ColumnIndex) == null) r.CreateCell(item.ColumnIndex);
+                                            if (item.DataType != DataType.String && ds.Tables[item.DataSource].Rows[i][item.DataField] == DBNull.Value) continue;
                                             switch (item.DataType)
                                             {
                                                 case DataType.String:

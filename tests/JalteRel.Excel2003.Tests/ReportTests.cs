@@ -80,6 +80,39 @@ namespace JalteRel.Excel2003.Tests
         }
 
         [Fact]
+        public void SaveAsLeavesANullNumberBlank()
+        {
+            DatabaseFactory.CreateDatabase(Provider, "Data Source=" + dbFile).ExecuteCommand(CommandType.Text, "insert into goods values('丝绸', null, 1)");
+            string file = Path.Combine(folder, "out.xls");
+
+            new ReportFactory(new Report(Path.Combine(folder, "goods.xml"))).SaveAs(file);
+
+            ISheet sheet;
+            using (FileStream fs = File.OpenRead(file)) sheet = new HSSFWorkbook(fs).GetSheet("报表");
+            Assert.Equal("丝绸", sheet.GetRow(1).GetCell(0).StringCellValue);
+            Assert.Equal(CellType.Blank, sheet.GetRow(1).GetCell(1).CellType);
+            Assert.Equal(30.0, sheet.GetRow(4).GetCell(1).NumericCellValue);
+        }
+
+        [Fact]
+        public void SaveAsCopiesATemplateRowWithAnUndefinedCell()
+        {
+            HSSFWorkbook book;
+            using (FileStream fs = File.OpenRead(Path.Combine(folder, "goods.xls"))) book = new HSSFWorkbook(fs);
+            IRow row = book.GetSheet("报表").GetRow(1);
+            row.RemoveCell(row.GetCell(0));
+            using (FileStream fs = File.Create(Path.Combine(folder, "goods.xls"))) book.Write(fs);
+            string file = Path.Combine(folder, "out.xls");
+
+            new ReportFactory(new Report(Path.Combine(folder, "goods.xml"))).SaveAs(file);
+
+            ISheet sheet;
+            using (FileStream fs = File.OpenRead(file)) sheet = new HSSFWorkbook(fs).GetSheet("报表");
+            Assert.Equal(new[] { "服装", "茶叶", "钢材" }, new[] { 1, 2, 3 }.Select(r => sheet.GetRow(r).GetCell(0).StringCellValue));
+            Assert.Equal(BorderStyle.Thin, sheet.GetRow(3).GetCell(1).CellStyle.BorderBottom);
+        }
+
+        [Fact]
         public void AConfigurationNamedWithoutAFolderFindsTheWorkbookBesideIt()
         {
             string current = Directory.GetCurrentDirectory();
