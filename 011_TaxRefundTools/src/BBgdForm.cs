@@ -370,6 +370,7 @@ namespace TaxRefundTools
                     // The quantity is parsed back from the "0.0000" text, so TssbInfo.qnt carries
                     // four decimals.
                     li.TssbInfo.qnt = double.Parse(row[4]);
+                    li.TssbInfo.amt = double.Parse(row[5]);
                     // The same TssbData object is both the row's TssbInfo and an entry in
                     // scObj.TssbList, so a code picked in cmcode_SelectedItemChanged reaches the
                     // saved record. scObj must already exist, which bsm_SelectedItemChanged
@@ -525,7 +526,7 @@ namespace TaxRefundTools
                     SelectNextControl(sender as Control, true, true, false, false);
                     // Enter in note, the last header field, moves into the table. It selects the
                     // first row if none is selected and opens the code editor there.
-                    if (sender == note)
+                    if (sender == note && BgdTable.Items.Count > 0)
                     {
                         if (BgdTable.SelectedItems.Count == 0)
                             BgdTable.Items[0].Selected = true;
@@ -655,10 +656,12 @@ namespace TaxRefundTools
                     tssb.cmcode = cmcode.SelectedItem.code;
                     tssb.cmname = cmcode.SelectedItem.name;
                     tssb.cmunit = serverobj.GetCmunit(tssb.cmcode, Convert.ToDateTime(lj_date.Text));
+                    tssb.qnt = GetQntForUnit(tssb.bgd_no, tssb.cmunit);
                     ListViewItem item = BgdTable.SelectedItems[0];
                     item.SubItems[1].Text = tssb.cmcode;
                     item.SubItems[2].Text = tssb.cmname;
                     item.SubItems[3].Text = tssb.cmunit;
+                    item.SubItems[4].Text = tssb.qnt.ToString("0.0000");
 
                 }
             }
@@ -667,6 +670,24 @@ namespace TaxRefundTools
                 MessageBox.Show(this, err.Message, "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
+        }
+
+        private double GetQntForUnit(string bgd_no, string unit)
+        {
+            DataTable dt = serverobj.GetBgdMX(bsm.SelectedItem.code);
+            foreach (DataRow dr in dt.Rows)
+            {
+                if ((string)dr["bgd_no"] != bgd_no)
+                    continue;
+                if ((string)dr["dwname"] == unit)
+                    return double.Parse(Convert.ToDouble(dr["bg_qnt"]).ToString("0.0000"));
+                if ((string)dr["dwname2"] == unit)
+                    return double.Parse(Convert.ToDouble(dr["bg_qnt2"]).ToString("0.0000"));
+                if ((string)dr["dwname3"] == unit)
+                    return double.Parse(Convert.ToDouble(dr["bg_qnt3"]).ToString("0.0000"));
+                return 0;
+            }
+            return 0;
         }
 
         private void BgdTableControl_KeyDown(object sender, KeyEventArgs e)

@@ -336,6 +336,49 @@ namespace TaxRefundTools.Tests
         }
 
         [Fact]
+        public void BBgdForm_TakesTheQuantityOfTheUnitOfThePickedCode()
+        {
+            Declaration();
+            // the line's second unit 千克 (2.5), and a code of the declared 8 digits counted in it
+            Execute(dir + "data.mdb",
+                "insert into dwcode(code, name) values('035', '千克')",
+                "insert into cmcode(code, st_date, end_date, name, dwcode, unit, bcflag, sz, zssl_set, clde, cjdl, tsl) values('8517120020', #2000-01-01#, #2099-12-31#, '手机零件', '035', '千克', '*', 'V', '13', 0, 0, 13)",
+                "update bgd set cmcode = '85171200', dwcode2 = '035', bg_qnt2 = 2.5");
+            List<string> titles = Menu("补报关单数据维护", delegate (Form form)
+            {
+                if (!(form is BBgdForm)) return false;
+                Get<JalteRel.WinForm.ComboBox>(form, "bsm").SelectedIndex = 0;
+                Get<ListView>(form, "BgdTable").Items[0].Selected = true;
+                Set(form, "ColIndex", 1);
+                Call(form, "ShowControl");
+                JalteRel.WinForm.ComboBox cmcode = Get<JalteRel.WinForm.ComboBox>(form, "cmcode");
+                for (int i = 0; i < cmcode.Items.Count; i++) if (cmcode.Items[i].code == "8517120020") cmcode.SelectedIndex = i;
+                Get<Control>(form, "ss_ym").Text = "202403";
+                Get<Control>(form, "no").Text = "001";
+                Get<Control>(form, "reason").Text = "遗失";
+                Call(form, "button1_Click", null, EventArgs.Empty);
+                return true;
+            });
+            Assert.Equal(new[] { "补报关单数据维护", "提示: 申报数据保存成功！" }, titles.ToArray());
+            DataRow line = (DataRow)Assert.Single(Query(dir + "data.mdb", "select cmcode, qnt from bbgd_sub").Rows);
+            Assert.Equal(new object[] { "8517120020", 2.5 }, line.ItemArray);
+        }
+
+        [Fact]
+        public void BBgdForm_EnterInTheNoteBeforeADeclarationIsChosenStaysInTheForm()
+        {
+            Declaration();
+            List<string> titles = Menu("补报关单数据维护", delegate (Form form)
+            {
+                if (!(form is BBgdForm)) return false;
+                Call(form, "ControlKeyDown", Get<Control>(form, "note"), new KeyEventArgs(Keys.Enter));
+                form.Close();
+                return true;
+            });
+            Assert.Equal(new[] { "补报关单数据维护" }, titles.ToArray());
+        }
+
+        [Fact]
         public void HwckImportForm_SavesTheRowsReadFromTheSheetAsExports()
         {
             Declaration();
