@@ -44,9 +44,12 @@ namespace TaxRefundTools
         public BgdBrowseForm(string cpcode, VersionType versionType, int remindDay)
             : this(cpcode, versionType)
         {
-            // Access date syntax selects declarations whose export date is at least remindDay days
-            // ago. For example, with remindDay 30 an entry exported 45 days ago is listed.
-            this.filterSql = "DateDiff(\"d\",bgd.lj_date,date())>=" + remindDay.ToString();
+            // Date syntax matching the active database selects declarations whose export date is at
+            // least remindDay days ago. For example, with remindDay 30 an entry exported 45 days ago is listed.
+            if (Belsadex.Common.Server.IsCloudDataMode())
+                this.filterSql = "DateDiff(day,bgd.lj_date,getdate())>=" + remindDay.ToString();
+            else
+                this.filterSql = "DateDiff(\"d\",bgd.lj_date,date())>=" + remindDay.ToString();
             this.ShowData();
         }
 
