@@ -411,11 +411,10 @@ namespace TaxRefundTools
             {
                 case Keys.Return:
                     this.SelectNextControl(sender as Control, true, true, false, false);
-                    if (sender == this.inv_no)
+                    if (sender == this.inv_no && this.BgdTable.Items.Count > 0)
                     {
                         // Pressing Enter in the invoice field starts grid editing at the commodity
-                        // code column of the selected row, or of row 0 when none is selected. Row
-                        // 0 must exist.
+                        // code column of the selected row, or of row 0 when none is selected.
                         if (this.BgdTable.SelectedItems.Count == 0)
                             this.BgdTable.Items[0].Selected = true;
                         this.BgdTable.SelectedItems[0].EnsureVisible();
