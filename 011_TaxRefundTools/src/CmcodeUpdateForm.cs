@@ -151,8 +151,7 @@ namespace TaxRefundTools
 
 			try
 			{
-				MessageLabel.Text = "正在下载新版商品代码库，请稍候......";
-				MessageLabel.Refresh();
+				Invoke((MethodInvoker)delegate { MessageLabel.Text = "正在下载新版商品代码库，请稍候......"; MessageLabel.Refresh(); });
 
 				string path = Application.StartupPath;
 				if(!path.EndsWith(@"\")) path += @"\";
@@ -162,23 +161,20 @@ namespace TaxRefundTools
 				WebClient webClient = new WebClient();
 				webClient.DownloadFile(new Uri(DefaultURL + "cmcode.zip"), path + @"temp\cmcode.zip");
 
-				MessageLabel.Text = "正在解压新版商品代码库，请稍候......";
-				MessageLabel.Refresh();
+				Invoke((MethodInvoker)delegate { MessageLabel.Text = "正在解压新版商品代码库，请稍候......"; MessageLabel.Refresh(); });
                 
 				zip.UnZipFile(path + @"temp\cmcode.zip", path + "temp");
 
-				MessageLabel.Text = "正在读取新版商品代码库，请稍候......";
-				MessageLabel.Refresh();
+				Invoke((MethodInvoker)delegate { MessageLabel.Text = "正在读取新版商品代码库，请稍候......"; MessageLabel.Refresh(); });
                 
 				DataSet dataset = new DataSet();
 				dataset.ReadXml(path + @"temp\cmcode.xml");
 				DataTable table = dataset.Tables[0];
 
                 
-				progressBar1.Maximum = table.Rows.Count;
+				Invoke((MethodInvoker)delegate { progressBar1.Maximum = table.Rows.Count; });
 
-				MessageLabel.Text = "正在更新商品代码库数据，请稍候......";
-				MessageLabel.Refresh();
+				Invoke((MethodInvoker)delegate { MessageLabel.Text = "正在更新商品代码库数据，请稍候......"; MessageLabel.Refresh(); });
 
 				database.BeginTransaction();
 				database.ExecuteCommand(CommandType.Text, "delete from cmcode");
@@ -194,7 +190,7 @@ namespace TaxRefundTools
 					database.ExecuteCommand(CommandType.Text,
 						commandTextBuilder.CreateInsertCommandText("cmcode", 
 						row,cmcodeFields, true));		
-					progressBar1.Value += 1;
+					Invoke((MethodInvoker)delegate { progressBar1.Value += 1; });
 				}
 				database.CommitTransaction();
 				database = null;
