@@ -278,7 +278,28 @@ namespace TaxRefundTools
                 dt1.Rows.Add(row1);
                 serverobj.DelUploadDzxx(dt1);
             }
-            serverobj.UploadDzxx(dt);
+            try
+            {
+                serverobj.UploadDzxx(dt);
+            }
+            catch
+            {
+                //上传失败时恢复原始数据
+                if (oldrow != null)
+                {
+                    DataTable dt2 = serverobj.CreateUploadDzxxTable();
+                    DataRow row2 = dt2.NewRow();
+                    row2["cpcode"] = oldrow["cpcode"];
+                    row2["dzxx_type"] = oldrow["dzxx_type"];
+                    row2["dzxx_no"] = oldrow["dzxx_no"];
+                    row2["dzxx_date"] = oldrow["dzxx_date"];
+                    row2["memo"] = oldrow["memo"];
+                    dt2.Rows.Add(row2);
+                    dt2.AcceptChanges();
+                    serverobj.UploadDzxx(dt2);
+                }
+                throw;
+            }
             MessageBox.Show(this, "无电子信息数据上传成功！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
