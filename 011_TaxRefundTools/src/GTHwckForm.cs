@@ -423,8 +423,8 @@ namespace TaxRefundTools
                         // A row with an empty first column gets no commodity editor.
                         if (item.SubItems[0].Text == "") return;
                         // Only the last 12 characters of the row's declaration number are used in
-                        // the lookup. A value shorter than 12 characters makes Substring throw.
-                        GetCmcode(bsm.SelectedItem.code, tssbInfo.bgd_no.Substring(tssbInfo.bgd_no.Length - 12));
+                        // the lookup. A value shorter than 12 characters is used whole.
+                        GetCmcode(bsm.SelectedItem.code, tssbInfo.bgd_no.Substring(Math.Max(0, tssbInfo.bgd_no.Length - 12)));
                         cmcode.Location = GetControlLocation(BgdTable, ColIndex, -1, 0);
                         cmcode.Size = GetControlSize(BgdTable, ColIndex, 3, 0);
                         BgdTable.Controls.Add(cmcode);

@@ -247,8 +247,9 @@ namespace TaxRefundTools
                             return;
                         // The goods list is looked up by the last 12 characters of the row's
                         // declaration number. The code in Getbgdmx builds that number as the first
-                        // 9 characters of bsm followed by bgd_no, so the tail is the bgd_no part.
-                        this.GetCmcode(this.bsm.SelectedItem.code, info.bgd_no.Substring(info.bgd_no.Length - 12));
+                        // 9 characters of bsm followed by bgd_no, so the tail is the bgd_no part. A
+                        // value shorter than 12 characters is used whole.
+                        this.GetCmcode(this.bsm.SelectedItem.code, info.bgd_no.Substring(Math.Max(0, info.bgd_no.Length - 12)));
                         this.cmcode.Location = this.GetControlLocation(this.BgdTable, this.ColIndex, -1, 0);
                         this.cmcode.Size = this.GetControlSize(this.BgdTable, this.ColIndex, 3, 0);
                         this.BgdTable.Controls.Add(this.cmcode);
