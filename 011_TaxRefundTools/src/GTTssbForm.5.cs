@@ -81,6 +81,8 @@ namespace TaxRefundTools
 
                         shTable.SelectedItems[0].SubItems[4].Text = "0.00";
                         shTable.SelectedItems[0].SubItems[5].Text = "0.00000";
+                        info.amt = 0;
+                        info.yb_hl = 0;
 
                         // The first row has no predecessor, so it keeps its own voucher number.
                         if (shTable.SelectedItems[0].Index > 0)
@@ -251,6 +253,7 @@ namespace TaxRefundTools
                             button4.Focus();
                         else
                             button1.Focus();
+                        break;
                     }
                     // Enter on an empty receipt or empty voucher number stays in place so a
                     // required field is not skipped.
@@ -990,9 +993,16 @@ namespace TaxRefundTools
                     {
                         if (!inv_noCheck.Checked)
                             AddInv((string)dt.Rows[0]["inv_no"]);
-                        foreach (DataRow dr in dt.Rows)
+                        try
                         {
-                            AddZyfp((string)dr["zyfp_no"]);
+                            foreach (DataRow dr in dt.Rows)
+                            {
+                                AddZyfp((string)dr["zyfp_no"]);
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            MessageBox.Show(this, ex.Message, "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                     }
                 }

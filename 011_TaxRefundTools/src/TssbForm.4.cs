@@ -174,6 +174,8 @@ namespace TaxRefundTools
                     this.shTable.SelectedItems[0].SubItems[0].Text = this.sh_bgd_no.SelectedItem.code;
                     this.shTable.SelectedItems[0].SubItems[4].Text = "0.00";
                     this.shTable.SelectedItems[0].SubItems[5].Text = "0.00000";
+                    tssbInfo.amt = 0;
+                    tssbInfo.yb_hl = 0;
                     if (this.shTable.SelectedItems[0].Index > 0)
                     {
                         tssbInfo.srpz_no = ((VoucherListViewItem)this.shTable.Items[this.shTable.SelectedItems[0].Index - 1]).TssbInfo.srpz_no;
@@ -320,14 +322,14 @@ namespace TaxRefundTools
                 default:
                     return;
             }
-            // A blank declaration on Enter moves focus to the save button. The code below still
-            // runs, so the column can still move on.
+            // A blank declaration on Enter moves focus to the save button.
             if ((sender == this.sh_bgd_no) && (this.sh_bgd_no.SelectedIndex == -1))
             {
                 if (this.button4.Enabled)
                     this.button4.Focus();
                 else
                     this.button1.Focus();
+                return;
             }
             // A required field that is still empty keeps the cursor in place.
             if (((sender == this.busicode) && (this.busicode.SelectedIndex == -1)) || ((sender == this.srpz_no) && (this.srpz_no.Text == "")))

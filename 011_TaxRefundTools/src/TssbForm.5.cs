@@ -127,8 +127,15 @@ namespace TaxRefundTools
                         // the first row; the special invoice numbers are still added.
                         if (!inv_noCheck.Checked)
                             AddInv((string)DocumentMatch.Rows[0]["inv_no"]);  // 添加最优发票号
-                        foreach (DataRow row in DocumentMatch.Rows)
-                            AddZyfp((string)row["zyfp_no"]);  // 添加专用发票号
+                        try
+                        {
+                            foreach (DataRow row in DocumentMatch.Rows)
+                                AddZyfp((string)row["zyfp_no"]);  // 添加专用发票号
+                        }
+                        catch (Exception ex)
+                        {
+                            MessageBox.Show(this, ex.Message, "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        }
                     }
                 }
             }
