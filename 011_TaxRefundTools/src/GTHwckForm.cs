@@ -1307,14 +1307,14 @@ namespace TaxRefundTools
 
             DataTable dt;
             // bsm is enabled only for a new record. Only then does the record get a new id and a
-            // check for an earlier entry of the same declaration. Answering No returns without
-            // saving.
+            // check for an earlier entry of the same declaration. Answering No cancels the save
+            // with an error, so the callers keep the form as it is.
             if (bsm.Enabled)	// 添加新报关单
             {
                 scObj.hwck_ID = Guid.NewGuid().ToString("D");
                 dt = serverobj.GetAllTssb_sc("hwck.bsm='" + EscapeQuote(scObj.bsm) + "'");
                 if (dt.Rows.Count > 0)
-                    if (MessageBox.Show(this, "该报关单已入账，所属期“" + (string)dt.Rows[0]["sb_ym"] + "”，是否继续保存？", "询问", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No) return;
+                    if (MessageBox.Show(this, "该报关单已入账，所属期“" + (string)dt.Rows[0]["sb_ym"] + "”，是否继续保存？", "询问", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No) throw new Exception("保存已取消！");
             }
             serverobj.SaveTssb_sc(scObj);
             isEdit = false;

@@ -1077,7 +1077,7 @@ namespace TaxRefundTools
                 DataTable table = this.serverobj.GetAllTssb_sc("hwck.bsm='" + this.scObj.bsm + "'");
                 if (table.Rows.Count > 0)
                     if (MessageBox.Show(this, "该报关单已入账，所属期“" + (string)table.Rows[0]["sb_ym"] + "”，是否继续保存？", "询问", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
-                        return;
+                        throw new Exception("保存已取消！");
             }
             this.serverobj.SaveTssb_sc(this.scObj);
             this.isEdit = false;
@@ -1138,7 +1138,9 @@ namespace TaxRefundTools
                 // at the end of the grid.
                 for (int i = 0; i < this.BgdTable.Items.Count - 1; i++)
                 {
-                    this.BgdTable.Items[i].SubItems[(int)TableItemIndex.rmb_amt].Text = (Convert.ToDouble(this.BgdTable.Items[i].SubItems[(int)TableItemIndex.amt].Text) * Convert.ToDouble(this.yb_hl.Text) / 100).ToString("0.00");
+                    double amtValue, hlValue;
+                    if (double.TryParse(this.BgdTable.Items[i].SubItems[(int)TableItemIndex.amt].Text, out amtValue) && double.TryParse(this.yb_hl.Text, out hlValue))
+                        this.BgdTable.Items[i].SubItems[(int)TableItemIndex.rmb_amt].Text = (amtValue * hlValue / 100).ToString("0.00");
                 }
                 this.CountNumber();
             }
@@ -1379,6 +1381,9 @@ namespace TaxRefundTools
         private void qnt_TextChanged(object sender, EventArgs e)
         {
             TssbData info = ((VoucherListViewItem)this.BgdTable.SelectedItems[0]).TssbInfo;
+            double qntValue;
+            if (!double.TryParse(this.qnt.Text, out qntValue))
+                return;
             info.qnt = Server.Round(Convert.ToDouble(this.qnt.Text), 4);
             ListViewItem item = this.BgdTable.SelectedItems[0];
             item.SubItems[(int)TableItemIndex.qnt].Text = Convert.ToDouble(this.qnt.Text).ToString("0.0000");
@@ -1389,6 +1394,9 @@ namespace TaxRefundTools
         private void yb_amt_TextChanged(object sender, EventArgs e)
         {
             TssbData info = ((VoucherListViewItem)this.BgdTable.SelectedItems[0]).TssbInfo;
+            double amtValue;
+            if (!double.TryParse(this.yb_amt.Text, out amtValue))
+                return;
             info.amt = Convert.ToDouble(this.yb_amt.Text);
             ListViewItem item = this.BgdTable.SelectedItems[0];
             item.SubItems[(int)TableItemIndex.amt].Text = Convert.ToDouble(this.yb_amt.Text).ToString("0.00");
