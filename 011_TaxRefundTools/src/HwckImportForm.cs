@@ -1035,6 +1035,7 @@ namespace TaxRefundTools
             //调用申报表生成函数
             HwckRobot robot = new HwckRobot(cpcode);
             //设置折合人民币汇率的计算方式
+            if (config == null) config = Server.GetConfiguration();
             robot.HlMode = (string)config["HlMode"];
             // i only moves forward when a row is skipped or fails. A saved row is removed, which
             // shifts the next row down into the same index. Advancing i after a removal would skip
@@ -1254,7 +1255,7 @@ namespace TaxRefundTools
 
         private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
         {
-            ShowExcelData();
+            this.Invoke(new MethodInvoker(ShowExcelData));
         }
         #endregion
 

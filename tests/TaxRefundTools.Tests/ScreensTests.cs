@@ -399,6 +399,19 @@ namespace TaxRefundTools.Tests
             Assert.Equal(new object[] { "530120240000000001", "202403", "INV9", 710.0 }, export.ItemArray);
         }
 
+        [Fact]
+        public void HwckImportForm_ImportBeforeASheetIsReadDoesNotFail()
+        {
+            Declaration();
+            List<string> titles = Menu("出口货物申报数据导入", delegate (Form form)
+            {
+                if (!(form is HwckImportForm)) return false;
+                Call(form, "button3_Click", null, EventArgs.Empty);
+                return true;
+            });
+            Assert.Equal(new[] { "出口货物申报数据导入", "提示: 数据导入成功！" }, titles.ToArray());
+        }
+
         /// <summary>
         /// Declarations imported from the E-port's decrypted data (导入 ▸ 电子口岸解密数据) come without an invoice
         /// number: 刷新 lists them and 出口货物申报数据导入 imports one.
