@@ -88,9 +88,12 @@ namespace TaxRefundTools {
         }
 
         /// <summary>
-        /// This handler does not change dzbq_flag.Enabled, unlike the other check-box handlers.
+        /// This handler also clears dzbq_flag.ReadOnly while the box is ticked, unlike the other
+        /// check-box handlers.
         /// </summary>
         private void dzbq_flagCheckBox_CheckedChanged(object sender, System.EventArgs e) {
+            dzbq_flag.Enabled = dzbq_flagCheckBox.Checked;
+            dzbq_flag.ReadOnly = !dzbq_flagCheckBox.Checked;
             if (dzbq_flagCheckBox.Checked) {
                 dzbq_flag.Focus();
                 dzbq_flag.SelectAll();
