@@ -785,6 +785,8 @@ namespace TaxRefundTools
 				config = Server.GetConfiguration();
 				this.DataView.Items.Clear();
 				this.DataView.BeginUpdate();
+				try
+				{
 				rownum = 1;
 				// Every row from the start row to the end is read. A date or number cell that
 				// cannot be converted throws, which stops the whole load and shows the error.
@@ -885,7 +887,11 @@ namespace TaxRefundTools
 					rownum++;
 					#endregion
 				}
-				this.DataView.EndUpdate();
+				}
+				finally
+				{
+					this.DataView.EndUpdate();
+				}
 				this.DataStatusLabel.Text = "有效数据：" + validrow.ToString() + "　无效数据：" + invalidrow.ToString();
 				this.ExcelFileName.Text = this.openFileDialog1.FileName;
 			}
@@ -1132,7 +1138,14 @@ namespace TaxRefundTools
 
 		private void button3_Click(object sender, System.EventArgs e)
 		{
-			Save();
+			try
+			{
+				Save();
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show(this, ex.Message, "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
 		}
 
 		private void cmcode_SelectedItemChanged(int OldIndex, int NewIndex)
@@ -1175,7 +1188,7 @@ namespace TaxRefundTools
 
 		private void backgroundWorker1_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
 		{
-			ShowExcelData();
+			this.Invoke(new MethodInvoker(ShowExcelData));
 		}
 	}
 }
