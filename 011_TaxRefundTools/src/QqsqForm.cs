@@ -861,14 +861,17 @@ namespace TaxRefundTools
             }
             scObj.Check();
             // Only when a declaration can be chosen (a new record) does saving over an existing
-            // record ask first. Answering No returns without saving, but button1 still closes the
-            // dialog with OK.
+            // record ask first. Answering No returns without saving and leaves isEdit set, so the
+            // callers keep the form as it is.
             if (bsm.Enabled)
             {
                 QqsqTssb qqsq = serverobj.GetQqsq_sc(scObj.bsm);
                 if (qqsq.bsm != "")
                     if (MessageBox.Show(this, "该报关单已收齐，所属期“" + qqsq.sb_ym + "”，保存当前记录将替换原有数据，是否继续？", "询问", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
+                    {
+                        isEdit = true;
                         return;
+                    }
             }
             serverobj.SaveQqsq_sc(scObj);
             isEdit = false;
@@ -964,6 +967,7 @@ namespace TaxRefundTools
             try
             {
                 Save();
+                if (isEdit) return;
                 DialogResult = DialogResult.OK;
             }
             catch (Exception ex)
@@ -985,6 +989,7 @@ namespace TaxRefundTools
                 String sb_ym = "";
                 sb_ym = this.sb_ym.Text;
                 Save();
+                if (isEdit) return;
                 ClearText();
                 this.sb_ym.Text = sb_ym;
                 bsm.Focus();
