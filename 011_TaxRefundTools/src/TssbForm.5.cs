@@ -40,7 +40,7 @@ namespace TaxRefundTools
                     {
                         long num = Convert.ToInt64(code);
                         num += 1;  // 原数字自增1
-                        code = (num.ToString()).Trim();  // 新发票号
+                        code = (num.ToString()).Trim().PadLeft(code.Trim().Length, '0');  // 新发票号
                     }
                     catch { break;  }
                 }
