@@ -578,7 +578,7 @@ namespace TaxRefundTools
 
 		private void backgroundWorker1_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
 		{
-			ShowExcelData();
+			this.Invoke(new MethodInvoker(ShowExcelData));
 		}
 
 		/// <summary>
