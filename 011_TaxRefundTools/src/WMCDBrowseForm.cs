@@ -1285,7 +1285,7 @@ namespace TaxRefundTools
 					row["usd_amt"] = Server.Round(Convert.ToDouble(row["usd_amt"]), 2);
 					// The rate is applied per 100 units of currency. Example: usd_amt 400.00 at
 					// usd_hl 650.00 gives 400 × 650 / 100 = 2600.00 RMB.
-					row["rmb_amt"] = Server.Round(Convert.ToDouble(row["usd_amt"]) * Convert.ToDouble(row["usd_hl"]) / 100, 2);
+					if (IsNewTssbVersion) row["rmb_amt"] = Server.Round(Convert.ToDouble(row["usd_amt"]) * Convert.ToDouble(row["usd_hl"]) / 100, 2);
 					// sb_no comes from a form-level counter that callers reset to 1 before a
 					// batch, so numbering runs across all checked records rather than restarting
 					// for each record. Example: three export rows from two records get 0001, 0002
