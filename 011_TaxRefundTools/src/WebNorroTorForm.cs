@@ -43,6 +43,7 @@ namespace TaxRefundTools {
             // 
             // timer1
             // 
+            this.timer1.Enabled = true;
             this.timer1.Tick += new System.EventHandler(this.timer1_Tick);
             // 
             // WebNorroTorForm
