@@ -883,9 +883,9 @@ namespace TaxRefundTools
                                 rw["cpcode"] = str[1];
                                 rw["sb_ym"] = str[2];
                                 rw["sb_pc"] = str[3];
-                                // Unlike the seven-column branch, an empty date here goes straight
-                                // to DateTime.Parse and throws a FormatException.
-                                rw["upload_date"] = DateTime.Parse(str[4]);
+                                // As in the seven-column branch, an empty date leaves upload_date
+                                // as DBNull.
+                                if (str[4].Trim() != "") rw["upload_date"] = DateTime.Parse(str[4]);
                                 rw["status"] = str[5];
                                 rw["msg"] = str[6];
                                 dt.Rows.Add(rw);

@@ -154,6 +154,9 @@ namespace TaxRefundTools
             // 平台返回登录URL
             string accessUrl = response["resultObj"].Value<string>();
             // Opening the access URL sets the session cookies. Its body is not checked.
+            submit.Parameters.Clear();
+            submit.Method = "GET";
+            submit.ContentType = "application/x-www-form-urlencoded";
             submit.ActionPageString = accessUrl;
             requestString = submit.Submit();
             submit.ActionPageString = Address + "jck/jck/sso.jsp";
@@ -804,9 +807,8 @@ namespace TaxRefundTools
                             rw["cpcode"] = value[1];
                             rw["sb_ym"] = value[2];
                             rw["sb_pc"] = value[3];
-                            // In the 7-column layout a blank upload date leaves upload_date as
-                            // DBNull. In the 6-column branch below, DateTime.Parse runs on the
-                            // date cell without this check.
+                            // A blank upload date leaves upload_date as DBNull, in both the
+                            // 7-column layout and the 6-column branch below.
                             if(value[4].Trim()!="")
                                 rw["upload_date"] = DateTime.Parse(value[4]);
                             rw["status"] = value[5];
@@ -841,7 +843,8 @@ namespace TaxRefundTools
                                 rw["cpcode"] = value[1];
                                 rw["sb_ym"] = value[2];
                                 rw["sb_pc"] = value[3];
-                                rw["upload_date"] = DateTime.Parse(value[4]);
+                                if(value[4].Trim()!="")
+                                    rw["upload_date"] = DateTime.Parse(value[4]);
                                 rw["status"] = value[5];
                                 rw["msg"] = value[6];
                                 dt.Rows.Add(rw);
