@@ -10,7 +10,7 @@ namespace JalteRel.Data.Tests
         [Theory]
         [InlineData(typeof(SqlCommandTextBuilder), "[a]]b]", "'2024-05-06 07:08:09'", "'2024-05-06 00:00:00'", "1")]
         [InlineData(typeof(SQLiteCommandTextBuilder), "[a]]b]", "'2024-05-06 07:08:09'", "'2024-05-06'", "1")]
-        [InlineData(typeof(AccessCommandTextBuilder), "[a]]b]", "#2024-05-06 07:08:09#", "#2024-05-06 00:00:00#", "1")]
+        [InlineData(typeof(AccessCommandTextBuilder), "[a]]b]", "#2024-05-06 07:08:09#", "#2024-05-06 00:00:00#", "-1")]
         [InlineData(typeof(VisualFoxProCommandTextBuilder), "a]b", "{^2024-05-06 07:08:09}", "{^2024-05-06 00:00:00}", ".T.")]
         public void ExpressionsFollowEachDialect(Type builderType, string name, string dateTime, string date, string boolean)
         {
