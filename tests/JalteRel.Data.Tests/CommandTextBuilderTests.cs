@@ -1,5 +1,7 @@
 using System;
 using System.Data;
+using System.Globalization;
+using System.Threading;
 using JalteRel.Data.CommandText;
 using Xunit;
 
@@ -22,6 +24,29 @@ namespace JalteRel.Data.Tests
             Assert.Equal("'O''Brien'", builder.FieldValueExpression("O'Brien"));
             Assert.Equal("NULL", builder.FieldValueExpression(DBNull.Value));
             Assert.Equal("12.5", builder.FieldValueExpression(12.5m));
+        }
+
+        [Theory]
+        [InlineData(typeof(SqlCommandTextBuilder))]
+        [InlineData(typeof(SQLiteCommandTextBuilder))]
+        [InlineData(typeof(AccessCommandTextBuilder))]
+        [InlineData(typeof(VisualFoxProCommandTextBuilder))]
+        public void NumbersAndDatesAreWrittenAlikeInEveryCulture(Type builderType)
+        {
+            CommandTextBuilder builder = (CommandTextBuilder)Activator.CreateInstance(builderType);
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                Assert.Equal("12.5", builder.FieldValueExpression(12.5m));
+                Assert.Equal("0.25", builder.FieldValueExpression(0.25d));
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("th-TH");
+                Assert.Contains("2024-05-06 07:08:09", builder.FieldValueExpression(new DateTime(2024, 5, 6, 7, 8, 9)));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace JalteRel.Data.CommandText
 {
@@ -50,11 +51,11 @@ namespace JalteRel.Data.CommandText
             {
                 if (((DateTime)value).Hour == 0 && ((DateTime)value).Minute == 0 && ((DateTime)value).Second == 0)
                 {
-                    return "'" + ((DateTime)value).ToString("yyyy-MM-dd") + "'";
+                    return "'" + ((DateTime)value).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + "'";
                 }
                 else
                 {
-                    return "'" + ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss") + "'";
+                    return "'" + ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "'";
                 }
             }
             else if (value.GetType() == typeof(string) || value.GetType() == typeof(char))
@@ -67,7 +68,7 @@ namespace JalteRel.Data.CommandText
             }
             else
             {
-                return GetStringValue(Convert.ToString(value));
+                return GetStringValue(Convert.ToString(value, CultureInfo.InvariantCulture));
             }
         }
     }
