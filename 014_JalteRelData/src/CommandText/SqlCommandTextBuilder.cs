@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace JalteRel.Data.CommandText
 {
@@ -48,7 +49,7 @@ namespace JalteRel.Data.CommandText
             }
             else if (value.GetType() == typeof(DateTime))
             {
-                return "'" + ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss") + "'";
+                return "'" + ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "'";
             }
             else if (value.GetType() == typeof(string) || value.GetType() == typeof(char))
             {
@@ -60,7 +61,7 @@ namespace JalteRel.Data.CommandText
             }
             else
             {
-                return GetStringValue(Convert.ToString(value));
+                return GetStringValue(Convert.ToString(value, CultureInfo.InvariantCulture));
             }
         }
     }
