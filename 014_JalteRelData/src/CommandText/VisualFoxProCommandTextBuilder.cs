@@ -48,7 +48,7 @@ namespace JalteRel.Data.CommandText
             }
             else if (value.GetType() == typeof(DateTime))
             {
-                return "{^" + ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss") + "}";
+                return "{^" + ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "}";
             }
             else if (value.GetType() == typeof(string) || value.GetType() == typeof(char))
             {
@@ -60,7 +60,7 @@ namespace JalteRel.Data.CommandText
             }
             else
             {
-                return GetStringValue(Convert.ToString(value));
+                return GetStringValue(Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture));
             }
         }
     }
