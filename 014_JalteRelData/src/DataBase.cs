@@ -301,10 +301,10 @@ namespace JalteRel.Data
         public virtual void BeginTransaction()
         {
             // The first call opens a dedicated connection that lives until commit or rollback; it
-            // is not closed by those methods here.
+            // is closed by those methods.
             if (this.dbTransaction == null)
                 this.dbTransaction = GetNewOpenConnection().BeginTransaction();
-            else this.dbTransaction.Connection.BeginTransaction();
+            else throw new InvalidOperationException("A transaction is already active.");
         }
 
         /// <summary>
@@ -315,7 +315,7 @@ namespace JalteRel.Data
         {
             if (this.dbTransaction == null)
                 this.dbTransaction = GetNewOpenConnection().BeginTransaction(isolationLevel);
-            else this.dbTransaction.Connection.BeginTransaction(isolationLevel);
+            else throw new InvalidOperationException("A transaction is already active.");
         }
 
         /// <summary>
@@ -325,11 +325,13 @@ namespace JalteRel.Data
         {
             if (this.dbTransaction != null)
             {
-                // Commit, then dispose, then clear the field, so later commands again get their
-                // own connections.
+                // Commit, then dispose, then clear the field and close the connection, so later
+                // commands again get their own connections.
+                var connection = this.dbTransaction.Connection;
                 this.dbTransaction.Commit();
                 this.dbTransaction.Dispose();
                 this.dbTransaction = null;
+                connection.Dispose();
             }
         }
 
@@ -340,9 +342,11 @@ namespace JalteRel.Data
         {
             if (this.dbTransaction != null)
             {
+                var connection = this.dbTransaction.Connection;
                 this.dbTransaction.Rollback();
                 this.dbTransaction.Dispose();
                 this.dbTransaction = null;
+                connection.Dispose();
             }
         }
         /// <summary>
@@ -557,9 +561,10 @@ namespace JalteRel.Data
             }
             catch (Exception ex)
             {
-                // On failure the connection is closed here, even when it belongs to an active
+                // On failure the connection is closed here, unless it belongs to an active
                 // transaction.
-                connectionWrapper.Connection.Close();
+                if (this.dbTransaction == null)
+                    connectionWrapper.Connection.Close();
                 throw ex;
             }
         }
