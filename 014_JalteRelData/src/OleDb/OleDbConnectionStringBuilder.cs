@@ -93,9 +93,15 @@ namespace JalteRel.Data.OleDb
         /// <returns>连接字符串。</returns>
         private string CreateSQLServer2000ConnectionString()
         {
-            // Values are concatenated without quoting or escaping, so a server, database, user or
-            // password containing ';' or '=' will split into extra keywords in the result.
-            return "Provider=SQLOLEDB;Data Source=" + Server + ";Initial Catalog=" + this.Database + ";User Id=" + UserID + ";Password=" + Password + ";";
+            // Server and database are concatenated without quoting or escaping, so a server or
+            // database containing ';' or '=' will split into extra keywords in the result.
+            return "Provider=SQLOLEDB;Data Source=" + Server + ";Initial Catalog=" + this.Database + ";User Id=" + QuoteValue(UserID) + ";Password=" + QuoteValue(Password) + ";";
+        }
+
+        private static string QuoteValue(string value)
+        {
+            if (string.IsNullOrEmpty(value) || value.IndexOfAny(new[] { ';', '=', '"', '\'' }) < 0) return value;
+            return "\"" + value.Replace("\"", "\"\"") + "\"";
         }
 
         /// <summary>
@@ -107,7 +113,7 @@ namespace JalteRel.Data.OleDb
             // For SQLServer2005 and SQLServer2008, the keywords are Server/Database/Uid/Pwd rather
             // than the Data Source/Initial Catalog/User Id/Password pair used for SQLServer2000;
             // only the provider name differs between the two.
-            return "Provider=SQLNCLI;Server=" + Server + ";Database=" + this.Database + ";Uid=" + UserID + ";Pwd=" + Password + ";";
+            return "Provider=SQLNCLI;Server=" + Server + ";Database=" + this.Database + ";Uid=" + QuoteValue(UserID) + ";Pwd=" + QuoteValue(Password) + ";";
         }
 
         /// <summary>
@@ -116,7 +122,7 @@ namespace JalteRel.Data.OleDb
         /// <returns>连接字符串。</returns>
         private string CreateSQLServer2008ConnectionString()
         {
-            return "Provider=SQLNCLI10;Server=" + Server + ";Database=" + this.Database + ";Uid=" + UserID + ";Pwd=" + Password + ";";
+            return "Provider=SQLNCLI10;Server=" + Server + ";Database=" + this.Database + ";Uid=" + QuoteValue(UserID) + ";Pwd=" + QuoteValue(Password) + ";";
         }
 
         /// <summary>
@@ -126,7 +132,7 @@ namespace JalteRel.Data.OleDb
         private string CreateOracleConnectionString()
         {
             // For Oracle, Database goes into Data Source and Server is not used at all.
-            return "Provider=OraOLEDB.Oracle;Data Source=" + this.Database + ";User Id=" + UserID + ";Password=" + Password + ";OLEDB.NET=True;";
+            return "Provider=OraOLEDB.Oracle;Data Source=" + this.Database + ";User Id=" + QuoteValue(UserID) + ";Password=" + QuoteValue(Password) + ";OLEDB.NET=True;";
         }
 
         /// <summary>
@@ -137,7 +143,7 @@ namespace JalteRel.Data.OleDb
         {
             // For the file-based engines, Database holds the file or folder path, and Server is
             // ignored.
-            return "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + this.Database + ";User Id=" + UserID + ";Password=" + Password + ";";
+            return "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + this.Database + ";User Id=" + QuoteValue(UserID) + ";Password=" + QuoteValue(Password) + ";";
         }
 
         /// <summary>
@@ -146,7 +152,7 @@ namespace JalteRel.Data.OleDb
         /// <returns>连接字符串。</returns>
         private string CreateAccess2007ConnectionString()
         {
-            return "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + this.Database + ";User Id=" + UserID + ";Password=" + Password + ";";
+            return "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + this.Database + ";User Id=" + QuoteValue(UserID) + ";Password=" + QuoteValue(Password) + ";";
         }
 
         /// <summary>
