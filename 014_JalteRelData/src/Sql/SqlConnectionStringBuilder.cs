@@ -26,8 +26,15 @@ namespace JalteRel.Data.Sql
         /// <returns></returns>
         public override string CreateConnectionString()
         {
-            return "Server=" + Server + ";Database=" + Database + ";User ID=" + UserID + ";Password=" + Password
+            return "Server=" + QuoteValue(Server) + ";Database=" + QuoteValue(Database) + ";User ID=" + QuoteValue(UserID) + ";Password=" + QuoteValue(Password)
                 + ";Trusted_Connection=False;";
+        }
+
+        private static string QuoteValue(string value)
+        {
+            if (value == null) return "";
+            if (value.IndexOfAny(new[] { ';', '=', '\'', '"' }) < 0) return value;
+            return "\"" + value.Replace("\"", "\"\"") + "\"";
         }
     }
 }
