@@ -336,13 +336,23 @@ namespace Belsadex.Common
             if (lj_date.CompareTo(new DateTime(2019, 4, 1)) >= 0 && lj_date.CompareTo(new DateTime(2019, 6, 30)) <= 0)
                 lj_date = new DateTime(2019, 3, 31);
 
-            // Always uses Access '#' date literals, with no SQL Server branch as in GetCmtsl, so
-            // this lookup only runs on the Access syntax.
-            DataTable table = db.ExecuteDataTable(CommandType.Text, "select tsl,tsflag from cmcode where code like '" + EscapeSqlValue(cmcode) + "%' and st_date<=#" + lj_date.ToString("yyyy-MM-dd") + "# and end_date>=#" + lj_date.ToString("yyyy-MM-dd") + "# order by cmcode.code", "cmcode");
-            // Retry with the real date when the substituted reference date finds no row, so a code
-            // first valid after the substitute date is still matched.
-            if (table.Rows.Count == 0)
-                table = db.ExecuteDataTable(CommandType.Text, "select tsl,tsflag from cmcode where code like '" + EscapeSqlValue(cmcode) + "%' and st_date<=#" + yz_date.ToString("yyyy-MM-dd") + "# and end_date>=#" + yz_date.ToString("yyyy-MM-dd") + "# order by cmcode.code", "cmcode");
+            // Dates follow the database type: SQL Server takes them as parameters, Access as # literals.
+            DataTable table;
+            if (IsSQLServerDB())
+            {
+                string sql = "select tsl,tsflag from cmcode where code like @code and st_date<=@date and end_date>=@date order by cmcode.code";
+                table = db.ExecuteDataTable(db.CreateCommand(CommandType.Text, sql, new System.Data.Common.DbParameter[] { db.CreateParameter("@code", cmcode + "%"), db.CreateParameter("@date", lj_date.Date) }), "cmcode");
+                if (table.Rows.Count == 0)
+                    table = db.ExecuteDataTable(db.CreateCommand(CommandType.Text, sql, new System.Data.Common.DbParameter[] { db.CreateParameter("@code", cmcode + "%"), db.CreateParameter("@date", yz_date.Date) }), "cmcode");
+            }
+            else
+            {
+                table = db.ExecuteDataTable(CommandType.Text, "select tsl,tsflag from cmcode where code like '" + EscapeSqlValue(cmcode) + "%' and st_date<=#" + lj_date.ToString("yyyy-MM-dd") + "# and end_date>=#" + lj_date.ToString("yyyy-MM-dd") + "# order by cmcode.code", "cmcode");
+                // Retry with the real date when the substituted reference date finds no row, so a code
+                // first valid after the substitute date is still matched.
+                if (table.Rows.Count == 0)
+                    table = db.ExecuteDataTable(CommandType.Text, "select tsl,tsflag from cmcode where code like '" + EscapeSqlValue(cmcode) + "%' and st_date<=#" + yz_date.ToString("yyyy-MM-dd") + "# and end_date>=#" + yz_date.ToString("yyyy-MM-dd") + "# order by cmcode.code", "cmcode");
+            }
             if (table.Rows.Count > 0)
             {
                 // Non-zero rate or tsflag "2" means not a transfer-tax commodity; a commodity is
