@@ -102,7 +102,7 @@ namespace Belsadex.Common
 
 				if (success)
 				{
-					if (AccessToken == "")
+					if (string.IsNullOrEmpty(AccessToken))
 					{
 						if (!this.client.VerifySignature(AccessKey, StringToMD5Hash(this.client.GetServerRandom() + AccessKey + SecretKey, 0).ToUpper()))
 							MessageBox.Show("远程服务器连接失败：身份验证失败！", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);

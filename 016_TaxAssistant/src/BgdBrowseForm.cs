@@ -41,7 +41,7 @@ namespace TaxAssistant
                 // Without a token, the server's random value plus the secret is hashed, uppercased
                 // and checked, and the token is stored only on success. A failed check only shows
                 // a message; the form still opens.
-                if (Server.AccessToken == "")
+                if (string.IsNullOrEmpty(Server.AccessToken))
                 {
                     if (!this.client.VerifySignature("YOUR_APP_ID", Server.StringToMD5Hash(this.client.GetServerRandom() + "YOUR_APP_SECRET", 0).ToUpper()))
                     {

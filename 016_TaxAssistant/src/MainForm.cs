@@ -71,7 +71,7 @@ namespace TaxAssistant
                 // An empty AccessToken means this process has not signed in yet. The server random
                 // is hashed together with the secret and upper-cased, and only a successful check
                 // stores a token for later forms.
-                if (Server.AccessToken == "")
+                if (string.IsNullOrEmpty(Server.AccessToken))
                 {
                     if (!client.VerifySignature("<APP_ID>", Server.StringToMD5Hash(client.GetServerRandom() + "<SIGNATURE_SECRET>", 0).ToUpper()))
                         MessageBox.Show("远程服务器连接失败：身份验证失败！", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
