@@ -486,6 +486,7 @@ namespace TaxAssistant
                 }
                 using (PdfDocument doc = new PdfDocument())
                 {
+                    ms.Seek(0, SeekOrigin.Begin);
                     doc.LoadFromStream(ms);
                     doc.Print();
                 }
