@@ -46,12 +46,16 @@ namespace JalteRel.Pdf
                     document.PageCount = index++;
                     PdfImportedPage importedPage = writer.GetImportedPage(reader, pageNumber);
                     int rotation = reader.GetPageRotation(pageNumber);
-                    if (rotation == 90 || rotation == 270)
+                    if (rotation == 90)
                     {
-                        // Sideways pages are rotated back a quarter turn and shifted up by the
+                        // Pages rotated 90 are rotated back a quarter turn and shifted up by the
                         // height of the rotated size. A 612x792 page rotated 90 becomes 792x612
                         // and is lifted by 612, so it lands upright on the landscape page.
                         cb.AddTemplate(importedPage, 0, -1f, 1f, 0, 0, reader.GetPageSizeWithRotation(pageNumber).Height);
+                    }
+                    else if (rotation == 270)
+                    {
+                        cb.AddTemplate(importedPage, 0, 1f, -1f, 0, reader.GetPageSizeWithRotation(pageNumber).Width, 0);
                     }
                     else
                     {
@@ -110,11 +114,15 @@ namespace JalteRel.Pdf
                         document.PageCount = index++;
                         PdfImportedPage importedPage = writer.GetImportedPage(reader, i + returnVal.Count * pageCount);
                         int rotation = reader.GetPageRotation(i + returnVal.Count * pageCount);
-                        if (rotation == 90 || rotation == 270)
+                        if (rotation == 90)
                         {
                             // This uses the same quarter-turn placement as CopyPages, with the
                             // offset taken from the rotated height.
                             cb.AddTemplate(importedPage, 0, -1f, 1f, 0, 0, reader.GetPageSizeWithRotation(i + returnVal.Count * pageCount).Height);
+                        }
+                        else if (rotation == 270)
+                        {
+                            cb.AddTemplate(importedPage, 0, 1f, -1f, 0, reader.GetPageSizeWithRotation(i + returnVal.Count * pageCount).Width, 0);
                         }
                         else
                         {
