@@ -73,7 +73,7 @@ namespace Belsadex.Tssb
             _shuoxing["dlckfs"] = (string)_hzsbb["dlckNum"];
             _shuoxing["dlckts"] = (string)_hzsbb["dlckRec"];
             _shuoxing["dljkfs"] = (string)_hzsbb["dljkNum"];
-            _shuoxing["dljkts"] = (string)_hzsbb["dlckRec"];
+            _shuoxing["dljkts"] = (string)_hzsbb["dljkRec"];
             _shuoxing["lljgmsfs"] = (string)_hzsbb["lljgNum"];
             _shuoxing["lljgmsts"] = (string)_hzsbb["lljgRec"];
             _shuoxing["lljghxfs"] = (string)_hzsbb["lljghxNum"];
