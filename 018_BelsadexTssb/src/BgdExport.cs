@@ -40,8 +40,12 @@ namespace Belsadex.Tssb
             AppendXmlNode(xmlDocument, decListNode, "Hxd_no", "");
             AppendXmlNode(xmlDocument, decListNode, "tsswjgDm", null);
             
+            decListsNode.AppendChild(decListNode);
             #endregion
             #endregion
+            decNode.AppendChild(decHeadNode);
+            decNode.AppendChild(decListsNode);
+            rootNode.AppendChild(decNode);
             xmlDocument.AppendChild(rootNode);
 
             // The GB2312 encoding is passed to the writer, so the saved bytes use it. The using
