@@ -302,8 +302,13 @@ namespace Belsadex.Tssb
                         // Converts to USD through the deal-currency rate over the rate of code
                         // "502", both for the month in hzsj. The result is rounded to 2 decimals
                         // after the mode "1" adjustment.
+                        double usdhl = svr.Gethl("502", hzsj);
+                        if (usdhl == 0)
+                        {
+                            throw new Exception("报关单的成交币别不是美元，需要设置美元汇率！");
+                        }
                         r["usd_amt"] = Server.Round(Convert.ToDouble(r["yb_amt"]) * svr.Gethl(svr.Getbicode(bzdm), hzsj)
-                             / svr.Gethl("502", hzsj), 2);
+                             / usdhl, 2);
                     }
                 }
 
@@ -659,10 +664,12 @@ namespace Belsadex.Tssb
                 if (dr["lj_date"] == DBNull.Value || Convert.ToString(dr["lj_date"]) =="")
                     dr["lj_date"] = dr["sb_date"];
                 dr["cjbz"] = svr.Getbicode((string)dr["cjbz"]);
-                // Unlike the other sheet layout, these conversions have no null check, so an empty
-                // freight or insurance currency throws here.
-                dr["yfbz"] = svr.Getbicode((string)dr["yfbz"]);
-                dr["bfbz"] = svr.Getbicode((string)dr["bfbz"]);
+                // As in the other sheet layout, an empty freight or insurance currency is left
+                // as it is.
+                if (dr["yfbz"] != DBNull.Value)
+                    dr["yfbz"] = svr.Getbicode((string)dr["yfbz"]);
+                if (dr["bfbz"] != DBNull.Value)
+                    dr["bfbz"] = svr.Getbicode((string)dr["bfbz"]);
 
                 // The line number is nine characters from offset 9 of bsm, plus the item number
                 // rounded to three digits. Example: item 2.0 gives "002".

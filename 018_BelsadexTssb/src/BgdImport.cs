@@ -278,7 +278,11 @@ namespace Belsadex.Tssb
                         drtmp["usd_amt"] = drtmp["yb_amt"];
                     }
                     else
-                        drtmp["usd_amt"] = Server.Round(Convert.ToDouble(drtmp["yb_amt"]) * server.Gethl(server.Getbicode(bzCode), bhl_yjrq) / server.Gethl("502", bhl_yjrq), 2);
+                    {
+                        double usdhl = server.Gethl("502", bhl_yjrq);
+                        if (usdhl == 0) throw new Exception("报关单的成交币别不是美元，需要设置美元汇率！");
+                        drtmp["usd_amt"] = Server.Round(Convert.ToDouble(drtmp["yb_amt"]) * server.Gethl(server.Getbicode(bzCode), bhl_yjrq) / usdhl, 2);
+                    }
                 }
             }
             // An empty result is reported as a read failure instead of returning an empty table.
