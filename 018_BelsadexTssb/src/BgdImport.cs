@@ -752,10 +752,12 @@ namespace Belsadex.Tssb
                 // the exchange-rate month.
                 if (drTmp["lj_date"] == DBNull.Value || Convert.ToString(drTmp["lj_date"]) == "") drTmp["lj_date"] = drTmp["sb_date"];
                 drTmp["cjbz"] = server.Getbicode((string)drTmp["cjbz"]);
-                // Freight and insurance currencies are converted unguarded here, so an empty cell
-                // that reads as DBNull throws on the cast.
-                drTmp["yfbz"] = server.Getbicode((string)drTmp["yfbz"]);
-                drTmp["bfbz"] = server.Getbicode((string)drTmp["bfbz"]);
+                // Freight and insurance currencies are converted only when present, since an empty
+                // cell reads as DBNull.
+                if (drTmp["yfbz"] != DBNull.Value)
+                    drTmp["yfbz"] = server.Getbicode((string)drTmp["yfbz"]);
+                if (drTmp["bfbz"] != DBNull.Value)
+                    drTmp["bfbz"] = server.Getbicode((string)drTmp["bfbz"]);
                 // The item column is numeric, so it is formatted to three digits after the nine
                 // characters from position 9 of the declaration number, e.g. item 12 gives "012".
                 drTmp["bgd_no"] = (drTmp["bsm"] as string).Substring(9, 9) + Convert.ToDouble(drTmp["bgd_no"]).ToString("000");
