@@ -606,6 +606,7 @@ namespace Belsadex.Tssb
                 if (requestString == "")
                     throw new Exception("登录异常(LoginIndexPage)。" + requestString);
                 ReadLoginQyxx();
+                isLogin = true;
             }
             catch (Exception ex)
             {
@@ -719,6 +720,7 @@ namespace Belsadex.Tssb
                         if (requestString == "")
                             throw new Exception("登录异常(LoginIndexPage)。" + requestString);
                         ReadLoginQyxx();
+                        isLogin = true;
                     }
                     else
                     {
