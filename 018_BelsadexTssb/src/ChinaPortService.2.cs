@@ -976,7 +976,7 @@ namespace Belsadex.Tssb
                     dr["entryId"] = json31[j]["entryId"].Value<string>();
                     // Rows without iEDate leave the column as DBNull. Otherwise the first 10
                     // characters are parsed as a date.
-                    if (json31[j]["iEDate"].Value<string>() != null)
+                    if (json31[j]["iEDate"] != null && json31[j]["iEDate"].Value<string>() != null)
                         dr["iEDate"] = Convert.ToDateTime(json31[j]["iEDate"].Value<string>().Substring(0, 10));
                     dr["seqNo"] = json31[j]["seqNo"].Value<string>();
                     dr["seqNoL"] = json31[j]["seqNoL"].Value<string>();

@@ -643,6 +643,7 @@ namespace Belsadex.Tssb
 
             if (cpcode == "")
                 throw new Exception("企业信息获取失败！");
+            isLogin = true;
         }
         /// <summary>
         /// 使用IC卡初始化身份
@@ -1134,6 +1135,10 @@ namespace Belsadex.Tssb
                                 dt.Rows.Add(r);
                                 nextrow++;
                             }
+                        }
+                        else
+                        {
+                            throw new Exception("报关单列表获取失败！");
                         }
 
                         page++;
@@ -1683,6 +1688,10 @@ namespace Belsadex.Tssb
                         vl.Add(s);
                     }
                 }
+                else
+                {
+                    throw new Exception(jo["responseMessage"] != null ? jo["responseMessage"].Value<string>() : "报关单XML下载失败！");
+                }
                 #endregion 取得数据内容
 
                 // The next window starts one day after this window's last day.
@@ -1792,7 +1801,7 @@ namespace Belsadex.Tssb
                     r["entryId"] = ja[i]["entryId"].Value<string>();
                     // iEDate is optional in these rows. When it is missing, the column stays
                     // DBNull.
-                    if (ja[i]["iEDate"].Value<string>() != null)
+                    if (ja[i]["iEDate"] != null && ja[i]["iEDate"].Value<string>() != null)
                         r["iEDate"] = System.Convert.ToDateTime(ja[i]["iEDate"].Value<string>().Substring(0, 10));
                     r["seqNo"] = ja[i]["seqNo"].Value<string>();
                     r["seqNoL"] = ja[i]["seqNoL"].Value<string>();
@@ -1969,8 +1978,7 @@ namespace Belsadex.Tssb
                         {
                             total = int.Parse(json2["responseData"]["total"].Value<string>());
                             // This rounds the page count up. For example, total 61 with pageSize
-                            // 30 gives 2 full pages plus 1, so 3 pages. When responseData is
-                            // missing, numberPage keeps its previous value.
+                            // 30 gives 2 full pages plus 1, so 3 pages.
                             if (total % pageSize == 0)
                                 numberPage = total / pageSize;
                             else
@@ -1994,6 +2002,10 @@ namespace Belsadex.Tssb
                                 dt.Rows.Add(dr);
                                 num++;
                             }
+                        }
+                        else
+                        {
+                            throw new Exception("报关单列表获取失败！");
                         }
                         currentPage++;
                         // Every page request, including the last, is followed by an 8 second
@@ -2297,6 +2309,10 @@ namespace Belsadex.Tssb
                         requestString = XMLDecrypt(Password, requestString);
                         strList.Add(requestString);
                     }
+                }
+                else
+                {
+                    throw new Exception(json["responseMessage"] != null ? json["responseMessage"].Value<string>() : "报关单XML下载失败！");
                 }
                 start_lj_dateLS = start_lj_dateLS.AddDays(31);
             } while (start_lj_dateLS.CompareTo(end_lj_date) <= 0);
