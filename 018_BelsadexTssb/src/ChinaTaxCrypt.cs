@@ -311,12 +311,19 @@ namespace Belsadex.Tssb
             else
             {
                 Cryp_Ctl.CryptCtl cryptCtl = new Cryp_Ctl.CryptCtl();
-                // This path does not close the device.
+                // This path closes the device before it returns or throws.
                 cryptCtl.OpenDevice("", "", 1, "");
-                cryptCtl.GetCertData(70, "");
-                if (cryptCtl.ErrCode != 0)
-                    throw new Exception(cryptCtl.ErrMsg);
-                return cryptCtl.strResult;
+                try
+                {
+                    cryptCtl.GetCertData(70, "");
+                    if (cryptCtl.ErrCode != 0)
+                        throw new Exception(cryptCtl.ErrMsg);
+                    return cryptCtl.strResult;
+                }
+                finally
+                {
+                    cryptCtl.CloseDevice();
+                }
             }
         }
 
