@@ -330,9 +330,8 @@ namespace Belsadex.Tssb
 
             #region 获取大类别参数
             Newtonsoft.Json.Linq.JArray ja = (Newtonsoft.Json.Linq.JArray)m["body"]["shjgTree"];
-            if (ja.Count > 0)
+            for (int i = 0; i < ja.Count; i++)
             {
-                int i = 21;
                 System.Threading.Thread.Sleep(1000);
                 string minClassId = "";//下级最小编码
                 string maxClassId = "";//下级最大编码
@@ -345,9 +344,10 @@ namespace Belsadex.Tssb
                 flag = ja[i]["flag"].Value<string>();
                 code = ja[i]["treeId"].Value<string>();
                 fullname = ja[i]["treeName"].Value<string>();
-                // The class row is added after GetCmcodeList returns, so it ends up last in the
-                // table, behind all its descendants.
-                cmcodeData = GetCmcodeList(code, flag);
+                // The class row is added after GetCmcodeList returns, so it ends up behind all
+                // its descendants in the table.
+                DataTable list = GetCmcodeList(code, flag);
+                if (cmcodeData == null) cmcodeData = list; else cmcodeData.Merge(list);
                 dr = cmcodeData.NewRow();
                 dr["code"] = code;
                 dr["fullname"] = fullname;
