@@ -229,8 +229,10 @@ namespace Belsadex.Tssb
                 this.tssbObj.Login();
                 if (this.tssbObj.Cpcode != this.cpcode)
                 {
-                    throw new System.Exception("用户配置的登录信息与当前企业信息不符。" +
-                        "登录企业信息为：" + this.tssbObj.Cpname + "(" + this.tssbObj.Cpcode + ")");
+                    string message = "用户配置的登录信息与当前企业信息不符。" +
+                        "登录企业信息为：" + this.tssbObj.Cpname + "(" + this.tssbObj.Cpcode + ")";
+                    this.tssbObj = new ElectronicTaxTssb(Address, AgentUserName, Nsrsbh, BsyUserName, BsyPassword);
+                    throw new System.Exception(message);
                 }
                 // Saved only after the company check passes, so the next call can reuse the
                 // session through the cookie path.

@@ -162,7 +162,11 @@ namespace Belsadex.Tssb
                 // The credentials logged into another company. The check throws here so that no
                 // data is read or written under the wrong taxpayer.
                 if (tssbObj.Cpcode != cpcode)
-                    throw new Exception("用户配置的登录信息与当前企业信息不符。登录企业信息为：" + tssbObj.Cpname + "(" + tssbObj.Cpcode + ")" );
+                {
+                    string message = "用户配置的登录信息与当前企业信息不符。登录企业信息为：" + tssbObj.Cpname + "(" + tssbObj.Cpcode + ")";
+                    tssbObj = new ElectronicTaxTssb(this.Address, this.AgentUserName, this.Nsrsbh, this.BsyUserName, this.BsyPassword);
+                    throw new Exception(message);
+                }
                 // The cookie is saved only after the company check passes, so a mismatched session
                 // is never cached.
                 serverobj.SaveTssbCookieHeader(tssbObj.GetCookieHeader(), TssbCookieType.wmbw);

@@ -209,7 +209,11 @@ namespace Belsadex.Tssb
 			{
 				tssbObj.Login();
 				if(tssbObj.Cpcode!=cpcode)
-					throw new Exception("用户配置的登录信息与当前企业信息不符。登录企业信息为："+tssbObj.Cpname+"("+tssbObj.Cpcode+")");
+				{
+					string message="用户配置的登录信息与当前企业信息不符。登录企业信息为："+tssbObj.Cpname+"("+tssbObj.Cpcode+")";
+					tssbObj=new ElectronicTaxTssb(Address,AgentUserName,Nsrsbh,BsyUserName,BsyPassword);
+					throw new Exception(message);
+				}
 				// The cookie is saved only after the company check passes, so later calls on any
 				// form can reuse the session without logging in again.
 				serverobj.SaveTssbCookieHeader(tssbObj.GetCookieHeader(),TssbCookieType.OFFLINE_TSSB);

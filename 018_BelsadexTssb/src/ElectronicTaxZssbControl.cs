@@ -143,7 +143,11 @@ namespace Belsadex.Tssb
             {
                 tssbObj.Login();
                 if (tssbObj.Cpcode != cpcode)
-                    throw new Exception("用户配置的登录信息与当前企业信息不符。登录企业信息为：" + tssbObj.Cpname + "(" + tssbObj.Cpcode + ")");
+                {
+                    string message = "用户配置的登录信息与当前企业信息不符。登录企业信息为：" + tssbObj.Cpname + "(" + tssbObj.Cpcode + ")";
+                    tssbObj = new ElectronicTaxTssb(Address, AgentUserName, Nsrsbh, BsyUserName, BsyPassword);
+                    throw new Exception(message);
+                }
                 // The cookie is stored only after the company check passes, so the next cookie
                 // login reuses a session for the right company.
                 serverobj.SaveTssbCookieHeader(tssbObj.GetCookieHeader(), TssbCookieType.电子税务局);
