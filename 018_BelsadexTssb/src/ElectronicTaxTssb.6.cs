@@ -132,9 +132,13 @@ namespace Belsadex.Tssb
                 total = dataJson["Response"]["Data"]["Result"]["total"].Value<int>();
 
                 JArray records = (JArray)dataJson["Response"]["Data"]["Result"]["records"];
-                // Unlike the error-level pass there is no break on an empty page; if the server
-                // reports a total larger than the records it actually returns, this loop keeps
-                // requesting further pages without end.
+                // Like the error-level pass, an empty page stops the loop, so a total that
+                // overstates the records cannot loop forever here.
+                if (records.Count == 0)
+                {
+                    break;
+                }
+
                 for (int i = 0; i < records.Count; i++)
                 {
                     DataRow rows = dt1.NewRow();
