@@ -109,6 +109,9 @@ namespace Belsadex.Tssb
         {
             string cookie = "";
 
+            if (serverobj == null)
+                serverobj = new Server(cpcode);
+
             try
             {
                 if (tssbObj == null)
