@@ -2998,6 +2998,7 @@ namespace Belsadex.Tssb
 
 			// Purchase rows take the declaration and certificate numbers from the export row with
 			// the same glh. A missing link throws before anything is uploaded.
+			mts_tsjh = mts_tsjh.Copy();
 			mts_tsjh.Columns.Add("ckbgdh", typeof(string));
 			mts_tsjh.Columns.Add("dlzmh", typeof(string));
 			foreach (System.Data.DataRow dr in mts_tsjh.Rows)
