@@ -464,8 +464,16 @@ namespace Belsadex.Tssb
 
         private void button1_Click(object sender, System.EventArgs e)
         {
-            // This runs Upload on the UI thread without creating waitobj.
-            this.Upload();
+            // This runs Upload on the UI thread with a wait form that is not shown.
+            waitobj = new WaitForm("正在上传申报数据，请稍候……");
+            try
+            {
+                this.Upload();
+            }
+            finally
+            {
+                this.waitobj.Dispose();
+            }
         }
         private void button2_Click(object sender, System.EventArgs e)
         {
