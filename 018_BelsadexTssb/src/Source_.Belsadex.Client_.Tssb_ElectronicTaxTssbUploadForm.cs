@@ -171,7 +171,11 @@ namespace Belsadex.Tssb
                 // The credentials themselves may log into a different company. In that case the
                 // session is never saved, so a wrong cookie cannot be reused next time.
                 if (tssbObj.Cpcode != cpcode)
-                    throw new Exception("用户配置的登录信息与当前企业信息不符。登录企业信息为："+tssbObj.Cpname+"("+tssbObj.Cpcode+")");
+                {
+                    string loginMsg = "用户配置的登录信息与当前企业信息不符。登录企业信息为："+tssbObj.Cpname+"("+tssbObj.Cpcode+")";
+                    tssbObj = new ElectronicTaxTssb(Address, AgentUserName, Nsrsbh, BsyUserName, BsyPassword);
+                    throw new Exception(loginMsg);
+                }
 
                 //获取tssb登陆的cookieHeader并保存
                 serverobj.SaveTssbCookieHeader(tssbObj.GetCookieHeader(), TssbCookieType.Electronic_Export);
@@ -300,13 +304,13 @@ namespace Belsadex.Tssb
                         DataTable ckhwmx = OfflineTssb.ReadTssbXMLDataTable(newFileName, OfflineTssb.TssbTableName.MdtTssb);
                         // cjhbzmMc is added so each row carries the name looked up from its
                         // cjhbzmDm code. The cast requires cjhbzmDm to be a non-null string.
-                        ckhwmx.Columns.Add("cjhbzmMc", typeof(string));
-                        foreach (DataRow dr in ckhwmx.Rows)
-                        {
-                            dr["cjhbzmMc"] = serverobj.Getbiname((string)dr["cjhbzmDm"]);
-                        }
                         if (ckhwmx != null)
                         {
+                            ckhwmx.Columns.Add("cjhbzmMc", typeof(string));
+                            foreach (DataRow dr in ckhwmx.Rows)
+                            {
+                                dr["cjhbzmMc"] = serverobj.Getbiname((string)dr["cjhbzmDm"]);
+                            }
                             ckhwmx.TableName = "MdtTssb";
                             ds.Tables.Add(ckhwmx);
                         }
@@ -364,7 +368,8 @@ namespace Belsadex.Tssb
                     {
                         // The summary is generated from the data just uploaded. The pause before
                         // MakeMdtTshzb gives the server time after UploadMdtTssb.
-                        waitobj.MessageText = "正在生成汇总表数据，请稍候……";
+                        if (waitobj != null && !waitobj.IsDisposed)
+                            waitobj.MessageText = "正在生成汇总表数据，请稍候……";
                         Thread.Sleep(2000);
                         tssbObj.MakeMdtTshzb(ssq);
                     }
@@ -557,7 +562,7 @@ namespace Belsadex.Tssb
 
         /// <summary>
         /// This button runs Upload synchronously on the UI thread, with no wait dialog. Upload sets
-        /// waitobj.MessageText when the summary is generated, so waitobj must already exist.
+        /// waitobj.MessageText when the summary is generated only if a wait dialog exists.
         /// </summary>
         private void button1_Click(object sender, System.EventArgs e)
         {

@@ -135,6 +135,34 @@ public class TssbTests : IClassFixture<LocalServer>
     }
 
     /// <summary>
+    /// 上传 (ElectronicTaxTssbUploadForm, as ElectronicTaxMdtSbForm opens it) of a manufacturer's declaration file
+    /// that holds no goods detail table, the session already logged in for the company: an empty detail table takes
+    /// its place and the upload goes on to the bureau (UploadMdtTssb; there is no bureau here, so it fails there).
+    /// </summary>
+    [Fact]
+    public void ElectronicTaxUploadWithoutGoodsDetailGoesOnToTheBureau()
+    {
+        DataSet file = new DataSet();
+        DataTable cpinfo = file.Tables.Add("cpinfo");
+        foreach (string column in new[] { "hgqyDm", "ssq", "sbpc" }) cpinfo.Columns.Add(column);
+        cpinfo.Rows.Add(LocalServer.Cpcode, "202403", "001");
+        DataTable hz = file.Tables.Add("cktsSbMdtSbhzGridlb");
+        foreach (string column in new[] { "bnljmdtsbdmzhdkse", "zzsnssbbqmldse" }) hz.Columns.Add(column);
+        hz.Rows.Add("0", "0");
+        string fileName = Path.GetFullPath("mdt-without-detail.xml");
+        file.WriteXml(fileName);
+
+        ElectronicTaxTssbUploadForm form = new ElectronicTaxTssbUploadForm(Belsadex.Service.QylxEnum.SC, fileName, LocalServer.Cpcode, "http://127.0.0.1", "", "", "", "");
+        ElectronicTaxTssb tssb = Field<ElectronicTaxTssb>(form, "tssbObj");
+        typeof(ElectronicTaxTssb).GetField("isLogin", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(tssb, true);
+        typeof(ElectronicTaxTssb).GetField("cpcode", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(tssb, LocalServer.Cpcode);
+        Exception error = Assert.ThrowsAny<TargetInvocationException>(() => typeof(ElectronicTaxTssbUploadForm).GetMethod("Upload", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null)).InnerException;
+        form.Dispose();
+
+        Assert.Contains("UploadMdtTssb", error.StackTrace);
+    }
+
+    /// <summary>
     /// 备案单证 (as 016 DzbaBrowseForm and ElectronicTaxZssbControl open it) lists the batch's declarations from
     /// the service; 打印 hands the list to Excel, whose printout holds the header and the listed rows.
     /// </summary>
