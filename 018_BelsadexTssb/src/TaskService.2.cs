@@ -83,9 +83,8 @@ namespace Belsadex.Tssb
                     // ResultValue is itself a JSON string, so it is parsed a second time to reach
                     // its fields.
                     nsrmc = JObject.Parse(result["ResultValue"].Value<string>())["Nsrmc"].Value<string>();
-                    // This reads the "Nsrmc" field, the same field as the line above, so both
-                    // outputs receive the same value.
-                    nsrsbh = JObject.Parse(result["ResultValue"].Value<string>())["Nsrmc"].Value<string>();
+                    // This reads the "Nsrsbh" field, the taxpayer ID.
+                    nsrsbh = JObject.Parse(result["ResultValue"].Value<string>())["Nsrsbh"].Value<string>();
                     return;
                 }
             }
