@@ -91,7 +91,7 @@ namespace Belsadex.Tssb
                     if (json["ResultCode"].Value<string>() != "000") throw new Exception(json["ResultMsg"].Value<string>());
 
                     nsrmc = JObject.Parse(json["ResultValue"].Value<string>())["Nsrmc"].Value<string>();
-                    nsrsbh = JObject.Parse(json["ResultValue"].Value<string>())["Nsrmc"].Value<string>();
+                    nsrsbh = JObject.Parse(json["ResultValue"].Value<string>())["Nsrsbh"].Value<string>();
                     return;
                 }
             }
