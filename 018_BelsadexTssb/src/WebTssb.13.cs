@@ -241,6 +241,8 @@ namespace Belsadex.Tssb
                 // non-zero, both are kept as returned.
                 if (Convert.ToDecimal(row["mdse"]) == 0 && Convert.ToDecimal(row["ytse"]) == 0)
                 {
+                    if (dt_Tsspb == null && GetYtsSbid("", sb_ym, sb_pc) != "")
+                        dt_Tsspb = GetTsspb(sb_ym, sb_pc);
                     if (dt_Tsspb != null && dt_Tsspb.Rows.Count > 0)
                     {
                         row["mdse"] = dt_Tsspb.Rows[0]["md_amt"];
