@@ -11,8 +11,8 @@ namespace Belsadex.Tssb
 	public partial class WebTssb
 	{
 		/// <summary>
-		/// Only page 1 is requested, with a page size of 20, so at most the first 20 batches are
-		/// listed.
+		/// Every page is requested, with a page size of 20, until the page count returned by the
+		/// portal is reached, so all batches are listed.
 		/// </summary>
 		private DataTable GetSbList_WM()
         {
@@ -21,28 +21,6 @@ namespace Belsadex.Tssb
             JObject jsonObject2;
             string js_body = "";
 
-            args = new JObject();
-            args["pageno__"] = "1";
-            args["pagesize__"] = "20";
-            args["sortname__"] = "";
-            args["sortorder__"] = "asc";
-
-            jsonObject2 = new JObject();
-            jsonObject2.Add("svc_10002", new JArray(args));
-            submit.Parameters.Clear();
-            submit.Parameters.Add(new Parameter("", jsonObject2.ToString()));
-            submit.Method = "POST";
-            submit.Encoding = System.Text.Encoding.UTF8;
-            submit.ActionPageString = Address + "core/fnService.srv?fn=10006";
-            js_body = submit.Submit();
-
-            jsonObject = JObject.Parse(js_body);
-            // Any return code other than "000" throws with the portal's message. A response
-            // without "retcode" throws NullReferenceException instead.
-            if (jsonObject["retcode"].Value<string>() != "000")
-            {
-                throw new Exception(jsonObject["retmsg"].Value<string>());
-            }
             DataTable dt = new DataTable();
             dt.Columns.Add("id", typeof(string));
             dt.Columns.Add("sbywb_dm", typeof(string));
@@ -54,21 +32,52 @@ namespace Belsadex.Tssb
             dt.Columns.Add("fkxx", typeof(string));
             dt.AcceptChanges();
 
-            // Each row keeps the raw business code and also the name looked up from that code.
-            JArray vBase = (JArray)jsonObject["data"]["svc_10002"][0]["rows"];
-            for (int i = 0; i < vBase.Count; i++)
+            int page = 1;
+            int totalpage = 1;
+            do
             {
-                DataRow dr = dt.NewRow();
-                dr["id"] = vBase[i]["sblr_sb_sbxx_hz_id"].Value<string>();
-                dr["sbywb_dm"] = vBase[i]["sblr_sb_sbxx_hz_sbywb_dm"].Value<string>();
-                dr["sbywb_mc"] = GetSbywb_mc(vBase[i]["sblr_sb_sbxx_hz_sbywb_dm"].Value<string>());
-                dr["sb_ym"] = vBase[i]["sblr_sb_sbxx_hz_sssq"].Value<string>();
-                dr["sb_pc"] = vBase[i]["sblr_sb_sbxx_hz_sbpc"].Value<string>();
-                dr["cjrq"] = vBase[i]["sblr_sb_sbxx_hz_cjrq"].Value<string>();
-                dr["fkrq"] = vBase[i]["sblr_sb_sbxx_hz_fkrq"].Value<string>();
-                dr["fkxx"] = vBase[i]["sblr_sb_sbxx_hz_fkxx"].Value<string>();
-                dt.Rows.Add(dr);
-            }
+                args = new JObject();
+                args["pageno__"] = page.ToString();
+                args["pagesize__"] = "20";
+                args["sortname__"] = "";
+                args["sortorder__"] = "asc";
+
+                jsonObject2 = new JObject();
+                jsonObject2.Add("svc_10002", new JArray(args));
+                submit.Parameters.Clear();
+                submit.Parameters.Add(new Parameter("", jsonObject2.ToString()));
+                submit.Method = "POST";
+                submit.Encoding = System.Text.Encoding.UTF8;
+                submit.ActionPageString = Address + "core/fnService.srv?fn=10006";
+                js_body = submit.Submit();
+
+                jsonObject = JObject.Parse(js_body);
+                // Any return code other than "000" throws with the portal's message. A response
+                // without "retcode" throws NullReferenceException instead.
+                if (jsonObject["retcode"].Value<string>() != "000")
+                {
+                    throw new Exception(jsonObject["retmsg"].Value<string>());
+                }
+
+                totalpage = jsonObject["data"]["svc_10002"][0]["total"].Value<int>();
+                // Each row keeps the raw business code and also the name looked up from that code.
+                JArray vBase = (JArray)jsonObject["data"]["svc_10002"][0]["rows"];
+                for (int i = 0; i < vBase.Count; i++)
+                {
+                    DataRow dr = dt.NewRow();
+                    dr["id"] = vBase[i]["sblr_sb_sbxx_hz_id"].Value<string>();
+                    dr["sbywb_dm"] = vBase[i]["sblr_sb_sbxx_hz_sbywb_dm"].Value<string>();
+                    dr["sbywb_mc"] = GetSbywb_mc(vBase[i]["sblr_sb_sbxx_hz_sbywb_dm"].Value<string>());
+                    dr["sb_ym"] = vBase[i]["sblr_sb_sbxx_hz_sssq"].Value<string>();
+                    dr["sb_pc"] = vBase[i]["sblr_sb_sbxx_hz_sbpc"].Value<string>();
+                    dr["cjrq"] = vBase[i]["sblr_sb_sbxx_hz_cjrq"].Value<string>();
+                    dr["fkrq"] = vBase[i]["sblr_sb_sbxx_hz_fkrq"].Value<string>();
+                    dr["fkxx"] = vBase[i]["sblr_sb_sbxx_hz_fkxx"].Value<string>();
+                    dt.Rows.Add(dr);
+                }
+
+                page = page + 1;
+            } while (page <= totalpage);
             return dt;
         }
 
@@ -82,26 +91,6 @@ namespace Belsadex.Tssb
             JObject jsonObject2;
             string js_body = "";
 
-            args = new JObject();
-            args["pageno__"] = "1";
-            args["pagesize__"] = "20";
-            args["sortname__"] = "";
-            args["sortorder__"] = "asc";
-
-            jsonObject2 = new JObject();
-            jsonObject2.Add("svc_10002", new JArray(args));
-            submit.Parameters.Clear();
-            submit.Parameters.Add(new Parameter("", jsonObject2.ToString()));
-            submit.Method = "POST";
-            submit.Encoding = System.Text.Encoding.UTF8;
-            submit.ActionPageString = Address + "core/fnService.srv?fn=10006";
-            js_body = submit.Submit();
-
-            jsonObject = JObject.Parse(js_body);
-            if (jsonObject["retcode"].Value<string>() != "000")
-            {
-                throw new Exception(jsonObject["retmsg"].Value<string>());
-            }
             DataTable dt = new DataTable();
             dt.Columns.Add("id", typeof(string));
             dt.Columns.Add("sbywb_dm", typeof(string));
@@ -113,20 +102,49 @@ namespace Belsadex.Tssb
             dt.Columns.Add("fkxx", typeof(string));
             dt.AcceptChanges();
 
-            JArray vBase = (JArray)jsonObject["data"]["svc_10002"][0]["rows"];
-            for (int i = 0; i < vBase.Count; i++)
+            int page = 1;
+            int totalpage = 1;
+            do
             {
-                DataRow dr = dt.NewRow();
-                dr["id"] = vBase[i]["sblr_sb_sbxx_hz_id"].Value<string>();
-                dr["sbywb_dm"] = vBase[i]["sblr_sb_sbxx_hz_sbywb_dm"].Value<string>();
-                dr["sbywb_mc"] = GetSbywb_mc(vBase[i]["sblr_sb_sbxx_hz_sbywb_dm"].Value<string>());
-                dr["sb_ym"] = vBase[i]["sblr_sb_sbxx_hz_sssq"].Value<string>();
-                dr["sb_pc"] = vBase[i]["sblr_sb_sbxx_hz_sbpc"].Value<string>();
-                dr["cjrq"] = vBase[i]["sblr_sb_sbxx_hz_cjrq"].Value<string>();
-                dr["fkrq"] = vBase[i]["sblr_sb_sbxx_hz_fkrq"].Value<string>();
-                dr["fkxx"] = vBase[i]["sblr_sb_sbxx_hz_fkxx"].Value<string>();
-                dt.Rows.Add(dr);
-            }
+                args = new JObject();
+                args["pageno__"] = page.ToString();
+                args["pagesize__"] = "20";
+                args["sortname__"] = "";
+                args["sortorder__"] = "asc";
+
+                jsonObject2 = new JObject();
+                jsonObject2.Add("svc_10002", new JArray(args));
+                submit.Parameters.Clear();
+                submit.Parameters.Add(new Parameter("", jsonObject2.ToString()));
+                submit.Method = "POST";
+                submit.Encoding = System.Text.Encoding.UTF8;
+                submit.ActionPageString = Address + "core/fnService.srv?fn=10006";
+                js_body = submit.Submit();
+
+                jsonObject = JObject.Parse(js_body);
+                if (jsonObject["retcode"].Value<string>() != "000")
+                {
+                    throw new Exception(jsonObject["retmsg"].Value<string>());
+                }
+
+                totalpage = jsonObject["data"]["svc_10002"][0]["total"].Value<int>();
+                JArray vBase = (JArray)jsonObject["data"]["svc_10002"][0]["rows"];
+                for (int i = 0; i < vBase.Count; i++)
+                {
+                    DataRow dr = dt.NewRow();
+                    dr["id"] = vBase[i]["sblr_sb_sbxx_hz_id"].Value<string>();
+                    dr["sbywb_dm"] = vBase[i]["sblr_sb_sbxx_hz_sbywb_dm"].Value<string>();
+                    dr["sbywb_mc"] = GetSbywb_mc(vBase[i]["sblr_sb_sbxx_hz_sbywb_dm"].Value<string>());
+                    dr["sb_ym"] = vBase[i]["sblr_sb_sbxx_hz_sssq"].Value<string>();
+                    dr["sb_pc"] = vBase[i]["sblr_sb_sbxx_hz_sbpc"].Value<string>();
+                    dr["cjrq"] = vBase[i]["sblr_sb_sbxx_hz_cjrq"].Value<string>();
+                    dr["fkrq"] = vBase[i]["sblr_sb_sbxx_hz_fkrq"].Value<string>();
+                    dr["fkxx"] = vBase[i]["sblr_sb_sbxx_hz_fkxx"].Value<string>();
+                    dt.Rows.Add(dr);
+                }
+
+                page = page + 1;
+            } while (page <= totalpage);
             return dt;
         }
 

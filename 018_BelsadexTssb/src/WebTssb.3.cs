@@ -272,29 +272,6 @@ namespace Belsadex.Tssb
         {
             JObject jpa, jo, jop;
             string strResult = "";
-            jpa = new JObject();
-            jpa["pageno__"] = "1";
-            jpa["pagesize__"] = "20";
-            jpa["sortname__"] = "";
-            jpa["sortorder__"] = "asc";
-            jop = new JObject();
-
-            jop.Add("svc_10002", new JArray { jpa });
-
-            submit.Parameters.Clear();
-            submit.Parameters.Add(new Parameter("", jop.ToString()));
-            submit.Method = "POST";
-            submit.Encoding = Encoding.UTF8;
-            submit.ActionPageString = Address + "core/fnService.srv?fn=10006&sign=" + MakeSign("fn=10006");
-            strResult = submit.Submit();
-
-            jo = JObject.Parse(strResult);
-            if (jo["retcode"].Value<string>() != "000")
-                throw new Exception(jo["retmsg"].Value<string>());
-
-
-
-
             DataTable dt = new DataTable();
             dt.Columns.Add("id", typeof(string));
             dt.Columns.Add("sbywb_dm", typeof(string));
@@ -309,27 +286,51 @@ namespace Belsadex.Tssb
 
             dt.AcceptChanges();
 
-
-
-
-            JArray items = (JArray)jo["data"]["svc_10002"][0]["rows"];
-
-            for (int i = 0; i < items.Count; i++)
+            int page = 1;
+            int totalpage = 1;
+            do
             {
-                DataRow dr = dt.NewRow();
-                dr["id"] = items[i]["sblr_sb_sbxx_hz_id"].Value<string>();
-                dr["sbywb_dm"] = items[i]["sblr_sb_sbxx_hz_sbywb_dm"].Value<string>();
-                dr["sbywb_mc"] = GetSbywb_mc(items[i]["sblr_sb_sbxx_hz_sbywb_dm"].Value<string>());
+                jpa = new JObject();
+                jpa["pageno__"] = page.ToString();
+                jpa["pagesize__"] = "20";
+                jpa["sortname__"] = "";
+                jpa["sortorder__"] = "asc";
+                jop = new JObject();
 
-                dr["sb_ym"] = items[i]["sblr_sb_sbxx_hz_sssq"].Value<string>();
-                dr["sb_pc"] = items[i]["sblr_sb_sbxx_hz_sbpc"].Value<string>();
-                dr["cjrq"] = items[i]["sblr_sb_sbxx_hz_cjrq"].Value<string>();
-                dr["fkrq"] = items[i]["sblr_sb_sbxx_hz_fkrq"].Value<string>();
-                dr["fkxx"] = items[i]["sblr_sb_sbxx_hz_fkxx"].Value<string>();
+                jop.Add("svc_10002", new JArray { jpa });
 
-                dt.Rows.Add(dr);
-            }
+                submit.Parameters.Clear();
+                submit.Parameters.Add(new Parameter("", jop.ToString()));
+                submit.Method = "POST";
+                submit.Encoding = Encoding.UTF8;
+                submit.ActionPageString = Address + "core/fnService.srv?fn=10006&sign=" + MakeSign("fn=10006");
+                strResult = submit.Submit();
 
+                jo = JObject.Parse(strResult);
+                if (jo["retcode"].Value<string>() != "000")
+                    throw new Exception(jo["retmsg"].Value<string>());
+
+                totalpage = jo["data"]["svc_10002"][0]["total"].Value<int>();
+                JArray items = (JArray)jo["data"]["svc_10002"][0]["rows"];
+
+                for (int i = 0; i < items.Count; i++)
+                {
+                    DataRow dr = dt.NewRow();
+                    dr["id"] = items[i]["sblr_sb_sbxx_hz_id"].Value<string>();
+                    dr["sbywb_dm"] = items[i]["sblr_sb_sbxx_hz_sbywb_dm"].Value<string>();
+                    dr["sbywb_mc"] = GetSbywb_mc(items[i]["sblr_sb_sbxx_hz_sbywb_dm"].Value<string>());
+
+                    dr["sb_ym"] = items[i]["sblr_sb_sbxx_hz_sssq"].Value<string>();
+                    dr["sb_pc"] = items[i]["sblr_sb_sbxx_hz_sbpc"].Value<string>();
+                    dr["cjrq"] = items[i]["sblr_sb_sbxx_hz_cjrq"].Value<string>();
+                    dr["fkrq"] = items[i]["sblr_sb_sbxx_hz_fkrq"].Value<string>();
+                    dr["fkxx"] = items[i]["sblr_sb_sbxx_hz_fkxx"].Value<string>();
+
+                    dt.Rows.Add(dr);
+                }
+
+                page++;
+            } while (page <= totalpage);
 
             return dt;
         }
@@ -342,26 +343,6 @@ namespace Belsadex.Tssb
         {
             JObject jpa, jo, jop;
             string strResult = "";
-            jpa = new JObject();
-            jpa["pageno__"] = "1";
-            jpa["pagesize__"] = "20";
-            jpa["sortname__"] = "";
-            jpa["sortorder__"] = "asc";
-            jop = new JObject();
-
-            jop.Add("svc_10002", new JArray { jpa });
-
-            submit.Parameters.Clear();
-            submit.Parameters.Add(new Parameter("", jop.ToString()));
-            submit.Method = "POST";
-            submit.Encoding = Encoding.UTF8;
-            submit.ActionPageString = Address + "core/fnService.srv?fn=10006&sign=" + MakeSign("fn=10006");
-            strResult = submit.Submit();
-
-            jo = JObject.Parse(strResult);
-            if (jo["retcode"].Value<string>() != "000")
-                throw new Exception(jo["retmsg"].Value<string>());
-
             DataTable dt = new DataTable();
             dt.Columns.Add("id", typeof(string));
             dt.Columns.Add("sbywb_dm", typeof(string));
@@ -376,27 +357,51 @@ namespace Belsadex.Tssb
 
             dt.AcceptChanges();
 
-
-
-
-            JArray items = (JArray)jo["data"]["svc_10002"][0]["rows"];
-
-            for (int i = 0; i < items.Count; i++)
+            int page = 1;
+            int totalpage = 1;
+            do
             {
-                DataRow dr = dt.NewRow();
-                dr["id"] = items[i]["sblr_sb_sbxx_hz_id"].Value<string>();
-                dr["sbywb_dm"] = items[i]["sblr_sb_sbxx_hz_sbywb_dm"].Value<string>();
-                dr["sbywb_mc"] = GetSbywb_mc(items[i]["sblr_sb_sbxx_hz_sbywb_dm"].Value<string>());
+                jpa = new JObject();
+                jpa["pageno__"] = page.ToString();
+                jpa["pagesize__"] = "20";
+                jpa["sortname__"] = "";
+                jpa["sortorder__"] = "asc";
+                jop = new JObject();
 
-                dr["sb_ym"] = items[i]["sblr_sb_sbxx_hz_sssq"].Value<string>();
-                dr["sb_pc"] = items[i]["sblr_sb_sbxx_hz_sbpc"].Value<string>();
-                dr["cjrq"] = items[i]["sblr_sb_sbxx_hz_cjrq"].Value<string>();
-                dr["fkrq"] = items[i]["sblr_sb_sbxx_hz_fkrq"].Value<string>();
-                dr["fkxx"] = items[i]["sblr_sb_sbxx_hz_fkxx"].Value<string>();
+                jop.Add("svc_10002", new JArray { jpa });
 
-                dt.Rows.Add(dr);
-            }
+                submit.Parameters.Clear();
+                submit.Parameters.Add(new Parameter("", jop.ToString()));
+                submit.Method = "POST";
+                submit.Encoding = Encoding.UTF8;
+                submit.ActionPageString = Address + "core/fnService.srv?fn=10006&sign=" + MakeSign("fn=10006");
+                strResult = submit.Submit();
 
+                jo = JObject.Parse(strResult);
+                if (jo["retcode"].Value<string>() != "000")
+                    throw new Exception(jo["retmsg"].Value<string>());
+
+                totalpage = jo["data"]["svc_10002"][0]["total"].Value<int>();
+                JArray items = (JArray)jo["data"]["svc_10002"][0]["rows"];
+
+                for (int i = 0; i < items.Count; i++)
+                {
+                    DataRow dr = dt.NewRow();
+                    dr["id"] = items[i]["sblr_sb_sbxx_hz_id"].Value<string>();
+                    dr["sbywb_dm"] = items[i]["sblr_sb_sbxx_hz_sbywb_dm"].Value<string>();
+                    dr["sbywb_mc"] = GetSbywb_mc(items[i]["sblr_sb_sbxx_hz_sbywb_dm"].Value<string>());
+
+                    dr["sb_ym"] = items[i]["sblr_sb_sbxx_hz_sssq"].Value<string>();
+                    dr["sb_pc"] = items[i]["sblr_sb_sbxx_hz_sbpc"].Value<string>();
+                    dr["cjrq"] = items[i]["sblr_sb_sbxx_hz_cjrq"].Value<string>();
+                    dr["fkrq"] = items[i]["sblr_sb_sbxx_hz_fkrq"].Value<string>();
+                    dr["fkxx"] = items[i]["sblr_sb_sbxx_hz_fkxx"].Value<string>();
+
+                    dt.Rows.Add(dr);
+                }
+
+                page++;
+            } while (page <= totalpage);
 
             return dt;
         }
