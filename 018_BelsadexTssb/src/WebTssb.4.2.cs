@@ -297,8 +297,8 @@ namespace Belsadex.Tssb
             json["dlckfs"] = (string)row["dlckNum"];
             json["dlckts"] = (string)row["dlckRec"];
             json["dljkfs"] = (string)row["dljkNum"];
-            // The dljkts value comes from column dlckRec, the same column used for dlckts.
-            json["dljkts"] = (string)row["dlckRec"];
+            // The dljkts value comes from column dljkRec, the import counterpart of dlckRec.
+            json["dljkts"] = (string)row["dljkRec"];
             json["lljgmsfs"] = (string)row["lljgNum"];
             json["lljgmsts"] = (string)row["lljgRec"];
             json["lljghxfs"] = (string)row["lljghxNum"];
