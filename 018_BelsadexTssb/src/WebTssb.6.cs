@@ -319,9 +319,9 @@ namespace Belsadex.Tssb
                     DataRow row = dt.NewRow();
                     row["cpcode"] = Cpcode;
                     row["sb_ym"] = sb_ym;
-                    // The batch number is padded to three digits, so "3" becomes "003". A
-                    // non-numeric sb_pc throws.
-                    row["sb_pc"] = int.Parse(sb_pc).ToString("000");
+                    // The batch number is padded to three digits, so "3" becomes "003"; an empty
+                    // batch is stored as "001". A non-numeric sb_pc throws.
+                    row["sb_pc"] = (sb_pc == "" ? 1 : int.Parse(sb_pc)).ToString("000");
                     row["sz"] = dataArray[i]["sb_mts_jhmx_sz_dm"].Value<string>();
                     row["ldlp_no"] = dataArray[i]["sb_mts_jhmx_glh"].Value<string>();
                     // The sequence number is padded to eight digits, so "12" becomes "00000012".
