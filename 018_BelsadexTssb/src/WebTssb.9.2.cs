@@ -369,8 +369,8 @@ namespace Belsadex.Tssb
             }
             #endregion
 
-            // reportParam is sent as null here whatever the switch above built.
-            csParamater["reportParam"] = null;
+            // reportParam carries what the switch above built, or null for an unknown code.
+            csParamater["reportParam"] = reportParamater;
             try
             {
                 retJson = ExecuteLocal(csParamater.ToString(Newtonsoft.Json.Formatting.None, null));
