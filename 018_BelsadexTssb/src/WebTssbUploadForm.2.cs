@@ -568,7 +568,11 @@ namespace Belsadex.Tssb
 				Directory.CreateDirectory(tmpPath);
 			// A tab index outside 0 to 2 leaves uploadFile empty. The same index also decides
 			// which branch below runs.
-			switch(tabControl1.SelectedIndex)
+			int tabIndex=0;
+			this.Invoke(new MethodInvoker(delegate
+			{
+			tabIndex=tabControl1.SelectedIndex;
+			switch(tabIndex)
 			{
 				case 0:
 					uploadFile=scFileName.Text;
@@ -580,6 +584,7 @@ namespace Belsadex.Tssb
 					uploadFile=wzfFileName.Text;
 					break;
 			}
+			}));
 			// The declaration file is copied into the temp folder, and every table is read from
 			// that copy rather than from the file the user picked.
 			file=tmpPath+Path.GetFileName(uploadFile);
@@ -599,7 +604,7 @@ namespace Belsadex.Tssb
 			string sbid="";
 			ssq=(string)dt.Rows[0]["ssq"];
 			sbpcs=(string)dt.Rows[0]["sbpc"];
-			if(tabControl1.SelectedIndex==0)
+			if(tabIndex==0)
 			{
 				DataTable dtHz=OfflineTssb.ReadTssbXMLDataTable(file,OfflineTssb.TssbTableName.MdtDeclarationSummary);
 				if(dtHz==null || dtHz.Rows.Count==0)
@@ -647,23 +652,38 @@ namespace Belsadex.Tssb
 				// straight on to validation.
 				if(MakeAllCheckBox.Checked)
 				{
-					WebTssbNsbbForm frm=new WebTssbNsbbForm();
 					JObject o=webObj.GetNsbb(sbid,ssq);
-					frm.CumulativeDeductible=o["bdmdse_lj_jzsy"].Value<string>();
-					frm.NonDeductibleTax=o["bdmdse"].Value<string>();
-					frm.EndCarryForward=o["qmldse_zzs"].Value<string>();
-					string dyzzsnssb=o["dyzzsnssb"].Value<string>();
-					if(frm.ShowDialog(this)==DialogResult.OK)
+					string dyzzsnssb="";
+					bool confirmed=false;
+					string cumulativeDeductible="";
+					string nonDeductibleTax="";
+					string endCarryForward="";
+					this.Invoke(new MethodInvoker(delegate
+					{
+						WebTssbNsbbForm frm=new WebTssbNsbbForm();
+						frm.CumulativeDeductible=o["bdmdse_lj_jzsy"].Value<string>();
+						frm.NonDeductibleTax=o["bdmdse"].Value<string>();
+						frm.EndCarryForward=o["qmldse_zzs"].Value<string>();
+						dyzzsnssb=o["dyzzsnssb"].Value<string>();
+						if(frm.ShowDialog(this)==DialogResult.OK)
+						{
+							confirmed=true;
+							cumulativeDeductible=frm.CumulativeDeductible;
+							nonDeductibleTax=frm.NonDeductibleTax;
+							endCarryForward=frm.EndCarryForward;
+						}
+					}));
+					if(confirmed)
 					{
 						string id=webObj.GetSbbid(sbid,"mdts_zzssbb");
-						webObj.UploadNsbb(sbid,frm.CumulativeDeductible,frm.NonDeductibleTax,frm.EndCarryForward,dyzzsnssb);
+						webObj.UploadNsbb(sbid,cumulativeDeductible,nonDeductibleTax,endCarryForward,dyzzsnssb);
 						webObj.MakeAllSummaryReturn(sbid);
 					}
 				}
 				waitobj.MessageText="正在进行数据校验，请稍候……";
 				webObj.DataCheck(sbid);
 			}
-			if(tabControl1.SelectedIndex==1)
+			if(tabIndex==1)
 			{
 				sbid=webObj.GetSbid("A0301001",ssq,sbpcs);
 				if(sbid=="")
@@ -760,7 +780,7 @@ namespace Belsadex.Tssb
 				waitobj.MessageText="正在进行数据校验，请稍候……";
 				webObj.DataCheck(sbid);
 			}
-			if(tabControl1.SelectedIndex==2)
+			if(tabIndex==2)
 			{
 				DataTable dt1=OfflineTssb.ReadTssbXMLDataTable(file,OfflineTssb.TssbTableName.DbDeclaration);
 				if(dt1==null || dt1.Rows.Count==0)
@@ -833,7 +853,7 @@ namespace Belsadex.Tssb
 		}
 
 		/// <summary>
-		/// Runs on the worker thread, so Upload touches the form's controls off the UI thread.
+		/// Runs on the worker thread; Upload passes its control access to the UI thread.
 		/// </summary>
 		private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
 		{
