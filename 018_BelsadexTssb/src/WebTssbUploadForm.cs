@@ -661,13 +661,17 @@ namespace Belsadex.Tssb {
                 // user confirms are what gets uploaded. Cancelling skips both the return upload
                 // and MakeAllHzsbb, but the data check below still runs.
                 if (this.MakeAllCheckBox.Checked) {
-                    WebTssbNsbbForm frm = new WebTssbNsbbForm();
+                    WebTssbNsbbForm frm = null;
                     Newtonsoft.Json.Linq.JObject j = webObj.GetNsbb(mainSbbid,mainSbye);
-                    frm.ZzsBddkSqLj = j["bdmdse_lj_jzsy"].Value<string>();
-                    frm.ZzsBddk = j["bdmdse"].Value<string>();
-                    frm.Qmldse = j["qmldse_zzs"].Value<string>();
                     string dyzzsnssb = j["dyzzsnssb"].Value<string>();
-                    if (frm.ShowDialog(this) == DialogResult.OK) {
+                    DialogResult nsbbResult = (DialogResult)this.Invoke(new Func<DialogResult>(() => {
+                        frm = new WebTssbNsbbForm();
+                        frm.ZzsBddkSqLj = j["bdmdse_lj_jzsy"].Value<string>();
+                        frm.ZzsBddk = j["bdmdse"].Value<string>();
+                        frm.Qmldse = j["qmldse_zzs"].Value<string>();
+                        return frm.ShowDialog(this);
+                    }));
+                    if (nsbbResult == DialogResult.OK) {
                         string sbbid = webObj.GetSbbid(mainSbbid, "mdts_zzssbb");
                         webObj.UploadNsbb(mainSbbid, frm.ZzsBddkSqLj, frm.ZzsBddk, frm.Qmldse, dyzzsnssb);
                         webObj.MakeAllHzsbb(mainSbbid);
