@@ -280,6 +280,10 @@ namespace Belsadex.Tssb
                     }
                 }                
                 #endregion
+                else
+                {
+                    throw new Exception("登录已取消：未输入验证码。");
+                }
             }
             catch (Exception ex)
             {
