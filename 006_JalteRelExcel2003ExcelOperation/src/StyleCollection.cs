@@ -10,20 +10,19 @@ namespace JalteRel.Excel2003.ExcelOperation
 		/// <summary>
 		/// 样式集合对象属性
 		/// </summary>
-		private Microsoft.Office.Interop.Excel.Workbook _ParentCollection;
+		private Microsoft.Office.Interop.Excel.Workbook _WorkbookCOM;
 		/// <summary>
 		/// 构造函数
 		/// </summary>
 		public StyleCollection(Microsoft.Office.Interop.Excel.Workbook ExcelObj)
 		{
-			// Despite its name, _ParentCollection holds the workbook. Every access goes through
-			// its Styles collection.
+			// Every access goes through the workbook's Styles collection.
 			Init(ExcelObj);
 		}
 		
 		private void Init(Microsoft.Office.Interop.Excel.Workbook ExcelObj)
 		{
-			this._ParentCollection=ExcelObj;
+			this._WorkbookCOM=ExcelObj;
 		}
 
 		/// <summary>
@@ -35,7 +34,7 @@ namespace JalteRel.Excel2003.ExcelOperation
 			{   
 				// The index goes straight to COM without adjustment. The returned Style has no
 				// parent set.
-				return new Style(this._ParentCollection.Styles[index]as  Microsoft.Office.Interop.Excel.Style);
+				return new Style(this._WorkbookCOM.Styles[index]as  Microsoft.Office.Interop.Excel.Style);
 			}   
 		}   
 
@@ -43,7 +42,7 @@ namespace JalteRel.Excel2003.ExcelOperation
 		{   
 			get   
 			{
-				return new Style(this._ParentCollection.Styles[name] as Microsoft.Office.Interop.Excel.Style);
+				return new Style(this._WorkbookCOM.Styles[name] as Microsoft.Office.Interop.Excel.Style);
 			}   
 		}   
 
@@ -54,7 +53,7 @@ namespace JalteRel.Excel2003.ExcelOperation
 		{
 
 			// Adding a name that already exists fails in COM.
-			return new Style(this._ParentCollection.Styles.Add(Name,System.Type.Missing));
+			return new Style(this._WorkbookCOM.Styles.Add(Name,System.Type.Missing));
 
 		}
 
@@ -64,7 +63,7 @@ namespace JalteRel.Excel2003.ExcelOperation
 		public void Delete(string Name)
 		{
 			// Looking up a missing name throws in COM before the null check is reached.
-			Microsoft.Office.Interop.Excel.Style TempStyle=(this._ParentCollection.Styles[Name] as Microsoft.Office.Interop.Excel.Style);
+			Microsoft.Office.Interop.Excel.Style TempStyle=(this._WorkbookCOM.Styles[Name] as Microsoft.Office.Interop.Excel.Style);
 			if(TempStyle!=null)
 				TempStyle.Delete();
 		}
@@ -74,7 +73,7 @@ namespace JalteRel.Excel2003.ExcelOperation
 		/// </summary>
 		public void Delete(int Index)
 		{
-			(this._ParentCollection.Styles[Index] as Microsoft.Office.Interop.Excel.Style).Delete();
+			(this._WorkbookCOM.Styles[Index] as Microsoft.Office.Interop.Excel.Style).Delete();
 		}
 
 		/// <summary>
@@ -84,7 +83,7 @@ namespace JalteRel.Excel2003.ExcelOperation
 		{
 			get
 			{
-				return _ParentCollection.Styles.Count;
+				return _WorkbookCOM.Styles.Count;
 			}
 		}
 
@@ -95,7 +94,7 @@ namespace JalteRel.Excel2003.ExcelOperation
 		{
 			get
 			{
-				return _ParentCollection;
+				return _WorkbookCOM;
 			}
 			set
 			{
@@ -105,7 +104,7 @@ namespace JalteRel.Excel2003.ExcelOperation
 		public void Dispose()
 		{
 			// The workbook is not released here, because Workbook owns it.
-			this._ParentCollection=null;
+			this._WorkbookCOM=null;
 			GC.Collect();
 		}
 	}
