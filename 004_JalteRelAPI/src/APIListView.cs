@@ -130,15 +130,14 @@ namespace JalteRel.API
         /// </summary>
         public static bool SelectItem(IntPtr hwnd, int index)
         {
-            int id = 0;
+            int result = 0;
 
-            // ip is the process handle. hProcess holds the block allocated inside that process.
-            int ipId;
-            WinAPI.GetWindowThreadProcessId(hwnd, out ipId);
+            int processId;
+            WinAPI.GetWindowThreadProcessId(hwnd, out processId);
             //获取进程句柄
-            IntPtr ip = WinAPI.OpenProcess(0x38, false, ipId);
+            IntPtr hProcess = WinAPI.OpenProcess(0x38, false, processId);
             //在进程中分配内存  （MEM_COMMIT|MEM_RESERVE,PAGE_READWRITE）
-            IntPtr hProcess = WinAPI.VirtualAllocEx(ip, IntPtr.Zero, 4096, 0x3000, 0x04);
+            IntPtr address = WinAPI.VirtualAllocEx(hProcess, IntPtr.Zero, 4096, 0x3000, 0x04);
             //定义变量
             GCHandle itemHandle = new GCHandle();
             try
@@ -150,22 +149,22 @@ namespace JalteRel.API
                 // selected bit. The bit is cleared first, then set.
                 item[0] = new LVITEM { state = 0, stateMask = 2 };
                 int num = 0;
-                WinAPI.WriteProcessMemory(ip, hProcess, itemHandle.AddrOfPinnedObject(), Marshal.SizeOf(typeof(LVITEM)), ref num);
-                id = WinAPI.SendMessage(hwnd, 0x1000 + 43, index, (int)hProcess);
+                WinAPI.WriteProcessMemory(hProcess, address, itemHandle.AddrOfPinnedObject(), Marshal.SizeOf(typeof(LVITEM)), ref num);
+                result = WinAPI.SendMessage(hwnd, 0x1000 + 43, index, (int)address);
                 item[0] = new LVITEM { state = 2, stateMask = 2 };
-                WinAPI.WriteProcessMemory(ip, hProcess, itemHandle.AddrOfPinnedObject(), Marshal.SizeOf(typeof(LVITEM)), ref num);
+                WinAPI.WriteProcessMemory(hProcess, address, itemHandle.AddrOfPinnedObject(), Marshal.SizeOf(typeof(LVITEM)), ref num);
                 // Only this second result decides the return value. An index of -1 applies the
                 // state to every item.
-                id = WinAPI.SendMessage(hwnd, 0x1000 + 43, index, (int)hProcess);
+                result = WinAPI.SendMessage(hwnd, 0x1000 + 43, index, (int)address);
             }
             finally
             {
                 if (itemHandle.IsAllocated) itemHandle.Free();
-                WinAPI.VirtualFreeEx(ip, hProcess, 0, 0x8000);
-                WinAPI.CloseHandle(ip);
+                WinAPI.VirtualFreeEx(hProcess, address, 0, 0x8000);
+                WinAPI.CloseHandle(hProcess);
                 GC.Collect();
             }
-            if (id == 0) { return false; }
+            if (result == 0) { return false; }
             return true;
 
 

@@ -71,8 +71,8 @@ namespace JalteRel.API
         {
             // 4363 is TVM_SELECTITEM with TVGN_CARET (9), which makes the item the selection. A
             // zero result means the control refused.
-            int id = WinAPI.SendMessage(hwnd, 4363, 9, (int)hitem);
-            if (id == 0) { return false; }
+            int result = WinAPI.SendMessage(hwnd, 4363, 9, (int)hitem);
+            if (result == 0) { return false; }
             return true;
         }
         /// <summary>
