@@ -176,15 +176,15 @@ namespace JalteRel.API
             //设置结构体参数
             FINDWINDOW findWindow = new FINDWINDOW { hWndParent = hWndParent, lpClassName = lpClassName, lpWindowName = lpWindowName, hWnd = new ArrayList() };
             //分配一块全局内存(此句必须)
-            IntPtr hWnd = Marshal.AllocHGlobal(Marshal.SizeOf(findWindow));
+            IntPtr findWindowPtr = Marshal.AllocHGlobal(Marshal.SizeOf(findWindow));
             // The callback receives only an IntPtr, so the criteria travel as a marshaled copy of
             // the struct and are rebuilt from it for every window.
-            Marshal.StructureToPtr(findWindow, hWnd, false);
+            Marshal.StructureToPtr(findWindow, findWindowPtr, false);
             // EnumWindows visits top-level windows only and returns after the last callback, so
             // the list is complete when the copy below runs.
-            EnumWindows(EnumWindowCallback, hWnd);
-            Marshal.DestroyStructure(hWnd, typeof(FINDWINDOW));
-            Marshal.FreeHGlobal(hWnd);
+            EnumWindows(EnumWindowCallback, findWindowPtr);
+            Marshal.DestroyStructure(findWindowPtr, typeof(FINDWINDOW));
+            Marshal.FreeHGlobal(findWindowPtr);
             //生成IntPtr
             IntPtr[] hWindow = new IntPtr[findWindow.hWnd.Count];
             // Copies the untyped ArrayList into the IntPtr array callers expect. No match gives an
@@ -204,17 +204,17 @@ namespace JalteRel.API
         private static bool EnumWindowCallback(IntPtr hwnd, IntPtr lParam)
         {
             //设置返回参数
-            bool enumState1 = true;
+            bool parentMatches = true;
             // Each flag stays true when its criterion is unset. For the top-level windows seen
             // here, GetParent yields the owner window, so a non-zero hWndParent keeps windows
             // owned by it.
-            bool enumState2 = true;
-            bool enumState3 = true;
+            bool classNameMatches = true;
+            bool windowNameMatches = true;
             //生成结构体
             FINDWINDOW findWindow = (FINDWINDOW)Marshal.PtrToStructure(lParam, typeof(FINDWINDOW));
             //判断hWndParent
             if (findWindow.hWndParent != IntPtr.Zero)
-            { if ((findWindow.hWndParent != GetParent(hwnd))) enumState1 = false; }
+            { if ((findWindow.hWndParent != GetParent(hwnd))) parentMatches = false; }
             //判断lpClassName
             if (findWindow.lpClassName != null)
             {
@@ -222,7 +222,7 @@ namespace JalteRel.API
                 // longest class name Windows allows.
                 StringBuilder stb = new StringBuilder(256);
                 GetClassName(hwnd, stb, 256);
-                if (!(findWindow.lpClassName == stb.ToString())) enumState2 = false;
+                if (!(findWindow.lpClassName == stb.ToString())) classNameMatches = false;
             }
             //判断lpWindowName
             if (findWindow.lpWindowName != null)
@@ -234,10 +234,10 @@ namespace JalteRel.API
                 GetWindowText(hwnd, stb, stb.Capacity);
                 // Exact, case-sensitive match, so a title that differs only in case or spacing is
                 // skipped.
-                if (!(findWindow.lpWindowName == stb.ToString())) enumState3 = false;
+                if (!(findWindow.lpWindowName == stb.ToString())) windowNameMatches = false;
             }
             //处理返回值
-            if (enumState1 && enumState2 && enumState3)
+            if (parentMatches && classNameMatches && windowNameMatches)
             {
                 // Only windows that pass every active criterion are kept.
                 findWindow.hWnd.Add(hwnd);
@@ -260,15 +260,15 @@ namespace JalteRel.API
             //设置结构体参数
             FINDWINDOW findWindow = new FINDWINDOW { lpClassName = lpClassName, lpWindowName = lpWindowName, hWnd = new ArrayList() };
             //分配一块全局内存(此句必须)
-            IntPtr hWnd = Marshal.AllocHGlobal(Marshal.SizeOf(findWindow));
+            IntPtr findWindowPtr = Marshal.AllocHGlobal(Marshal.SizeOf(findWindow));
             // Same marshaled-struct handoff as FindWindow. hWndParent stays zero because
             // EnumChildWindows itself limits the search to the parent.
-            Marshal.StructureToPtr(findWindow, hWnd, false);
+            Marshal.StructureToPtr(findWindow, findWindowPtr, false);
             // EnumChildWindows also walks grandchildren and deeper descendants, so matches are not
             // limited to direct children.
-            EnumChildWindows(hWndParent, EnumChildWindowCallback, hWnd);
-            Marshal.DestroyStructure(hWnd, typeof(FINDWINDOW));
-            Marshal.FreeHGlobal(hWnd);
+            EnumChildWindows(hWndParent, EnumChildWindowCallback, findWindowPtr);
+            Marshal.DestroyStructure(findWindowPtr, typeof(FINDWINDOW));
+            Marshal.FreeHGlobal(findWindowPtr);
             //生成IntPtr
             IntPtr[] hWindow = new IntPtr[findWindow.hWnd.Count];
             for (int i = 0; i < hWindow.Length; i++)
@@ -286,10 +286,10 @@ namespace JalteRel.API
         private static bool EnumChildWindowCallback(IntPtr hwnd, IntPtr lParam)
         {
             //设置返回参数
-            bool enumState1 = true;
-            // enumState1 is never cleared in this callback, because there is no parent test here.
-            bool enumState2 = true;
-            bool enumState3 = true;
+            bool parentMatches = true;
+            // parentMatches is never cleared in this callback, because there is no parent test here.
+            bool classNameMatches = true;
+            bool windowNameMatches = true;
             //生成结构体
             FINDWINDOW findWindow = (FINDWINDOW)Marshal.PtrToStructure(lParam, typeof(FINDWINDOW));
             //判断lpClassName
@@ -297,7 +297,7 @@ namespace JalteRel.API
             {
                 StringBuilder stb = new StringBuilder(256);
                 GetClassName(hwnd, stb, 256);
-                if (!(findWindow.lpClassName == stb.ToString())) enumState2 = false;
+                if (!(findWindow.lpClassName == stb.ToString())) classNameMatches = false;
             }
             //判断lpWindowName
             if (findWindow.lpWindowName != null)
@@ -306,10 +306,10 @@ namespace JalteRel.API
                 var len = GetWindowTextLength(hwnd) * 2;
                 StringBuilder stb = new StringBuilder(len);
                 GetWindowText(hwnd, stb, stb.Capacity);
-                if (!(findWindow.lpWindowName == stb.ToString())) enumState3 = false;
+                if (!(findWindow.lpWindowName == stb.ToString())) windowNameMatches = false;
             }
             //处理返回值
-            if (enumState1 && enumState2 && enumState3)
+            if (parentMatches && classNameMatches && windowNameMatches)
             {
                 findWindow.hWnd.Add(hwnd);
             }
