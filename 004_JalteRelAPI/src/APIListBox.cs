@@ -75,7 +75,7 @@ namespace JalteRel.API
             // item's top-left corner, packed as in the tree view.
             SelectItem(hwnd, index);
             WinAPI.PostMessage(hwnd, 0x0203, 0, (r.top << 16) + r.left);
-            WinAPI.PostMessage(hwnd, 0x0202, 0, (r.top << 16) + r.left);
+            WinAPI.PostMessage(hwnd, WinAPI.Msg.WM_LBUTTONUP, 0, (r.top << 16) + r.left);
         }
     }
 }

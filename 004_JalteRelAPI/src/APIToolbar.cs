@@ -84,11 +84,11 @@ namespace JalteRel.API
                 WinAPI.ReadProcessMemory(hProcess, (IntPtr)(int)address, buffHandle.AddrOfPinnedObject(), Marshal.SizeOf(typeof(RECT)), ref num);
 
                 //发送消息进行单击
-                WinAPI.PostMessage(hwnd, 0x0201, 1, (buff[0].left + 1) | ((buff[0].top + 1) << 16));
+                WinAPI.PostMessage(hwnd, WinAPI.Msg.WM_LBUTTONDOWN, 1, (buff[0].left + 1) | ((buff[0].top + 1) << 16));
                 // Down (posted above) then up, one pixel inside the top-left corner, with
                 // MK_LBUTTON in wParam. For example, left 30 and top 4 give 31 | (5 << 16) =
                 // 327711.
-                WinAPI.PostMessage(hwnd, 0x0202, 1, (buff[0].left + 1) | ((buff[0].top + 1) << 16));
+                WinAPI.PostMessage(hwnd, WinAPI.Msg.WM_LBUTTONUP, 1, (buff[0].left + 1) | ((buff[0].top + 1) << 16));
             }
             finally
             {

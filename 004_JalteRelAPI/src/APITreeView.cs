@@ -233,7 +233,7 @@ namespace JalteRel.API
             // Follows the posted double-click (0x0203) with a button-up. lParam packs y in the
             // high word and x in the low: top 20, left 10 gives 20 * 65536 + 10 = 1310730. Both
             // are posted, so this returns before the tree handles them.
-            WinAPI.PostMessage(hwnd, 0x0202, 0, (r.top << 16) + r.left);
+            WinAPI.PostMessage(hwnd, WinAPI.Msg.WM_LBUTTONUP, 0, (r.top << 16) + r.left);
 
         }
     }
