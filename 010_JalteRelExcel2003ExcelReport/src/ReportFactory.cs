@@ -63,30 +63,30 @@ namespace JalteRel.Excel2003.ExcelReport
             {
                 if (item.EndCode.Trim() != "")
                 {
-                    ConnectionString _item = report.ConnectionStrings[item.ConnectionString];
-                    if (_item != null)
+                    ConnectionString connectionString = report.ConnectionStrings[item.ConnectionString];
+                    if (connectionString != null)
                     {
                         try
                         {
-                            Database database = DatabaseFactory.CreateDatabase(item.ProviderName, _item.GetConnectionString());
+                            Database database = DatabaseFactory.CreateDatabase(item.ProviderName, connectionString.GetConnectionString());
                             DbCommand cmd = database.CreateCommand(CommandType.Text, "");
                             DbParameter dbParameter = null;
-                            foreach (DataSourceParameter _item1 in report.DataSourceSettings[item.DataSourceSetting].Parameters)
+                            foreach (DataSourceParameter parameter in report.DataSourceSettings[item.DataSourceSetting].Parameters)
                             {
-                                switch (_item1.Type)
+                                switch (parameter.Type)
                                 {
                                     case DataType.Date:
                                     case DataType.DateTime:
-                                        dbParameter = database.CreateParameter(_item1.Name, DbType.DateTime);
-                                        dbParameter.Value = _item1.Value;
+                                        dbParameter = database.CreateParameter(parameter.Name, DbType.DateTime);
+                                        dbParameter.Value = parameter.Value;
                                         break;
                                     case DataType.Number:
-                                        dbParameter = database.CreateParameter(_item1.Name, DbType.Double);
-                                        dbParameter.Value = _item1.Value;
+                                        dbParameter = database.CreateParameter(parameter.Name, DbType.Double);
+                                        dbParameter.Value = parameter.Value;
                                         break;
                                     case DataType.String:
-                                        dbParameter = database.CreateParameter(_item1.Name, DbType.AnsiString);
-                                        dbParameter.Value = _item1.Value;
+                                        dbParameter = database.CreateParameter(parameter.Name, DbType.AnsiString);
+                                        dbParameter.Value = parameter.Value;
                                         break;
                                 }
                                 cmd.Parameters.Add(dbParameter);
@@ -135,34 +135,34 @@ namespace JalteRel.Excel2003.ExcelReport
             {
                 if (item.DataCode.Trim() != "")
                 {
-                    ConnectionString _item = report.ConnectionStrings[item.ConnectionString];
-                    if (_item == null)
+                    ConnectionString connectionString = report.ConnectionStrings[item.ConnectionString];
+                    if (connectionString == null)
                     {
                         throw new Exception("未设置名称为“" + item.ConnectionString + "”的连接字符串。");
                     }
                     
-                    database = DatabaseFactory.CreateDatabase(item.ProviderName, _item.GetConnectionString());
+                    database = DatabaseFactory.CreateDatabase(item.ProviderName, connectionString.GetConnectionString());
                     DbCommand cmd = database.CreateCommand(CommandType.Text, "");
                     try
                     {
                         database.BeginTransaction();
                         DbParameter dbParameter = null;
-                        foreach (DataSourceParameter _item1 in report.DataSourceSettings[item.DataSourceSetting].Parameters)
+                        foreach (DataSourceParameter parameter in report.DataSourceSettings[item.DataSourceSetting].Parameters)
                         {
-                            switch (_item1.Type)
+                            switch (parameter.Type)
                             {
                                 case DataType.Date:
                                 case DataType.DateTime:
-                                    dbParameter = database.CreateParameter(_item1.Name, DbType.DateTime);
-                                    dbParameter.Value = _item1.Value;
+                                    dbParameter = database.CreateParameter(parameter.Name, DbType.DateTime);
+                                    dbParameter.Value = parameter.Value;
                                     break;
                                 case DataType.Number:
-                                    dbParameter = database.CreateParameter(_item1.Name, DbType.Double);
-                                    dbParameter.Value = _item1.Value;
+                                    dbParameter = database.CreateParameter(parameter.Name, DbType.Double);
+                                    dbParameter.Value = parameter.Value;
                                     break;
                                 case DataType.String:
-                                    dbParameter = database.CreateParameter(_item1.Name, DbType.AnsiString);
-                                    dbParameter.Value = _item1.Value;
+                                    dbParameter = database.CreateParameter(parameter.Name, DbType.AnsiString);
+                                    dbParameter.Value = parameter.Value;
                                     break;
                             }
                             cmd.Parameters.Add(dbParameter);
@@ -332,13 +332,13 @@ namespace JalteRel.Excel2003.ExcelReport
                 row.Height = templateRow.Height;
                 for (int j = 0; j < templateRow.LastCellNum; j++)
                 {
-                    NPOI.SS.UserModel.ICell c = templateRow.GetCell(j);
-                    if (c == null) continue;
-                    NPOI.SS.UserModel.ICell r = row.CreateCell(j);
-                    NPOI.SS.UserModel.ICellStyle cellStyle = c.CellStyle;
-                    if (cellStyle != null) r.CellStyle = c.CellStyle;
-                    if (c.CellType == NPOI.SS.UserModel.CellType.Formula)
-                        r.SetCellFormula(c.CellFormula);
+                    NPOI.SS.UserModel.ICell templateCell = templateRow.GetCell(j);
+                    if (templateCell == null) continue;
+                    NPOI.SS.UserModel.ICell newCell = row.CreateCell(j);
+                    NPOI.SS.UserModel.ICellStyle cellStyle = templateCell.CellStyle;
+                    if (cellStyle != null) newCell.CellStyle = templateCell.CellStyle;
+                    if (templateCell.CellType == NPOI.SS.UserModel.CellType.Formula)
+                        newCell.SetCellFormula(templateCell.CellFormula);
                 }
             }
         }
