@@ -236,7 +236,7 @@ namespace JalteRel.Excel2003.ExcelReport
                         iCurRow <= report.Sheets[iSheet].Cells.MaxRowIndex; iCurRow++)
                     {
                         int rowCount = 1;
-                        bool flag = true;
+                        bool rowsNotInserted = true;
                         foreach (Cell item in report.Sheets[iSheet].Cells)
                         {
                             if (item.RowIndex == iCurRow)
@@ -251,7 +251,7 @@ namespace JalteRel.Excel2003.ExcelReport
                         {
                             if (item.RowIndex == iCurRow)
                             {
-                                if (flag && rowCount > 1)
+                                if (rowsNotInserted && rowCount > 1)
                                 {
                                     ExcelObj.Workbooks[iBook].Worksheets[iSheet]
                                         .Cells[curRow + item.RowIndex + 1, item.ColumnIndex, curRow + item.RowIndex + rowCount - 1, item.ColumnIndex]
@@ -259,7 +259,7 @@ namespace JalteRel.Excel2003.ExcelReport
                                     ExcelObj.Workbooks[iBook].Worksheets[iSheet].Cells[curRow + item.RowIndex, item.ColumnIndex, curRow + item.RowIndex, item.ColumnIndex]
                                         .EntireRow
                                         .Copy(ExcelObj.Workbooks[iBook].Worksheets[iSheet].Cells[curRow + item.RowIndex + 1, item.ColumnIndex, curRow + item.RowIndex + rowCount - 1, item.ColumnIndex].EntireRow);
-                                    flag = false;
+                                    rowsNotInserted = false;
                                 }
                                 if (item.DataSource != "")
                                 {
@@ -358,7 +358,7 @@ namespace JalteRel.Excel2003.ExcelReport
                             iCurRow <= report.Sheets[iSheet].Cells.MaxRowIndex; iCurRow++)
                         {
                             int rowCount = 1;
-                            bool flag = true;
+                            bool rowsNotInserted = true;
                             foreach (Cell item in report.Sheets[iSheet].Cells)
                             {
                                 if (item.RowIndex == iCurRow)
@@ -373,10 +373,10 @@ namespace JalteRel.Excel2003.ExcelReport
                             {
                                 if (item.RowIndex == iCurRow)
                                 {
-                                    if (flag && rowCount > 1)
+                                    if (rowsNotInserted && rowCount > 1)
                                     {
                                         ShiftRows(sheet, curRow + item.RowIndex, sheet.LastRowNum, rowCount - 1);
-                                        flag = false;
+                                        rowsNotInserted = false;
                                     }
                                     if (item.DataSource != "")
                                     {
