@@ -436,13 +436,13 @@ namespace Belsadex.Tssb
                 if (ex.Message.StartsWith("ExecuteLocal:"))
                     throw new Exception(ex.Message.Substring("ExecuteLocal:".Length));
             }
-            System.Diagnostics.ProcessStartInfo x = new System.Diagnostics.ProcessStartInfo();
+            System.Diagnostics.ProcessStartInfo startInfo = new System.Diagnostics.ProcessStartInfo();
             // The same compact JSON sent to the local helper is URL-encoded into the query string,
             // with the callback code appended as a cache-busting "_" value so repeated prints are
             // not served from a cached response.
-            x.FileName = LocalUrl + "?callback=getMessage&request=" + System.Web.HttpUtility.UrlEncode(postdata.ToString(Formatting.None)) + "&_=" + GetCallBackCode();
-            x.WindowStyle = System.Diagnostics.ProcessWindowStyle.Minimized;
-            var handle = System.Diagnostics.Process.Start(x);
+            startInfo.FileName = LocalUrl + "?callback=getMessage&request=" + System.Web.HttpUtility.UrlEncode(postdata.ToString(Formatting.None)) + "&_=" + GetCallBackCode();
+            startInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Minimized;
+            var browserProcess = System.Diagnostics.Process.Start(startInfo);
             // Fixed ten-second wait for the browser to take the request before its window is
             // closed; the request travels in the URL, so closing earlier can lose it, and this
             // call always blocks for the full ten seconds.
@@ -452,8 +452,8 @@ namespace Belsadex.Tssb
             // so a completed print request is not reported as failed.
             try
             {
-                CloseWindow(handle.MainWindowHandle);
-                handle.Kill();
+                CloseWindow(browserProcess.MainWindowHandle);
+                browserProcess.Kill();
             }
             catch { }
         }

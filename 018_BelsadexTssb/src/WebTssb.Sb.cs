@@ -33,10 +33,10 @@ namespace Belsadex.Tssb
             request["fileID"] = "";
             request["msgId"] = GetCallBackCode() + ".1";
 
-            JObject rson;
+            JObject response;
             try
             {
-                rson = ExecuteLocal(request.ToString(Formatting.None));
+                response = ExecuteLocal(request.ToString(Formatting.None));
             }
             catch (Exception ex)
             {
@@ -45,10 +45,10 @@ namespace Belsadex.Tssb
                 if (ex.Message.StartsWith("ExecuteLocal:"))
                     throw new Exception(ex.Message.Substring("ExecuteLocal:".Length));
 
-                var p = new ProcessStartInfo();
-                p.FileName = LocalUrl + "?callback=getMessage&request=" + HttpUtility.UrlEncode(request.ToString(Formatting.None)) + "&_=" + GetCallBackCode();
-                p.WindowStyle = ProcessWindowStyle.Minimized;
-                Process procNegativeNet = Process.Start(p);
+                var startInfo = new ProcessStartInfo();
+                startInfo.FileName = LocalUrl + "?callback=getMessage&request=" + HttpUtility.UrlEncode(request.ToString(Formatting.None)) + "&_=" + GetCallBackCode();
+                startInfo.WindowStyle = ProcessWindowStyle.Minimized;
+                Process browserProcess = Process.Start(startInfo);
                 // The fallback waits a fixed 10 seconds for the launched process to handle the
                 // request; no result is read back, so this method cannot tell whether the
                 // attachment was made.
@@ -58,8 +58,8 @@ namespace Belsadex.Tssb
                     // Closing the window and killing the process may fail if it has already exited
                     // or never opened a window; those errors are swallowed so the fallback itself
                     // never throws.
-                    CloseWindow(procNegativeNet.MainWindowHandle);
-                    procNegativeNet.Kill();
+                    CloseWindow(browserProcess.MainWindowHandle);
+                    browserProcess.Kill();
                 }
                 catch
                 { }
@@ -83,24 +83,24 @@ namespace Belsadex.Tssb
             request["bizKey"] = sbid;
             request["fileID"] = attDocid;
             request["msgId"] = GetCallBackCode() + ".1";
-            JObject rson;
+            JObject response;
             try
             {
-                rson = ExecuteLocal(request.ToString(Formatting.None));
+                response = ExecuteLocal(request.ToString(Formatting.None));
             }
             catch (Exception ex)
             {
                 if (ex.Message.StartsWith("ExecuteLocal:"))
                     throw new Exception(ex.Message.Substring("ExecuteLocal:".Length));
-                var p = new ProcessStartInfo();
-                p.FileName = LocalUrl + "?callback=getMessage&request=" + HttpUtility.UrlEncode(request.ToString(Formatting.None)) + "&_=" + GetCallBackCode();
-                p.WindowStyle = ProcessWindowStyle.Minimized;
-                Process procNegativeNet = Process.Start(p);
+                var startInfo = new ProcessStartInfo();
+                startInfo.FileName = LocalUrl + "?callback=getMessage&request=" + HttpUtility.UrlEncode(request.ToString(Formatting.None)) + "&_=" + GetCallBackCode();
+                startInfo.WindowStyle = ProcessWindowStyle.Minimized;
+                Process browserProcess = Process.Start(startInfo);
                 Thread.Sleep(10000);
                 try
                 {
-                    CloseWindow(procNegativeNet.MainWindowHandle);
-                    procNegativeNet.Kill();
+                    CloseWindow(browserProcess.MainWindowHandle);
+                    browserProcess.Kill();
                 }
                 catch
                 { }

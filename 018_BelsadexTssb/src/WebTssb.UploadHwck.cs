@@ -48,62 +48,62 @@ namespace Belsadex.Tssb
                     if (k >= data.Rows.Count)
                         break;
                     DataRow dr = data.Rows[k];
-                    JObject jArray = new JObject();
+                    JObject rowObject = new JObject();
 
 
-                    jArray["rowid__"] = i.ToString();
-                    jArray["id"] = "";
+                    rowObject["rowid__"] = i.ToString();
+                    rowObject["id"] = "";
                     //序号
-                    jArray["xh"] = int.Parse((String)dr["sbxh"]).ToString();
+                    rowObject["xh"] = int.Parse((String)dr["sbxh"]).ToString();
                     // Every (String) cast throws InvalidCastException if the cell is DBNull, so
                     // all these columns must hold strings.
-                    jArray["hgbgdh"] = (String)dr["ckbgdh"];
-                    jArray["dlckhwzm"] = (String)dr["dlckhwzmhm"];
-                    jArray["fphm"] = (String)dr["ckfph"];
-                    jArray["ckrq"] = Convert.ToDateTime(dr["ckrq1"]).ToString("yyyy-MM-dd");
-                    jArray["spmc"] = (String)dr["sbhgspmc"];
-                    jArray["hbzl_dm"] = (String)dr["cjhbzmDm"];
-                    jArray["hlv_yb"] = (String)dr["cjhbhl"];
-                    jArray["hlv_usd"] = (String)dr["myhl"];
+                    rowObject["hgbgdh"] = (String)dr["ckbgdh"];
+                    rowObject["dlckhwzm"] = (String)dr["dlckhwzmhm"];
+                    rowObject["fphm"] = (String)dr["ckfph"];
+                    rowObject["ckrq"] = Convert.ToDateTime(dr["ckrq1"]).ToString("yyyy-MM-dd");
+                    rowObject["spmc"] = (String)dr["sbhgspmc"];
+                    rowObject["hbzl_dm"] = (String)dr["cjhbzmDm"];
+                    rowObject["hlv_yb"] = (String)dr["cjhbhl"];
+                    rowObject["hlv_usd"] = (String)dr["myhl"];
                     // Without a jljgszch value, the three amounts that depend on it are sent blank
                     // instead of their column values.
                     if ((String)dr["jljgszch"] == "")
                     {
-                        jArray["fplv_jh"] = "";
-                        jArray["je_bslj"] = "";
-                        jArray["je_msycl"] = "";
+                        rowObject["fplv_jh"] = "";
+                        rowObject["je_bslj"] = "";
+                        rowObject["je_msycl"] = "";
                     }
                     else
                     {
-                        jArray["fplv_jh"] = (String)dr["tzhjhfpl"];
-                        jArray["je_bslj"] = (String)dr["jljgbsjkljzcjsjg"];
-                        jArray["je_msycl"] = (String)dr["gngjmsycljg"];
+                        rowObject["fplv_jh"] = (String)dr["tzhjhfpl"];
+                        rowObject["je_bslj"] = (String)dr["jljgbsjkljzcjsjg"];
+                        rowObject["je_msycl"] = (String)dr["gngjmsycljg"];
                     }
-                    jArray["jckhth"] = (String)dr["ckhth"];
-                    jArray["ckywlx"] = (String)dr["cktmsywlxdmjh"];
-                    jArray["ywlxmc"] = (String)dr["cktmsywlxmcjh"];
-                    jArray["mdtxse_hw_yb"] = (String)dr["cjzj"];
-                    jArray["mdtxse_hw"] = (String)dr["rmblaj"];
-                    jArray["mdtxse_hw_usd"] = (String)dr["mylaj"];
-                    jArray["spdm"] = (String)dr["ckspDm"];
-                    jArray["jldw"] = (String)dr["hgjldwmc"];
-                    jArray["sl"] = (String)dr["cksl"];
-                    jArray["mdtse_hw"] = (String)dr["mdtse"];
-                    jArray["ztsce_hw"] = (String)dr["mdtsbdmzhdkse"];
-                    jArray["zslv"] = (String)dr["zssl"];
-                    jArray["tslv"] = (String)dr["tsl"];
-                    jArray["gnqyfs_dm"] = (String)dr["gnqyfsDm"];
-                    jArray["hgzsrzqylx_dm"] = (String)dr["hgzsrzqylxDm"];
-                    jArray["bz"] = (String)dr["bz"];
-                    jArray["jgmysch"] = (String)dr["jljgszch"];
-                    jArray["spdm_sb"] = (String)dr["sbspDm"];
-                    jArray["sbcmname"] = (String)dr["sbspmc"];
-                    jArray["sbywb_dm"] = "A0305001";
-                    jArray["sbbdm"] = "mdts_mxb";
-                    jArray["uniquecode__"] = this.GetUniqueCode(i);
-                    jArray["sbid"] = sbid;
+                    rowObject["jckhth"] = (String)dr["ckhth"];
+                    rowObject["ckywlx"] = (String)dr["cktmsywlxdmjh"];
+                    rowObject["ywlxmc"] = (String)dr["cktmsywlxmcjh"];
+                    rowObject["mdtxse_hw_yb"] = (String)dr["cjzj"];
+                    rowObject["mdtxse_hw"] = (String)dr["rmblaj"];
+                    rowObject["mdtxse_hw_usd"] = (String)dr["mylaj"];
+                    rowObject["spdm"] = (String)dr["ckspDm"];
+                    rowObject["jldw"] = (String)dr["hgjldwmc"];
+                    rowObject["sl"] = (String)dr["cksl"];
+                    rowObject["mdtse_hw"] = (String)dr["mdtse"];
+                    rowObject["ztsce_hw"] = (String)dr["mdtsbdmzhdkse"];
+                    rowObject["zslv"] = (String)dr["zssl"];
+                    rowObject["tslv"] = (String)dr["tsl"];
+                    rowObject["gnqyfs_dm"] = (String)dr["gnqyfsDm"];
+                    rowObject["hgzsrzqylx_dm"] = (String)dr["hgzsrzqylxDm"];
+                    rowObject["bz"] = (String)dr["bz"];
+                    rowObject["jgmysch"] = (String)dr["jljgszch"];
+                    rowObject["spdm_sb"] = (String)dr["sbspDm"];
+                    rowObject["sbcmname"] = (String)dr["sbspmc"];
+                    rowObject["sbywb_dm"] = "A0305001";
+                    rowObject["sbbdm"] = "mdts_mxb";
+                    rowObject["uniquecode__"] = this.GetUniqueCode(i);
+                    rowObject["sbid"] = sbid;
 
-                    jsonArray.Add(jArray);
+                    jsonArray.Add(rowObject);
                     --i;
                 }
                 JObject fatherJsonObject = new JObject();
@@ -129,11 +129,11 @@ namespace Belsadex.Tssb
                 this.submit.Encoding = Encoding.UTF8;
 
                 responseString = this.submit.Submit();
-                JObject aaa = JObject.Parse(responseString);
+                JObject responseJson = JObject.Parse(responseString);
                 // Only retcode "000" counts as success. Any other code throws with the service's
                 // retmsg as the message.
-                if (aaa["retcode"].Value<String>() != "000")
-                    throw new Exception(aaa["retmsg"].Value<String>());
+                if (responseJson["retcode"].Value<String>() != "000")
+                    throw new Exception(responseJson["retmsg"].Value<String>());
             }
         }
 
@@ -162,49 +162,49 @@ namespace Belsadex.Tssb
                     if (k >= data.Rows.Count)
                         break;
                     DataRow dr = data.Rows[k];
-                    JObject jArray = new JObject();
+                    JObject rowObject = new JObject();
 
-                    jArray["rowid__"] = i.ToString();
-                    jArray["id"] = "";
-                    jArray["ckshhxd"] = (String)dr["hxdno"];
-                    jArray["sl"] = (String)dr["qnt"];
-                    jArray["jzrq"] = (String)dr["jxsDate"];
-                    jArray["mdtxse_hw"] = (String)dr["rmbAmt"];
-                    jArray["mdtxse_hw_yb"] = (String)dr["ybAmt"];
-                    jArray["spdm_sb"] = (String)dr["sbcmcode"];
-                    jArray["spdm"] = (String)dr["cmcode"];
+                    rowObject["rowid__"] = i.ToString();
+                    rowObject["id"] = "";
+                    rowObject["ckshhxd"] = (String)dr["hxdno"];
+                    rowObject["sl"] = (String)dr["qnt"];
+                    rowObject["jzrq"] = (String)dr["jxsDate"];
+                    rowObject["mdtxse_hw"] = (String)dr["rmbAmt"];
+                    rowObject["mdtxse_hw_yb"] = (String)dr["ybAmt"];
+                    rowObject["spdm_sb"] = (String)dr["sbcmcode"];
+                    rowObject["spdm"] = (String)dr["cmcode"];
                     // sbno is normalized through int like sbxh above, so it must be numeric.
-                    jArray["xh"] = int.Parse((String)dr["sbno"]).ToString();
-                    jArray["mdtse_hw"] = (String)dr["tsAmt"];
-                    jArray["ssyear"] = (String)dr["ssYear"];
-                    jArray["tslv"] = (String)dr["tsl"];
-                    jArray["zslv"] = (String)dr["zssl"];
-                    jArray["dzbqbz"] = "";
-                    jArray["dlckhwzm"] = (String)dr["dlzmno"];
-                    jArray["jldw"] = (String)dr["cmunit"];
-                    jArray["hgbgdh"] = (String)dr["bgdno"];
-                    jArray["jgmysch"] = (String)dr["hgdjcNo"];
-                    jArray["ysbnyxh"] = "";
-                    jArray["ztsce_hw"] = (String)dr["ztsce"];
-                    jArray["bz"] = (String)dr["note"];
-                    jArray["sbcmname"] = (String)dr["sbcmname"];
-                    jArray["spmc"] = (String)dr["cmname"];
-                    jArray["ckywlx"] = (String)dr["ywlxcode"];
-                    jArray["fphm"] = (String)dr["invno"];
-                    jArray["ckrq"] = Convert.ToDateTime(dr["ljdate"]).ToString("yyyy-MM-dd");
+                    rowObject["xh"] = int.Parse((String)dr["sbno"]).ToString();
+                    rowObject["mdtse_hw"] = (String)dr["tsAmt"];
+                    rowObject["ssyear"] = (String)dr["ssYear"];
+                    rowObject["tslv"] = (String)dr["tsl"];
+                    rowObject["zslv"] = (String)dr["zssl"];
+                    rowObject["dzbqbz"] = "";
+                    rowObject["dlckhwzm"] = (String)dr["dlzmno"];
+                    rowObject["jldw"] = (String)dr["cmunit"];
+                    rowObject["hgbgdh"] = (String)dr["bgdno"];
+                    rowObject["jgmysch"] = (String)dr["hgdjcNo"];
+                    rowObject["ysbnyxh"] = "";
+                    rowObject["ztsce_hw"] = (String)dr["ztsce"];
+                    rowObject["bz"] = (String)dr["note"];
+                    rowObject["sbcmname"] = (String)dr["sbcmname"];
+                    rowObject["spmc"] = (String)dr["cmname"];
+                    rowObject["ckywlx"] = (String)dr["ywlxcode"];
+                    rowObject["fphm"] = (String)dr["invno"];
+                    rowObject["ckrq"] = Convert.ToDateTime(dr["ljdate"]).ToString("yyyy-MM-dd");
 
-                    jArray["usdhl"] = (String)dr["usdHl"];
-                    jArray["ybhl"] = (String)dr["ybHl"];
-                    jArray["mdtxse_hw_usd"] = (String)dr["usdAmt"];
-                    jArray["hbzl_dm"] = (String)dr["bicode"];
-                    jArray["ywlx"] = (String)dr["ywlx"];
-                    jArray["sbywb_dm"] = "A0305001";
-                    jArray["sbbdm"] = "mdts_mxb";
-                    jArray["uniquecode__"] = this.GetUniqueCode(i);
-                    jArray["sbid"] = sbid;
+                    rowObject["usdhl"] = (String)dr["usdHl"];
+                    rowObject["ybhl"] = (String)dr["ybHl"];
+                    rowObject["mdtxse_hw_usd"] = (String)dr["usdAmt"];
+                    rowObject["hbzl_dm"] = (String)dr["bicode"];
+                    rowObject["ywlx"] = (String)dr["ywlx"];
+                    rowObject["sbywb_dm"] = "A0305001";
+                    rowObject["sbbdm"] = "mdts_mxb";
+                    rowObject["uniquecode__"] = this.GetUniqueCode(i);
+                    rowObject["sbid"] = sbid;
                     
 
-                    jsonArray.Add(jArray);
+                    jsonArray.Add(rowObject);
                     --i;
                 }
                 JObject fatherJsonObject = new JObject();
@@ -224,9 +224,9 @@ namespace Belsadex.Tssb
                 this.submit.Encoding = Encoding.UTF8;
 
                 responseString = this.submit.Submit();
-                JObject aaa = JObject.Parse(responseString);
-                if (aaa["retcode"].Value<String>() != "000")
-                    throw new Exception(aaa["retmsg"].Value<String>());
+                JObject responseJson = JObject.Parse(responseString);
+                if (responseJson["retcode"].Value<String>() != "000")
+                    throw new Exception(responseJson["retmsg"].Value<String>());
             }
         }
 
@@ -255,12 +255,12 @@ namespace Belsadex.Tssb
                 this.submit.Encoding = Encoding.UTF8;
 
                 responseString = this.submit.Submit();
-                JObject aaa = JObject.Parse(responseString);
-                if (aaa["retcode"].Value<string>() != "000")
-                    throw new Exception(aaa["retmsg"].Value<string>());
+                JObject responseJson = JObject.Parse(responseString);
+                if (responseJson["retcode"].Value<string>() != "000")
+                    throw new Exception(responseJson["retmsg"].Value<string>());
                 // The reply must contain zzsJson.map as an object, or indexing or the cast fails.
                 // The caller receives that inner object, not the whole reply.
-                jobject = (JObject)aaa["zzsJson"]["map"];
+                jobject = (JObject)responseJson["zzsJson"]["map"];
             }
 
             return jobject;
@@ -311,9 +311,9 @@ namespace Belsadex.Tssb
                 this.submit.Encoding = Encoding.UTF8;
 
                 responseString = this.submit.Submit();
-                JObject aaa = JObject.Parse(responseString);
-                if (aaa["retcode"].Value<string>() != "000")
-                    throw new Exception(aaa["retmsg"].Value<string>());
+                JObject responseJson = JObject.Parse(responseString);
+                if (responseJson["retcode"].Value<string>() != "000")
+                    throw new Exception(responseJson["retmsg"].Value<string>());
             }
         }
 
@@ -339,9 +339,9 @@ namespace Belsadex.Tssb
                 this.submit.Encoding = Encoding.UTF8;
 
                 responseString = this.submit.Submit();
-                JObject aaa = JObject.Parse(responseString);
-                if (aaa["retcode"].Value<string>() != "000")
-                    throw new Exception(aaa["retmsg"].Value<string>());
+                JObject responseJson = JObject.Parse(responseString);
+                if (responseJson["retcode"].Value<string>() != "000")
+                    throw new Exception(responseJson["retmsg"].Value<string>());
             }
         }
 
@@ -361,51 +361,51 @@ namespace Belsadex.Tssb
                 JArray jsonArray = new JArray();
                 foreach (DataRow dr in data.Rows)
                 {
-                    JObject jArray = new JObject();
-                    jArray["rowid__"] = i.ToString();
-                    jArray["id"] = "";
+                    JObject rowObject = new JObject();
+                    rowObject["rowid__"] = i.ToString();
+                    rowObject["id"] = "";
                     // xh is a 1-based sequence by position in the table, not a value read from the
                     // rows.
-                    jArray["xh"] = xh.ToString();
+                    rowObject["xh"] = xh.ToString();
                     // Only a 申报企业 session sends glh and a filled jhpzh. Other types send jhpzh
                     // blank and omit glh.
                     if (this.Qylx == QylxEnum.申报企业)
                     {
-                        jArray["glh"] = (String)dr["ldlp_no"];
-                        jArray["jhpzh"] = (String)dr["zyfp_no"];
+                        rowObject["glh"] = (String)dr["ldlp_no"];
+                        rowObject["jhpzh"] = (String)dr["zyfp_no"];
                     }
                     else
                     {
-                        jArray["jhpzh"] = "";
+                        rowObject["jhpzh"] = "";
                     }
                     // A non-empty dlzm_no makes the record an agent export certificate (kind 03)
                     // numbered by dlzm_no. Otherwise it is a customs declaration (kind 01)
                     // numbered by bgd_no.
                     if ((String)dr["dlzm_no"] != "")
                     {
-                        jArray["dzzl_dm"] = "03";
-                        jArray["dzzl_mc"] = "代理出口货物证明";
-                        jArray["dzhm"] = (String)dr["dlzm_no"];
+                        rowObject["dzzl_dm"] = "03";
+                        rowObject["dzzl_mc"] = "代理出口货物证明";
+                        rowObject["dzhm"] = (String)dr["dlzm_no"];
                     }
                     else
                     {
-                        jArray["dzzl_dm"] = "01";
-                        jArray["dzzl_mc"] = "出口货物报关单";
-                        jArray["dzhm"] = (String)dr["bgd_no"];
+                        rowObject["dzzl_dm"] = "01";
+                        rowObject["dzzl_mc"] = "出口货物报关单";
+                        rowObject["dzhm"] = (String)dr["bgd_no"];
                     }
                     // bgd_flag must be an Int32 cell. A value of 0 maps to "Y" and every other
                     // value to "N".
                     if ((Int32)dr["bgd_flag"] == 0)
-                        jArray["sfwxxflag"] = "Y";
+                        rowObject["sfwxxflag"] = "Y";
                     else
-                        jArray["sfwxxflag"] = "N";
-                    jArray["ckrq"] = Convert.ToDateTime(dr["lj_date"]).ToString("yyyy-MM-dd");
-                    jArray["bz"] = (String)dr["note"];
-                    jArray["sbywb_dm"] = "A0402001";
-                    jArray["uniquecode__"] = this.GetUniqueCode(i);
-                    jArray["sbid"] = sbid;
+                        rowObject["sfwxxflag"] = "N";
+                    rowObject["ckrq"] = Convert.ToDateTime(dr["lj_date"]).ToString("yyyy-MM-dd");
+                    rowObject["bz"] = (String)dr["note"];
+                    rowObject["sbywb_dm"] = "A0402001";
+                    rowObject["uniquecode__"] = this.GetUniqueCode(i);
+                    rowObject["sbid"] = sbid;
                     
-                    jsonArray.Add(jArray);
+                    jsonArray.Add(rowObject);
                     --i;
                     ++xh;
                 }
@@ -420,9 +420,9 @@ namespace Belsadex.Tssb
                 this.submit.Encoding = Encoding.UTF8;
 
                 responseString = this.submit.Submit();
-                JObject aaa = JObject.Parse(responseString);
-                if (aaa["retcode"].Value<String>() != "000")
-                    throw new Exception(aaa["retmsg"].Value<String>());
+                JObject responseJson = JObject.Parse(responseString);
+                if (responseJson["retcode"].Value<String>() != "000")
+                    throw new Exception(responseJson["retmsg"].Value<String>());
             }
         }
         
@@ -451,47 +451,47 @@ namespace Belsadex.Tssb
                     if (k >= data.Rows.Count)
                         break;
                     DataRow dr = data.Rows[k];
-                    JObject jArray = new JObject();
+                    JObject rowObject = new JObject();
 
 
-                    jArray["rowid__"] = i.ToString();
-                    jArray["id"] = "";
+                    rowObject["rowid__"] = i.ToString();
+                    rowObject["id"] = "";
                     //序号
-                    jArray["xh"] = int.Parse((String)dr["sbxh"]).ToString();
+                    rowObject["xh"] = int.Parse((String)dr["sbxh"]).ToString();
                     //委托单位统一社会信用代码
-                    jArray["sc_nsrsbh"] = (String)dr["wtdbtsscqynsrsbh"];
-                    jArray["hgbgdh"] = (String)dr["ckbgdh"];
-                    jArray["ckrq"] = Convert.ToDateTime(dr["ckrq1"]).ToString("yyyy-MM-dd");
-                    jArray["spdm"] = (String)dr["ckspDm"];
-                    jArray["spdm_sb"] = (String)dr["sbspDm"];
-                    jArray["spmc"] = (String)dr["hgspmc"];
-                    jArray["sbcmname"] = (String)dr["sbspmc"];
-                    jArray["jldw"] = (String)dr["hgjldwmc"];
-                    jArray["sl"] = (String)dr["cksl"];
+                    rowObject["sc_nsrsbh"] = (String)dr["wtdbtsscqynsrsbh"];
+                    rowObject["hgbgdh"] = (String)dr["ckbgdh"];
+                    rowObject["ckrq"] = Convert.ToDateTime(dr["ckrq1"]).ToString("yyyy-MM-dd");
+                    rowObject["spdm"] = (String)dr["ckspDm"];
+                    rowObject["spdm_sb"] = (String)dr["sbspDm"];
+                    rowObject["spmc"] = (String)dr["hgspmc"];
+                    rowObject["sbcmname"] = (String)dr["sbspmc"];
+                    rowObject["jldw"] = (String)dr["hgjldwmc"];
+                    rowObject["sl"] = (String)dr["cksl"];
                     //退免税实际销售额 = 美元离岸价
-                    jArray["tmsxse_usd"] = (String)dr["mylaj"];
-                    jArray["jhpzh"] = (String)dr["dbtswspzhm"];
+                    rowObject["tmsxse_usd"] = (String)dr["mylaj"];
+                    rowObject["jhpzh"] = (String)dr["dbtswspzhm"];
                     // kprq and ckrq go through Convert.ToDateTime, so the cells must hold dates or
                     // date strings that parse in the current culture.
-                    jArray["kprq"] = Convert.ToDateTime(dr["kprq"]).ToString("yyyy-MM-dd");
-                    jArray["je_jh"] = (String)dr["jsje"];
-                    jArray["zslv"] = (String)dr["zssl"];
-                    jArray["tslv"] = (String)dr["tsl"];
-                    jArray["dqytse"] = (String)dr["tse"];
-                    jArray["ckywlx"] = (String)dr["cktmsywlxdmjh"];
-                    jArray["ywlx"] = (String)dr["cktmsywlxmcjh"];
-                    jArray["hwlxcode"] = (String)dr["dbtsywlxDm"];
-                    jArray["hwlx"] = (String)dr["dbtsywlxmc"];
-                    jArray["gnqyfs_dm"] = (String)dr["gnqyfsDm"];
-                    jArray["hgzsrzqylx_dm"] = (String)dr["hgzsrzqylxDm"];
-                    jArray["bz"] = (String)dr["bz"];
-                    jArray["sbbdm"] = "dbtsmx";
-                    jArray["sbywb_dm"] = "A0310001";
-                    jArray["uniquecode__"] = this.GetUniqueCode(i);
-                    jArray["sbid"] = sbid;
+                    rowObject["kprq"] = Convert.ToDateTime(dr["kprq"]).ToString("yyyy-MM-dd");
+                    rowObject["je_jh"] = (String)dr["jsje"];
+                    rowObject["zslv"] = (String)dr["zssl"];
+                    rowObject["tslv"] = (String)dr["tsl"];
+                    rowObject["dqytse"] = (String)dr["tse"];
+                    rowObject["ckywlx"] = (String)dr["cktmsywlxdmjh"];
+                    rowObject["ywlx"] = (String)dr["cktmsywlxmcjh"];
+                    rowObject["hwlxcode"] = (String)dr["dbtsywlxDm"];
+                    rowObject["hwlx"] = (String)dr["dbtsywlxmc"];
+                    rowObject["gnqyfs_dm"] = (String)dr["gnqyfsDm"];
+                    rowObject["hgzsrzqylx_dm"] = (String)dr["hgzsrzqylxDm"];
+                    rowObject["bz"] = (String)dr["bz"];
+                    rowObject["sbbdm"] = "dbtsmx";
+                    rowObject["sbywb_dm"] = "A0310001";
+                    rowObject["uniquecode__"] = this.GetUniqueCode(i);
+                    rowObject["sbid"] = sbid;
 
 
-                    jsonArray.Add(jArray);
+                    jsonArray.Add(rowObject);
                     --i;
                 }
                 JObject fatherJsonObject = new JObject();
@@ -513,9 +513,9 @@ namespace Belsadex.Tssb
                 this.submit.Encoding = Encoding.UTF8;
 
                 responseString = this.submit.Submit();
-                JObject aaa = JObject.Parse(responseString);
-                if (aaa["retcode"].Value<String>() != "000")
-                    throw new Exception(aaa["retmsg"].Value<String>());
+                JObject responseJson = JObject.Parse(responseString);
+                if (responseJson["retcode"].Value<String>() != "000")
+                    throw new Exception(responseJson["retmsg"].Value<String>());
             }
         }
         

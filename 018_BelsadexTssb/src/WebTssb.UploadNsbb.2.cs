@@ -96,7 +96,7 @@ namespace Belsadex.Tssb
             JObject jb, jh, ja;
             string result = "";
             int i = -1;
-            int a = 1;
+            int xh = 1;
             JArray jarr = new JArray();
             foreach (DataRow dr in data.Rows)
             {
@@ -106,7 +106,7 @@ namespace Belsadex.Tssb
                 // and xh "3".
                 jb["rowid__"] = i.ToString();
                 jb["id"] = "";
-                jb["xh"] = a.ToString();
+                jb["xh"] = xh.ToString();
                 // Only customs-broker enterprises send glh and a non-empty jhpzh; for every other
                 // type jhpzh is sent empty.
                 if (EnterpriseType == EnterpriseType.报关企业)
@@ -143,7 +143,7 @@ namespace Belsadex.Tssb
                 jb["sbid"] = sbid;
                 jarr.Add(jb);
                 i--;
-                a++;
+                xh++;
             }
 
             jh = new JObject();
