@@ -50,9 +50,9 @@ namespace Belsadex.Tssb
                 submit.ContentType = "application/json";
                 submit.Parameters.Clear();
                 submit.Parameters.Add(new Parameter("", pars.ToString(Newtonsoft.Json.Formatting.None)));
-                // The query string carries a fresh GetUUID value on every request, so each page
+                // The query string carries a fresh GetTimestamp value on every request, so each page
                 // request has a distinct URL.
-                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/yhscx/ckhwlwmdtsb/v1/queryScqyckhwlwmdtssbPage?_=" + GetUUID();
+                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/yhscx/ckhwlwmdtsb/v1/queryScqyckhwlwmdtssbPage?_=" + GetTimestamp();
                 psave = submit.Submit();
                 sbs = JObject.Parse(psave);
                 CheckResultError("获取历史出口货物明细表数据", sbs);
@@ -153,7 +153,7 @@ namespace Belsadex.Tssb
             submit.ContentType = "application/json";
             submit.Parameters.Clear();
             submit.Parameters.Add(new Parameter("", pars.ToString(Newtonsoft.Json.Formatting.None)));
-            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/yhscx/ckhwlwmdtsb/v1/queryMdtssbdshzbPage?_=" + GetUUID();
+            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/yhscx/ckhwlwmdtsb/v1/queryMdtssbdshzbPage?_=" + GetTimestamp();
             psave = submit.Submit();
             sbs = JObject.Parse(psave);
             CheckResultError("获取免抵退汇总表数据", sbs);
@@ -165,7 +165,7 @@ namespace Belsadex.Tssb
             {
                 submit.Parameters.Clear();
                 submit.Parameters.Add(new Parameter("", pars.ToString(Newtonsoft.Json.Formatting.None)));
-                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/yhscx/ckhwlwmdtsb/v1/queryMdtssbhzbPage?_=" + GetUUID();
+                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/yhscx/ckhwlwmdtsb/v1/queryMdtssbhzbPage?_=" + GetTimestamp();
                 psave = submit.Submit();
                 sbs = JObject.Parse(psave);
                 CheckResultError("获取免抵退汇总表数据", sbs);

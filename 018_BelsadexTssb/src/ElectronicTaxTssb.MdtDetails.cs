@@ -110,7 +110,7 @@ namespace Belsadex.Tssb
             submit.ContentType = "application/json";
             submit.Method = "GET";
             submit.Encoding = Encoding.UTF8;
-            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/v1/basic/zhfw/getJcYtxx/MDT_TSSB?_=" + GetUUID();
+            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/v1/basic/zhfw/getJcYtxx/MDT_TSSB?_=" + GetTimestamp();
             sResult = submit.Submit();
             JObject jobj = JObject.Parse(sResult);
             CheckResultError("获取当前所属期数据", jobj);
@@ -121,7 +121,7 @@ namespace Belsadex.Tssb
             submit.ContentType = "application/json";
             submit.Method = "GET";
             submit.Encoding = Encoding.UTF8;
-            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/v1/basic/zhfw/getWbjData/SXN022002201?_=" + GetUUID();
+            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/v1/basic/zhfw/getWbjData/SXN022002201?_=" + GetTimestamp();
             sResult = submit.Submit();
             jobj = JObject.Parse(sResult);
             CheckResultError("获取当前所属期状态", jobj);
@@ -146,7 +146,7 @@ namespace Belsadex.Tssb
                 submit.ContentType = "application/json";
                 submit.Parameters.Clear();
                 submit.Parameters.Add(new Parameter("", jo.ToString(Newtonsoft.Json.Formatting.None)));
-                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/cktmssb/mdt/v1/queryMdtTssbPage?_=" + GetUUID();
+                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/cktmssb/mdt/v1/queryMdtTssbPage?_=" + GetTimestamp();
                 sResult = submit.Submit();
                 jobj = JObject.Parse(sResult);
                 // Unlike the two earlier calls, this response is not passed to CheckResultError,
@@ -307,7 +307,7 @@ namespace Belsadex.Tssb
                 webSubmit.ContentType = "application/json";
                 webSubmit.Parameters.Clear();
                 webSubmit.Parameters.Add(new Parameter("", jo.ToString(Newtonsoft.Json.Formatting.None)));
-                webSubmit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/cktmssb/mdt/v1/queryMdtCkshPage?_=" + GetUUID();
+                webSubmit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/cktmssb/mdt/v1/queryMdtCkshPage?_=" + GetTimestamp();
                 sResult = webSubmit.Submit();
                 jobj = JObject.Parse(sResult);
                 CheckResultError("获取出口收汇表数据", jobj);
@@ -346,7 +346,7 @@ namespace Belsadex.Tssb
             // The whole uuid array goes in as the raw JSON body, so one call deletes every listed
             // record; an error reply is raised by CheckResultError.
             submit.Parameters.Add(new Parameter("", uuidList.ToString(Newtonsoft.Json.Formatting.None)));
-            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/cktmssb/mdt/v1/deleteMdtCksh?_=" + GetUUID();
+            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/cktmssb/mdt/v1/deleteMdtCksh?_=" + GetTimestamp();
             sResult = submit.Submit();
             JObject jobj = JObject.Parse(sResult);
             CheckResultError("出口收汇表删除", jobj);
@@ -398,7 +398,7 @@ namespace Belsadex.Tssb
                 webSubmit.Encoding = Encoding.UTF8;
                 webSubmit.Parameters.Clear();
                 webSubmit.Parameters.Add(new Parameter("", jo.ToString(Newtonsoft.Json.Formatting.None)));
-                webSubmit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/mtssb/v1/addMtsTssb?_=" + GetUUID();
+                webSubmit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/mtssb/v1/addMtsTssb?_=" + GetTimestamp();
                 // Each row is a separate POST sent through RetrySubmit; the first row that still
                 // fails after retrying throws, and rows already uploaded stay on the server.
                 sResult = RetrySubmit(webSubmit);

@@ -67,7 +67,7 @@ namespace Belsadex.Tssb
                 // body left over from the previous call from being sent again.
                 submit.Parameters.Clear();
                 submit.Parameters.Add(new Parameter("", sendData.ToString(Newtonsoft.Json.Formatting.None)));
-                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/cktmssb/mdt/v1/addMdtCksh" + "?_=" + GetUUID();
+                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/cktmssb/mdt/v1/addMdtCksh" + "?_=" + GetTimestamp();
                 returnValue = RetrySubmit(submit);
 
                 JObject response = JObject.Parse(returnValue);
@@ -118,7 +118,7 @@ namespace Belsadex.Tssb
             submit.ContentType = "application/json";
             submit.Method = "GET";
             submit.Encoding = Encoding.UTF8;
-            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/v1/basic/zhfw/getJcYtxx/MDT_TSSB?_=" + GetUUID();
+            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/v1/basic/zhfw/getJcYtxx/MDT_TSSB?_=" + GetTimestamp();
             returnValue = submit.Submit();
             JObject response = JObject.Parse(returnValue);
             CheckResultError("获取当前所属期数据", response);
@@ -133,7 +133,7 @@ namespace Belsadex.Tssb
             submit.ContentType = "application/json";
             submit.Method = "GET";
             submit.Encoding = Encoding.UTF8;
-            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/v1/basic/zhfw/getWbjData/SXN022002201?_=" + GetUUID();
+            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/v1/basic/zhfw/getWbjData/SXN022002201?_=" + GetTimestamp();
             returnValue = submit.Submit();
             response = JObject.Parse(returnValue);
             CheckResultError("获取当前所属期状态", response);
@@ -153,7 +153,7 @@ namespace Belsadex.Tssb
             sendRequestData["Ssq"] = sb_ym;
             submit.Parameters.Clear();
             submit.Parameters.Add(new Parameter("", sendRequestData.ToString(Newtonsoft.Json.Formatting.None)));
-            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/cktmssb/mdt/v1/getMdtSbgjsj" + "?_=" + GetUUID();
+            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/cktmssb/mdt/v1/getMdtSbgjsj" + "?_=" + GetTimestamp();
             returnValue = submit.Submit();
             response = JObject.Parse(returnValue);
             CheckResultError("获取汇总表数据", response);
@@ -188,7 +188,7 @@ namespace Belsadex.Tssb
                 sendRequestData["Sbpc"] = "";
                 submit.Parameters.Clear();
                 submit.Parameters.Add(new Parameter("", sendRequestData.ToString(Newtonsoft.Json.Formatting.None)));
-                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/gtfw/sjsb/v1/sjzj/refreshSjzjztList" + "?_=" + GetUUID();
+                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/gtfw/sjsb/v1/sjzj/refreshSjzjztList" + "?_=" + GetTimestamp();
                 returnValue = submit.Submit();
                 response = JObject.Parse(returnValue);
                 CheckResultError("获取数据自检状态", response);
@@ -238,7 +238,7 @@ namespace Belsadex.Tssb
             sendRequestData["SwsxDm"] = "SXN022002201";
             sendRequestData["Ssq"] = sb_ym;
             submit.Parameters.Add(new Parameter("", sendRequestData.ToString(Newtonsoft.Json.Formatting.None)));
-            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/gtfw/sjsb/v1/sjzj/bdscSjzjSqList" + "?_=" + GetUUID();
+            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/gtfw/sjsb/v1/sjzj/bdscSjzjSqList" + "?_=" + GetTimestamp();
             returnValue = submit.Submit();
             JObject response = JObject.Parse(returnValue);
             CheckResultError("数据自检提交", response);
@@ -266,7 +266,7 @@ namespace Belsadex.Tssb
                     sendRequestData["SwsxDm"] = "SXN022002201";
                     sendRequestData["Ssq"] = sb_ym;
                     submit.Parameters.Add(new Parameter("", sendRequestData.ToString(Newtonsoft.Json.Formatting.None)));
-                    submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/gtfw/sjsb/v1/sjzj/bdscSjzjSqList" + "?_=" + GetUUID();
+                    submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/gtfw/sjsb/v1/sjzj/bdscSjzjSqList" + "?_=" + GetTimestamp();
                     returnValue = submit.Submit();
                     response = JObject.Parse(returnValue);
                     CheckResultError("数据自检提交", response);
@@ -307,7 +307,7 @@ namespace Belsadex.Tssb
             submit.Encoding = Encoding.UTF8;
             submit.Parameters.Clear();
             submit.Parameters.Add(new Parameter("", sendRequestData.ToString(Newtonsoft.Json.Formatting.None)));
-            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/cktmssb/mdt/v1/submitMdtssb" + "?_=" + GetUUID();
+            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/cktmssb/mdt/v1/submitMdtssb" + "?_=" + GetTimestamp();
             returnValue = submit.Submit();
             JObject response = JObject.Parse(returnValue);
             CheckResultError("正式申报提交", response);
@@ -353,7 +353,7 @@ namespace Belsadex.Tssb
                     submit.Encoding = Encoding.UTF8;
                     submit.Parameters.Clear();
                     submit.Parameters.Add(new Parameter("", sendRequestData.ToString(Newtonsoft.Json.Formatting.None)));
-                    submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/cktmssb/mdt/v1/submitMdtssb" + "?_=" + GetUUID();
+                    submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/cktmssb/mdt/v1/submitMdtssb" + "?_=" + GetTimestamp();
                     returnValue = submit.Submit();
                     response = JObject.Parse(returnValue);
                     CheckResultError("正式申报提交", response);
@@ -397,7 +397,7 @@ namespace Belsadex.Tssb
             submit.ContentType = "application/json";
             submit.Method = "GET";
             submit.Encoding = Encoding.UTF8;
-            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/v1/basic/zhfw/getJcYtxx/MDT_TSSB?_=" + GetUUID();
+            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/v1/basic/zhfw/getJcYtxx/MDT_TSSB?_=" + GetTimestamp();
             returnValue = submit.Submit();
             JObject response = JObject.Parse(returnValue);
             CheckResultError("获取当前所属期数据", response);
@@ -412,7 +412,7 @@ namespace Belsadex.Tssb
             submit.ContentType = "application/json";
             submit.Method = "GET";
             submit.Encoding = Encoding.UTF8;
-            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/v1/basic/zhfw/getWbjData/SXN022002201?_=" + GetUUID();
+            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/v1/basic/zhfw/getWbjData/SXN022002201?_=" + GetTimestamp();
             returnValue = submit.Submit();
             response = JObject.Parse(returnValue);
             CheckResultError("获取当前所属期状态", response);
@@ -449,7 +449,7 @@ namespace Belsadex.Tssb
             sendRequestData["Ssq"] = sb_ym;
             submit.Parameters.Clear();
             submit.Parameters.Add(new Parameter("", sendRequestData.ToString(Newtonsoft.Json.Formatting.None)));
-            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/cktmssb/mdt/v1/mdtSchzb" + "?_=" + GetUUID();
+            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/cktmssb/mdt/v1/mdtSchzb" + "?_=" + GetTimestamp();
             returnValue = submit.Submit();
             JObject response = JObject.Parse(returnValue);
             CheckResultError("生成汇总表", response);
@@ -468,7 +468,7 @@ namespace Belsadex.Tssb
             submit.Parameters.Clear();
             // The body is the bare JSON array of {Uuid, Ssq} objects, with no wrapping object.
             submit.Parameters.Add(new Parameter("", uuidList.ToString(Newtonsoft.Json.Formatting.None)));
-            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/cktmssb/mdt/v1/deleteMdtTssb" + "?_=" + GetUUID();
+            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/cktmssb/mdt/v1/deleteMdtTssb" + "?_=" + GetTimestamp();
             returnValue = submit.Submit();
             JObject response = JObject.Parse(returnValue);
             CheckResultError("免抵退税申报明细表删除", response);

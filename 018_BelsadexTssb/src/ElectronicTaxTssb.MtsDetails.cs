@@ -237,9 +237,9 @@ namespace Belsadex.Tssb
                 ws.ContentType = "application/json";
                 ws.Parameters.Clear();
                 ws.Parameters.Add(new Parameter("", obj.ToString(Newtonsoft.Json.Formatting.None, null)));
-                // A fresh value from GetUUID is appended to each request's query string, so every
+                // A fresh value from GetTimestamp is appended to each request's query string, so every
                 // URL differs.
-                ws.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/mtssb/v1/queryMtsTssbPage?_=" + GetUUID();
+                ws.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/mtssb/v1/queryMtsTssbPage?_=" + GetTimestamp();
                 str = ws.Submit();
 
                 jo = JObject.Parse(str);
@@ -424,7 +424,7 @@ namespace Belsadex.Tssb
                 ws.ContentType = "application/json";
                 ws.Parameters.Clear();
                 ws.Parameters.Add(new Parameter("", obj.ToString(Newtonsoft.Json.Formatting.None, null)));
-                ws.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/mtssb/v1/queryMtsTsjhPage?_=" + GetUUID();
+                ws.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/mtssb/v1/queryMtsTsjhPage?_=" + GetTimestamp();
                 str = ws.Submit();
 
                 jo = JObject.Parse(str);

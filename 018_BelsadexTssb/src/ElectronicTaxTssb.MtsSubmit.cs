@@ -218,7 +218,7 @@ namespace Belsadex.Tssb
 
             // The "_" query value only needs to differ on each call, as the existing note says; it
             // keeps each request URL unique.
-            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/mtssb/v1/submitMtsTssb?_=" + GetUUID();//函数，生成随机数即可,
+            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/mtssb/v1/submitMtsTssb?_=" + GetTimestamp();//函数，生成随机数即可,
 
             RequestResult = submit.Submit();
             dataJson = JObject.Parse(RequestResult);
@@ -278,7 +278,7 @@ namespace Belsadex.Tssb
                     submit.Parameters.Clear();
                     submit.Parameters.Add(new Parameter("", parameterObj.ToString(Formatting.None)));
 
-                    submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/mtssb/v1/submitMtsTssb?_=" + GetUUID();//函数，生成随机数即可,
+                    submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/mtssb/v1/submitMtsTssb?_=" + GetTimestamp();//函数，生成随机数即可,
 
                     RequestResult = submit.Submit();
                     dataJson = JObject.Parse(RequestResult);
@@ -369,7 +369,7 @@ namespace Belsadex.Tssb
             parameterObj["SwsxDm"] = "SXN022002301";
             submit.Parameters.Add(new Parameter("",parameterObj.ToString(Formatting.None)));
 
-            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/v1/basic/zhfw/check/ssqSbpcYsb?_=" + GetUUID();//函数，生成随机数即可,
+            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/v1/basic/zhfw/check/ssqSbpcYsb?_=" + GetTimestamp();//函数，生成随机数即可,
             RequestResult = submit.Submit();
             dataJson = JObject.Parse(RequestResult);
 
@@ -464,7 +464,7 @@ namespace Belsadex.Tssb
             parameterObj["SwsxDm"] = "SXN022002301";
             submit.Parameters.Add(new Parameter("", parameterObj.ToString(Formatting.None)));
 
-            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/v1/basic/zhfw/check/ssqSbpcYsb?_=" + GetUUID();//函数，生成随机数即可,
+            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/v1/basic/zhfw/check/ssqSbpcYsb?_=" + GetTimestamp();//函数，生成随机数即可,
             RequestResult = submit.Submit();
             dataJson = JObject.Parse(RequestResult);
 
@@ -535,7 +535,7 @@ namespace Belsadex.Tssb
             submit.Parameters.Add(new Parameter("",uuidList.ToString(Formatting.None)));
 
             
-            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/mtssb/v1/deleteMtsTssb?_=" + GetUUID();//函数，生成随机数即可,
+            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/mtssb/v1/deleteMtsTssb?_=" + GetTimestamp();//函数，生成随机数即可,
             RequestResult = submit.Submit();
             dataJson = JObject.Parse(RequestResult);
 
@@ -557,7 +557,7 @@ namespace Belsadex.Tssb
             submit.Parameters.Add(new Parameter("",uuidList.ToString(Formatting.None)));
 
             
-            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/mtssb/v1/deleteMtsTsjh?_=" + GetUUID();//函数，生成随机数即可,
+            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/mtssb/v1/deleteMtsTsjh?_=" + GetTimestamp();//函数，生成随机数即可,
             RequestResult = submit.Submit();
             dataJson = JObject.Parse(RequestResult);
 
@@ -579,7 +579,7 @@ namespace Belsadex.Tssb
             submit.Parameters.Add(new Parameter("", uuidList.ToString(Formatting.None)));
 
 
-            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/mtssb/v1/deleteMtsCksh?_=" + GetUUID();//函数，生成随机数即可,
+            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/mtssb/v1/deleteMtsCksh?_=" + GetTimestamp();//函数，生成随机数即可,
             RequestResult = submit.Submit();
             dataJson = JObject.Parse(RequestResult);
 
@@ -601,7 +601,7 @@ namespace Belsadex.Tssb
             submit.Parameters.Add(new Parameter("", uuidList.ToString(Formatting.None)));
 
 
-            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/mtssb/v1/deleteMtsTzsb?_=" + GetUUID();//函数，生成随机数即可,
+            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/mtssb/v1/deleteMtsTzsb?_=" + GetTimestamp();//函数，生成随机数即可,
             RequestResult = submit.Submit();
             dataJson = JObject.Parse(RequestResult);
 

@@ -55,7 +55,7 @@ namespace Belsadex.Tssb
                 // The body is a single unnamed parameter holding the whole JSON object as compact
                 // text.
                 submit.Parameters.Add(new Parameter("", obj_id.ToString(Newtonsoft.Json.Formatting.None)));
-                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/mtssb/v1/queryMtsCkshPage?_=" + GetUUID();
+                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/mtssb/v1/queryMtsCkshPage?_=" + GetTimestamp();
                 str = submit.Submit();
 
                 obj = JObject.Parse(str);
@@ -172,7 +172,7 @@ namespace Belsadex.Tssb
                 submit.ContentType = "application/json";
                 submit.Parameters.Clear();
                 submit.Parameters.Add(new Parameter("", obj_id.ToString(Newtonsoft.Json.Formatting.None)));
-                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/mtssb/v1/queryMtsTzsbPage?_=" + GetUUID();
+                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/mtssb/v1/queryMtsTzsbPage?_=" + GetTimestamp();
                 str = submit.Submit();
 
                 obj = JObject.Parse(str);
@@ -327,7 +327,7 @@ namespace Belsadex.Tssb
                 submit.ContentType = "application/json";
                 submit.Parameters.Clear();
                 submit.Parameters.Add(new Parameter("", obj_id.ToString(Newtonsoft.Json.Formatting.None)));
-                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/yhscx/qtxxcx/v1/queryBakzJgbPage?_=" + GetUUID();
+                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/yhscx/qtxxcx/v1/queryBakzJgbPage?_=" + GetTimestamp();
                 str = submit.Submit();
                 obj = JObject.Parse(str);
                 CheckResultError("获取企业扩展信息表", obj);
@@ -424,7 +424,7 @@ namespace Belsadex.Tssb
             submit.Encoding = Encoding.UTF8;  //要提交的代码编码方式
             submit.Parameters.Clear();
             submit.Parameters.Add(new Parameter("", obj_id.ToString(Newtonsoft.Json.Formatting.None)));
-            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/sssxjdcx/common/v1/page?_=" + GetUUID();
+            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/sssxjdcx/common/v1/page?_=" + GetTimestamp();
             str = submit.Submit();
             obj = JObject.Parse(str);
             CheckResultError("获取退税审核进度表", obj);

@@ -81,8 +81,8 @@ namespace Belsadex.Tssb
                 submit.Parameters.Add(new Parameter("", requestJson.ToString(Formatting.None)));
                 // The bureau's API is reached on port 8443 of Address. A trailing slash is trimmed
                 // first, so "host/" and "host" produce the same URL. The "_" query value is a
-                // fresh UUID on every request.
-                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/mtssb/v1/addMtsTsjh?_=" + GetUUID();
+                // fresh timestamp on every request.
+                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/mtssb/v1/addMtsTsjh?_=" + GetTimestamp();
 
                 // Every row is its own request. A failure reported by CheckResultError ends the
                 // loop, and rows already sent stay on file; the duplicate check skips them on the
@@ -124,7 +124,7 @@ namespace Belsadex.Tssb
                 submit.Encoding = Encoding.UTF8;
                 submit.Parameters.Clear();
                 submit.Parameters.Add(new Parameter("", requestJson.ToString(Formatting.None)));
-                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/mtssb/v1/checkYglhYcj?_=" + GetUUID();
+                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/mtssb/v1/checkYglhYcj?_=" + GetTimestamp();
 
                 Result = RetrySubmit(submit);
                 jResponse = JObject.Parse(Result);
@@ -143,7 +143,7 @@ namespace Belsadex.Tssb
                 submit.Encoding = Encoding.UTF8;
                 submit.Parameters.Clear();
                 submit.Parameters.Add(new Parameter("", requestJson.ToString(Formatting.None)));
-                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/mtssb/v1/addMtsTzsb?_=" + GetUUID();
+                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/mtssb/v1/addMtsTzsb?_=" + GetTimestamp();
 
                 Result = RetrySubmit(submit);
                 jResponse = JObject.Parse(Result);
@@ -214,7 +214,7 @@ namespace Belsadex.Tssb
                 submit.Encoding = Encoding.UTF8;
                 submit.Parameters.Clear();
                 submit.Parameters.Add(new Parameter("", requestJson.ToString(Formatting.None)));
-                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/mtssb/v1/addMtsCksh?_=" + GetUUID();
+                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/mtssb/v1/addMtsCksh?_=" + GetTimestamp();
 
                 Result = RetrySubmit(submit);
                 jResponse = JObject.Parse(Result);
@@ -259,7 +259,7 @@ namespace Belsadex.Tssb
             submit.Encoding = Encoding.UTF8;
             submit.Parameters.Clear();
             submit.Parameters.Add(new Parameter("", requestJson.ToString(Formatting.None)));
-            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/mtssb/v1/queryMtsDsbxxPage?_=" + GetUUID();
+            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/mtssb/v1/queryMtsDsbxxPage?_=" + GetTimestamp();
             
             string Result = submit.Submit();
 
@@ -333,7 +333,7 @@ namespace Belsadex.Tssb
 
             submit.Parameters.Clear();
             submit.Parameters.Add(new Parameter("", requestJson.ToString(Formatting.None)));
-            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/gtfw/sjsb/v1/sjzj/bdscSjzjSqList?_=" + GetUUID();
+            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/gtfw/sjsb/v1/sjzj/bdscSjzjSqList?_=" + GetTimestamp();
             
             Result = submit.Submit();
 
@@ -377,7 +377,7 @@ namespace Belsadex.Tssb
 
                     submit.Parameters.Clear();
                     submit.Parameters.Add(new Parameter("", requestJson.ToString(Formatting.None)));
-                    submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/gtfw/sjsb/v1/sjzj/bdscSjzjSqList?_=" + GetUUID();
+                    submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/gtfw/sjsb/v1/sjzj/bdscSjzjSqList?_=" + GetTimestamp();
                     
                     Result = submit.Submit();
 
@@ -411,7 +411,7 @@ namespace Belsadex.Tssb
             submit.Encoding = Encoding.UTF8;
             submit.Parameters.Clear();
             submit.Parameters.Add(new Parameter("", requestString));
-            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/gtfw/sjsb/v1/listSjzjJg?_=" + GetUUID();
+            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/gtfw/sjsb/v1/listSjzjJg?_=" + GetTimestamp();
 
             return submit.Submit();
         }

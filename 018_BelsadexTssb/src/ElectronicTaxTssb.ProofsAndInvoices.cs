@@ -66,9 +66,9 @@ namespace Belsadex.Tssb
                 // cleared before the single JSON body for this page is added.
                 submit.Parameters.Clear();
                 submit.Parameters.Add(new Parameter("", datas.ToString(Newtonsoft.Json.Formatting.None, null)));
-                // The "_" query value is a fresh UUID on every request, so each page gets a
+                // The "_" query value is a fresh timestamp on every request, so each page gets a
                 // distinct URL.
-                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/yhscx/qtxxcx/v1/queryZjDlckhwzmPage?_=" + GetUUID();
+                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/yhscx/qtxxcx/v1/queryZjDlckhwzmPage?_=" + GetTimestamp();
                 response = submit.Submit();
                 obj = JObject.Parse(response);
                 // This checks the response before the Result path is read. If Response, Data or
@@ -161,7 +161,7 @@ namespace Belsadex.Tssb
                 submit.ContentType = "application/json";
                 submit.Parameters.Clear();
                 submit.Parameters.Add(new Parameter("", datas.ToString(Newtonsoft.Json.Formatting.None, null)));
-                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/yhscx/qtxxcx/v1/queryFpZzszyfpxxPage?_=" + GetUUID();
+                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/yhscx/qtxxcx/v1/queryFpZzszyfpxxPage?_=" + GetTimestamp();
                 response = submit.Submit();
                 obj = JObject.Parse(response);
                 CheckResultError("获取专用发票数据", obj);
@@ -240,7 +240,7 @@ namespace Belsadex.Tssb
                 submit.ContentType = "application/json";
                 submit.Parameters.Clear();
                 submit.Parameters.Add(new Parameter("", datas.ToString(Newtonsoft.Json.Formatting.None, null)));
-                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/yhscx/tssbsjcx/v1/queryWmqycktsCkmxxxPage?_=" + GetUUID();
+                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/yhscx/tssbsjcx/v1/queryWmqycktsCkmxxxPage?_=" + GetTimestamp();
                 response = submit.Submit();
                 obj = JObject.Parse(response);
                 CheckResultError("获取历史出口明细表数据", obj);
@@ -320,7 +320,7 @@ namespace Belsadex.Tssb
                 submit.ContentType = "application/json";
                 submit.Parameters.Clear();
                 submit.Parameters.Add(new Parameter("", datas.ToString(Newtonsoft.Json.Formatting.None, null)));
-                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/yhscx/tssbsjcx/v1/queryWmqycktsJhmxPage?_=" + GetUUID();
+                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/yhscx/tssbsjcx/v1/queryWmqycktsJhmxPage?_=" + GetTimestamp();
                 response = submit.Submit();
                 obj = JObject.Parse(response);
                 CheckResultError("获取历史进货明细表数据", obj);

@@ -58,9 +58,9 @@ namespace Belsadex.Tssb
             JObject rpt = new JObject();
             rpt["ExpRpt"] = new JArray(exp);
             submit.Parameters.Add(new Parameter("", rpt.ToString(Newtonsoft.Json.Formatting.None)));
-            // The "_" query value is a fresh UUID on every call, so no cached response is reused.
+            // The "_" query value is a fresh timestamp on every call, so no cached response is reused.
             submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/gtgn/impExp/v1/exportTemExcels"
-                + "?_=" + GetUUID();
+                + "?_=" + GetTimestamp();
             response = submit.Submit();
             jo = JObject.Parse(response);
             CheckResultError("业务报表下载", jo);
@@ -122,7 +122,7 @@ namespace Belsadex.Tssb
 
             submit.Parameters.Add(new Parameter("", exp.ToString(Newtonsoft.Json.Formatting.None)));
             submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/gtgn/impExp/v1/exportTemExcel"
-                + "?_=" + GetUUID();
+                + "?_=" + GetTimestamp();
             response = submit.Submit();
             jo = JObject.Parse(response);
             CheckResultError("业务报表下载", jo);
@@ -154,7 +154,7 @@ namespace Belsadex.Tssb
 
             submit.Parameters.Add(new Parameter("", cxtj.ToString(Newtonsoft.Json.Formatting.None)));
             submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/gtfw/lxsb/v1/getSwsxInfo"
-                + "?_=" + GetUUID();
+                + "?_=" + GetTimestamp();
             response = submit.Submit();
             jo = JObject.Parse(response);
             CheckResultError("税务事项列表", jo);
@@ -217,7 +217,7 @@ namespace Belsadex.Tssb
             submit.Parameters.Clear();
             submit.Parameters.Add(new Parameter("", cxtj.ToString(Newtonsoft.Json.Formatting.None)));
             submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/gtfw/lxsb/v1/getSbwjPage"
-                    + "?_=" + GetUUID();
+                    + "?_=" + GetTimestamp();
             response = submit.Submit();
             jo = JObject.Parse(response);
 
@@ -329,7 +329,7 @@ namespace Belsadex.Tssb
             submit.Parameters.Clear();
             submit.Parameters.Add(new Parameter("", cxtj.ToString(Newtonsoft.Json.Formatting.None)));
             submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/gtfw/lxsb/v1/removeDrSbwj"
-                + "?_=" + GetUUID();
+                + "?_=" + GetTimestamp();
             response = submit.Submit();
             jo = JObject.Parse(response);
 
@@ -357,7 +357,7 @@ namespace Belsadex.Tssb
             submit.Parameters.Clear();
             submit.Parameters.Add(new Parameter("", cxtj.ToString(Newtonsoft.Json.Formatting.None)));
             submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/gtfw/lxsb/v1/drSjzjSq"
-                + "?_=" + GetUUID();
+                + "?_=" + GetTimestamp();
             response = submit.Submit();
             jo = JObject.Parse(response);
 
@@ -391,7 +391,7 @@ namespace Belsadex.Tssb
             submit.Parameters.Clear();
             submit.Parameters.Add(new Parameter("", cxtj.ToString(Newtonsoft.Json.Formatting.None)));
             submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/gtfw/lxsb/v1/drZssbSq"
-                + "?_=" + GetUUID();
+                + "?_=" + GetTimestamp();
             response = submit.Submit();
             jo = JObject.Parse(response);
 
@@ -420,7 +420,7 @@ namespace Belsadex.Tssb
 
             submit.Parameters.Add(new Parameter("", cxtj.ToString(Newtonsoft.Json.Formatting.None)));
             submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/cktmssb/mdt/v1/queryJhfpl"
-                + "?_=" + GetUUID();
+                + "?_=" + GetTimestamp();
             response = submit.Submit();
             jo = JObject.Parse(response);
             CheckResultError("进料加工手册计划分配率", jo);
@@ -499,7 +499,7 @@ namespace Belsadex.Tssb
                 submit.Parameters.Clear();
                 submit.Parameters.Add(new Parameter("", cxtj.ToString(Newtonsoft.Json.Formatting.None)));
                 submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/cktmssb/mdt/v1/addMdtTssb"
-                    + "?_=" + GetUUID();
+                    + "?_=" + GetTimestamp();
                 // Each row goes through RetrySubmit rather than Submit, and CheckResultError after
                 // it stops the loop at the first rejected row; rows already added before that one
                 // stay on the service.

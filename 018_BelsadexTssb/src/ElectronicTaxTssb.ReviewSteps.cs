@@ -72,8 +72,8 @@ namespace Belsadex.Tssb
             submit.Parameters.Clear();
             submit.Parameters.Add(new Parameter("", joPar.ToString(Formatting.None)));
             // Every service call goes to port 8443 on Address, and a trailing slash is removed
-            // first so the port joins the host directly. The appended UUID makes each URL unique.
-            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/sssxjdcx/common/v1/sxbljdDcpgStep?_=" + GetUUID();
+            // first so the port joins the host directly. The appended timestamp makes each URL unique.
+            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/sssxjdcx/common/v1/sxbljdDcpgStep?_=" + GetTimestamp();
             strResult = submit.Submit();
 
             joResult = JObject.Parse(strResult);
@@ -166,7 +166,7 @@ namespace Belsadex.Tssb
             submit.Encoding = Encoding.UTF8;
             submit.Parameters.Clear();
             submit.Parameters.Add(new Parameter("", joPar.ToString(Formatting.None)));
-            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/sssxjdcx/common/v1/sxbljdStep?_=" + GetUUID();
+            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/sssxjdcx/common/v1/sxbljdStep?_=" + GetTimestamp();
             strResult = submit.Submit();
 
             joResult = JObject.Parse(strResult);
@@ -324,7 +324,7 @@ namespace Belsadex.Tssb
             joPar["Sqxh"] = sqxh;
             joPar["Lcslid"] = lcslid;
             submit.Parameters.Add(new Parameter("", joPar.ToString(Formatting.None)));
-            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/sssxjdcx/common/v1/preValidateReventData?_=" + GetUUID();
+            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/sssxjdcx/common/v1/preValidateReventData?_=" + GetTimestamp();
             strResult = submit.Submit();
 
             joResult = JObject.Parse(strResult);
@@ -348,7 +348,7 @@ namespace Belsadex.Tssb
                 joPar["Sqxh"] = sqxh;
                 joPar["Lcslid"] = lcslid;
                 submit.Parameters.Add(new Parameter("", joPar.ToString(Formatting.None)));
-                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/sssxjdcx/common/v1/reventData?_=" + GetUUID();
+                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/sssxjdcx/common/v1/reventData?_=" + GetTimestamp();
                 strResult = submit.Submit();
 
                 joResult = JObject.Parse(strResult);
@@ -413,7 +413,7 @@ namespace Belsadex.Tssb
                 submit.ContentType = "application/json";
                 submit.Parameters.Clear();
                 submit.Parameters.Add(new Parameter("", joParam.ToString(Formatting.None)));
-                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/yhscx/qtxxcx/v1/queryHgBgd201Page?_=" + GetUUID();
+                submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/yhscx/qtxxcx/v1/queryHgBgd201Page?_=" + GetTimestamp();
                 strResult = submit.Submit();
 
                 joResult = JObject.Parse(strResult);

@@ -295,9 +295,9 @@ namespace Belsadex.Tssb
 		/// 生成Unix时间戳
 		/// </summary>
 		/// <returns></returns>
-		private string GetUUID()
+		private string GetTimestamp()
 		{
-			// Despite the name this is milliseconds since the Unix epoch, for example
+			// This is milliseconds since the Unix epoch, for example
 			// 1700000000000. It is appended as "_=" to GET and POST URLs so each request URL is
 			// unique.
 			return Convert.ToInt64((DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalMilliseconds).ToString();
@@ -376,7 +376,7 @@ namespace Belsadex.Tssb
             submit.Encoding = Encoding.UTF8;
 
             //登录企业信息
-            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/yhscx/qtxxcx/v1/queryBajcxx?_=" + GetUUID();
+            submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/yhscx/qtxxcx/v1/queryBajcxx?_=" + GetTimestamp();
             // Called without retry, so a single network failure aborts the login.
             html = submit.Submit();
             var result = JObject.Parse(html);
@@ -712,7 +712,7 @@ namespace Belsadex.Tssb
 			// switched to application/json. ContentType is not restored afterwards, so later
 			// form-style requests inherit it.
 			submit.Parameters.Add(new Parameter("", para.ToString(Newtonsoft.Json.Formatting.None)));
-			submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/v1/basic/zhfw/validate/pre/SXN022002301?_=" + GetUUID();
+			submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/v1/basic/zhfw/validate/pre/SXN022002301?_=" + GetTimestamp();
 			html = submit.Submit();
 			result = JObject.Parse(html);
 
@@ -753,7 +753,7 @@ namespace Belsadex.Tssb
 			submit.Parameters.Add(new Parameter("", para.ToString(Newtonsoft.Json.Formatting.None)));
 			// This uses the same check code as CheckDbtsTssb, SXN022002301, so the two methods
 			// send identical requests.
-			submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/v1/basic/zhfw/validate/pre/SXN022002301?_=" + GetUUID();
+			submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/v1/basic/zhfw/validate/pre/SXN022002301?_=" + GetTimestamp();
 			html = submit.Submit();
 			result = JObject.Parse(html);
 
@@ -788,7 +788,7 @@ namespace Belsadex.Tssb
 			submit.Parameters.Add(new Parameter("", para.ToString(Newtonsoft.Json.Formatting.None)));
 			// SXN022002201 is the monthly supplementary-entry check, unlike SXN022002301 used by
 			// the two checks above.
-			submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/v1/basic/zhfw/validate/pre/SXN022002201?_=" + GetUUID();
+			submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/v1/basic/zhfw/validate/pre/SXN022002201?_=" + GetTimestamp();
 			html = submit.Submit();
 			result = JObject.Parse(html);
 
@@ -915,7 +915,7 @@ namespace Belsadex.Tssb
 
 			Parameter parameter = new Parameter("", jo.ToString(Newtonsoft.Json.Formatting.None));
 			submit.Parameters.Add(parameter);
-			submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/gtgn/impExp/v1/queryBbxzYwTableKeyList?_=" + GetUUID();
+			submit.ActionPageString = Address.TrimEnd('/') + ":8443/ckts/api/ckts/gtgn/impExp/v1/queryBbxzYwTableKeyList?_=" + GetTimestamp();
 			html = submit.Submit();
 
 			JObject resultJson = JObject.Parse(html);

@@ -144,10 +144,10 @@ namespace Belsadex.Tssb
         }
 
         /// <summary>
-        /// 获取一个UUID值
+        /// 生成Unix时间戳
         /// </summary>
         /// <returns></returns>
-        private string GetUUID()
+        private string GetTimestamp()
         {
             return Convert.ToInt64((DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalMilliseconds).ToString();
         }
@@ -158,7 +158,7 @@ namespace Belsadex.Tssb
         /// <returns></returns>
         private Stream GetVerifyCodeImage()
         {
-            this.submit.ActionPageString = this.Address + "asone/jsp/code.jsp?refresh=" + GetUUID();
+            this.submit.ActionPageString = this.Address + "asone/jsp/code.jsp?refresh=" + GetTimestamp();
             this.submit.Parameters.Clear();
             this.submit.Method = "GET";
             this.submit.AllowAutoRedirect = false;
