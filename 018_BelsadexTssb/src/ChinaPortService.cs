@@ -482,23 +482,23 @@ namespace Belsadex.Tssb
                         // Each Set-Cookie piece is copied into the cookie store. JSESSIONID is
                         // matched separately, and attribute-only pieces such as "HttpOnly" are
                         // skipped because they do not split into two parts.
-                        Regex a = new Regex(@"JSESSIONID=(?<result>.*)", RegexOptions.IgnoreCase);
-                        string[] aa = submit.GetResponseHeader()[HttpResponseHeader.SetCookie].ToString().Split(';');
+                        Regex regCookie = new Regex(@"JSESSIONID=(?<result>.*)", RegexOptions.IgnoreCase);
+                        string[] listCookie = submit.GetResponseHeader()[HttpResponseHeader.SetCookie].ToString().Split(';');
 
-                        for (int ii = 0; ii < aa.Length; ii++)
+                        for (int i = 0; i < listCookie.Length; i++)
                         {
-                            Match ma = a.Match(aa[ii]);
-                            if (ma.Success)
+                            Match m = regCookie.Match(listCookie[i]);
+                            if (m.Success)
                             {
                                 // Cookies are stored for Address, the e.chinaport host, not the
                                 // CAS host.
-                                submit.AddCookieHeader(new Uri(Address), "JSESSIONID", ma.Result("${result}"));
+                                submit.AddCookieHeader(new Uri(Address), "JSESSIONID", m.Result("${result}"));
                             }
                             else
                             {
-                                string[] su = aa[ii].Split('=');
-                                if (su.Length == 2)
-                                    submit.AddCookieHeader(new Uri(Address), su[0].Trim(), su[1].Trim());
+                                string[] nameValue = listCookie[i].Split('=');
+                                if (nameValue.Length == 2)
+                                    submit.AddCookieHeader(new Uri(Address), nameValue[0].Trim(), nameValue[1].Trim());
                             }
                         }
                     }
@@ -567,22 +567,22 @@ namespace Belsadex.Tssb
             {
                 if (submit.GetResponseHeader()[HttpResponseHeader.SetCookie] != null && submit.GetResponseHeader()[HttpResponseHeader.SetCookie].ToString() != "")
                 {
-                    Regex a = new Regex(@"JSESSIONID=(?<result>.*)", RegexOptions.IgnoreCase);
-                    string[] aa = submit.GetResponseHeader()[HttpResponseHeader.SetCookie].ToString().Split(';');
+                    Regex regCookie = new Regex(@"JSESSIONID=(?<result>.*)", RegexOptions.IgnoreCase);
+                    string[] listCookie = submit.GetResponseHeader()[HttpResponseHeader.SetCookie].ToString().Split(';');
 
-                    for (int ii = 0; ii < aa.Length; ii++)
+                    for (int i = 0; i < listCookie.Length; i++)
                     {
-                        Match ma = a.Match(aa[ii]);
-                        if (ma.Success)
+                        Match m = regCookie.Match(listCookie[i]);
+                        if (m.Success)
                         {
                             // Here cookies are stored for the desk server host.
-                            submit.AddCookieHeader(new Uri("https://i.chinaport.gov.cn"), "JSESSIONID", ma.Result("${result}"));
+                            submit.AddCookieHeader(new Uri("https://i.chinaport.gov.cn"), "JSESSIONID", m.Result("${result}"));
                         }
                         else
                         {
-                            string[] su = aa[ii].Split('=');
-                            if (su.Length == 2)
-                                submit.AddCookieHeader(new Uri("https://i.chinaport.gov.cn"), su[0].Trim(), su[1].Trim());
+                            string[] nameValue = listCookie[i].Split('=');
+                            if (nameValue.Length == 2)
+                                submit.AddCookieHeader(new Uri("https://i.chinaport.gov.cn"), nameValue[0].Trim(), nameValue[1].Trim());
                         }
                     }
                 }
@@ -795,21 +795,21 @@ namespace Belsadex.Tssb
 
                             if (submit.GetResponseHeader()[HttpResponseHeader.SetCookie] != null && submit.GetResponseHeader()[HttpResponseHeader.SetCookie].ToString() != "")
                             {
-                                Regex a = new Regex(@"JSESSIONID=(?<result>.*)", RegexOptions.IgnoreCase);
-                                string[] aa = submit.GetResponseHeader()[HttpResponseHeader.SetCookie].ToString().Split(';');
+                                Regex regCookie = new Regex(@"JSESSIONID=(?<result>.*)", RegexOptions.IgnoreCase);
+                                string[] listCookie = submit.GetResponseHeader()[HttpResponseHeader.SetCookie].ToString().Split(';');
 
-                                for (int ii = 0; ii < aa.Length; ii++)
+                                for (int i = 0; i < listCookie.Length; i++)
                                 {
-                                    Match ma = a.Match(aa[ii]);
-                                    if (ma.Success)
+                                    Match m = regCookie.Match(listCookie[i]);
+                                    if (m.Success)
                                     {
-                                        submit.AddCookieHeader(new Uri(Address), "JSESSIONID", ma.Result("${result}"));
+                                        submit.AddCookieHeader(new Uri(Address), "JSESSIONID", m.Result("${result}"));
                                     }
                                     else
                                     {
-                                        string[] su = aa[ii].Split('=');
-                                        if (su.Length == 2)
-                                            submit.AddCookieHeader(new Uri(Address), su[0].Trim(), su[1].Trim());
+                                        string[] nameValue = listCookie[i].Split('=');
+                                        if (nameValue.Length == 2)
+                                            submit.AddCookieHeader(new Uri(Address), nameValue[0].Trim(), nameValue[1].Trim());
                                     }
                                 }
                             }
