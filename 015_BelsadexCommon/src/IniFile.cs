@@ -7,16 +7,16 @@ namespace Belsadex.Common
     public class IniFile
     {
         [DllImport("kernel32.dll", CharSet = CharSet.Auto)]
-        private static extern uint GetPrivateProfileSection(string string_0, IntPtr intptr_0, uint uint_0, string string_1);
+        private static extern uint GetPrivateProfileSection(string section, IntPtr returnBuffer, uint size, string fileName);
 
         [DllImport("kernel32", EntryPoint = "GetPrivateProfileString")]
-        private static extern int GetPrivateProfileString(string string_0, string string_1, string string_2, StringBuilder stringBuilder_0, int int_0, string string_3);
+        private static extern int GetPrivateProfileString(string section, string key, string defaultValue, StringBuilder returnBuffer, int size, string fileName);
 
         [DllImport("kernel32.dll", CharSet = CharSet.Auto)]
-        private static extern bool WritePrivateProfileSection(string string_0, string string_1, string string_2);
+        private static extern bool WritePrivateProfileSection(string section, string items, string fileName);
 
         [DllImport("kernel32", EntryPoint = "WritePrivateProfileString")]
-        private static extern long WritePrivateProfileString(string string_0, string string_1, string string_2, string string_3);
+        private static extern long WritePrivateProfileString(string section, string key, string value, string fileName);
 
 
         public string[] IniGetAllItems(string iniFile, string section)
@@ -25,15 +25,15 @@ namespace Belsadex.Common
             // Allocates 0xfffe bytes, which is 0x7fff UTF-16 chars. That matches the char count
             // passed to the API.
             IntPtr pToBeFreed = Marshal.AllocCoTaskMem(0xfffe);
-            uint num = GetPrivateProfileSection(section, pToBeFreed, 0x7fff, iniFile);
+            uint charCount = GetPrivateProfileSection(section, pToBeFreed, 0x7fff, iniFile);
             // Parses only when something was read and the result was not truncated. A return of
             // buffer size minus 2 signals truncation, and then an empty array is returned.
-            if (((num != 0x7ffd) || (num == 0)) && ((num != 0) == true))
+            if (((charCount != 0x7ffd) || (charCount == 0)) && ((charCount != 0) == true))
             {
                 // A single '\0' separator. Entries come back "key=value" and are each
                 // null-terminated.
                 char[] separator = new char[1];
-                strArray = Marshal.PtrToStringAuto(pToBeFreed, (int) num).Split(separator, StringSplitOptions.RemoveEmptyEntries);
+                strArray = Marshal.PtrToStringAuto(pToBeFreed, (int) charCount).Split(separator, StringSplitOptions.RemoveEmptyEntries);
             }
             Marshal.FreeCoTaskMem(pToBeFreed);
             return strArray;
