@@ -88,7 +88,7 @@ namespace Belsadex.Common
 
         public string Submit()
         {
-            string str2;
+            string responseText;
             Stream requestStream;
             // Only URLs starting with "https" change process-wide ServicePointManager settings.
             // The match ignores case. Those settings then apply to every later request in the
@@ -145,13 +145,13 @@ namespace Belsadex.Common
             HttpWebResponse response = (HttpWebResponse) this.request.GetResponse();
             using(StreamReader reader = new StreamReader(response.GetResponseStream(), this.Encoding))
             {
-                str2 = reader.ReadToEnd();
+                responseText = reader.ReadToEnd();
                 // Response headers are saved only after the body has been read in full.
                 this.responseHeader = response.Headers;
                 this.responseUri = response.ResponseUri;
                 response.Close();
             }
-            return str2;
+            return responseText;
         }
 
         /// <summary>
@@ -161,17 +161,17 @@ namespace Belsadex.Common
         public byte[] ReadByteSubmit()
         {
             Stream stream = this.ReadStreamSubmit();
-            MemoryStream stream2 = new MemoryStream();
+            MemoryStream memoryStream = new MemoryStream();
             while (stream.CanRead)
             {
-                int num = stream.ReadByte();
-                if (num == -1)
+                int byteValue = stream.ReadByte();
+                if (byteValue == -1)
                 {
                     break;
                 }
-                stream2.WriteByte((byte) num);
+                memoryStream.WriteByte((byte) byteValue);
             }
-            return stream2.ToArray();
+            return memoryStream.ToArray();
         }
 
         /// <summary>
@@ -251,11 +251,11 @@ namespace Belsadex.Common
         {
             get
             {
-                string[] strArray = this.ContentType.Split(new char[] { ';' });
-                if (strArray[0].Trim().ToLower() == "multipart/form-data")
+                string[] contentTypeParts = this.ContentType.Split(new char[] { ';' });
+                if (contentTypeParts[0].Trim().ToLower() == "multipart/form-data")
                 {
-                    string[] strArray2 = strArray[1].Split(new char[] { '=' });
-                    return ("--" + strArray2[1]);
+                    string[] boundaryParts = contentTypeParts[1].Split(new char[] { '=' });
+                    return ("--" + boundaryParts[1]);
                 }
                 return null;
             }
@@ -362,20 +362,20 @@ namespace Belsadex.Common
                 }
             }
             ArrayList byteArrays = new ArrayList();
-            foreach (Parameter parameter2 in this.Parameters)
+            foreach (Parameter parameter in this.Parameters)
             {
-                byteArrays.Add(this.CreateFieldData(parameter2.Name, parameter2.Value));
+                byteArrays.Add(this.CreateFieldData(parameter.Name, parameter.Value));
             }
-            foreach (Parameter parameter3 in this.FileParameters)
+            foreach (Parameter fileParameter in this.FileParameters)
             {
-                FileStream stream = new FileStream(parameter3.Value, FileMode.Open, FileAccess.Read, FileShare.Read);
+                FileStream stream = new FileStream(fileParameter.Value, FileMode.Open, FileAccess.Read, FileShare.Read);
                 // Loads each file whole into memory. Files of 2 GB or more overflow
                 // Convert.ToInt32. A single Read is assumed to fill the buffer.
                 byte[] buffer = new byte[stream.Length];
                 stream.Read(buffer, 0, Convert.ToInt32(stream.Length));
                 // The full path is sent as the filename attribute. Every file goes out as
                 // application/octet-stream.
-                byteArrays.Add(this.CreateFieldData(parameter3.Name, parameter3.Value, "application/octet-stream", buffer));
+                byteArrays.Add(this.CreateFieldData(fileParameter.Name, fileParameter.Value, "application/octet-stream", buffer));
                 stream.Close();
             }
             return this.JoinBytes(byteArrays);
@@ -415,16 +415,16 @@ namespace Belsadex.Common
         /// </summary>
         private byte[] CreateFieldData(string fieldName, string filename, string contentType, byte[] fileBytes)
         {
-            string str2 = "\r\n";
+            string newLine = "\r\n";
             string format = this.Boundary + "\r\nContent-Disposition: form-data; name=\"{0}\"; filename=\"{1}\"\r\nContent-Type: {2}\r\n\r\n";
             string s = string.Format(format, fieldName, filename, contentType);
-            byte[] bytes = this.encoding.GetBytes(s);
-            byte[] buffer2 = this.encoding.GetBytes(str2);
-            byte[] buffer3 = new byte[(bytes.Length + fileBytes.Length) + buffer2.Length];
-            bytes.CopyTo(buffer3, 0);
-            fileBytes.CopyTo(buffer3, bytes.Length);
-            buffer2.CopyTo(buffer3, bytes.Length + fileBytes.Length);
-            return buffer3;
+            byte[] headerBytes = this.encoding.GetBytes(s);
+            byte[] newLineBytes = this.encoding.GetBytes(newLine);
+            byte[] fieldData = new byte[(headerBytes.Length + fileBytes.Length) + newLineBytes.Length];
+            headerBytes.CopyTo(fieldData, 0);
+            fileBytes.CopyTo(fieldData, headerBytes.Length);
+            newLineBytes.CopyTo(fieldData, headerBytes.Length + fileBytes.Length);
+            return fieldData;
         }
 
         /// <summary>
@@ -434,20 +434,20 @@ namespace Belsadex.Common
         /// </summary>
         private byte[] JoinBytes(ArrayList byteArrays)
         {
-            int index = 0;
+            int totalLength = 0;
             int destinationIndex = 0;
             string s = this.Boundary + "--\r\n";
-            byte[] bytes = this.encoding.GetBytes(s);
-            byteArrays.Add(bytes);
-            foreach (byte[] buffer2 in byteArrays)
+            byte[] trailerBytes = this.encoding.GetBytes(s);
+            byteArrays.Add(trailerBytes);
+            foreach (byte[] byteArray in byteArrays)
             {
-                index += buffer2.Length;
+                totalLength += byteArray.Length;
             }
-            byte[] destinationArray = new byte[index];
-            foreach (byte[] buffer3 in byteArrays)
+            byte[] destinationArray = new byte[totalLength];
+            foreach (byte[] byteArray in byteArrays)
             {
-                buffer3.CopyTo(destinationArray, destinationIndex);
-                destinationIndex += buffer3.Length;
+                byteArray.CopyTo(destinationArray, destinationIndex);
+                destinationIndex += byteArray.Length;
             }
             return destinationArray;
         }
