@@ -384,10 +384,10 @@ namespace Belsadex.Common
 
         public void SaveDocument(string documentName, string fileName, int type)
         {
-            string u = Guid.NewGuid().ToString("N");
+            string documentID = Guid.NewGuid().ToString("N");
             string ext = Path.GetExtension(fileName);
-            UploadDocumentFile(u + ext, fileName);
-            client.SaveDocument(Cpcode, type, u, documentName, ext);
+            UploadDocumentFile(documentID + ext, fileName);
+            client.SaveDocument(Cpcode, type, documentID, documentName, ext);
         }
 
         public void DelDocument(string documentID)

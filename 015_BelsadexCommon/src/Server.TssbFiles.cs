@@ -35,14 +35,14 @@ namespace Belsadex.Common
             // Paths are joined by plain concatenation, so a trailing backslash is added once here;
             // without it the file name would run straight into the folder name.
             if (!path.EndsWith("\\")) path += "\\";
-            string s;
+            string fileName;
             XmlDocument xmlDoc;
             XmlNode node;
             XmlElement xmlGrid;
             XmlElement xmlGridlb;
 
             //生成退税指令包XML
-            s = path + "CKTS_0305001018_0001.xml";
+            fileName = path + "CKTS_0305001018_0001.xml";
             xmlDoc = CreateTssbXMLHeader("cktsmdtsltszlxxYwbw", "CKTS_0305001018_0001.xsd");
             node = xmlDoc.SelectSingleNode("taxML");
             xmlGrid = xmlDoc.CreateElement("cktsmdtsltszlxxGrid");
@@ -93,7 +93,7 @@ namespace Belsadex.Common
             AppendXmlNode(xmlDoc, xmlGridlb, "flag", "");
             xmlGrid.AppendChild(xmlGridlb);
             node.AppendChild(xmlGrid);
-            xmlDoc.Save(s);
+            xmlDoc.Save(fileName);
 
         }
 
@@ -120,7 +120,7 @@ namespace Belsadex.Common
             if (!path.EndsWith("\\")) path += "\\";
             for (int i = 0; i < tsqqsl; i++)
             {
-                string s;
+                string fileName;
                 XmlDocument xmlDoc;
                 XmlNode node;
                 XmlElement xmlGrid;
@@ -128,7 +128,7 @@ namespace Belsadex.Common
                 // File numbers start at 0001 and match the "wjm" entries the manifest builds from
                 // the same count. Changing this pattern without changing the manifest loop would
                 // list files that do not exist.
-                s = path + "CKTS_0305001010_" + (i + 1).ToString("0000") + ".xml";
+                fileName = path + "CKTS_0305001010_" + (i + 1).ToString("0000") + ".xml";
                 // Every part file points at the _0001 schema, because all the parts share one
                 // layout.
                 xmlDoc = CreateTssbXMLHeader("cktsmdtslhwckxxYwbw", "CKTS_0305001010_0001.xsd");
@@ -208,7 +208,7 @@ namespace Belsadex.Common
 
                 }
                 node.AppendChild(xmlGrid);
-                xmlDoc.Save(s);
+                xmlDoc.Save(fileName);
             }
             // The return value is always at least 1. CreateMdtXML uses it both for the manifest
             // loop and for the "fbs" total.
@@ -230,13 +230,13 @@ namespace Belsadex.Common
             int hwSl = 0;
             int count = 0;
             if (!path.EndsWith("\\")) path += "\\";
-            string s;
+            string fileName;
             XmlDocument xmlDoc;
             XmlNode node;
             XmlElement xmlGrid;
             XmlElement xmlGridlb;
             //生成01xml
-            s = path + "CKTS_0305001001_0001.xml";
+            fileName = path + "CKTS_0305001001_0001.xml";
             // Forms that carry no data for this declaration are still written, each with one empty
             // record element. The manifest lists these files as well, so every listed file exists
             // on disk.
@@ -246,29 +246,29 @@ namespace Belsadex.Common
             xmlGridlb = xmlDoc.CreateElement("cktsmdtslbnshxxGridlb");
             xmlGrid.AppendChild(xmlGridlb);
             node.AppendChild(xmlGrid);
-            xmlDoc.Save(s);
+            xmlDoc.Save(fileName);
 
             //生成02xml
-            s = path + "CKTS_0305001002_0001.xml";
+            fileName = path + "CKTS_0305001002_0001.xml";
             xmlDoc = CreateTssbXMLHeader("cktsmdtslckshxxYwbw", "CKTS_0305001002_0001.xsd");
             node = xmlDoc.SelectSingleNode("taxML");
             xmlGrid = xmlDoc.CreateElement("cktsmdtslckshxxGrid");
             xmlGridlb = xmlDoc.CreateElement("cktsmdtslckshxxGridlb");
             xmlGrid.AppendChild(xmlGridlb);
             node.AppendChild(xmlGrid);
-            xmlDoc.Save(s);
+            xmlDoc.Save(fileName);
 
             //生成03xml
-            s = path + "CKTS_0305001003_0001.xml";
+            fileName = path + "CKTS_0305001003_0001.xml";
             xmlDoc = CreateTssbXMLHeader("cktsmdtslcmdyxxYwbw", "CKTS_0305001003_0001.xsd");
             node = xmlDoc.SelectSingleNode("taxML");
             xmlGrid = xmlDoc.CreateElement("cktsmdtslcmdyxxGrid");
             xmlGridlb = xmlDoc.CreateElement("cktsmdtslcmdyxxGridlb");
             xmlGrid.AppendChild(xmlGridlb);
             node.AppendChild(xmlGrid);
-            xmlDoc.Save(s);
+            xmlDoc.Save(fileName);
             //生成04xml
-            s = path + "CKTS_0305001004_0001.xml";
+            fileName = path + "CKTS_0305001004_0001.xml";
             xmlDoc = CreateTssbXMLHeader("cktsmdtslcysmxxYwbw", "CKTS_0305001004_0001.xsd");
             node = xmlDoc.SelectSingleNode("taxML");
             xmlGrid = xmlDoc.CreateElement("cktsmdtslcysmxxGrid");
@@ -276,9 +276,9 @@ namespace Belsadex.Common
 
             xmlGrid.AppendChild(xmlGridlb);
             node.AppendChild(xmlGrid);
-            xmlDoc.Save(s);
+            xmlDoc.Save(fileName);
             //生成05xml
-            s = path + "CKTS_0305001005_0001.xml";
+            fileName = path + "CKTS_0305001005_0001.xml";
             xmlDoc = CreateTssbXMLHeader("cktsmdtslgjysxxYwbw", "CKTS_0305001005_0001.xsd");
             node = xmlDoc.SelectSingleNode("taxML");
             xmlGrid = xmlDoc.CreateElement("cktsmdtslgjysxxGrid");
@@ -286,10 +286,10 @@ namespace Belsadex.Common
 
             xmlGrid.AppendChild(xmlGridlb);
             node.AppendChild(xmlGrid);
-            xmlDoc.Save(s);
+            xmlDoc.Save(fileName);
 
             //生成06xml
-            s = path + "CKTS_0305001006_0001.xml";
+            fileName = path + "CKTS_0305001006_0001.xml";
             xmlDoc = CreateTssbXMLHeader("cktsmdtslhkysxxYwbw", "CKTS_0305001006_0001.xsd");
             node = xmlDoc.SelectSingleNode("taxML");
             xmlGrid = xmlDoc.CreateElement("cktsmdtslhkysxxGrid");
@@ -297,10 +297,10 @@ namespace Belsadex.Common
 
             xmlGrid.AppendChild(xmlGridlb);
             node.AppendChild(xmlGrid);
-            xmlDoc.Save(s);
+            xmlDoc.Save(fileName);
 
             //生成07xml
-            s = path + "CKTS_0305001007_0001.xml";
+            fileName = path + "CKTS_0305001007_0001.xml";
             xmlDoc = CreateTssbXMLHeader("cktsmdtslhtskxxYwbw", "CKTS_0305001007_0001.xsd");
             node = xmlDoc.SelectSingleNode("taxML");
             xmlGrid = xmlDoc.CreateElement("cktsmdtslhtskxxGrid");
@@ -308,10 +308,10 @@ namespace Belsadex.Common
 
             xmlGrid.AppendChild(xmlGridlb);
             node.AppendChild(xmlGrid);
-            xmlDoc.Save(s);
+            xmlDoc.Save(fileName);
 
             //生成08xml
-            s = path + "CKTS_0305001008_0001.xml";
+            fileName = path + "CKTS_0305001008_0001.xml";
             xmlDoc = CreateTssbXMLHeader("cktsmdtslhtysxxYwbw", "CKTS_0305001008_0001.xsd");
             node = xmlDoc.SelectSingleNode("taxML");
             xmlGrid = xmlDoc.CreateElement("cktsmdtslhtysxxGrid");
@@ -319,10 +319,10 @@ namespace Belsadex.Common
 
             xmlGrid.AppendChild(xmlGridlb);
             node.AppendChild(xmlGrid);
-            xmlDoc.Save(s);
+            xmlDoc.Save(fileName);
 
             //生成09xml
-            s = path + "CKTS_0305001009_0001.xml";
+            fileName = path + "CKTS_0305001009_0001.xml";
             xmlDoc = CreateTssbXMLHeader("cktsmdtslhwbaxxYwbw", "CKTS_0305001009_0001.xsd");
             node = xmlDoc.SelectSingleNode("taxML");
             xmlGrid = xmlDoc.CreateElement("cktsmdtslhwbaxxGrid");
@@ -330,7 +330,7 @@ namespace Belsadex.Common
 
             xmlGrid.AppendChild(xmlGridlb);
             node.AppendChild(xmlGrid);
-            xmlDoc.Save(s);
+            xmlDoc.Save(fileName);
 
             //生成10_XML
             hwSl = CreateHwckXML(path, ysdata.Tables[5]);
@@ -341,7 +341,7 @@ namespace Belsadex.Common
 
 
             //生成11xml
-            s = path + "CKTS_0305001011_0001.xml";
+            fileName = path + "CKTS_0305001011_0001.xml";
             xmlDoc = CreateTssbXMLHeader("cktsmdtslmsycxxYwbw", "CKTS_0305001011_0001.xsd");
             node = xmlDoc.SelectSingleNode("taxML");
             xmlGrid = xmlDoc.CreateElement("cktsmdtslmsycxxGrid");
@@ -349,10 +349,10 @@ namespace Belsadex.Common
 
             xmlGrid.AppendChild(xmlGridlb);
             node.AppendChild(xmlGrid);
-            xmlDoc.Save(s);
+            xmlDoc.Save(fileName);
 
             //生成13xml
-            s = path + "CKTS_0305001013_0001.xml";
+            fileName = path + "CKTS_0305001013_0001.xml";
             xmlDoc = CreateTssbXMLHeader("cktsmdtslsdskxxYwbw", "CKTS_0305001013_0001.xsd");
             node = xmlDoc.SelectSingleNode("taxML");
             xmlGrid = xmlDoc.CreateElement("cktsmdtslsdskxxGrid");
@@ -360,10 +360,10 @@ namespace Belsadex.Common
 
             xmlGrid.AppendChild(xmlGridlb);
             node.AppendChild(xmlGrid);
-            xmlDoc.Save(s);
+            xmlDoc.Save(fileName);
 
             //生成14xml
-            s = path + "CKTS_0305001014_0001.xml";
+            fileName = path + "CKTS_0305001014_0001.xml";
             xmlDoc = CreateTssbXMLHeader("cktsmdtslsyykxxYwbw", "CKTS_0305001014_0001.xsd");
             node = xmlDoc.SelectSingleNode("taxML");
             xmlGrid = xmlDoc.CreateElement("cktsmdtslsyykxxGrid");
@@ -371,7 +371,7 @@ namespace Belsadex.Common
 
             xmlGrid.AppendChild(xmlGridlb);
             node.AppendChild(xmlGrid);
-            xmlDoc.Save(s);
+            xmlDoc.Save(fileName);
 
             // These calls take the same company row as the other forms.
             CreateMdthzbXML(path, sysinfo);
@@ -382,7 +382,7 @@ namespace Belsadex.Common
             CreateTszlbXML(path, sysinfo);
 
             //生成19xml
-            s = path + "CKTS_0305001019_0001.xml";
+            fileName = path + "CKTS_0305001019_0001.xml";
             xmlDoc = CreateTssbXMLHeader("cktsmdtslxthhfbxxYwbw", "CKTS_0305001019_0001.xsd");
             node = xmlDoc.SelectSingleNode("taxML");
             xmlGrid = xmlDoc.CreateElement("cktsmdtslxthhfbxxGrid");
@@ -390,10 +390,10 @@ namespace Belsadex.Common
 
             xmlGrid.AppendChild(xmlGridlb);
             node.AppendChild(xmlGrid);
-            xmlDoc.Save(s);
+            xmlDoc.Save(fileName);
 
             //生成20xml
-            s = path + "CKTS_0305001020_0001.xml";
+            fileName = path + "CKTS_0305001020_0001.xml";
             xmlDoc = CreateTssbXMLHeader("cktsmdtslyfsjxxYwbw", "CKTS_0305001020_0001.xsd");
             node = xmlDoc.SelectSingleNode("taxML");
             xmlGrid = xmlDoc.CreateElement("cktsmdtslyfsjxxGrid");
@@ -401,10 +401,10 @@ namespace Belsadex.Common
 
             xmlGrid.AppendChild(xmlGridlb);
             node.AppendChild(xmlGrid);
-            xmlDoc.Save(s);
+            xmlDoc.Save(fileName);
 
             //生成23xml
-            s = path + "CKTS_0305001023_0001.xml";
+            fileName = path + "CKTS_0305001023_0001.xml";
             xmlDoc = CreateTssbXMLHeader("cktsmdtslkyqdxxYwbw", "CKTS_0305001023_0001.xsd");
             node = xmlDoc.SelectSingleNode("taxML");
             xmlGrid = xmlDoc.CreateElement("cktsmdtslkyqdxxGrid");
@@ -412,10 +412,10 @@ namespace Belsadex.Common
 
             xmlGrid.AppendChild(xmlGridlb);
             node.AppendChild(xmlGrid);
-            xmlDoc.Save(s);
+            xmlDoc.Save(fileName);
 
             //生成24xml
-            s = path + "CKTS_0305001024_0001.xml";
+            fileName = path + "CKTS_0305001024_0001.xml";
             xmlDoc = CreateTssbXMLHeader("cktsmdtsltlhyxxYwbw", "CKTS_0305001024_0001.xsd");
             node = xmlDoc.SelectSingleNode("taxML");
             xmlGrid = xmlDoc.CreateElement("cktsmdtsltlhyxxGrid");
@@ -423,10 +423,10 @@ namespace Belsadex.Common
 
             xmlGrid.AppendChild(xmlGridlb);
             node.AppendChild(xmlGrid);
-            xmlDoc.Save(s);
+            xmlDoc.Save(fileName);
 
             //生成单证XML
-            s = path + "CKTSCpinfo.xml";
+            fileName = path + "CKTSCpinfo.xml";
             // The company details file uses its own root name and schema, and it sits in the same
             // folder as the forms.
             xmlDoc = CreateTssbXMLHeader("cktscpinfoYwbw", "CKTSCpinfo.xsd");
@@ -455,12 +455,12 @@ namespace Belsadex.Common
             node.AppendChild(head);
 
 
-            xmlDoc.Save(s);
+            xmlDoc.Save(fileName);
 
 
 
             //生成fbqd XML
-            s = path + "CKTSmdtslfbqd.xml";
+            fileName = path + "CKTSmdtslfbqd.xml";
             // The manifest is written last, so the count of goods files is already known when it
             // is built.
             xmlDoc = CreateTssbXMLHeader("cktsmdtslfbqdYwbw", "CKTSmdtslfbqd.xsd");
@@ -651,7 +651,7 @@ namespace Belsadex.Common
             // The grid is attached only once all the entries have been added, and the file is
             // saved straight after.
             node.AppendChild(xmlGrid);
-            xmlDoc.Save(s);
+            xmlDoc.Save(fileName);
         }
 
     }

@@ -45,11 +45,11 @@ namespace Belsadex.Common
         public string GetTssbPath(QylxEnum qylx)
         {
             DataRow drv = GetConfiguration();
-            string s = "";
+            string tssbPath = "";
             switch (qylx)
             {
                 case QylxEnum.基础版:
-                    s = (string)drv["tssbPath"];
+                    tssbPath = (string)drv["tssbPath"];
                     string stmpdir="";
                     string curentDir = "";
                     // Root of the drive the program starts from, e.g. "C:\" for a start path of
@@ -62,29 +62,29 @@ namespace Belsadex.Common
                     // Each Replace runs on an uppercased string, so the whole configured path
                     // comes back uppercase. The token match is case-insensitive only in that
                     // sense.
-                    s = s.ToUpper().Replace("%STARTDRIVER%", stmpdir);
+                    tssbPath = tssbPath.ToUpper().Replace("%STARTDRIVER%", stmpdir);
                     // Order matters: "%STARTDRIVER%" is replaced before "%STARTDRIVE%" because the
                     // shorter token is a prefix of the longer one. Swapped, "%STARTDRIVE%" would
                     // match inside "%STARTDRIVER%" and leave a stray "R%".
-                    s = s.ToUpper().Replace("%STARTDRIVE%", stmpdir);
-                    s = s.ToUpper().Replace("%STARTPATH%", curentDir);
+                    tssbPath = tssbPath.ToUpper().Replace("%STARTDRIVE%", stmpdir);
+                    tssbPath = tssbPath.ToUpper().Replace("%STARTPATH%", curentDir);
                     break;
                 // Other enterprise types use their configured path as stored, with no token
                 // expansion and no case change.
                 case QylxEnum.生产企业:
-                    s = (string)drv["SCtssbPath"];
+                    tssbPath = (string)drv["SCtssbPath"];
                     break;
                 case QylxEnum.外贸企业:
-                    s = (string)drv["WMtssbPath"];
+                    tssbPath = (string)drv["WMtssbPath"];
                     break;
                 case QylxEnum.小规模企业:
-                    s = (string)drv["XGMtssbPath"];
+                    tssbPath = (string)drv["XGMtssbPath"];
                     break;
             }
             // Every result ends in a backslash. A type not listed in the switch leaves s empty and
             // returns just "\".
-            if (!s.EndsWith("\\")) s += "\\";
-            return s;
+            if (!tssbPath.EndsWith("\\")) tssbPath += "\\";
+            return tssbPath;
         }
 
         /// <summary>
@@ -725,7 +725,7 @@ namespace Belsadex.Common
         /// </summary>
         public static bool EncodeCBCFile(string filepath, string skey)
         {
-            bool flag;
+            bool succeeded;
             try
             {
                 FileStream fs = new FileStream(filepath, FileMode.Open, FileAccess.Read);
@@ -742,13 +742,13 @@ namespace Belsadex.Common
                 fw.Write(dtemp, 0, dtemp.Length);
                 fw.Close();
 
-                flag = true;
+                succeeded = true;
             }
             catch (Exception)
             {
-                flag = false;
+                succeeded = false;
             }
-            return flag;
+            return succeeded;
         }
 
         /// <summary>

@@ -170,15 +170,15 @@ namespace Belsadex.Common
         public void SaveZyfp(DataRow rw)
         {
             DataTable table = CreateZyfpTable();
-            DataRow r = table.NewRow();
+            DataRow row = table.NewRow();
             // cpcode is always taken from the current company, never from the source row.
-            r["cpcode"] = Cpcode;
-            r["zyfp_no"] = rw["zyfp_no"];
-            r["xfswsbh"] = rw["xfswsbh"];
-            r["kprq"] = rw["kprq"];
-            r["je"] = rw["je"];
-            r["se"] = rw["se"];
-            table.Rows.Add(r);
+            row["cpcode"] = Cpcode;
+            row["zyfp_no"] = rw["zyfp_no"];
+            row["xfswsbh"] = rw["xfswsbh"];
+            row["kprq"] = rw["kprq"];
+            row["je"] = rw["je"];
+            row["se"] = rw["se"];
+            table.Rows.Add(row);
             SaveZyfp(table);
         }
 
@@ -344,17 +344,17 @@ namespace Belsadex.Common
         public string GetHxd_no(string bsm)
         {
             if (IsCloudDataMode()) return client.GetHxd_no(Cpcode, bsm);
-            object o = db.ExecuteScalar(CommandType.Text, "select bgd.hxd_no from bgd " + BuilderFilter("bgd", "bsm='" + EscapeSqlText(bsm) + "'"));
+            object hxdNo = db.ExecuteScalar(CommandType.Text, "select bgd.hxd_no from bgd " + BuilderFilter("bgd", "bsm='" + EscapeSqlText(bsm) + "'"));
             // ExecuteScalar returns null when there is no row, and that becomes "". A DBNull value
             // becomes "" through Convert.ToString.
-            if (o == null) return ""; else return Convert.ToString(o);
+            if (hxdNo == null) return ""; else return Convert.ToString(hxdNo);
         }
 
         public string GetHt_no(string bsm)
         {
             if (IsCloudDataMode()) return client.GetHt_no(Cpcode, bsm);
-            object o = db.ExecuteScalar(CommandType.Text, "select bgd.ht_no from bgd " + BuilderFilter("bgd", "bsm='" + EscapeSqlText(bsm) + "'"));
-            if (o == null) return ""; else return Convert.ToString(o);
+            object htNo = db.ExecuteScalar(CommandType.Text, "select bgd.ht_no from bgd " + BuilderFilter("bgd", "bsm='" + EscapeSqlText(bsm) + "'"));
+            if (htNo == null) return ""; else return Convert.ToString(htNo);
         }
 
         public DataTable GetBgdData(string bsm)
@@ -435,14 +435,14 @@ namespace Belsadex.Common
         {
             DataTable mx = GetBgdMX(bsm);
             // GetBgdMX already filters on bsm. This Select narrows the result to one bgd_no line.
-            DataRow[] r = mx.Select("bsm='" + EscapeSqlText(bsm) + "' and bgd_no='" + EscapeSqlText(bgd_no) + "'");
-            if (r.Length > 0)
+            DataRow[] rows = mx.Select("bsm='" + EscapeSqlText(bsm) + "' and bgd_no='" + EscapeSqlText(bgd_no) + "'");
+            if (rows.Length > 0)
             {
                 // The unit name is compared against the three declared units in turn, and the
                 // matching quantity is returned. No match, or no row, gives 0.
-                if ((string)r[0]["dwname"] == cmunit) return Convert.ToDouble(r[0]["bg_qnt"]);
-                if ((string)r[0]["dwname2"] == cmunit) return Convert.ToDouble(r[0]["bg_qnt2"]);
-                if ((string)r[0]["dwname3"] == cmunit) return Convert.ToDouble(r[0]["bg_qnt3"]);
+                if ((string)rows[0]["dwname"] == cmunit) return Convert.ToDouble(rows[0]["bg_qnt"]);
+                if ((string)rows[0]["dwname2"] == cmunit) return Convert.ToDouble(rows[0]["bg_qnt2"]);
+                if ((string)rows[0]["dwname3"] == cmunit) return Convert.ToDouble(rows[0]["bg_qnt3"]);
                 return 0;
             }
             return 0;
@@ -451,10 +451,10 @@ namespace Belsadex.Common
         public double GetBgdYb_amt(string bsm, string bgd_no)
         {
             DataTable mx = GetBgdMX(bsm);
-            DataRow[] r = mx.Select("bsm='" + EscapeSqlText(bsm) + "' and bgd_no='" + EscapeSqlText(bgd_no) + "'");
-            if (r.Length > 0)
+            DataRow[] rows = mx.Select("bsm='" + EscapeSqlText(bsm) + "' and bgd_no='" + EscapeSqlText(bgd_no) + "'");
+            if (rows.Length > 0)
             {
-                return Convert.ToDouble(r[0]["yb_amt"]);
+                return Convert.ToDouble(rows[0]["yb_amt"]);
             }
             return 0;
         }
