@@ -80,32 +80,32 @@ namespace Belsadex.Common
             }
             // Receipt rows, with the currency name from bicode.
             table = db.ExecuteDataTable(CommandType.Text, "select ckfp_sh.*,bicode.name as biname from (ckfp inner join ckfp_sh on ckfp.ckfp_ID=ckfp_sh.ckfp_ID) inner join bicode on bicode.code=ckfp_sh.bicode " + BuilderFilter("ckfp", "ckfp.ckfp_ID='" + (ckfp_ID ?? "").Replace("'", "''") + "'") + " order by ckfp_sh.ID", "ckfp_sh");
-            foreach (DataRow row3 in table.Rows)
+            foreach (DataRow shRow in table.Rows)
             {
-                TssbData data2 = new TssbData();
-                data2.bgd_no        = (string)row3["bgd_no"];
-                data2.sb_no          = (string)row3["sb_no"];
-                data2.busicode      = (string)row3["busicode"];
-                data2.srpz_no       = (string)row3["srpz_no"];
-                data2.sh_date       = Convert.ToDateTime(row3["sh_date"]);
-                data2.bicode        = (string)row3["bicode"];
-                data2.biname        = (string)row3["biname"];
-                data2.sh_yb_amt     = Convert.ToDouble(row3["sh_yb_amt"]);
-                data2.yb_amt        = Convert.ToDouble(row3["yb_amt"]);
-                data2.yb_hl         = Convert.ToDouble(row3["yb_hl"]);
+                TssbData cksh = new TssbData();
+                cksh.bgd_no        = (string)shRow["bgd_no"];
+                cksh.sb_no          = (string)shRow["sb_no"];
+                cksh.busicode      = (string)shRow["busicode"];
+                cksh.srpz_no       = (string)shRow["srpz_no"];
+                cksh.sh_date       = Convert.ToDateTime(shRow["sh_date"]);
+                cksh.bicode        = (string)shRow["bicode"];
+                cksh.biname        = (string)shRow["biname"];
+                cksh.sh_yb_amt     = Convert.ToDouble(shRow["sh_yb_amt"]);
+                cksh.yb_amt        = Convert.ToDouble(shRow["yb_amt"]);
+                cksh.yb_hl         = Convert.ToDouble(shRow["yb_hl"]);
                 // Rates are per 100 units of foreign currency.
-                data2.rmb_amt       = Round(data2.yb_amt * data2.yb_hl / 100.0, 2);
-                data2.fh_user       = (string)row3["fh_user"];
-                data2.fjksfh_yy     = (string)row3["fjksfh_yy"];
-                data2.stsh_yycd     = (string)row3["stsh_yycd"];
-                data2.stsh_yysm     = (string)row3["stsh_yysm"];
-                data2.stsh_jzclzl   = (string)row3["stsh_jzclzl"];
-                data2.stsh_jzclmc   = (string)row3["stsh_jzclmc"];
-                data2.stsh_rmb_amt  = Convert.ToDouble(row3["stsh_rmb_amt"]);
-                data2.htsh_date     = Convert.ToDateTime(row3["htsh_date"]);
-                data2.ht_no         = (string)row3["ht_no"];
-                data2.note          = (string)row3["note"];
-                data.CkshList.Add(data2);
+                cksh.rmb_amt       = Round(cksh.yb_amt * cksh.yb_hl / 100.0, 2);
+                cksh.fh_user       = (string)shRow["fh_user"];
+                cksh.fjksfh_yy     = (string)shRow["fjksfh_yy"];
+                cksh.stsh_yycd     = (string)shRow["stsh_yycd"];
+                cksh.stsh_yysm     = (string)shRow["stsh_yysm"];
+                cksh.stsh_jzclzl   = (string)shRow["stsh_jzclzl"];
+                cksh.stsh_jzclmc   = (string)shRow["stsh_jzclmc"];
+                cksh.stsh_rmb_amt  = Convert.ToDouble(shRow["stsh_rmb_amt"]);
+                cksh.htsh_date     = Convert.ToDateTime(shRow["htsh_date"]);
+                cksh.ht_no         = (string)shRow["ht_no"];
+                cksh.note          = (string)shRow["note"];
+                data.CkshList.Add(cksh);
             }
             return data;
         }

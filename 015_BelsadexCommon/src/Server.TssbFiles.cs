@@ -481,13 +481,13 @@ namespace Belsadex.Common
             // int.Parse throws on non-digits, and the DateTime constructor throws for a month
             // outside 1 to 12.
             if (sb_ym.Length != 6) throw new Exception("申报年月不符合规范！");
-            DateTime time = new DateTime(int.Parse(sb_ym.Substring(0, 4)), int.Parse(sb_ym.Substring(4, 2)), 1);
+            DateTime monthStart = new DateTime(int.Parse(sb_ym.Substring(0, 4)), int.Parse(sb_ym.Substring(4, 2)), 1);
             // The last day of the month is found by adding one month to the first day and stepping
             // back one day. For "202402" this gives 2024-02-01 to 2024-02-29, and for "202403" it
             // gives 2024-03-01 to 2024-03-31, so leap years come out right.
-            DateTime time2 = time.AddMonths(1).AddDays(-1);
-            AppendXmlNode(xmlDoc, headsub, "sssqq", time.ToString("yyyy-MM-dd"));
-            AppendXmlNode(xmlDoc, headsub, "sssqz", time2.ToString("yyyy-MM-dd"));
+            DateTime monthEnd = monthStart.AddMonths(1).AddDays(-1);
+            AppendXmlNode(xmlDoc, headsub, "sssqq", monthStart.ToString("yyyy-MM-dd"));
+            AppendXmlNode(xmlDoc, headsub, "sssqz", monthEnd.ToString("yyyy-MM-dd"));
             AppendXmlNode(xmlDoc, headsub, "bypc", "01");
             // The company code in the manifest head is left empty. The company details file
             // carries it instead.
