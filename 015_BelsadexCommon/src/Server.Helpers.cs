@@ -427,8 +427,7 @@ namespace Belsadex.Common
                 // Any exception, such as a missing DLL or entry point, is replaced with one
                 // generic message, and the original cause is lost.
                 IntPtr p = dataDecrypt2(password, xml);
-                string s = Marshal.PtrToStringAnsi(p);
-                return s;
+                return Marshal.PtrToStringAnsi(p);
             }
             catch
             {

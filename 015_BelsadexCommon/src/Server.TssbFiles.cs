@@ -106,7 +106,6 @@ namespace Belsadex.Common
         private static int CreateHwckXML(string path, DataTable data)
         {
             int tsqqsl;
-            int n;
             // Round up to whole files of 500 rows each. For example, 1200 rows give 3 files
             // holding 500, 500 and 200 rows, and exactly 1000 rows give 2 files.
             if (data.Rows.Count % 500 == 0)
