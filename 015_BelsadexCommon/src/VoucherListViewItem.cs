@@ -9,7 +9,7 @@ namespace Belsadex.Common
 	/// </summary>
 	public class VoucherListViewItem : ListViewItem
 	{
-		private TssbData _zyfp = null;
+		private TssbData _tssbInfo = null;
 
 		public VoucherListViewItem() : base()
 		{
@@ -65,8 +65,8 @@ namespace Belsadex.Common
 
 		public TssbData TssbInfo
 		{
-			get{return _zyfp;}
-			set{_zyfp = value;}
+			get{return _tssbInfo;}
+			set{_tssbInfo = value;}
 		}
 
 		public bool IsChild
