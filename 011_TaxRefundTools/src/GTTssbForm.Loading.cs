@@ -163,17 +163,17 @@ namespace TaxRefundTools
                     DataTable zyfpTable = this.serverobj.CreateZyfpTable();
                     // Each child of the data element is one invoice. Its child elements are
                     // matched by lower-cased name, and unknown names are ignored.
-                    foreach (XmlNode node2 in node.ChildNodes)
+                    foreach (XmlNode invoiceNode in node.ChildNodes)
                     {
-                        string str2 = "";
-                        string str3 = "";
-                        string str4 = "";
-                        string str5 = "";
-                        string str6 = "";
-                        string str7 = "";
-                        foreach (XmlNode node3 in node2.ChildNodes)
+                        string invoiceCode = "";
+                        string invoiceNumber = "";
+                        string sellerTaxNo = "";
+                        string issueDate = "";
+                        string amount = "";
+                        string tax = "";
+                        foreach (XmlNode fieldNode in invoiceNode.ChildNodes)
                         {
-                            string key = node3.Name.ToLower();
+                            string key = fieldNode.Name.ToLower();
                             if (key == null)
                             {
                                 continue;
@@ -182,22 +182,22 @@ namespace TaxRefundTools
                             {
                                 if (key == "hm")
                                 {
-                                    str3 = node3.InnerText;
+                                    invoiceNumber = fieldNode.InnerText;
                                     continue;
                                 }
                                 if (key == "xf")
                                 {
-                                    str4 = node3.InnerText;
+                                    sellerTaxNo = fieldNode.InnerText;
                                     continue;
                                 }
                                 if (key == "kr")
                                 {
-                                    str5 = node3.InnerText;
+                                    issueDate = fieldNode.InnerText;
                                     continue;
                                 }
                                 if (key == "je")
                                 {
-                                    str6 = node3.InnerText;
+                                    amount = fieldNode.InnerText;
                                     continue;
                                 }
                                 if (key != "se")
@@ -207,24 +207,24 @@ namespace TaxRefundTools
                             }
                             else
                             {
-                                str2 = node3.InnerText;
+                                invoiceCode = fieldNode.InnerText;
                                 continue;
                             }
                             // This line is reached only for the "se" element; every other name has
                             // already continued the loop.
-                            str7 = node3.InnerText;
+                            tax = fieldNode.InnerText;
                         }
                         DataRow row = zyfpTable.NewRow();
                         // The invoice number is the code followed by the number. For example,
                         // "1234" and "5678" give "12345678".
-                        row["zyfp_no"] = str2 + str3;
-                        row["xfswsbh"] = str4;
+                        row["zyfp_no"] = invoiceCode + invoiceNumber;
+                        row["xfswsbh"] = sellerTaxNo;
                         // A missing or malformed date or amount throws here. Because SaveZyfp runs
                         // only after the loop, one bad invoice cancels the whole import and
                         // nothing is saved.
-                        row["kprq"] = DateTime.ParseExact(str5, "yyyyMMdd", null);
-                        row["je"] = Convert.ToDouble(str6);
-                        row["se"] = Convert.ToDouble(str7);
+                        row["kprq"] = DateTime.ParseExact(issueDate, "yyyyMMdd", null);
+                        row["je"] = Convert.ToDouble(amount);
+                        row["se"] = Convert.ToDouble(tax);
                         zyfpTable.Rows.Add(row);
                     }
                     this.serverobj.SaveZyfp(zyfpTable);
@@ -339,28 +339,28 @@ namespace TaxRefundTools
                     DataTable bgdProperty = this.serverobj.GetBgdProperty(this.bsm.SelectedItem.code);
                     if (bgdProperty.Rows.Count > 0)
                     {
-                        DataRow row2 = bgdProperty.Rows[0];
-                        if (row2["jxs_date"] != DBNull.Value)
+                        DataRow propertyRow = bgdProperty.Rows[0];
+                        if (propertyRow["jxs_date"] != DBNull.Value)
                         {
-                            this.jxs_date.Value = Convert.ToDateTime(row2["jxs_date"]);
+                            this.jxs_date.Value = Convert.ToDateTime(propertyRow["jxs_date"]);
                         }
-                        if (Convert.ToDouble(row2["yb_hl"]) != 0.0)
+                        if (Convert.ToDouble(propertyRow["yb_hl"]) != 0.0)
                         {
-                            this.yb_hl.Text = Convert.ToDouble(row2["yb_hl"]).ToString();
+                            this.yb_hl.Text = Convert.ToDouble(propertyRow["yb_hl"]).ToString();
                         }
-                        if (Convert.ToDouble(row2["usd_hl"]) != 0.0)
+                        if (Convert.ToDouble(propertyRow["usd_hl"]) != 0.0)
                         {
-                            this.usd_hl.Text = Convert.ToDouble(row2["usd_hl"]).ToString();
+                            this.usd_hl.Text = Convert.ToDouble(propertyRow["usd_hl"]).ToString();
                         }
-                        this.salesMan.Text = (string)row2["IDNumber"];
-                        this.note.Text = (string)row2["IDNumber"];
+                        this.salesMan.Text = (string)propertyRow["IDNumber"];
+                        this.note.Text = (string)propertyRow["IDNumber"];
                         // A saved invoice number is used only in the first three invoice-number
                         // modes, so it cannot override the number set by the later modes.
                         if (this.inv_noMode.SelectedIndex <= 2)
                         {
-                            if (((string)row2["inv_no"]) != "")
+                            if (((string)propertyRow["inv_no"]) != "")
                             {
-                                this.inv_no.Text = (string)row2["inv_no"];
+                                this.inv_no.Text = (string)propertyRow["inv_no"];
                             }
                         }
                     }
@@ -492,31 +492,31 @@ namespace TaxRefundTools
                 // purchase quantities again.
                 item.TssbInfo.jhqnt = 0.0;
             }
-            foreach (ListViewItem item2 in this.jhTable.Items)
+            foreach (ListViewItem jhItem in this.jhTable.Items)
             {
-                TssbData tssbInfo = ((VoucherListViewItem)item2).TssbInfo;
-                foreach (VoucherListViewItem item4 in this.ckTable.Items)
+                TssbData tssbInfo = ((VoucherListViewItem)jhItem).TssbInfo;
+                foreach (VoucherListViewItem ckItem in this.ckTable.Items)
                 {
-                    if (item4.TssbInfo.bgd_no == tssbInfo.bgd_no)
+                    if (ckItem.TssbInfo.bgd_no == tssbInfo.bgd_no)
                     {
-                        item4.TssbInfo.jhqnt += tssbInfo.qnt;
+                        ckItem.TssbInfo.jhqnt += tssbInfo.qnt;
                     }
                 }
             }
          
             this.BgdTable.Items.Clear();
-            foreach (ListViewItem item3 in this.ckTable.Items)
+            foreach (ListViewItem ckItem in this.ckTable.Items)
             {
-                TssbData data2 = ((VoucherListViewItem)item3).TssbInfo;
+                TssbData ckInfo = ((VoucherListViewItem)ckItem).TssbInfo;
                 string[] items = new string[this.BgdTable.Columns.Count];
                 items[0] = (this.BgdTable.Items.Count + 1).ToString();
-                items[1] = data2.cmcode;
+                items[1] = ckInfo.cmcode;
                 // With CmMode "1", the customs goods name is shown when it is present; otherwise
                 // the goods name is shown.
-                items[2] = (((string)this.config["CmMode"] == "1") && (data2.hgcmname != "")) ? data2.hgcmname : data2.cmname;
-                items[3] = data2.cmunit;
-                items[4] = data2.qnt.ToString("0.0000");
-                items[5] = data2.jhqnt.ToString("0.0000");
+                items[2] = (((string)this.config["CmMode"] == "1") && (ckInfo.hgcmname != "")) ? ckInfo.hgcmname : ckInfo.cmname;
+                items[3] = ckInfo.cmunit;
+                items[4] = ckInfo.qnt.ToString("0.0000");
+                items[5] = ckInfo.jhqnt.ToString("0.0000");
                 ListViewItem item = new ListViewItem(items);
                 if ((this.BgdTable.Items.Count % 2) == 0)
                 {
@@ -540,37 +540,37 @@ namespace TaxRefundTools
 
         private void CountMoney()
         {
-            double num = 0.0;
-            double num2 = 0.0;
-            double num3 = 0.0;
+            double jeTotal = 0.0;
+            double seTotal = 0.0;
+            double qsjeTotal = 0.0;
             foreach (ListViewItem item in this.jhTable.Items)
             {
                 try
                 {
                     // A row is added column by column. If column 11 fails to parse, the values
                     // already added from columns 8 and 7 stay in the totals.
-                    num += Convert.ToDouble(item.SubItems[8].Text);
-                    num2 += Convert.ToDouble(item.SubItems[7].Text);
-                    num3 += Convert.ToDouble(item.SubItems[11].Text);
+                    jeTotal += Convert.ToDouble(item.SubItems[8].Text);
+                    seTotal += Convert.ToDouble(item.SubItems[7].Text);
+                    qsjeTotal += Convert.ToDouble(item.SubItems[11].Text);
                 }
                 catch
                 {
                 }
             }
             string[] items = new string[this.hzTable.Columns.Count];
-            items[8] = num.ToString("0.00");
-            items[7] = num2.ToString("0.00");
-            items[11] = num3.ToString("0.00");
-            ListViewItem item2 = new ListViewItem(items) { ImageIndex = 0 };
+            items[8] = jeTotal.ToString("0.00");
+            items[7] = seTotal.ToString("0.00");
+            items[11] = qsjeTotal.ToString("0.00");
+            ListViewItem totalItem = new ListViewItem(items) { ImageIndex = 0 };
             this.hzTable.Items.Clear();
-            this.hzTable.Items.Add(item2);
+            this.hzTable.Items.Add(totalItem);
             this.CountHhcb();
             this.CountMoney_ck();
         }
 
         private void CountMoney_ck()
         {
-            double num = 0.0;
+            double rmb_amt_total = 0.0;
             foreach (ListViewItem item in this.ckTable.Items)
             {
                 // yb_hl is the rate per 100 units of foreign currency. For example, a rate of 650
@@ -578,9 +578,9 @@ namespace TaxRefundTools
                 item.SubItems[6].Text = Server.Round(Convert.ToDouble(this.yb_hl.Text) * Convert.ToDouble(item.SubItems[5].Text) / 100, 2).ToString("0.00");
                 // Each line is rounded before it is summed, so the total always equals the sum of
                 // the shown line amounts.
-                num += Server.Round(Convert.ToDouble(this.yb_hl.Text) * Convert.ToDouble(item.SubItems[5].Text) / 100, 2);
+                rmb_amt_total += Server.Round(Convert.ToDouble(this.yb_hl.Text) * Convert.ToDouble(item.SubItems[5].Text) / 100, 2);
             }
-            this.rmb_amt.Text = num.ToString("0.00");
+            this.rmb_amt.Text = rmb_amt_total.ToString("0.00");
         }
 
         private void CountHhcb()
@@ -589,25 +589,25 @@ namespace TaxRefundTools
 
         private void CountMoney_sh()
         {
-            double num = 0.0;
+            double yb_amt_total = 0.0;
             foreach (ListViewItem item in this.shTable.Items)
             {
                 try
                 {
-                    num += Convert.ToDouble(item.SubItems[4].Text);
+                    yb_amt_total += Convert.ToDouble(item.SubItems[4].Text);
                 }
                 catch
                 {
                 }
             }
             string[] items = new string[this.shhzTable.Columns.Count];
-            items[4] = num.ToString("0.00");
-            ListViewItem item2 = new ListViewItem(items)
+            items[4] = yb_amt_total.ToString("0.00");
+            ListViewItem totalItem = new ListViewItem(items)
             {
                 ImageIndex = 0
             };
             this.shhzTable.Items.Clear();
-            this.shhzTable.Items.Add(item2);
+            this.shhzTable.Items.Add(totalItem);
         }
 
         private double GetQnt(string bgd_no)
@@ -716,15 +716,15 @@ namespace TaxRefundTools
             {
                 return 0;
             }
-            int num = 0;
+            int width = 0;
             Rectangle itemRect = this.jhTable.GetItemRect(0, ItemBoundsPortion.Entire);
             point.X -= itemRect.X;
             // Column widths are added up until the sum passes the click. A click past the last
             // column returns the last column.
             for (int i = 0; i < lv.Columns.Count; i++)
             {
-                num += lv.Columns[i].Width;
-                if (point.X < num)
+                width += lv.Columns[i].Width;
+                if (point.X < width)
                 {
                     return i;
                 }
