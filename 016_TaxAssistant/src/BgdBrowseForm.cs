@@ -674,37 +674,37 @@ namespace TaxAssistant
         private void SaveDocument(CloudDocumentMessage document)
         {
             DataRow cfg = Belsadex.Common.Server.GetConfiguration();
-            String cfgql = (string)cfg["LocalSavePath"];
-            if (cfgql == "")
+            String saveFolder = (string)cfg["LocalSavePath"];
+            if (saveFolder == "")
             {
                 throw new Exception("本地存储路径未配置！");
             }
-            if (!cfgql.EndsWith("\\"))
+            if (!saveFolder.EndsWith("\\"))
             {
-                cfgql += "\\";
+                saveFolder += "\\";
             }
             // Files go under LocalSavePath\cpcode\ then Bgd, BgdHwsb or Notice\. Other document
             // types land directly in the cpcode folder.
-            cfgql += document.Cpcode + "\\";
+            saveFolder += document.Cpcode + "\\";
             switch (document.DocumentType)
             {
                 case CloudDocumentType.PDF:
-                    cfgql += "Bgd\\";
+                    saveFolder += "Bgd\\";
                     break;
                 case CloudDocumentType.HwsbBgd:
-                    cfgql += "BgdHwsb\\";
+                    saveFolder += "BgdHwsb\\";
                     break;
                 case CloudDocumentType.Notice:
-                    cfgql += "Notice\\";
+                    saveFolder += "Notice\\";
                     break;
             }
-            if (!Directory.Exists(cfgql))
+            if (!Directory.Exists(saveFolder))
             {
-                Directory.CreateDirectory(cfgql);
+                Directory.CreateDirectory(saveFolder);
             }
 
-            String targetFile = cfgql + document.FileName;
-            if (!this.IsInsideFolder(cfgql, targetFile))
+            String targetFile = saveFolder + document.FileName;
+            if (!this.IsInsideFolder(saveFolder, targetFile))
             {
                 throw new Exception("文件名无效！");
             }

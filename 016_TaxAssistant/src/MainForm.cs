@@ -489,8 +489,8 @@ namespace TaxAssistant
                 inputStream.Seek(0, SeekOrigin.Begin);
 
                 //动态加载DLL
-                Assembly jarAssembly = Assembly.LoadFrom(filePath + "LocalFileService.dll");
-                Type classType = jarAssembly.GetType("LocalFileService.MinioFileUpload");
+                Assembly fileServiceAssembly = Assembly.LoadFrom(filePath + "LocalFileService.dll");
+                Type classType = fileServiceAssembly.GetType("LocalFileService.MinioFileUpload");
                 MethodInfo methodUploadFile = classType.GetMethod("UploadFile",
                     new Type[] { typeof(string), typeof(string), typeof(Stream) });
 
@@ -1000,8 +1000,8 @@ namespace TaxAssistant
                     throw new Exception("文件存储组件加载失败！");
 
                 //动态加载DLL
-                Assembly jarAssembly = Assembly.LoadFrom(filePath + "LocalFileService.dll");
-                Type classType = jarAssembly.GetType("LocalFileService.MinioFileUpload");
+                Assembly fileServiceAssembly = Assembly.LoadFrom(filePath + "LocalFileService.dll");
+                Type classType = fileServiceAssembly.GetType("LocalFileService.MinioFileUpload");
                 MethodInfo methodUploadFile = classType.GetMethod("UploadFile",
                     new Type[] { typeof(string), typeof(string), typeof(Stream) });
 
