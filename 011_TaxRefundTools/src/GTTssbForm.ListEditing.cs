@@ -177,18 +177,18 @@ namespace TaxRefundTools
             {
                 ckTable.SelectedItems[0].EnsureVisible();
                 RowIndex = ckTable.SelectedItems[0].Index;
-                Belsadex.Common.TssbData e = ((Belsadex.Common.VoucherListViewItem)ckTable.SelectedItems[0]).TssbInfo;
+                Belsadex.Common.TssbData info = ((Belsadex.Common.VoucherListViewItem)ckTable.SelectedItems[0]).TssbInfo;
                 switch (ColIndex)
                 {
                     case 1:
                         {
-                            GetCmcode(bsm.SelectedItem.code, e.bgd_no, ck_cmcode);
+                            GetCmcode(bsm.SelectedItem.code, info.bgd_no, ck_cmcode);
                             ck_cmcode.Location = this.GetControlLocation(ckTable, ColIndex, -1, 0);
                             ck_cmcode.Size = this.GetControlSize(ckTable, ColIndex, 3, 0);
                             ckTable.Controls.Add(ck_cmcode);
                             ck_cmcode.Visible = true;
                             ck_cmcode.Focus();
-                            ck_cmcode.SelectedItem = new JalteRel.WinForm.ItemStruct(0, e.cmcode, e.cmname);
+                            ck_cmcode.SelectedItem = new JalteRel.WinForm.ItemStruct(0, info.cmcode, info.cmname);
                             break;
                         }
                     case 4:
@@ -196,7 +196,7 @@ namespace TaxRefundTools
                             ck_qnt.Location = this.GetControlLocation(ckTable, ColIndex, 2, 3);
                             ck_qnt.Size = this.GetControlSize(ckTable, ColIndex, -3, 0);
                             ckTable.Controls.Add(ck_qnt);
-                            ck_qnt.Text = e.qnt.ToString();
+                            ck_qnt.Text = info.qnt.ToString();
                             ck_qnt.Visible = true;
                             ck_qnt.Focus();
                             break;
@@ -206,7 +206,7 @@ namespace TaxRefundTools
                             ck_note.Location = this.GetControlLocation(ckTable, ColIndex, 2, 3);
                             ck_note.Size = this.GetControlSize(ckTable, ColIndex, -3, 0);
                             ckTable.Controls.Add(ck_note);
-                            ck_note.Text = e.note;
+                            ck_note.Text = info.note;
                             ck_note.Visible = true;
                             ck_note.Focus();
                             break;
@@ -218,7 +218,7 @@ namespace TaxRefundTools
                             ckTable.Controls.Add(sb_flag);
                             // The index of sb_flag is the stored flag itself, so the item order in
                             // the combo must stay 0, 1, 2 as rendered in ShowData.
-                            sb_flag.SelectedIndex = e.sb_flag;
+                            sb_flag.SelectedIndex = info.sb_flag;
                             sb_flag.Visible = true;
                             sb_flag.Focus();
                             break;
@@ -234,10 +234,10 @@ namespace TaxRefundTools
                             y.YwlxName = ckTable.SelectedItems[0].SubItems[10].Text;
                             if (y.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
                             {
-                                e.ywlxcode = y.YwlxCode;
-                                e.ywlxname = y.YwlxName;
-                                ckTable.SelectedItems[0].SubItems[9].Text = e.ywlxcode;
-                                ckTable.SelectedItems[0].SubItems[10].Text = e.ywlxname;
+                                info.ywlxcode = y.YwlxCode;
+                                info.ywlxname = y.YwlxName;
+                                ckTable.SelectedItems[0].SubItems[9].Text = info.ywlxcode;
+                                ckTable.SelectedItems[0].SubItems[10].Text = info.ywlxname;
                                 isEdit = true;
                             }
                             break;
