@@ -83,10 +83,10 @@ namespace TaxRefundTools {
             if (iptr != IntPtr.Zero)
                 WinAPI.SetForegroundWindow(iptr);
             WinAPI.SetForegroundWindow(hwnd);
-            // 0x0201 and 0x0202 are WM_LBUTTONDOWN and WM_LBUTTONUP; posting both in this order
+            // Posting WM_LBUTTONDOWN and then WM_LBUTTONUP
             // makes the button see a full click.
-            WinAPI.PostMessage(hwnd, 0x0201, 1, 10);//模拟点击按钮
-            WinAPI.PostMessage(hwnd, 0x0202, 1, 10);
+            WinAPI.PostMessage(hwnd, WinAPI.Msg.WM_LBUTTONDOWN, 1, 10);//模拟点击按钮
+            WinAPI.PostMessage(hwnd, WinAPI.Msg.WM_LBUTTONUP, 1, 10);
         }
 
         private string GetWindowText(IntPtr hwnd) {
@@ -98,8 +98,8 @@ namespace TaxRefundTools {
         }
 
         protected void CloseWindow(IntPtr hwnd) {
-            // 0x10 is WM_CLOSE, sent synchronously so the dialog is gone before the next check.
-            WinAPI.SendMessage(hwnd, 0x10, 0, 0);
+            // WM_CLOSE is sent synchronously so the dialog is gone before the next check.
+            WinAPI.SendMessage(hwnd, WinAPI.Msg.WM_CLOSE, 0, 0);
         }
 
         private void timer1_Tick(object sender, EventArgs e) {
