@@ -31,7 +31,7 @@ namespace TaxRefundTools
                 RowIndex = jhTable.SelectedItems[0].Index;
                 // The row's TssbData is edited through the selected item. The editors below read
                 // their start values from it, not from the cell text.
-                Belsadex.Common.TssbData p = (Belsadex.Common.TssbData)((Belsadex.Common.VoucherListViewItem)(jhTable.SelectedItems[0])).TssbInfo;
+                Belsadex.Common.TssbData p = ((Belsadex.Common.VoucherListViewItem)(jhTable.SelectedItems[0])).TssbInfo;
                 switch (ColIndex)
                 {
                     case 0:
@@ -259,7 +259,7 @@ namespace TaxRefundTools
                 RowIndex = shTable.SelectedItems[0].Index;
                 // This handles the exchange-receipt grid. Its columns need a bgd_no before
                 // editing, except the bgd_no column itself.
-                Belsadex.Common.TssbData p = (Belsadex.Common.TssbData)((Belsadex.Common.VoucherListViewItem)(shTable.SelectedItems[0])).TssbInfo;
+                Belsadex.Common.TssbData p = ((Belsadex.Common.VoucherListViewItem)(shTable.SelectedItems[0])).TssbInfo;
                 switch (ColIndex)
                 {
                     case 0:
