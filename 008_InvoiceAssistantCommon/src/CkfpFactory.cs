@@ -109,7 +109,7 @@ namespace InvoiceAssistant.Common
 
                     // A zero decimal with scale 2, so the total keeps two decimal places when it
                     // is added to and formatted.
-                    decimal d = new decimal(0, 0, 0, false, 2);
+                    decimal ybAmtTotal = new decimal(0, 0, 0, false, 2);
 
                     foreach (DataRow row in dt.Rows)
 
@@ -132,10 +132,10 @@ namespace InvoiceAssistant.Common
                         // 7,105.00.
                         item.Je = (decimal)Server.Round(Convert.ToDouble(row["yb_amt"]) * Convert.ToDouble(row["yb_hl"]) / 100.0, 2);
 
-                        // d totals the foreign-currency amounts, not the RMB amounts, because the
+                        // ybAmtTotal totals the foreign-currency amounts, not the RMB amounts, because the
                         // remark placeholders {出口额} and {出口总额} report the export value in the
                         // invoice currency.
-                        d += (decimal)Server.Round(Convert.ToDouble(row["yb_amt"]), 2);
+                        ybAmtTotal += (decimal)Server.Round(Convert.ToDouble(row["yb_amt"]), 2);
 
                         item.Jldw = (string)row["cmunit"];
 
@@ -310,7 +310,7 @@ namespace InvoiceAssistant.Common
                         // The export total adds freight and insurance from the first row to the
                         // summed foreign amount. For example, 10,000.00 + 300.00 + 50.00 gives
                         // 10,350.00.
-                        yf_bf_amt = Convert.ToDouble(d) + Convert.ToDouble(dt.Rows[0]["yf_amt"]) + Convert.ToDouble(dt.Rows[0]["bf_amt"]);
+                        yf_bf_amt = Convert.ToDouble(ybAmtTotal) + Convert.ToDouble(dt.Rows[0]["yf_amt"]) + Convert.ToDouble(dt.Rows[0]["bf_amt"]);
 
                         // Each placeholder is replaced only where the template contains it. Values
                         // are read from the first row only, since these fields belong to the
@@ -319,7 +319,7 @@ namespace InvoiceAssistant.Common
 
                         invoice.Bz = invoice.Bz.Replace("{出口日期}", Convert.ToDateTime(dt.Rows[0]["lj_date"]).ToString("yyyy-MM-dd"));
 
-                        invoice.Bz = invoice.Bz.Replace("{出口额}", d.ToString("0.00"));
+                        invoice.Bz = invoice.Bz.Replace("{出口额}", ybAmtTotal.ToString("0.00"));
 
                         invoice.Bz = invoice.Bz.Replace("{出口总额}", yf_bf_amt.ToString("0.00"));
 
