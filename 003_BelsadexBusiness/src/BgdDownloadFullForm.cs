@@ -610,7 +610,7 @@ namespace Belsadex.Business
 					// The count is taken before the add, so rows at even positions (0, 2, 4, …)
 					// get the shaded background.
 					if ((listView1.Items.Count % 2) == 0) item.BackColor = System.Drawing.Color.WhiteSmoke;
-					item.Tag = (object)row;
+					item.Tag = row;
 					item.ImageIndex = 0;
 					listView1.Items.Add(item);
 				}
