@@ -64,7 +64,7 @@ namespace InvoiceAssistant.Business
             {
                 TssbData data = ((VoucherListViewItem)shTable.SelectedItems[0]).TssbInfo;
                 data.fh_user = this.sh_fh_user.Text;
-                shTable.SelectedItems[0].SubItems[9].Text = this.sh_fh_user.Text;
+                shTable.SelectedItems[0].SubItems[(int) ColumnIndex_sh.sh_fh_user].Text = this.sh_fh_user.Text;
                 isEdit = true;
             }
             catch (Exception ex) { MessageBox.Show(this, ex.Message, "错误", MessageBoxButtons.OK, MessageBoxIcon.Error); }

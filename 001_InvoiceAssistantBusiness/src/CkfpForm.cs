@@ -88,7 +88,7 @@ namespace InvoiceAssistant.Business
                         sh_date.Value = shRow.sh_date;
                         // The cell text is written straight away. That way the grid shows the
                         // picker's date even if the user leaves without changing it.
-                        this.shTable.SelectedItems[0].SubItems[3].Text = sh_date.Value.ToString("yyyy-MM-dd");
+                        this.shTable.SelectedItems[0].SubItems[(int) ColumnIndex_sh.sh_sh_date].Text = sh_date.Value.ToString("yyyy-MM-dd");
                         break;
                     case 4://收汇币种
                         if (shRow.bgd_no == "" || shRow.busicode != "") return;
