@@ -2804,10 +2804,10 @@ namespace InvoiceAssistant.Business
         {
             Spire.Pdf.PdfDocument doc = new Spire.Pdf.PdfDocument();
             doc.LoadFromFile(@"d:\test\发票.pdf");
-            SizeF p = doc.Pages[0].Size;
+            SizeF pageSize = doc.Pages[0].Size;
             SizeF size = new SizeF(Convert.ToSingle(297 / 25.4 * 72), Convert.ToSingle(210 / 25.4 * 72));
             Spire.Pdf.PdfDocument newDoc = new Spire.Pdf.PdfDocument();
-            Spire.Pdf.PdfPageBase page = newDoc.Pages.Add(size, new Spire.Pdf.Graphics.PdfMargins((size.Width - p.Width) / 2, (size.Height - p.Height) / 2));
+            Spire.Pdf.PdfPageBase page = newDoc.Pages.Add(size, new Spire.Pdf.Graphics.PdfMargins((size.Width - pageSize.Width) / 2, (size.Height - pageSize.Height) / 2));
             doc.Pages[0].CreateTemplate().Draw(page, new PointF(0, 0));
             newDoc.Print();
         }
@@ -2816,8 +2816,8 @@ namespace InvoiceAssistant.Business
         {
             Spire.Pdf.PdfDocument doc = new Spire.Pdf.PdfDocument();
             doc.LoadFromFile(@"d:\test\发票.pdf");
-            SizeF p = doc.Pages[0].Size;
-            PaperSize paperSize = new System.Drawing.Printing.PaperSize("Custom", (int)(p.Width / 72 * 100), (int)(p.Height / 72 * 100));
+            SizeF pageSize = doc.Pages[0].Size;
+            PaperSize paperSize = new System.Drawing.Printing.PaperSize("Custom", (int)(pageSize.Width / 72 * 100), (int)(pageSize.Height / 72 * 100));
             paperSize.RawKind = 0;
             doc.PrintSettings.PaperSize = paperSize;
             doc.PrintSettings.SelectSinglePageLayout(Spire.Pdf.Print.PdfSinglePageScalingMode.FitSize, true);
@@ -2857,11 +2857,11 @@ namespace InvoiceAssistant.Business
         {
             Spire.Pdf.PdfDocument doc = new Spire.Pdf.PdfDocument();
             doc.LoadFromFile(@"d:\test\发票带清单.pdf");
-            SizeF p = doc.Pages[0].Size;
-            SizeF m = Spire.Pdf.PdfPageSize.A4;
-            PaperSize s = new PaperSize("Custom", (int)(m.Width / 72 * 100), (int)(m.Height / 72 * 100));
-            s.RawKind = 0;
-            doc.PrintSettings.PaperSize = s;
+            SizeF pageSize = doc.Pages[0].Size;
+            SizeF a4Size = Spire.Pdf.PdfPageSize.A4;
+            PaperSize paperSize = new PaperSize("Custom", (int)(a4Size.Width / 72 * 100), (int)(a4Size.Height / 72 * 100));
+            paperSize.RawKind = 0;
+            doc.PrintSettings.PaperSize = paperSize;
             PrintDocument pd = new PrintDocument();
             doc.PrintSettings.SelectSinglePageLayout(Spire.Pdf.Print.PdfSinglePageScalingMode.FitSize, false);
             doc.Print();
