@@ -222,29 +222,29 @@ namespace InvoiceAssistant.Business {
                             listView1.BeginUpdate();
 
                             string[] str;
-                            int q;
+                            int col;
                             ListViewItem lvItem;
                             foreach (DataRow dr in tbmx.Rows) {
                                 str = new string[listView1.Columns.Count];
                                 // Goods-line cells start at column 17 (序号), the first column after
                                 // the 17 header columns 0–16; twelve values fill 17 through 28, so
                                 // this block and the header block must agree on the column layout.
-                                q = 17;
+                                col = 17;
                                 // 序号 is taken as characters 9–11 of bgd_no, so bgd_no must be at
                                 // least 12 characters long or Substring throws and the expand
                                 // stops partway.
-                                str[q++] = Convert.ToString(dr["bgd_no"]).Substring(9, 3);
-                                str[q++] = (string)dr["cmcode"];
-                                str[q++] = (string)dr["cmname"];
-                                str[q++] = (string)dr["hgcmname"];
-                                str[q++] = (string)dr["dwname"];
-                                str[q++] = Convert.ToDouble(dr["bg_qnt"]).ToString("0.00");
-                                str[q++] = (string)dr["dwname2"];
-                                str[q++] = Convert.ToDouble(dr["bg_qnt2"]).ToString("0.00");
-                                str[q++] = (string)dr["dwname3"];
-                                str[q++] = Convert.ToDouble(dr["bg_qnt3"]).ToString("0.00");
-                                str[q++] = Convert.ToDouble(dr["yb_amt"]).ToString("0.00");
-                                str[q++] = Convert.ToDouble(dr["usd_amt"]).ToString("0.00");
+                                str[col++] = Convert.ToString(dr["bgd_no"]).Substring(9, 3);
+                                str[col++] = (string)dr["cmcode"];
+                                str[col++] = (string)dr["cmname"];
+                                str[col++] = (string)dr["hgcmname"];
+                                str[col++] = (string)dr["dwname"];
+                                str[col++] = Convert.ToDouble(dr["bg_qnt"]).ToString("0.00");
+                                str[col++] = (string)dr["dwname2"];
+                                str[col++] = Convert.ToDouble(dr["bg_qnt2"]).ToString("0.00");
+                                str[col++] = (string)dr["dwname3"];
+                                str[col++] = Convert.ToDouble(dr["bg_qnt3"]).ToString("0.00");
+                                str[col++] = Convert.ToDouble(dr["yb_amt"]).ToString("0.00");
+                                str[col++] = Convert.ToDouble(dr["usd_amt"]).ToString("0.00");
                                 lvItem = new ListViewItem(str);
                                 lvItem.ImageIndex = 2;
                                 // Index starts one past the header, so the first goods line gets
@@ -381,23 +381,23 @@ namespace InvoiceAssistant.Business {
                     DataTable tbmx = serverobj.GetBgdMX(listView1.Items[i].SubItems[0].Text);
                     int Index = i + 1;
                     string[] str;
-                    int q;
+                    int col;
                     ListViewItem lvItem;
                     foreach (DataRow dr in tbmx.Rows) {
                         str = new string[listView1.Columns.Count];
-                        q = 17;
-                        str[q++] = Convert.ToString(dr["bgd_no"]).Substring(9, 3);
-                        str[q++] = (string)dr["cmcode"];
-                        str[q++] = (string)dr["cmname"];
-                        str[q++] = (string)dr["hgcmname"];
-                        str[q++] = (string)dr["dwname"];
-                        str[q++] = Convert.ToDouble(dr["bg_qnt"]).ToString("0.00");
-                        str[q++] = (string)dr["dwname2"];
-                        str[q++] = Convert.ToDouble(dr["bg_qnt2"]).ToString("0.00");
-                        str[q++] = (string)dr["dwname3"];
-                        str[q++] = Convert.ToDouble(dr["bg_qnt3"]).ToString("0.00");
-                        str[q++] = Convert.ToDouble(dr["yb_amt"]).ToString("0.00");
-                        str[q++] = Convert.ToDouble(dr["usd_amt"]).ToString("0.00");
+                        col = 17;
+                        str[col++] = Convert.ToString(dr["bgd_no"]).Substring(9, 3);
+                        str[col++] = (string)dr["cmcode"];
+                        str[col++] = (string)dr["cmname"];
+                        str[col++] = (string)dr["hgcmname"];
+                        str[col++] = (string)dr["dwname"];
+                        str[col++] = Convert.ToDouble(dr["bg_qnt"]).ToString("0.00");
+                        str[col++] = (string)dr["dwname2"];
+                        str[col++] = Convert.ToDouble(dr["bg_qnt2"]).ToString("0.00");
+                        str[col++] = (string)dr["dwname3"];
+                        str[col++] = Convert.ToDouble(dr["bg_qnt3"]).ToString("0.00");
+                        str[col++] = Convert.ToDouble(dr["yb_amt"]).ToString("0.00");
+                        str[col++] = Convert.ToDouble(dr["usd_amt"]).ToString("0.00");
                         lvItem = new ListViewItem(str);
                         lvItem.ImageIndex = 2;
                         // Same banding as single expand: the first goods line (offset 1) is
