@@ -116,13 +116,13 @@ namespace InvoiceAssistant.Business
                     // Column 0 shows characters 9 to 11 of bgd_no, so bgd_no must be at least 12
                     // characters long.
                     field[0] = (dr["bgd_no"] as string).Substring(9, 3);
-                    DataTable _Match = serverobj.GetAllCmcodeMatch("hgcmcode='" + QuoteLiteral((string)dr["cmcode"]) + "'");
+                    DataTable cmcodeMatch = serverobj.GetAllCmcodeMatch("hgcmcode='" + QuoteLiteral((string)dr["cmcode"]) + "'");
                     string _swcmcode = "";
                     string _model = "";
-                    if (_Match.Rows.Count > 0)
+                    if (cmcodeMatch.Rows.Count > 0)
                     {
-                        _swcmcode = (string)_Match.Rows[0]["swcmcode"];
-                        _model = (string)_Match.Rows[0]["model"];
+                        _swcmcode = (string)cmcodeMatch.Rows[0]["swcmcode"];
+                        _model = (string)cmcodeMatch.Rows[0]["model"];
                     }
                     // Without a stored match, _swcmcode stays empty and the lookups run with an
                     // empty code.
