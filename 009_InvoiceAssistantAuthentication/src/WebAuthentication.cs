@@ -220,8 +220,8 @@ namespace InvoiceAssistant.Authentication
         {
             if (MainWebBrowser == null) { throw new Exception("浏览器加载失败！"); }
             //添加javascript脚本
-            HtmlElement s = MainWebBrowser.Document.CreateElement("script");
-            s.SetAttribute("type", "text/javascript");
+            HtmlElement scriptElement = MainWebBrowser.Document.CreateElement("script");
+            scriptElement.SetAttribute("type", "text/javascript");
             String jsFunction = "";
             jsFunction += "function GetPublicKey(){";
             jsFunction += "var key=document.getElementById('ReturnPublicKey');";
@@ -237,8 +237,8 @@ namespace InvoiceAssistant.Authentication
             jsFunction += "key.innerText=publickey;";
             jsFunction += "}";
 
-            s.SetAttribute("text", jsFunction);
-            MainWebBrowser.Document.Body.AppendChild(s);
+            scriptElement.SetAttribute("text", jsFunction);
+            MainWebBrowser.Document.Body.AppendChild(scriptElement);
 
             MainWebBrowser.Document.InvokeScript("GetPublicKey");
 
