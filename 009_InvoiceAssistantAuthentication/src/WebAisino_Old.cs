@@ -344,13 +344,13 @@ namespace InvoiceAssistant.Authentication
             submit.ActionPageString = url;
             String result = submit.Submit();
 
-            Regex tt = new Regex("<input type=\"hidden\" name=\"invoiceImgUrl\" value=\"(?<proto>.*)\"/>\r\n", RegexOptions.IgnoreCase);
+            Regex imageUrlRegex = new Regex("<input type=\"hidden\" name=\"invoiceImgUrl\" value=\"(?<proto>.*)\"/>\r\n", RegexOptions.IgnoreCase);
 
-            Match mat = tt.Match(result);
+            Match match = imageUrlRegex.Match(result);
 
-            if (mat.Success)
+            if (match.Success)
             {
-                return mat.Result("${proto}");
+                return match.Result("${proto}");
             }
             else return "";
         }
