@@ -1355,7 +1355,7 @@ namespace InvoiceAssistant.Authentication
             // source that reports any lines, so source 2 is queried only when source 1 has none.
             for (int k = 1; k <= 2; k++)
             {
-                int iToal = 0;
+                int iTotal = 0;
 
                 do
                 {
@@ -1407,7 +1407,7 @@ namespace InvoiceAssistant.Authentication
 
                     // The total is re-read on every page. Paging stops once the loaded rows reach
                     // it.
-                    iToal = resultJObject["key3"]["iTotalRecords"].Value<int>();
+                    iTotal = resultJObject["key3"]["iTotalRecords"].Value<int>();
 
                     for (int i = 0; i < jArray.Count; i++)
                     {
@@ -1443,8 +1443,8 @@ namespace InvoiceAssistant.Authentication
                         dtDetails.Rows.Add(drDetail);
 
                     }
-                } while (iToal > dtDetails.Rows.Count);
-                if (iToal > 0)
+                } while (iTotal > dtDetails.Rows.Count);
+                if (iTotal > 0)
                 {
                     // The first line is removed only when its goods code, quantity and price are
                     // all empty. The line numbers of the remaining rows are then renumbered from
