@@ -95,7 +95,7 @@ namespace InvoiceAssistant.Authentication
         /// <summary>
         /// 毫秒时间戳，加在请求地址后使每次请求地址不同
         /// </summary>
-        private string GetUUID()
+        private string GetTimestamp()
         {
             return Convert.ToInt64((DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalMilliseconds).ToString();
         }
@@ -149,7 +149,7 @@ namespace InvoiceAssistant.Authentication
             // 单点登录地址跳转到统一身份认证，跳转地址带有客户端ID和回调地址
             submit.Parameters.Clear();
             submit.Method = "GET";
-            submit.ActionPageString = Address + "szzhzz/api/tpass/ssoLogin?_=" + GetUUID();
+            submit.ActionPageString = Address + "szzhzz/api/tpass/ssoLogin?_=" + GetTimestamp();
             submit.Submit();
             Match m = Regex.Match(submit.GetResponseHeader()["Location"] ?? "", @"redirect_uri=(?<redirect_uri>[^&]*)&client_id=(?<client_id>[^&]*)", RegexOptions.IgnoreCase);
             if (m.Success)
@@ -180,7 +180,7 @@ namespace InvoiceAssistant.Authentication
         {
             submit.Parameters.Clear();
             submit.Method = "GET";
-            submit.ActionPageString = Address + "szzhzz/api/nsrxx/v1/queryNsrxx?_=" + GetUUID();
+            submit.ActionPageString = Address + "szzhzz/api/nsrxx/v1/queryNsrxx?_=" + GetTimestamp();
             JObject result = JObject.Parse(submit.Submit());
             CheckResultError("纳税人信息", result);
 
@@ -197,7 +197,7 @@ namespace InvoiceAssistant.Authentication
         {
             submit.Parameters.Clear();
             submit.Method = "GET";
-            submit.ActionPageString = Address + "szzhzz/api/v1/getPublicKey?_=" + GetUUID();
+            submit.ActionPageString = Address + "szzhzz/api/v1/getPublicKey?_=" + GetTimestamp();
             JObject result = JObject.Parse(submit.Submit());
             CheckResultError("平台公钥", result);
             return result["Response"]["Data"]["PublicKey"].Value<string>();
@@ -231,7 +231,7 @@ namespace InvoiceAssistant.Authentication
                 submit.Parameters.Add(new Parameter("", jo.ToString(Newtonsoft.Json.Formatting.None)));
                 submit.Method = "POST";
                 submit.ContentType = "application/json";
-                submit.ActionPageString = Address + "szzhzz/qlfpcx/v1/queryFpjcxx?_=" + GetUUID();
+                submit.ActionPageString = Address + "szzhzz/qlfpcx/v1/queryFpjcxx?_=" + GetTimestamp();
                 JObject result = JObject.Parse(submit.Submit());
                 CheckResultError("发票查询", result);
 
@@ -379,7 +379,7 @@ namespace InvoiceAssistant.Authentication
             submit.Parameters.Clear();
             submit.Method = "GET";
             submit.ActionPageString = Address + "szzhzz/qlfpcx/v1/exportFile?Fphm=" + Uri.EscapeDataString(fphm) +
-                "&Kprq=" + kprq.ToString("yyyy-MM-dd") + "&Jslx=" + fileType.ToUpper() + "&_=" + GetUUID();
+                "&Kprq=" + kprq.ToString("yyyy-MM-dd") + "&Jslx=" + fileType.ToUpper() + "&_=" + GetTimestamp();
             return ReadFileStream("发票下载");
         }
 
@@ -396,7 +396,7 @@ namespace InvoiceAssistant.Authentication
             submit.Parameters.Add(new Parameter("", jo.ToString(Newtonsoft.Json.Formatting.None)));
             submit.Method = "POST";
             submit.ContentType = "application/json";
-            submit.ActionPageString = Address + "kpfw/plkj/v1/exportPlkjjg?_=" + GetUUID();
+            submit.ActionPageString = Address + "kpfw/plkj/v1/exportPlkjjg?_=" + GetTimestamp();
             return ReadFileStream("批量开具结果下载");
         }
 
