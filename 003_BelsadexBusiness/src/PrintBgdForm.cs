@@ -336,7 +336,6 @@ namespace Belsadex.Business
         /// </summary>
         private void PrintExcel(string bsm, bool isPrev)
         {
-            bool workbookOpen = false;
             try
             {
                 DataRow configRow = Server.GetConfiguration();//读取应用程序配置
@@ -376,7 +375,6 @@ namespace Belsadex.Business
                     // The template is reopened for every sheet. It is closed at the end of each
                     // pass, so Workbooks[0] always refers to the copy just opened here.
                     ExcelApp.Workbooks.Open(excelName, false);
-                    workbookOpen = true;
                     JalteRel.Excel2003.ExcelOperation.Worksheet sheet = ExcelApp.Workbooks[0].Worksheets[0];
                     // The path argument is passed along, but the picture comes from the clipboard
                     // set above.
@@ -460,24 +458,19 @@ namespace Belsadex.Business
                         ExcelApp.SetFocus();
                         sheet.PrintPreview();
                         ExcelApp.Workbooks[0].Close();
-                        workbookOpen = false;
                         ExcelApp.Visible = false;
                     }
                     else
                     {
                         ((_Worksheet)sheet.ComObject).PrintOut(Type.Missing, Type.Missing, GetCopies(), Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
                         ExcelApp.Workbooks[0].Close();
-                        workbookOpen = false;
                     }
                 }
             }
             catch (Exception ee)
             {
-                if (workbookOpen)
-                {
-                    try { ExcelApp.Workbooks[0].Close(); }
-                    catch { }
-                }
+                // The workbook this pass opened is closed, so the next pass's Workbooks[0] is its own.
+                if (ExcelApp != null) ExcelApp.Workbooks.CloseAll();
                 throw ee;
             }
         }
@@ -763,7 +756,6 @@ namespace Belsadex.Business
         /// </summary>
         private void PrintZyfp(string bsm, string zyfp_no, bool isPrev)
         {
-            bool workbookOpen = false;
             try
             {
                 string excelName = Application.StartupPath;
@@ -786,7 +778,6 @@ namespace Belsadex.Business
                     }
                     catch { }
                     ExcelApp.Workbooks.Open(excelName, false);
-                    workbookOpen = true;
                     JalteRel.Excel2003.ExcelOperation.Worksheet sheet = ExcelApp.Workbooks[0].Worksheets[0];
                     InsertExcelPicture("AY1", sheet.ComObject, jpgName);
                     sheet.Cells[1, 7].Value = Convert.ToString(ds.Tables[0].Rows[0]["gfsbh"]);//购方识别号(纳税人登记号)(ident_no)
@@ -825,24 +816,19 @@ namespace Belsadex.Business
                         ExcelApp.SetFocus();
                         sheet.PrintPreview();
                         ExcelApp.Workbooks[0].Close();
-                        workbookOpen = false;
                         ExcelApp.Visible = false;
                     }
                     else
                     {
                         ((_Worksheet)sheet.ComObject).PrintOut(Type.Missing, Type.Missing, GetCopies(), Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
                         ExcelApp.Workbooks[0].Close();
-                        workbookOpen = false;
                     }
                 }
             }
             catch (Exception ee)
             {
-                if (workbookOpen)
-                {
-                    try { ExcelApp.Workbooks[0].Close(); }
-                    catch { }
-                }
+                // The workbook this pass opened is closed, so the next pass's Workbooks[0] is its own.
+                if (ExcelApp != null) ExcelApp.Workbooks.CloseAll();
                 throw ee;
             }
         }
@@ -853,7 +839,6 @@ namespace Belsadex.Business
         /// <param name="dlzm_no">电子证明编号</param>
         private void PrintDlzm(string bsm, string dlzm_no, bool isPrev)
         {
-            bool workbookOpen = false;
             try
             {
                 string excelName = Application.StartupPath;
@@ -876,7 +861,6 @@ namespace Belsadex.Business
                     }
                     catch { }
                     ExcelApp.Workbooks.Open(excelName, false);
-                    workbookOpen = true;
                     JalteRel.Excel2003.ExcelOperation.Worksheet sheet = ExcelApp.Workbooks[0].Worksheets[0];
                     InsertExcelPicture("CC1", sheet.ComObject, jpgName);
                     sheet.Cells[1, 75].Value = Convert.ToString(dlzm_no);
@@ -911,24 +895,19 @@ namespace Belsadex.Business
                         ExcelApp.SetFocus();
                         sheet.PrintPreview();
                         ExcelApp.Workbooks[0].Close();
-                        workbookOpen = false;
                         ExcelApp.Visible = false;
                     }
                     else
                     {
                         ((_Worksheet)sheet.ComObject).PrintOut(Type.Missing, Type.Missing, GetCopies(), Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
                         ExcelApp.Workbooks[0].Close();
-                        workbookOpen = false;
                     }
                 }
             }
             catch (Exception ee)
             {
-                if (workbookOpen)
-                {
-                    try { ExcelApp.Workbooks[0].Close(); }
-                    catch { }
-                }
+                // The workbook this pass opened is closed, so the next pass's Workbooks[0] is its own.
+                if (ExcelApp != null) ExcelApp.Workbooks.CloseAll();
                 throw ee;
             }
         }
