@@ -108,6 +108,21 @@ namespace InvoiceAssistant.Business
 
 		}
 
+		private void ShowMessage(string text)
+		{
+			this.Invoke((MethodInvoker)delegate{this.MessageLabel.Text=text;this.MessageLabel.Refresh();});
+		}
+
+		private void StartProgress(int maximum)
+		{
+			this.Invoke((MethodInvoker)delegate{this.progressBar1.Value=0;this.progressBar1.Maximum=maximum;});
+		}
+
+		private void StepProgress()
+		{
+			this.Invoke((MethodInvoker)delegate{this.progressBar1.Value+=1;});
+		}
+
 		/// <summary>
 		/// 数据上传
 		/// </summary>
@@ -119,7 +134,7 @@ namespace InvoiceAssistant.Business
 			Zip zipobj=new Zip();
 			try
 			{
-				this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在读取需要上传的数据表列表，请稍候......"; this.MessageLabel.Refresh(); });
+				ShowMessage("正在读取需要上传的数据表列表，请稍候......");
 
 				// Single quotes are doubled so the company code stays inside the SQL string
 				// literal it is concatenated into. A null code becomes an empty string, which
@@ -128,7 +143,7 @@ namespace InvoiceAssistant.Business
 				DataTable DataList=null;
 				if(this.BicodeCheck.Checked) //上传币别汇率表 
 				{
-					this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在上传<币别汇率数据>，请稍候......"; this.MessageLabel.Refresh(); });
+					ShowMessage("正在上传<币别汇率数据>，请稍候......");
 					// Each table is read for the current company only. Rows are sent in key order,
 					// and the same columns are used as the delete key on download.
 					DataList=db.ExecuteDataTable(CommandType.Text,"SELECT * FROM bicode_sub where cpcode='"+cpcodeSql+"' order by cpcode,sb_ym,code","data");
@@ -136,39 +151,39 @@ namespace InvoiceAssistant.Business
 				}
 				if(this.BgdCheck.Checked) //上传报关单 
 				{
-					this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在上传<报关单数据>，请稍候......"; this.MessageLabel.Refresh(); });
+					ShowMessage("正在上传<报关单数据>，请稍候......");
 					DataList=db.ExecuteDataTable(CommandType.Text,"SELECT * FROM bgd where cpcode='"+cpcodeSql+"' order by cpcode,bsm,bgd_no","data");
 					this.serverobj.UploadDBData("bgd",DataList);
 				}
 				if(this.InvoiceTitleCheck.Checked) //上传企业基础信息 
 				{
-					this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在上传<客户信息>，请稍候......"; this.MessageLabel.Refresh(); });
+					ShowMessage("正在上传<客户信息>，请稍候......");
 					DataList=db.ExecuteDataTable(CommandType.Text,"SELECT * FROM invoicetitle where cpcode='"+cpcodeSql+"' order by cpcode,nsrmc","data");
 					this.serverobj.UploadDBData("invoicetitle",DataList);
 				}
 				if(this.CkshCheck.Checked) //上传收汇核销单数据
 				{
-					this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在上传<出口收汇数据>，请稍候......"; this.MessageLabel.Refresh(); });
+					ShowMessage("正在上传<出口收汇数据>，请稍候......");
 					DataList=db.ExecuteDataTable(CommandType.Text,"SELECT * FROM cksh where cpcode='"+cpcodeSql+"' order by cpcode,sb_no","data");
 					this.serverobj.UploadDBData("cksh",DataList);
 				}
 				if(this.CkfpDataCheck.Checked) //上传出口发票数据
 				{
-					this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在上传<出口发票数据：出口发票明细数据>，请稍候......"; this.MessageLabel.Refresh(); });
+					ShowMessage("正在上传<出口发票数据：出口发票明细数据>，请稍候......");
 					DataList=db.ExecuteDataTable(CommandType.Text,"SELECT * FROM ckfp where cpcode='"+cpcodeSql+"' order by op_date","data");
 					this.serverobj.UploadDBData("ckfp",DataList);
 
-					this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在上传<出口发票数据：出口发票明细数据>，请稍候......"; this.MessageLabel.Refresh(); });
+					ShowMessage("正在上传<出口发票数据：出口发票明细数据>，请稍候......");
 					// The company filter uses the joined ckfp.cpcode, which is why the header
 					// table is read alongside each detail row.
 					DataList=db.ExecuteDataTable(CommandType.Text,"SELECT ckfp.cpcode,ckfp_sub.* FROM ckfp inner join ckfp_sub on ckfp.ckfp_ID=ckfp_sub.ckfp_ID where cpcode='"+cpcodeSql+"' order by ckfp_sub.ID","data");
 					this.serverobj.UploadDBData("ckfp_sub",DataList);
 
-					this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在上传<出口发票数据：出口货物收汇明细数据>，请稍候......"; this.MessageLabel.Refresh(); });
+					ShowMessage("正在上传<出口发票数据：出口货物收汇明细数据>，请稍候......");
 					DataList=db.ExecuteDataTable(CommandType.Text,"SELECT ckfp.cpcode,ckfp_sh.* FROM ckfp inner join ckfp_sh on ckfp.ckfp_ID=ckfp_sh.ckfp_ID where cpcode='"+cpcodeSql+"' order by ckfp_sh.ID","data");
 					this.serverobj.UploadDBData("ckfp_sh",DataList);
 
-					this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在上传<出口发票数据：电子发票开票数据>，请稍候......"; this.MessageLabel.Refresh(); });
+					ShowMessage("正在上传<出口发票数据：电子发票开票数据>，请稍候......");
 					DataList=db.ExecuteDataTable(CommandType.Text,"SELECT dzfp_log.* FROM dzfp_log where cpcode='"+cpcodeSql+"' order by dzfp_log.ID","data");
 					this.serverobj.UploadDBData("dzfp_log",DataList);
 				}
@@ -189,7 +204,7 @@ namespace InvoiceAssistant.Business
 			Zip zipobj=new Zip();
 			try
 			{
-				this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在读取需要下载的数据表列表，请稍候......"; this.MessageLabel.Refresh(); });
+				ShowMessage("正在读取需要下载的数据表列表，请稍候......");
 
 				DataTable DataList=null;
 				// All selected tables are written inside this one transaction. Either every chosen
@@ -200,7 +215,7 @@ namespace InvoiceAssistant.Business
 				/* 下载币别代码数据表 */
 				if(this.BicodeCheck.Checked) 
 				{
-					this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在下载<币别汇率数据>，请稍候......"; this.MessageLabel.Refresh(); });
+					ShowMessage("正在下载<币别汇率数据>，请稍候......");
 
 					DataList=this.serverobj.DownloadDBData("bicode_sub","");
 
@@ -208,7 +223,7 @@ namespace InvoiceAssistant.Business
 					// Maximum when the next table has fewer rows. For example, going from 120 rows
 					// to 30 rows does not overflow. An empty table gives Maximum 0 and the loop
 					// body never runs.
-					this.Invoke((MethodInvoker)delegate { this.progressBar1.Value = 0; this.progressBar1.Maximum = DataList.Rows.Count; });
+					StartProgress(DataList.Rows.Count);
 					foreach(DataRow dr in DataList.Rows)
 					{
 						rowTmp = dr;
@@ -217,66 +232,66 @@ namespace InvoiceAssistant.Business
 						// rather than duplicated.
 						db.ExecuteCommand(CommandType.Text,cmdTextBuilder.CreateDeleteCommandText("bicode_sub",rowTmp,"cpcode","sb_ym","code"));
 						db.ExecuteCommand(CommandType.Text,cmdTextBuilder.CreateInsertCommandText("bicode_sub",rowTmp));
-						this.Invoke((MethodInvoker)delegate { this.progressBar1.Value +=1; });
+						StepProgress();
 					}
 				}
 				/* 下载报关单数据表 */
 				if(this.BgdCheck.Checked) 
 				{
-					this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在下载<报关单数据>，请稍候......"; this.MessageLabel.Refresh(); });
+					ShowMessage("正在下载<报关单数据>，请稍候......");
 
 					DataList=this.serverobj.DownloadDBData("bgd","");
 
-					this.Invoke((MethodInvoker)delegate { this.progressBar1.Value = 0; this.progressBar1.Maximum = DataList.Rows.Count; });
+					StartProgress(DataList.Rows.Count);
 					foreach(DataRow dr in DataList.Rows)
 					{
 						rowTmp = dr;
 						db.ExecuteCommand(CommandType.Text,cmdTextBuilder.CreateDeleteCommandText("bgd",rowTmp,"cpcode","bsm","bgd_no"));
 						db.ExecuteCommand(CommandType.Text,cmdTextBuilder.CreateInsertCommandText("bgd",rowTmp));
-						this.Invoke((MethodInvoker)delegate { this.progressBar1.Value +=1; });
+						StepProgress();
 					}
 				}
 				/* 下载企业信息数据表 */
 				if(this.InvoiceTitleCheck.Checked) 
 				{
-					this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在下载<客户信息>，请稍候......"; this.MessageLabel.Refresh(); });
+					ShowMessage("正在下载<客户信息>，请稍候......");
 
 					DataList=this.serverobj.DownloadDBData("invoicetitle","");
 
-					this.Invoke((MethodInvoker)delegate { this.progressBar1.Value = 0; this.progressBar1.Maximum = DataList.Rows.Count; });
+					StartProgress(DataList.Rows.Count);
 					foreach(DataRow dr in DataList.Rows)
 					{
 						rowTmp = dr;
 						db.ExecuteCommand(CommandType.Text,cmdTextBuilder.CreateDeleteCommandText("invoicetitle",rowTmp,"cpcode","nsrmc"));
 						db.ExecuteCommand(CommandType.Text,cmdTextBuilder.CreateInsertCommandText("invoicetitle",rowTmp));
-						this.Invoke((MethodInvoker)delegate { this.progressBar1.Value +=1; });
+						StepProgress();
 					}
 				}
 				/* 下载收汇核销单数据表 */
 				if(this.CkshCheck.Checked) 
 				{
-					this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在下载<出口收汇数据>，请稍候......"; this.MessageLabel.Refresh(); });
+					ShowMessage("正在下载<出口收汇数据>，请稍候......");
 
 					DataList=this.serverobj.DownloadDBData("cksh","");
 
-					this.Invoke((MethodInvoker)delegate { this.progressBar1.Value = 0; this.progressBar1.Maximum = DataList.Rows.Count; });
+					StartProgress(DataList.Rows.Count);
 					foreach(DataRow dr in DataList.Rows)
 					{
 						rowTmp = dr;
 						db.ExecuteCommand(CommandType.Text,cmdTextBuilder.CreateDeleteCommandText("cksh",rowTmp,"cpcode","sb_no","busicode"));
 						db.ExecuteCommand(CommandType.Text,cmdTextBuilder.CreateInsertCommandText("cksh",rowTmp));
-						this.Invoke((MethodInvoker)delegate { this.progressBar1.Value +=1; });
+						StepProgress();
 					}
 				}
 				/* 下载出口发票数据表：出口发票表、出口发票明细表(出口发票表对应出口发票明细表)、出口货物收汇明细表(出口发票表对应出口货物收汇明细表) */
 				if(this.CkfpDataCheck.Checked)
 				{
 					/* 下载出口发票数据表 */
-					this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在下载<出口发票数据：出口发票明细数据>，请稍候......"; this.MessageLabel.Refresh(); });
+					ShowMessage("正在下载<出口发票数据：出口发票明细数据>，请稍候......");
 
 					DataList=this.serverobj.DownloadDBData("ckfp","");
 
-					this.Invoke((MethodInvoker)delegate { this.progressBar1.Value = 0; this.progressBar1.Maximum = DataList.Rows.Count; });
+					StartProgress(DataList.Rows.Count);
 					foreach(DataRow dr in DataList.Rows)
 					{
 						rowTmp = dr;
@@ -293,15 +308,15 @@ namespace InvoiceAssistant.Business
 						// its own ID. The rows are still linked through ckfp_ID.
 						db.ExecuteCommand(CommandType.Text,cmdTextBuilder.CreateInsertCommandText("ckfp",rowTmp,new string[]{"ID"},false));
 
-						this.Invoke((MethodInvoker)delegate { this.progressBar1.Value +=1; });
+						StepProgress();
 					}
 
 					/* 下载出口发票明细表 */
-					this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在下载<出口发票数据：出口发票明细数据>，请稍候......"; this.MessageLabel.Refresh(); });
+					ShowMessage("正在下载<出口发票数据：出口发票明细数据>，请稍候......");
 
 					DataList=this.serverobj.DownloadDBData("ckfp_sub","");
 
-					this.Invoke((MethodInvoker)delegate { this.progressBar1.Value = 0; this.progressBar1.Maximum = DataList.Rows.Count; });
+					StartProgress(DataList.Rows.Count);
 					foreach(DataRow dr in DataList.Rows)
 					{
 						rowTmp = dr;
@@ -310,30 +325,30 @@ namespace InvoiceAssistant.Business
 						// through the join. It is not a column of ckfp_sub itself.
 						db.ExecuteCommand(CommandType.Text,cmdTextBuilder.CreateInsertCommandText("ckfp_sub",rowTmp,new string[]{"ID","cpcode"},false));
 						
-						this.Invoke((MethodInvoker)delegate { this.progressBar1.Value +=1; });
+						StepProgress();
 					}
 
 					/* 下载出口货物收汇明细表 */
-					this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在下载<出口发票数据：出口货物出口收汇明细数据>，请稍候......"; this.MessageLabel.Refresh(); });
+					ShowMessage("正在下载<出口发票数据：出口货物出口收汇明细数据>，请稍候......");
 
 					DataList=this.serverobj.DownloadDBData("ckfp_sh","");
 
-					this.Invoke((MethodInvoker)delegate { this.progressBar1.Value = 0; this.progressBar1.Maximum = DataList.Rows.Count; });
+					StartProgress(DataList.Rows.Count);
 					foreach(DataRow dr in DataList.Rows)
 					{
 						rowTmp = dr;
 						
 						db.ExecuteCommand(CommandType.Text,cmdTextBuilder.CreateInsertCommandText("ckfp_sh",rowTmp,new string[]{"ID","cpcode"},false));
 						
-						this.Invoke((MethodInvoker)delegate { this.progressBar1.Value +=1; });
+						StepProgress();
 					}
 
 					/* 下载电子发票开票日志表 */
-					this.Invoke((MethodInvoker)delegate { this.MessageLabel.Text = "正在下载<出口发票数据：电子发票开票数据>，请稍候......"; this.MessageLabel.Refresh(); });
+					ShowMessage("正在下载<出口发票数据：电子发票开票数据>，请稍候......");
 
 					DataList=this.serverobj.DownloadDBData("dzfp_log","");
 
-					this.Invoke((MethodInvoker)delegate { this.progressBar1.Value = 0; this.progressBar1.Maximum = DataList.Rows.Count; });
+					StartProgress(DataList.Rows.Count);
 					foreach(DataRow dr in DataList.Rows)
 					{
 						rowTmp = dr;
@@ -354,7 +369,7 @@ namespace InvoiceAssistant.Business
 						 
 						db.ExecuteCommand(CommandType.Text,cmdTextBuilder.CreateInsertCommandText("dzfp_log",rowTmp,new string[]{"ID"},false));
 						
-						this.Invoke((MethodInvoker)delegate { this.progressBar1.Value +=1; });
+						StepProgress();
 					}
 				}
 

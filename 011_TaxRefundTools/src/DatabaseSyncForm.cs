@@ -113,6 +113,22 @@ namespace TaxRefundTools
 		{
 		}
 
+		// UploadData and DownloadData run on the worker thread: the label and progress bar are set through Invoke.
+		private void ShowMessage(string text)
+		{
+			this.Invoke((MethodInvoker)delegate{this.MessageLabel.Text=text;this.MessageLabel.Refresh();});
+		}
+
+		private void StartProgress(int maximum)
+		{
+			this.Invoke((MethodInvoker)delegate{this.progressBar1.Value=0;this.progressBar1.Maximum=maximum;});
+		}
+
+		private void StepProgress()
+		{
+			this.Invoke((MethodInvoker)delegate{this.progressBar1.Value+=1;});
+		}
+
 		/// <summary>
 		/// Reads the checked tables for this company and date range from the local database and
 		/// sends each one to the server. There is no local transaction here, so tables sent before
@@ -133,7 +149,7 @@ namespace TaxRefundTools
 			
 			try
 			{
-				this.Invoke((MethodInvoker)delegate{this.MessageLabel.Text="正在读取需要上传的数据表列表，请稍候......";this.MessageLabel.Refresh();});
+				ShowMessage("正在读取需要上传的数据表列表，请稍候......");
 
 				#region 转换数据从本地数据库至云端
 				DataTable srctable=null;
@@ -142,7 +158,7 @@ namespace TaxRefundTools
 		
 				if(BicodeCheck.Checked)
 				{
-					this.Invoke((MethodInvoker)delegate{this.MessageLabel.Text="正在上传<币别汇率数据>，请稍候......";this.MessageLabel.Refresh();});
+					ShowMessage("正在上传<币别汇率数据>，请稍候......");
 					
 					srctable=datasource.ExecuteDataTable(CommandType.Text,"SELECT * FROM bicode_sub where cpcode='"+cpcodeSql+"' order by cpcode,sb_ym,code","data");
 
@@ -154,7 +170,7 @@ namespace TaxRefundTools
 		
 				if(BgdCheck.Checked)
 				{
-					this.Invoke((MethodInvoker)delegate{this.MessageLabel.Text="正在上传<报关单数据>，请稍候......";this.MessageLabel.Refresh();});
+					ShowMessage("正在上传<报关单数据>，请稍候......");
 				
 					// Access date literals are wrapped in #. The range is inclusive at both ends
 					// and compares dates only.
@@ -168,7 +184,7 @@ namespace TaxRefundTools
 		
 				if(ZyfpCheck.Checked)
 				{
-					this.Invoke((MethodInvoker)delegate{this.MessageLabel.Text="正在上传<专用发票数据>，请稍候......";this.MessageLabel.Refresh();});
+					ShowMessage("正在上传<专用发票数据>，请稍候......");
 				
 					srctable=datasource.ExecuteDataTable(CommandType.Text,"SELECT * FROM zyfp where cpcode='"+cpcodeSql+"' and kprq>=#"+this.StartDate.Value.ToString("yyyy-MM-dd")+"# and kprq<=#"+this.EndDate.Value.ToString("yyyy-MM-dd")+"# order by cpcode,zyfp_no","data");
 
@@ -180,13 +196,13 @@ namespace TaxRefundTools
 
 				if(SCDataCheck.Checked)
 				{
-					this.Invoke((MethodInvoker)delegate{this.MessageLabel.Text="正在上传<生产企业申报数据：出口货物明细数据>，请稍候......";this.MessageLabel.Refresh();});
+					ShowMessage("正在上传<生产企业申报数据：出口货物明细数据>，请稍候......");
 				
 					srctable=datasource.ExecuteDataTable(CommandType.Text,"SELECT * FROM hwck where cpcode='"+cpcodeSql+"' and lj_date>=#"+this.StartDate.Value.ToString("yyyy-MM-dd")+"# and lj_date<=#"+this.EndDate.Value.ToString("yyyy-MM-dd")+"# order by op_date","data");
 
 					serverobj.UploadDBData("hwck",srctable);
 
-					this.Invoke((MethodInvoker)delegate{this.MessageLabel.Text="正在上传<生产企业申报数据：出口货物明细数据>，请稍候......";this.MessageLabel.Refresh();});
+					ShowMessage("正在上传<生产企业申报数据：出口货物明细数据>，请稍候......");
 				
 					// hwck_sub has no date of its own, so rows are chosen through their hwck
 					// parent's cpcode and lj_date. The parent's cpcode is also carried in each
@@ -195,7 +211,7 @@ namespace TaxRefundTools
 
 					serverobj.UploadDBData("hwck_sub",srctable);
 
-					this.Invoke((MethodInvoker)delegate{this.MessageLabel.Text="正在上传<生产企业申报数据：出口货物冲减明细数据>，请稍候......";this.MessageLabel.Refresh();});
+					ShowMessage("正在上传<生产企业申报数据：出口货物冲减明细数据>，请稍候......");
 				
 					srctable=datasource.ExecuteDataTable(CommandType.Text,"SELECT hwck.cpcode,hwck_cj.* FROM hwck inner join hwck_cj on hwck.hwck_ID=hwck_cj.hwck_ID where cpcode='"+cpcodeSql+"' and lj_date>=#"+this.StartDate.Value.ToString("yyyy-MM-dd")+"# and lj_date<=#"+this.EndDate.Value.ToString("yyyy-MM-dd")+"# order by hwck_cj.ID","data");
 
@@ -207,7 +223,7 @@ namespace TaxRefundTools
 
 				if(WMDataCheck.Checked)
 				{
-					this.Invoke((MethodInvoker)delegate{this.MessageLabel.Text="正在上传<外贸企业申报数据>，请稍候......";this.MessageLabel.Refresh();});
+					ShowMessage("正在上传<外贸企业申报数据>，请稍候......");
 
 					// tssb rows are dated through the customs declarations that share their bsm,
 					// not by a date column of their own.
@@ -215,13 +231,13 @@ namespace TaxRefundTools
 
 					serverobj.UploadDBData("tssb",srctable);
 
-					this.Invoke((MethodInvoker)delegate{this.MessageLabel.Text="正在上传<外贸企业申报数据：进货明细数据>，请稍候......";this.MessageLabel.Refresh();});
+					ShowMessage("正在上传<外贸企业申报数据：进货明细数据>，请稍候......");
 				
 					srctable=datasource.ExecuteDataTable(CommandType.Text,"SELECT * FROM tssb_jh where cpcode='"+cpcodeSql+"' and bsm in (select bsm from bgd where cpcode='"+cpcodeSql+"' and lj_date>=#"+this.StartDate.Value.ToString("yyyy-MM-dd")+"# and lj_date<=#"+this.EndDate.Value.ToString("yyyy-MM-dd")+"#) order by ID","data");
 
 					serverobj.UploadDBData("tssb_jh",srctable);
 
-					this.Invoke((MethodInvoker)delegate{this.MessageLabel.Text="正在上传<外贸企业申报数据：出口明细数据>，请稍候......";this.MessageLabel.Refresh();});
+					ShowMessage("正在上传<外贸企业申报数据：出口明细数据>，请稍候......");
 				
 					srctable=datasource.ExecuteDataTable(CommandType.Text,"SELECT * FROM tssb_ck where cpcode='"+cpcodeSql+"' and bsm in (select bsm from bgd where cpcode='"+cpcodeSql+"' and lj_date>=#"+this.StartDate.Value.ToString("yyyy-MM-dd")+"# and lj_date<=#"+this.EndDate.Value.ToString("yyyy-MM-dd")+"#) order by ID","data");
 
@@ -256,7 +272,7 @@ namespace TaxRefundTools
 			
 			try
 			{
-				this.Invoke((MethodInvoker)delegate{this.MessageLabel.Text="正在读取需要下载的数据表列表，请稍候......";this.MessageLabel.Refresh();});
+				ShowMessage("正在读取需要下载的数据表列表，请稍候......");
 
 				#region 转换数据从云端至本地数据库
 
@@ -270,7 +286,7 @@ namespace TaxRefundTools
 		
 				if(BicodeCheck.Checked)
 				{
-					this.Invoke((MethodInvoker)delegate{this.MessageLabel.Text="正在下载<币别汇率数据>，请稍候......";this.MessageLabel.Refresh();});
+					ShowMessage("正在下载<币别汇率数据>，请稍候......");
 
 					// Exchange rates are downloaded with an empty filter, so the date range does
 					// not apply to them.
@@ -278,7 +294,7 @@ namespace TaxRefundTools
 
 					// Value is reset before Maximum is set, so it never exceeds a smaller new
 					// Maximum. An empty table gives Maximum 0 and the loop adds nothing.
-					this.Invoke((MethodInvoker)delegate{this.progressBar1.Value=0;this.progressBar1.Maximum=table.Rows.Count;});
+					StartProgress(table.Rows.Count);
 
 					foreach(DataRow dr in table.Rows)
 					{
@@ -288,7 +304,7 @@ namespace TaxRefundTools
 						datasource.ExecuteCommand(CommandType.Text,CommandText.CreateDeleteCommandText("bicode_sub",dr,new string[]{"cpcode","sb_ym","code"}));
 						datasource.ExecuteCommand(CommandType.Text,CommandText.CreateInsertCommandText("bicode_sub",dr));
 				
-						this.Invoke((MethodInvoker)delegate{this.progressBar1.Value+=1;});
+						StepProgress();
 					}
 				}
 				#endregion
@@ -297,18 +313,18 @@ namespace TaxRefundTools
 		
 				if(BgdCheck.Checked)
 				{
-					this.Invoke((MethodInvoker)delegate{this.MessageLabel.Text="正在下载<报关单数据>，请稍候......";this.MessageLabel.Refresh();});
+					ShowMessage("正在下载<报关单数据>，请稍候......");
 				
 					table=serverobj.DownloadDBData("bgd",BgdDateSql);
 
-					this.Invoke((MethodInvoker)delegate{this.progressBar1.Value=0;this.progressBar1.Maximum=table.Rows.Count;});
+					StartProgress(table.Rows.Count);
 
 					foreach(DataRow dr in table.Rows)
 					{
 						datasource.ExecuteCommand(CommandType.Text,CommandText.CreateDeleteCommandText("bgd",dr,new string[]{"cpcode","bsm","bgd_no"}));
 						datasource.ExecuteCommand(CommandType.Text,CommandText.CreateInsertCommandText("bgd",dr));
 				
-						this.Invoke((MethodInvoker)delegate{this.progressBar1.Value+=1;});
+						StepProgress();
 					}
 				}
 				#endregion
@@ -317,18 +333,18 @@ namespace TaxRefundTools
 		
 				if(ZyfpCheck.Checked)
 				{
-					this.Invoke((MethodInvoker)delegate{this.MessageLabel.Text="正在下载<专用发票数据>，请稍候......";this.MessageLabel.Refresh();});
+					ShowMessage("正在下载<专用发票数据>，请稍候......");
 				
 					table=serverobj.DownloadDBData("zyfp",ZyfpDateSql);
 
-					this.Invoke((MethodInvoker)delegate{this.progressBar1.Value=0;this.progressBar1.Maximum=table.Rows.Count;});
+					StartProgress(table.Rows.Count);
 
 					foreach(DataRow dr in table.Rows)
 					{
 						datasource.ExecuteCommand(CommandType.Text,CommandText.CreateDeleteCommandText("zyfp",dr,new string[]{"cpcode","zyfp_no"}));
 						datasource.ExecuteCommand(CommandType.Text,CommandText.CreateInsertCommandText("zyfp",dr));
 				
-						this.Invoke((MethodInvoker)delegate{this.progressBar1.Value+=1;});
+						StepProgress();
 					}
 				}
 				#endregion
@@ -337,11 +353,11 @@ namespace TaxRefundTools
 					
 				if(SCDataCheck.Checked)
 				{
-					this.Invoke((MethodInvoker)delegate{this.MessageLabel.Text="正在下载<生产企业申报数据：出口货物明细数据>，请稍候......";this.MessageLabel.Refresh();});
+					ShowMessage("正在下载<生产企业申报数据：出口货物明细数据>，请稍候......");
 				
 					table=serverobj.DownloadDBData("hwck",BgdDateSql);
 
-					this.Invoke((MethodInvoker)delegate{this.progressBar1.Value=0;this.progressBar1.Maximum=table.Rows.Count;});
+					StartProgress(table.Rows.Count);
 
 					foreach(DataRow dr in table.Rows)
 					{
@@ -354,14 +370,14 @@ namespace TaxRefundTools
 						datasource.ExecuteCommand(CommandType.Text,CommandText.CreateDeleteCommandText("hwck_cj",dr,new string[]{"hwck_ID"}));
 						datasource.ExecuteCommand(CommandType.Text,CommandText.CreateInsertCommandText("hwck",dr,new string[]{"ID"},false));
 						
-						this.Invoke((MethodInvoker)delegate{this.progressBar1.Value+=1;});
+						StepProgress();
 					}
 
-					this.Invoke((MethodInvoker)delegate{this.MessageLabel.Text="正在下载<生产企业申报数据：出口货物明细数据>，请稍候......";this.MessageLabel.Refresh();});
+					ShowMessage("正在下载<生产企业申报数据：出口货物明细数据>，请稍候......");
 				
 					table=serverobj.DownloadDBData("hwck_sub",BgdDateSql);
 
-					this.Invoke((MethodInvoker)delegate{this.progressBar1.Value=0;this.progressBar1.Maximum=table.Rows.Count;});
+					StartProgress(table.Rows.Count);
 
 					foreach(DataRow dr in table.Rows)
 					{
@@ -369,20 +385,20 @@ namespace TaxRefundTools
 						// that the upload join adds to these rows.
 						datasource.ExecuteCommand(CommandType.Text,CommandText.CreateInsertCommandText("hwck_sub",dr,new string[]{"ID","cpcode"},false));
 						
-						this.Invoke((MethodInvoker)delegate{this.progressBar1.Value+=1;});
+						StepProgress();
 					}
 
-					this.Invoke((MethodInvoker)delegate{this.MessageLabel.Text="正在下载<生产企业申报数据：出口货物冲减明细数据>，请稍候......";this.MessageLabel.Refresh();});
+					ShowMessage("正在下载<生产企业申报数据：出口货物冲减明细数据>，请稍候......");
 				
 					table=serverobj.DownloadDBData("hwck_cj",BgdDateSql);
 
-					this.Invoke((MethodInvoker)delegate{this.progressBar1.Value=0;this.progressBar1.Maximum=table.Rows.Count;});
+					StartProgress(table.Rows.Count);
 
 					foreach(DataRow dr in table.Rows)
 					{
 						datasource.ExecuteCommand(CommandType.Text,CommandText.CreateInsertCommandText("hwck_cj",dr,new string[]{"ID","cpcode"},false));
 						
-						this.Invoke((MethodInvoker)delegate{this.progressBar1.Value+=1;});
+						StepProgress();
 					}
 				}
 				#endregion
@@ -391,11 +407,11 @@ namespace TaxRefundTools
 
 				if(WMDataCheck.Checked)
 				{
-					this.Invoke((MethodInvoker)delegate{this.MessageLabel.Text="正在下载<外贸企业申报数据>，请稍候......";this.MessageLabel.Refresh();});
+					ShowMessage("正在下载<外贸企业申报数据>，请稍候......");
 				
 					table=serverobj.DownloadDBData("tssb",BgdDateSql);
 
-					this.Invoke((MethodInvoker)delegate{this.progressBar1.Value=0;this.progressBar1.Maximum=table.Rows.Count;});
+					StartProgress(table.Rows.Count);
 
 					foreach(DataRow dr in table.Rows)
 					{
@@ -410,33 +426,33 @@ namespace TaxRefundTools
 						datasource.ExecuteCommand(CommandType.Text,CommandText.CreateDeleteCommandText("tssb_sh",dr,new string[]{"cpcode","bsm"}));
 						datasource.ExecuteCommand(CommandType.Text,CommandText.CreateInsertCommandText("tssb",dr,new string[]{"ID"},false));
 						
-						this.Invoke((MethodInvoker)delegate{this.progressBar1.Value+=1;});
+						StepProgress();
 					}
 
-					this.Invoke((MethodInvoker)delegate{this.MessageLabel.Text="正在下载<外贸企业申报数据：进货明细数据>，请稍候......";this.MessageLabel.Refresh();});
+					ShowMessage("正在下载<外贸企业申报数据：进货明细数据>，请稍候......");
 				
 					table=serverobj.DownloadDBData("tssb_jh",BgdDateSql);
 
-					this.Invoke((MethodInvoker)delegate{this.progressBar1.Value=0;this.progressBar1.Maximum=table.Rows.Count;});
+					StartProgress(table.Rows.Count);
 
 					foreach(DataRow dr in table.Rows)
 					{
 						datasource.ExecuteCommand(CommandType.Text,CommandText.CreateInsertCommandText("tssb_jh",dr,new string[]{"ID"},false));
 						
-						this.Invoke((MethodInvoker)delegate{this.progressBar1.Value+=1;});
+						StepProgress();
 					}
 
-					this.Invoke((MethodInvoker)delegate{this.MessageLabel.Text="正在下载<外贸企业申报数据：出口明细数据>，请稍候......";this.MessageLabel.Refresh();});
+					ShowMessage("正在下载<外贸企业申报数据：出口明细数据>，请稍候......");
 				
 					table=serverobj.DownloadDBData("tssb_ck",BgdDateSql);
 
-					this.Invoke((MethodInvoker)delegate{this.progressBar1.Value=0;this.progressBar1.Maximum=table.Rows.Count;});
+					StartProgress(table.Rows.Count);
 
 					foreach(DataRow dr in table.Rows)
 					{
 						datasource.ExecuteCommand(CommandType.Text,CommandText.CreateInsertCommandText("tssb_ck",dr,new string[]{"ID"},false));
 						
-						this.Invoke((MethodInvoker)delegate{this.progressBar1.Value+=1;});
+						StepProgress();
 					}
 				}
 				#endregion
