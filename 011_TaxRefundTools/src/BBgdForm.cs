@@ -349,16 +349,7 @@ namespace TaxRefundTools
                         row[2] = "";
                     }
                     row[3] = serverobj.GetCmunit((string)dr["cmcode"], Convert.ToDateTime(dr["lj_date"]));
-                    // The quantity comes from whichever of the three declared units matches the
-                    // unit of the commodity code. If none matches, the quantity is 0.
-                    if ((string)dr["dwname"] == row[3])
-                        row[4] = Convert.ToDouble(dr["bg_qnt"]).ToString("0.0000");
-                    else if ((string)dr["dwname2"] == row[3])
-                        row[4] = Convert.ToDouble(dr["bg_qnt2"]).ToString("0.0000");
-                    else if ((string)dr["dwname3"] == row[3])
-                        row[4] = Convert.ToDouble(dr["bg_qnt3"]).ToString("0.0000");
-                    else
-                        row[4] = "0.0000";
+                    row[4] = QntText(dr, row[3]);
                     row[5] = Convert.ToDouble(dr["yb_amt"]).ToString("0.00");
                     sum_bgbcy += Convert.ToDouble(dr["yb_amt"]);
                     VoucherListViewItem li = new VoucherListViewItem(row);
@@ -672,20 +663,28 @@ namespace TaxRefundTools
 
         }
 
+        /// <summary>
+        /// The quantity comes from whichever of the three declared units matches the unit of the
+        /// commodity code. If none matches, the quantity is 0.
+        /// </summary>
+        private static string QntText(DataRow dr, string unit)
+        {
+            if ((string)dr["dwname"] == unit)
+                return Convert.ToDouble(dr["bg_qnt"]).ToString("0.0000");
+            if ((string)dr["dwname2"] == unit)
+                return Convert.ToDouble(dr["bg_qnt2"]).ToString("0.0000");
+            if ((string)dr["dwname3"] == unit)
+                return Convert.ToDouble(dr["bg_qnt3"]).ToString("0.0000");
+            return "0.0000";
+        }
+
         private double GetQntForUnit(string bgd_no, string unit)
         {
             DataTable dt = serverobj.GetBgdMX(bsm.SelectedItem.code);
             foreach (DataRow dr in dt.Rows)
             {
-                if ((string)dr["bgd_no"] != bgd_no)
-                    continue;
-                if ((string)dr["dwname"] == unit)
-                    return double.Parse(Convert.ToDouble(dr["bg_qnt"]).ToString("0.0000"));
-                if ((string)dr["dwname2"] == unit)
-                    return double.Parse(Convert.ToDouble(dr["bg_qnt2"]).ToString("0.0000"));
-                if ((string)dr["dwname3"] == unit)
-                    return double.Parse(Convert.ToDouble(dr["bg_qnt3"]).ToString("0.0000"));
-                return 0;
+                if ((string)dr["bgd_no"] == bgd_no)
+                    return double.Parse(QntText(dr, unit));
             }
             return 0;
         }
