@@ -90,7 +90,7 @@ namespace JalteRel.Excel2003.ExcelOperation
 			//如果参数ParentCollection为null，则表示该工作表已从工作簿工作表子集合中删除了，
 			//因此不需要进行第二次删除操作。
 			if (_ParentCollection!=null)
-				_ParentCollection.Delete(this.Index);
+				_ParentCollection.Delete(this.Name);
 		}
 
 		#region 工作表中各种对象（行、列、单元格）的封装类

@@ -48,8 +48,8 @@ namespace JalteRel.Excel2003.ExcelOperation
         public void Delete()
         {
             // Requires the sheet to belong to a collection; the collection silently keeps the last
-            // sheet.
-            _ParentCollection.Delete(this.Index);
+            // sheet. Found by name, as Index is Excel's position, which a move changes.
+            _ParentCollection.Delete(this.Name);
         }
 
         public Range Rows

@@ -44,6 +44,25 @@ namespace JalteRel.Excel2003.Tests
         }
 
         [Fact]
+        public void DeletingAMovedSheetDeletesThatSheet()
+        {
+            ExcelApplication app = new ExcelApplication();
+            app.SheetsInNewWorkbook = 3;
+            Workbook book = app.Workbooks.Add();
+            string first = book.Worksheets[0].Name, second = book.Worksheets[1].Name;
+            Worksheet third = book.Worksheets[2];
+            third.Move(book.Worksheets[0], true);
+
+            third.Delete();
+
+            Microsoft.Office.Interop.Excel.Sheets sheets = book.ComObject.Worksheets;
+            Assert.Equal(2, sheets.Count);
+            Assert.Equal(first, ((Microsoft.Office.Interop.Excel.Worksheet)sheets[1]).Name);
+            Assert.Equal(second, ((Microsoft.Office.Interop.Excel.Worksheet)sheets[2]).Name);
+            app.Close();
+        }
+
+        [Fact]
         public void InsertedRowsTakeACopiedRowWithItsBordersAndShiftedFormulas()
         {
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xls");
