@@ -518,7 +518,7 @@ namespace JalteRel.Excel2003.ExcelReport
             }
         }
 
-        private void SaveReport(ReportCollection reports)
+        private void SaveReport(ReportCollection reports, string filename)
         {
             if (reports.Count > 0)
             {
@@ -543,6 +543,7 @@ namespace JalteRel.Excel2003.ExcelReport
                         JalteRel.Excel2003.ExcelOperation.Worksheet sheet = ExcelObj.Workbooks[1].Worksheets[0];
                         sheet.Move(ExcelObj.Workbooks[0].Worksheets[ExcelObj.Workbooks[0].Worksheets.Count - 1], false);
                     }
+                    ExcelObj.Workbooks[0].SaveAs(filename, XlSaveAsAccessMode.xlNoChange);
                 }
                 catch (Exception ex)
                 {
@@ -615,7 +616,7 @@ namespace JalteRel.Excel2003.ExcelReport
         public void SaveAs(string filename)
         {
             if (report != null) SaveReport(report, filename);
-            else SaveReport(reports);
+            else SaveReport(reports, filename);
         }
 
         /// <summary>

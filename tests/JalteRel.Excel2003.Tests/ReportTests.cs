@@ -132,6 +132,26 @@ namespace JalteRel.Excel2003.Tests
         }
 
         [Fact]
+        public void SaveAsOfAReportCollectionWritesTheMergedFile()
+        {
+            string file = Path.Combine(folder, "both.xls");
+            ReportCollection reports = new ReportCollection();
+            reports.Add(new Report(Path.Combine(folder, "goods.xml")));
+            reports.Add(new Report(Path.Combine(folder, "goods.xml")));
+            ReportFactory factory = new ReportFactory(reports, true);
+
+            factory.SaveAs(file);
+            factory.Close();
+
+            using (FileStream fs = File.OpenRead(file))
+            {
+                HSSFWorkbook book = new HSSFWorkbook(fs);
+                Assert.Equal(2, book.NumberOfSheets);
+                Assert.Equal("钢材", book.GetSheetAt(1).GetRow(3).GetCell(0).StringCellValue);
+            }
+        }
+
+        [Fact]
         public void ShowFillsTheTemplateInExcel()
         {
             ReportFactory factory = new ReportFactory(new Report(Path.Combine(folder, "goods.xml")));
