@@ -570,7 +570,6 @@ namespace Belsadex.Tssb
             }
             catch (Exception err)
             {
-                this.listView1.SelectedItems[0].Remove();
                 MessageBox.Show(this, err.Message, "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }

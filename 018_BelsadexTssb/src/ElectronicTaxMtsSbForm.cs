@@ -596,7 +596,6 @@ namespace Belsadex.Tssb
             }
             catch (Exception ex)
             {
-                listView1.SelectedItems[0].Remove();
                 MessageBox.Show(this, ex.Message, "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }

@@ -522,10 +522,6 @@ namespace Belsadex.Tssb
 			}	
 			catch(Exception err)
 			{
-				// On failure the selected row is still removed, even though the submit may not
-				// have gone through, so a refresh is needed to see the real state. This also
-				// throws again if nothing is selected.
-				listView1.SelectedItems[0].Remove();
 				MessageBox.Show(this,err.Message,"错误",MessageBoxButtons.OK,MessageBoxIcon.Error);
 			}
 		}

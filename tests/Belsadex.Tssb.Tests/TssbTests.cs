@@ -264,6 +264,41 @@ public class TssbTests : IClassFixture<LocalServer>
     }
 
     /// <summary>
+    /// 正式申报 of a filing whose self-check succeeded, on the offline, the production (Mdt) and the trading (Mts)
+    /// company's screens, when the login to the bureau fails (no login details): the error is shown and the filing
+    /// stays in the list, still to be filed.
+    /// </summary>
+    [Fact]
+    public void FailedFormalFilingKeepsTheFilingInTheList()
+    {
+        ElectronicTaxOfflineSbForm offline = null;
+        // the offline screen reads the bureau's business types as it opens; that failed login is shown and closed
+        Closing(null, () => offline = new ElectronicTaxOfflineSbForm(LocalServer.Cpcode, "", "", "", "", "", Belsadex.Service.VersionType.Professional), null);
+        foreach (Form form in new Form[] { offline, new ElectronicTaxMdtSbForm(LocalServer.Cpcode, "", "", "", "", "", Belsadex.Service.VersionType.Professional),
+            new ElectronicTaxMtsSbForm(LocalServer.Cpcode, "", "", "", "", "", Belsadex.Service.VersionType.Professional) })
+        {
+            DataTable sb = new DataTable();
+            foreach (string c in "sb_ym sb_pc fkztDm sjzjztMc swsxDm sbwjuuid".Split(' ')) sb.Columns.Add(c);
+            ListView list = Field<ListView>(form, "listView1");
+            ListViewItem item = list.Items.Add(new ListViewItem(new[] { "202403", "001" }) { Tag = sb.Rows.Add("202403", "001", "3", "自检成功", "SXN022002301", "U1") });
+            form.Show();
+            // the selection shows the filing's doubtful points, which needs the bureau
+            Closing(form, () => item.Selected = true, null);
+            List<string> said = Closing(form, () => form.GetType().GetMethod("DataZssb", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null), delegate (Form shown)
+            {
+                if (shown.Text != "询问") return false;
+                shown.DialogResult = DialogResult.Yes;
+                return true;
+            });
+            int left = list.Items.Count;
+            form.Dispose();
+
+            Assert.Equal(new[] { "错误: 未配置企业的登录信息！" }, said.ToArray());
+            Assert.Equal(1, left);
+        }
+    }
+
+    /// <summary>
     /// An E-port declaration (decrypted XML) as 011's BgdBrowseForm imports it: BgdImport.ImportXML, then
     /// Server.SaveBgd into the local database. CIF: insurance by rate and freight in another currency come
     /// off the total, the lines share the rest, the USD amounts use the month's rates.
