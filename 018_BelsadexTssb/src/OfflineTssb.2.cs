@@ -764,6 +764,7 @@ namespace Belsadex.Tssb
                         else
                         {
                             temp = ReadTssbXMLDataTable(path + (string)row["wjm"], TssbTableName.FkShyd);
+                            if (temp == null) continue;
                             foreach (DataRow dr in temp.Rows)
                             {
                                 dt.ImportRow(dr);

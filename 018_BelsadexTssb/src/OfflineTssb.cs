@@ -1162,6 +1162,7 @@ namespace Belsadex.Tssb
                         else
                         {
                             dtTmp = ReadTssbXMLDataTable(path + (string)row["wjm"], tssbTableName);
+                            if (dtTmp == null) continue;
                             foreach (DataRow r in dtTmp.Rows)
                             {
                                 dtRet.ImportRow(r);

@@ -381,6 +381,25 @@ public class TssbTests : IClassFixture<LocalServer>
         Assert.Equal("DL2024001", rows[1]["dlckhwzmhm"].InnerText);
     }
 
+    /// <summary>
+    /// The bureau's feedback folder lists two files of doubtful points (cktsfbqd.XML); the later one holds none: the
+    /// points of the first are read.
+    /// </summary>
+    [Fact]
+    public void FeedbackReadSkipsAListedFileWithoutDoubtfulPoints()
+    {
+        string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "fk");
+        Directory.CreateDirectory(dir);
+        File.WriteAllText(Path.Combine(dir, "cktsfbqd.XML"), "<taxML><cktsfbqdGridlb><bzdsDm>ydfkxx</bzdsDm><wjm>yd1.xml</wjm></cktsfbqdGridlb>" +
+            "<cktsfbqdGridlb><bzdsDm>ydfkxx</bzdsDm><wjm>yd2.xml</wjm></cktsfbqdGridlb></taxML>");
+        File.WriteAllText(Path.Combine(dir, "yd1.xml"), "<taxML><cktsBlShydGridlb><ydcode>A0017</ydcode><err_msg>报关单信息不存在</err_msg></cktsBlShydGridlb></taxML>");
+        File.WriteAllText(Path.Combine(dir, "yd2.xml"), "<taxML><cpinfo><hgqyDm>" + LocalServer.Cpcode + "</hgqyDm><ssq>202403</ssq></cpinfo></taxML>");
+
+        DataTable shyd = OfflineTssb.ReadTssbFkXMLDataTable(dir, OfflineTssb.TssbTableName.FkShyd);
+
+        Assert.Equal("A0017", (string)shyd.Rows.Cast<DataRow>().Single()["ydcode"]);
+    }
+
     private static object[] Row(string[] columns, params string[] values)
     {
         object[] row = columns.Select(c => (object)(c.EndsWith("amt") || c.EndsWith("hl") || c == "qnt" || c.EndsWith("sl") || c.StartsWith("mdt") ? "0" : "x")).ToArray();
