@@ -1259,15 +1259,22 @@ namespace InvoiceAssistant.Business
         //数量
         private void qnt_TextChanged(object sender, System.EventArgs e)
 		{
-			TssbData Tag = ((VoucherListViewItem)BgdTable.SelectedItems[0]).TssbInfo;
-			// The stored quantity is rounded to 4 decimals to match the "0.0000" display. For
-			// example, 1.23456 is stored as 1.2346. Text that cannot be converted throws, and this
-			// handler has no catch.
-			Tag.qnt=Server.Round(Convert.ToDouble(qnt.Text),4);
-			ListViewItem item=BgdTable.SelectedItems[0];
-			item.SubItems[(int)TableItemIndex.qnt].Text=Convert.ToDouble(qnt.Text).ToString("0.0000");
-			CountNumber();
-			isEdit=true;
+			try
+			{
+				TssbData Tag = ((VoucherListViewItem)BgdTable.SelectedItems[0]).TssbInfo;
+				// The stored quantity is rounded to 4 decimals to match the "0.0000" display. For
+				// example, 1.23456 is stored as 1.2346. Text that cannot be converted, such as a
+				// lone "." or "-" typed first, is reported in a message box.
+				Tag.qnt=Server.Round(Convert.ToDouble(qnt.Text),4);
+				ListViewItem item=BgdTable.SelectedItems[0];
+				item.SubItems[(int)TableItemIndex.qnt].Text=Convert.ToDouble(qnt.Text).ToString("0.0000");
+				CountNumber();
+				isEdit=true;
+			}
+			catch(Exception ex)
+			{
+				MessageBox.Show(this,ex.Message,"错误",MessageBoxButtons.OK,MessageBoxIcon.Error);
+			}
 		}
         
         //金额

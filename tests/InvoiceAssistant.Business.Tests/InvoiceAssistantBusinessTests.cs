@@ -295,6 +295,32 @@ namespace InvoiceAssistant.Business.Tests
         }
 
         /// <summary>
+        /// In NxfpForm a user types ".5" in a line's quantity or amount box: the lone "." it reads first is not a number and
+        /// is reported in a message box, and the line then takes 0.5.
+        /// </summary>
+        [Theory]
+        [InlineData("数量", "qnt", "0.5000")]
+        public void NxfpForm_TypingAFractionInAQuantityOrAmountBoxPassesThroughTheLonePoint(string heading, string box, string shown)
+        {
+            NxfpForm form = null;
+            List<string> titles = Closing(form, delegate
+            {
+                form = new NxfpForm(Cpcode, VersionType.Professional);
+                form.Show();
+                ListView grid = Get<ListView>(form, "BgdTable");
+                grid.Items[0].Selected = true;
+                Get<JalteRel.WinForm.ComboBox>(form, "swcmcode").SelectedIndex = 0;
+                form.GetType().GetField("ColIndex", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, NxfpColumn(form, heading));
+                Call(form, "ShowControl");
+                Get<TextBox>(form, box).Text = ".";
+                Get<TextBox>(form, box).Text = ".5";
+            });
+            Assert.Equal(shown, Get<ListView>(form, "BgdTable").Items[0].SubItems[NxfpColumn(form, heading)].Text);
+            form.Dispose();
+            Assert.Single(titles);
+        }
+
+        /// <summary>
         /// The declaration Bsm is invoiced already; a second invoice of it is filled in as SaveInvoiceThroughCkfpForm does,
         /// 保存 is pressed and the question whether to save it anyway is answered 否: nothing is saved and the dialog stays
         /// open with what was typed.
