@@ -1280,14 +1280,22 @@ namespace InvoiceAssistant.Business
         //金额
         private void yb_amt_TextChanged(object sender, System.EventArgs e)
 		{
-			TssbData Tag = ((VoucherListViewItem)BgdTable.SelectedItems[0]).TssbInfo;
-			// The amount is stored unrounded, while the cell shows it to 2 decimals. Totals in
-			// CountNumber are summed from the displayed text, not from the stored value.
-			Tag.amt=Convert.ToDouble(yb_amt.Text);
-			ListViewItem item=BgdTable.SelectedItems[0];
-			item.SubItems[(int)TableItemIndex.amt].Text=Convert.ToDouble(yb_amt.Text).ToString("0.00");
-			CountNumber();
-			isEdit=true;
+			try
+			{
+				TssbData Tag = ((VoucherListViewItem)BgdTable.SelectedItems[0]).TssbInfo;
+				// The amount is stored unrounded, while the cell shows it to 2 decimals. Totals in
+				// CountNumber are summed from the displayed text, not from the stored value. Like
+				// the quantity, text that cannot be converted is reported in a message box.
+				Tag.amt=Convert.ToDouble(yb_amt.Text);
+				ListViewItem item=BgdTable.SelectedItems[0];
+				item.SubItems[(int)TableItemIndex.amt].Text=Convert.ToDouble(yb_amt.Text).ToString("0.00");
+				CountNumber();
+				isEdit=true;
+			}
+			catch(Exception ex)
+			{
+				MessageBox.Show(this,ex.Message,"错误",MessageBoxButtons.OK,MessageBoxIcon.Error);
+			}
 		}
 
 		private void BgdTableControl_KeyDown(object sender, KeyEventArgs e)

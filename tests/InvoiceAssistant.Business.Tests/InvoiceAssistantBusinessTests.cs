@@ -300,6 +300,7 @@ namespace InvoiceAssistant.Business.Tests
         /// </summary>
         [Theory]
         [InlineData("数量", "qnt", "0.5000")]
+        [InlineData("金额", "yb_amt", "0.50")]
         public void NxfpForm_TypingAFractionInAQuantityOrAmountBoxPassesThroughTheLonePoint(string heading, string box, string shown)
         {
             NxfpForm form = null;
