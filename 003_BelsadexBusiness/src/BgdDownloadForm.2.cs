@@ -305,7 +305,7 @@ namespace Belsadex.Business
             Server server = null;
             if (System.DateTime.Compare(StartDate, EndDate) > 0)
             {
-                MessageBox.Show(this, "截止日期必须大于起始日期！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                this.Invoke((MethodInvoker)delegate { MessageBox.Show(this, "截止日期必须大于起始日期！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information); });
                 return;
             }
             try
@@ -329,7 +329,7 @@ namespace Belsadex.Business
                 {
                     if (ChinaPortUserName.Text == "" || ChinaPortPassword.Text == "")
                     {
-                        MessageBox.Show(this, "请输入用户名和密码！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                        this.Invoke((MethodInvoker)delegate { MessageBox.Show(this, "请输入用户名和密码！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information); });
                         return;
                     }
                     chinaPortService = new ChinaPortService(ChinaPortUserName.Text, ChinaPortPassword.Text);
@@ -382,9 +382,9 @@ namespace Belsadex.Business
                     // step logs its own error and moves on to the next.
                     foreach (DataRow row in bgdList.Rows)
                     {
-                        BgdListView.Items.Add(new ListViewItem(new String[] {
+                        this.Invoke((MethodInvoker)delegate { BgdListView.Items.Add(new ListViewItem(new String[] {
                                                 row["entryId"].ToString(), ""
-                                              }));
+                                              })); });
 
                         server = new Server(cpcode);
                         string filePath = "";
@@ -641,10 +641,10 @@ namespace Belsadex.Business
             // downloaded again through DownloadByList.
             DataTable dt = server.GetAllCloudDocument("CloudDocument.type=" + ((int)CloudDocumentType.报关单申报XML).ToString()
                 + " and CloudDocument.DocumentDate>='" + StartDate.ToString("yyyy-MM-dd") + "' and CloudDocument.DocumentDate<='" + EndDate.ToString("yyyy-MM-dd") + "'");
-            this.BgdListView.Items.Clear();
+            this.Invoke((MethodInvoker)delegate { this.BgdListView.Items.Clear(); });
             foreach (DataRow row in dt.Rows)
             {
-                BgdListView.Items.Add(new ListViewItem(new String[] { (string)row["DocumentName"], "" }));
+                this.Invoke((MethodInvoker)delegate { BgdListView.Items.Add(new ListViewItem(new String[] { (string)row["DocumentName"], "" })); });
             }
             DownloadByList();
         }
@@ -711,7 +711,7 @@ namespace Belsadex.Business
                                     	(String)bgdRow["bsm"],
                                         "保险费的币别与报关单的成交币别不一致，需要设置对应的币别汇率！"
                                     });
-                                    BgdListView.Items.Add(item);
+                                    this.Invoke((MethodInvoker)delegate { BgdListView.Items.Add(item); });
                                 }
                                 else
                                     bf = Server.Round(bf * Convert.ToDouble(bfbiRows[0]["hl"]) / Convert.ToDouble(cjbiRows[0]["hl"]), 2);
@@ -746,7 +746,7 @@ namespace Belsadex.Business
                                     	(String)bgdRow["bsm"],
                                         "运费的币别与报关单的成交币别不一致，需要设置对应的币别汇率！"
                                     });
-                                    BgdListView.Items.Add(item);
+                                    this.Invoke((MethodInvoker)delegate { BgdListView.Items.Add(item); });
                                 }
                                 else
                                     yf = Server.Round(yf * Convert.ToDouble(yfbiRows[0]["hl"]) / Convert.ToDouble(cjbiRows[0]["hl"]), 2);

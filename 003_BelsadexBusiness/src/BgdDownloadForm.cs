@@ -238,7 +238,7 @@ namespace Belsadex.Business
         //按指定列表方式下载
         private void DownloadByList()
         {
-            tabControl1.SelectedIndex = 0;
+            this.Invoke((MethodInvoker)delegate { tabControl1.SelectedIndex = 0; });
             Belsadex.Common.Server server = new Belsadex.Common.Server(cpcode);
             Belsadex.Tssb.IBgdDownload downloader;
             if (Belsadex.Common.Server.ChinaPortIsNewVersion) downloader = new Belsadex.Tssb.BgdDownload(cpcode, Belsadex.Tssb.ChinaPortService.Value);
@@ -278,11 +278,11 @@ namespace Belsadex.Business
                     }
                     catch { }
                     server.SaveBgd(bgdTable);
-                    Item.Remove();
+                    this.Invoke((MethodInvoker)delegate { Item.Remove(); });
                 }
                 catch (System.Exception e)
                 {
-                    Item.SubItems[1].Text = e.Message;
+                    this.Invoke((MethodInvoker)delegate { Item.SubItems[1].Text = e.Message; });
                     // The outer message goes to the status column; only the inner exception, when
                     // present, is written to the server error log.
                     if (e.InnerException != null) server.SaveErrorMessage(e.InnerException.Message);
@@ -346,7 +346,7 @@ namespace Belsadex.Business
             Belsadex.Common.Server server = null;
             if (DateTime.Compare(StartDate, EndDate) > 0)
             {
-                MessageBox.Show(this, "截止日期必须大于起始日期！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                this.Invoke((MethodInvoker)delegate { MessageBox.Show(this, "截止日期必须大于起始日期！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information); });
             }
             else
             {
@@ -441,7 +441,7 @@ namespace Belsadex.Business
                         else listTable = singleObj.GetHwsbBgdList(StartDate, EndDate, DataType.SelectedIndex);
                         foreach (DataRow dr in listTable.Rows)
                         {
-                            BgdListView.Items.Add(new ListViewItem(new String[] { (string)dr["entryId"], "" }));
+                            this.Invoke((MethodInvoker)delegate { BgdListView.Items.Add(new ListViewItem(new String[] { (string)dr["entryId"], "" })); });
 
                             #region 获取附件
                             // One doc object is reused for every upload of this entry. Each upload
@@ -721,10 +721,10 @@ namespace Belsadex.Business
             DataTable cloudTable = server.GetAllCloudDocument("CloudDocument.type=" + ((int)CloudDocumentType.Bgd) + " and CloudDocument.DocumentDate>='" + StartDate.ToString("yyyy-MM-dd") + "' and CloudDocument.DocumentDate<='" + EndDate.ToString("yyyy-MM-dd") + "'");
             // The list is cleared first, so only declarations from the cloud documents are
             // downloaded.
-            BgdListView.Items.Clear();
+            this.Invoke((MethodInvoker)delegate { BgdListView.Items.Clear(); });
             foreach (DataRow dr in cloudTable.Rows)
             {
-                BgdListView.Items.Add(new ListViewItem(new String[] { (string)dr["DocumentName"], "" }));
+                this.Invoke((MethodInvoker)delegate { BgdListView.Items.Add(new ListViewItem(new String[] { (string)dr["DocumentName"], "" })); });
             }
             DownloadByList();
         }

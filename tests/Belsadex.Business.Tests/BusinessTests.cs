@@ -261,6 +261,18 @@ public class BusinessTests : IClassFixture<LocalServer>
     }
 
     /// <summary>
+    /// The same download with cross-thread checks on (as under a debugger): the worker changes the list and the tab
+    /// on the window's thread, so the download still succeeds.
+    /// </summary>
+    [Fact]
+    public void BgdDownloadFormChangesItsListOnTheWindowsThread()
+    {
+        Control.CheckForIllegalCrossThreadCalls = true;
+        try { BgdDownloadFormSavesTheCloudDeclarationsOfTheRangeLocally(); }
+        finally { Control.CheckForIllegalCrossThreadCalls = false; }
+    }
+
+    /// <summary>
     /// 报关单相关文档补充下载 lists each declaration among the cloud documents with a mark for each kind already there,
     /// whichever screen's name for the kind uploaded it.
     /// </summary>
