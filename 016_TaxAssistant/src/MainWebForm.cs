@@ -35,6 +35,7 @@ namespace TaxAssistant
             if (loginResult.VersionType != VersionType.TaxFree && loginResult.VersionType != VersionType.OverseaDeclaration)
                 str = loginResult.RegCode;
             this.cpcode = str;
+            this.regcode = loginResult.RegCode;
             this.versionType = loginResult.VersionType;
 
             this.loginResult = loginResult;
@@ -85,6 +86,7 @@ namespace TaxAssistant
                     if (loginResult.VersionType != VersionType.TaxFree && loginResult.VersionType != VersionType.OverseaDeclaration)
                         str = loginResult.RegCode;
                     this.cpcode = str;
+                    this.regcode = loginResult.RegCode;
                     this.versionType = loginResult.VersionType;
 
                     this.Text = string.Format("易特助手【当前用户信息：{0}({1})】", loginResult.RegName, loginResult.RegCode);
