@@ -307,7 +307,7 @@ namespace InvoiceAssistant.AutomaticInvoicing
         {
             CheckData();
             List<string> list = new List<string>();
-            string directory = Path.GetDirectoryName(xmlFileName);
+            string directory = Path.GetDirectoryName(Path.GetFullPath(xmlFileName));
             string fileName = Path.GetFileNameWithoutExtension(xmlFileName);
             if (!Directory.Exists(directory))
                 Directory.CreateDirectory(directory);

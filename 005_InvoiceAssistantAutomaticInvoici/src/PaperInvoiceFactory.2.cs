@@ -154,7 +154,7 @@ namespace InvoiceAssistant.AutomaticInvoicing
 		{
             CheckData();
             List<string> files = new List<string>();
-            string folderName = Path.GetDirectoryName(xmlFileName);
+            string folderName = Path.GetDirectoryName(Path.GetFullPath(xmlFileName));
 			string prefixName = Path.GetFileNameWithoutExtension(xmlFileName);
 			if (!Directory.Exists(folderName))
 			{

@@ -176,7 +176,7 @@ namespace InvoiceAssistant.AutomaticInvoicing
 
             // The directory is created if it is absent, and a trailing backslash is added because
             // file names are built by string concatenation.
-            string directory = Path.GetDirectoryName(xmlFileName);
+            string directory = Path.GetDirectoryName(Path.GetFullPath(xmlFileName));
             string fileName = Path.GetFileNameWithoutExtension(xmlFileName);
 
             if (!Directory.Exists(directory))

@@ -135,6 +135,26 @@ namespace InvoiceAssistant.AutomaticInvoicing.Tests
         }
 
         [Fact]
+        public void FactoriesWriteABareFileNameIntoTheCurrentFolder()
+        {
+            string current = Environment.CurrentDirectory;
+            string folder = NewFolder();
+            Environment.CurrentDirectory = folder;
+            try
+            {
+                InvoiceFactory[] factories = { new PaperInvoiceFactory(), new ElectronicInvoiceFactory() };
+                for (int i = 0; i < factories.Length; i++)
+                {
+                    factories[i].AmountUpperLimit = 100000;
+                    factories[i].InvoiceList.Add(NewInvoice(Item("棉布", 1130.00M, 10, 0.13M)));
+                    factories[i].OutputMultipleXmlFile("IA_" + (i + 1) + ".xml");
+                }
+            }
+            finally { Environment.CurrentDirectory = current; }
+            Assert.Equal(new[] { "IA_1_1.xml", "IA_2_1.xml" }, Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(f => f));
+        }
+
+        [Fact]
         public void ElectronicFactoryWritesTheRequestTheLocalLogReads()
         {
             ElectronicInvoiceFactory factory = new ElectronicInvoiceFactory();
