@@ -415,15 +415,13 @@ namespace TaxRefundTools
 
 					foreach(DataRow dr in table.Rows)
 					{
-						// All tssb children are deleted by cpcode and bsm before the tssb_jh and
-						// tssb_ck loops insert their rows. This keeps the same parent-first
-						// ordering as the hwck block.
+						// The downloaded tssb children are deleted by cpcode and bsm before the
+						// tssb_jh and tssb_ck loops insert their rows. This keeps the same
+						// parent-first ordering as the hwck block. The receipt lines (tssb_sh) stay:
+						// they are kept only locally and are neither uploaded nor downloaded.
 						datasource.ExecuteCommand(CommandType.Text,CommandText.CreateDeleteCommandText("tssb",dr,new string[]{"cpcode","bsm"}));
 						datasource.ExecuteCommand(CommandType.Text,CommandText.CreateDeleteCommandText("tssb_ck",dr,new string[]{"cpcode","bsm"}));
 						datasource.ExecuteCommand(CommandType.Text,CommandText.CreateDeleteCommandText("tssb_jh",dr,new string[]{"cpcode","bsm"}));
-						// tssb_sh rows for the same cpcode and bsm are removed here but are never
-						// downloaded again below.
-						datasource.ExecuteCommand(CommandType.Text,CommandText.CreateDeleteCommandText("tssb_sh",dr,new string[]{"cpcode","bsm"}));
 						datasource.ExecuteCommand(CommandType.Text,CommandText.CreateInsertCommandText("tssb",dr,new string[]{"ID"},false));
 						
 						StepProgress();

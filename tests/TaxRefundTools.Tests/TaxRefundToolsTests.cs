@@ -470,6 +470,31 @@ namespace TaxRefundTools.Tests
         }
 
         [Fact]
+        public void DatabaseSyncForm_KeepsTheReceiptLinesOfADeclarationItBringsBack()
+        {
+            Execute(dir + "data.mdb",
+                "insert into bgd(cpcode, bsm, bgd_no, lj_date) values('3301960017', 'B1', '530120240000001', #2024-03-05#)",
+                "insert into tssb(cpcode, bsm, sb_ym, sb_pc) values('3301960017', 'B1', '202403', '001')",
+                "insert into tssb_sh(cpcode, bsm, bgd_no, sb_no, busicode, yb_amt) values('3301960017', 'B1', '530120240000001', 'S1', '0101', 1000)");
+            MainForm main = new MainForm(Login("3301960017"));
+            main.Show();
+            ToolStripItem item = ((ToolStripMenuItem)main.MainMenuStrip.Items[0]).DropDownItems[1];
+            // the receipt lines are kept only here: the cloud has no copy of them
+            foreach (string mode in new[] { "DataMode0", "DataMode1" })
+                Assert.Equal(new[] { "系统数据同步", "提示: 系统数据同步成功！" }, Closing(main, item.PerformClick, delegate (Form form)
+                {
+                    if (!(form is DatabaseSyncForm)) return false;
+                    Field<DateTimePicker>(form, "StartDate").Value = new DateTime(2024, 3, 1);
+                    Field<DateTimePicker>(form, "EndDate").Value = new DateTime(2024, 3, 31);
+                    Field<RadioButton>(form, mode).Checked = true;
+                    Call(form, "button3_Click", null, EventArgs.Empty);
+                    return true;
+                }).ToArray());
+            main.Close();
+            Assert.Equal("S1 1000", string.Join(" ", ((DataRow)Assert.Single(Query(dir + "data.mdb", "select sb_no, yb_amt from tssb_sh").Rows)).ItemArray));
+        }
+
+        [Fact]
         public void MakeYsDataForm_BuildsTheMonthAndLooksForOffsetsInTheProductionCompanysDeclarationSystem()
         {
             const string cpcode = "3301960014";
