@@ -847,7 +847,8 @@ namespace TaxRefundTools
         #region "事件"
         /// <summary>
         /// Enter moves focus forward and Backspace in an empty or read-only box moves it back. The
-        /// Backspace branch assumes the sender is a System.Windows.Forms.TextBox.
+        /// Backspace branch acts only on a System.Windows.Forms.TextBox; the invoice date picker and
+        /// the item list, which share this handler, keep the key.
         /// </summary>
         private void ControlKeyDown(object sender, KeyEventArgs e)
         {
@@ -867,7 +868,7 @@ namespace TaxRefundTools
                     }
                     break;
                 case Keys.Back:
-                    if ((sender as TextBox).Text.Length == 0 || (sender as TextBox).ReadOnly == true)
+                    if (sender is TextBox && ((sender as TextBox).Text.Length == 0 || (sender as TextBox).ReadOnly == true))
                         SelectNextControl(sender as Control, false, true, false, false);
                     break;
                 default:

@@ -194,7 +194,7 @@ namespace TaxRefundTools
                     }
                     break;
                 case Keys.Back:
-                    if ((sender as TextBox).Text.Length == 0 || (sender as TextBox).ReadOnly) this.SelectNextControl(sender as Control, false, true, false, false);
+                    if (sender is TextBox && ((sender as TextBox).Text.Length == 0 || (sender as TextBox).ReadOnly)) this.SelectNextControl(sender as Control, false, true, false, false);
                     break;
             }
         }

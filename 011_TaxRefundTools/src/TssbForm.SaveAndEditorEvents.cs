@@ -336,8 +336,9 @@ namespace TaxRefundTools
                     }
                     break;
                 case Keys.Back:
-                    // Backspace on an empty or read-only box moves focus back one field.
-                    if ((sender as TextBox).Text.Length == 0 || (sender as TextBox).ReadOnly)
+                    // Backspace on an empty or read-only box moves focus back one field; the
+                    // salesperson list keeps the key.
+                    if (sender is TextBox && ((sender as TextBox).Text.Length == 0 || (sender as TextBox).ReadOnly))
                         this.SelectNextControl(sender as Control, false, true, false, false);
                     break;
             }

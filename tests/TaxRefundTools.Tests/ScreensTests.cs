@@ -534,6 +534,16 @@ namespace TaxRefundTools.Tests
         }
 
         [Fact]
+        public void FphdEditForm_TakesBackspaceInTheDateAndTheItemList()
+        {
+            FphdEditForm form = new FphdEditForm(CompanyCode, "", "");
+            form.Show();
+            foreach (string name in new[] { "kpdate", "itemIndex" })
+                Call(form, "ControlKeyDown", Get<Control>(form, name), new KeyEventArgs(Keys.Back));
+            form.Close();
+        }
+
+        [Fact]
         public void QyxxBatchProcessForm_BacksUpEachCompanysDeclarationSystem()
         {
             new Belsadex.Common.Server(CompanyCode).AddQyxx(Company("3301961021", 0));
