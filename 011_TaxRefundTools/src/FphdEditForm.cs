@@ -878,10 +878,14 @@ namespace TaxRefundTools
 
         /// <summary>
         /// Unit price is derived as amt / qnt, and only when qnt &gt; 0, so a zero quantity leaves
-        /// dj unchanged and avoids dividing by zero. Example: amt 1000, qnt 4 gives dj 250.00.
+        /// dj unchanged and avoids dividing by zero. Example: amt 1000, qnt 4 gives dj 250.00. A
+        /// box that holds no number yet (a lone "." or "-" being typed) leaves dj unchanged too.
         /// </summary>
         private void qnt_TextChanged(object sender, EventArgs e)
         {
+            double number;
+            if (!double.TryParse(qnt.Text, out number) || !double.TryParse(amt.Text, out number))
+                return;
             if (double.Parse(qnt.Text) > 0)
                 dj.Text = (double.Parse(amt.Text) / double.Parse(qnt.Text)).ToString("0.00");
         }
@@ -889,11 +893,14 @@ namespace TaxRefundTools
         /// <summary>
         /// Recomputes tax (se = amt * zsl) and refund (ts_amt = amt * tsl) whenever amt, zsl or tsl
         /// changes, then refreshes the unit price. Example: amt 1000, zsl 0.17, tsl 0.13 gives se
-        /// 170.00 and ts_amt 130.00. The fields are parsed with double.Parse, so a blank or
-        /// non-numeric value throws from inside the event.
+        /// 170.00 and ts_amt 130.00. A cleared box reads "0"; while a box holds no number yet (a
+        /// lone "." or "-" being typed) the results are left as they are.
         /// </summary>
         private void amt_TextChanged(object sender, EventArgs e)
         {
+            double number;
+            if (!double.TryParse(amt.Text, out number) || !double.TryParse(zsl.Text, out number) || !double.TryParse(tsl.Text, out number))
+                return;
             se.Text = (double.Parse(amt.Text) * double.Parse(zsl.Text)).ToString("0.00");
             ts_amt.Text = (double.Parse(amt.Text) * double.Parse(tsl.Text)).ToString("0.00");
             qnt_TextChanged(sender, e);

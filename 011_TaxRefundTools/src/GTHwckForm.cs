@@ -1656,6 +1656,9 @@ namespace TaxRefundTools
         private void qnt_TextChanged(object sender, EventArgs e)
         {
             TssbData tssbInfo = ((VoucherListViewItem)BgdTable.SelectedItems[0]).TssbInfo;
+            double qntValue;
+            if (!double.TryParse(qnt.Text, out qntValue))
+                return;
             // The stored quantity is rounded to 4 decimals, the same precision the grid shows.
             tssbInfo.qnt = Server.Round(Convert.ToDouble(qnt.Text), 4);
             ListViewItem item = BgdTable.SelectedItems[0];
@@ -1666,6 +1669,9 @@ namespace TaxRefundTools
         private void yb_amt_TextChanged(object sender, EventArgs e)
         {
             TssbData tssbInfo = ((VoucherListViewItem)BgdTable.SelectedItems[0]).TssbInfo;
+            double amtValue;
+            if (!double.TryParse(yb_amt.Text, out amtValue))
+                return;
             tssbInfo.amt = Convert.ToDouble(yb_amt.Text);
             ListViewItem item = BgdTable.SelectedItems[0];
             item.SubItems[(int)TableItemIndex.amt].Text = Convert.ToDouble(yb_amt.Text).ToString("0.00");

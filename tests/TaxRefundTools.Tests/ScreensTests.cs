@@ -544,6 +544,18 @@ namespace TaxRefundTools.Tests
         }
 
         [Fact]
+        public void FphdEditForm_TakesARefundRateTypedAfresh()
+        {
+            FphdEditForm form = new FphdEditForm(CompanyCode, "", "");
+            form.Show();
+            Get<Control>(form, "amt").Text = "1000";
+            // the box is cleared, then .13 is typed
+            foreach (string text in new[] { "", ".", ".1", ".13" }) Get<Control>(form, "tsl").Text = text;
+            Assert.Equal("130.00", Get<Control>(form, "ts_amt").Text);
+            form.Close();
+        }
+
+        [Fact]
         public void QyxxBatchProcessForm_BacksUpEachCompanysDeclarationSystem()
         {
             new Belsadex.Common.Server(CompanyCode).AddQyxx(Company("3301961021", 0));
